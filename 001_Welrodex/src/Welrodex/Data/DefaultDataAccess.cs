@@ -1,0 +1,41 @@
+using System.IO;
+
+using Newtonsoft.Json;
+
+using PCLStorage;
+
+using SQLite;
+
+namespace WELRODEX.Data
+{
+    public class DefaultDataAccess : SQLiteConnection
+    {
+        private static DefaultDataAccess _instance;
+
+        public static string DB_NAME { get { return "Database." + Settings.ApplicationSettings.MainDbFile; } }
+
+        public static string DatabaseFilePath
+        {
+            get {
+                return Path.Combine(DataAccess.DatabasesFolder, DB_NAME);
+            }
+        }
+
+        public static DefaultDataAccess Instance
+        {
+            get
+            {
+                if (_instance != null) return _instance;
+                _instance = new DefaultDataAccess(DatabaseFilePath);
+                return _instance;
+            }
+        }
+
+        public object locker = new object();
+
+        public DefaultDataAccess(string path)
+            : base(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true, null)
+        {
+        }
+    }
+}

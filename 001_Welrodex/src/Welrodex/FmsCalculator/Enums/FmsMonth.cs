@@ -1,0 +1,10 @@
+namespace Welrodex.FmsCalculator.Enums;
+
+public enum FmsMonth
+{
+    Jan,
+    Feb,
+    Mar,
+    Aug,
+    Sep
+}

@@ -1,0 +1,9 @@
+namespace Welrodex.FmsCalculator.Enums;
+
+public enum FmsPayGrade
+{
+    E0,
+    E5,
+    E6,
+    E7
+}

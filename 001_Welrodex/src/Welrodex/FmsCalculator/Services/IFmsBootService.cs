@@ -1,0 +1,8 @@
+using Welrodex.FmsCalculator.Files;
+
+namespace Welrodex.FmsCalculator.Services;
+
+public interface IFmsBootService
+{
+    Task LoadDefaultParameters();
+}

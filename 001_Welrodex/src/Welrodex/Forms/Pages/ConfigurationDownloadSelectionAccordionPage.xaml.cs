@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+
+using WELRODEX.Data.Models;
+using WELRODEX.Forms.Components;
+using WELRODEX.Data.Helpers;
+using WELRODEX.Forms.Helpers;
+
+namespace WELRODEX.Forms.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ConfigurationDownloadSelectionAccordionPage : ConfigurationDownloadSelectionPage
+    {
+        public ConfigurationDownloadSelectionAccordionPage(List<AppConfiguration> configurations) : base(configurations, null) { }
+
+        public ConfigurationDownloadSelectionAccordionPage(List<AppConfiguration> configurations, bool enableBackButton)
+            : base(configurations, enableBackButton)
+        {
+        }
+        public ConfigurationDownloadSelectionAccordionPage(List<AppConfiguration> configurations, bool enableBackButton, Grouping group = null)
+            : base(configurations, null, enableBackButton, group)
+        {
+
+        }
+    }
+}

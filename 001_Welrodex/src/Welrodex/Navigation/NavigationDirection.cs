@@ -1,0 +1,8 @@
+namespace Welrodex.Navigation;
+
+public enum NavigationDirection
+{
+    Backward,
+    Forward,
+    Finish
+}

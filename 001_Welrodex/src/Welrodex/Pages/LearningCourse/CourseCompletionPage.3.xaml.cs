@@ -1,0 +1,8 @@
+using Welrodex.ViewModels.LearningCourse;
+using Welrodex.Pages.Templates;
+
+namespace Welrodex.Pages.LearningCourse;
+
+public partial class CourseCompletionPage : BackgroundImageBase
+{
+}

@@ -1,0 +1,6 @@
+namespace Welrodex.TeldeNor.Interfaces;
+
+public interface ISortableText
+{
+    string TextToSort { get; }
+}

@@ -1,0 +1,57 @@
+using Welrodex.TeldeNor.Settings;
+using Microsoft.Extensions.Logging;
+
+namespace Welrodex.TeldeNor.Services;
+
+public class BackgroundService : IBackgroundService
+{
+    private readonly ILogger<BackgroundService> _logger;
+    private const int DelayMs = 300;
+
+    public TaskCompletionSource<bool>? BuildPromise { get; set; }
+    public TaskCompletionSource<bool>? BuildCancelPromise { get; set; }
+    public Queue<Func<Task>> BuildTasks { get; }
+
+    public async Task BackgroundAction()
+    {
+        _logger.LogInformation("Build tasks to process: {buildTasks.Count}", BuildTasks.Count);
+        _logger.LogInformation("Delaying by {delay} to alleviate boot processes", $"{DelayMs}ms");
+        await Task.Delay(DelayMs);
+
+        _logger.LogInformation("DataFileService: Starting cool build tasks");
+        while (BuildTasks.Count > 0)
+        {
+            if (BuildPromise is
+                {
+                    Task.IsCanceled: true
+                })
+            {
+                BuildCancelPromise?.SetResult(true);
+                return;
+            }
+
+            try
+            {
+                _logger.LogInformation("Build tasks left: {count}", BuildTasks.Count);
+                await BuildTasks.Dequeue().Invoke();
+            }
+            catch (Exception e)
+            {
+                _logger.LogInformation("Exception: {message}", e.Message);
+            }
+
+        }
+
+        _logger.LogInformation("Build tasks have completed");
+        BuildPromise?.SetResult(true);
+        BuildCancelPromise = null;
+        TeldeNorSettings.DataReady = true;
+    }
+
+    public async Task BreakCurrentBackgroundAction()
+    {
+        BuildPromise?.TrySetCanceled();
+        if (BuildCancelPromise != null)
+            await BuildCancelPromise.Task;
+    }
+}

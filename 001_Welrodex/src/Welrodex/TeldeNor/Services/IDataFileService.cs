@@ -1,0 +1,16 @@
+using Welrodex.Resources.Translations.TeldeNor;
+using Welrodex.Helpers;
+using Welrodex.Interfaces.GlobalDatabase;
+using Welrodex.Models.ContentDatabase;
+using Welrodex.Models.Enums;
+using Welrodex.TeldeNor.Router;
+using Welrodex.Services.ContentDatabase;
+using Welrodex.Services.Generic;
+using Welrodex.Models.GlobalDatabase;
+
+namespace Welrodex.TeldeNor.Services;
+
+public interface IDataFileService
+{
+    Task BuildShellCache();
+}

@@ -1,0 +1,6 @@
+namespace Welrodex.TeldeNor.Services;
+
+public interface IRelatedSiteService
+{
+    Task ProcessDataFile();
+}

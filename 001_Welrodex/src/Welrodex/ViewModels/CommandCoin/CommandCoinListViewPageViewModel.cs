@@ -1,0 +1,18 @@
+using Welrodex.Models.ContentDatabase;
+using Welrodex.Navigation;
+using Welrodex.Interfaces.Backup;
+using Microsoft.Extensions.Logging;
+using Welrodex.Validation;
+
+namespace Welrodex.ViewModels.CommandCoin;
+
+public class CommandCoinListViewPageViewModel : ViewModelBase
+{
+    #region Constructors
+
+    public CommandCoinListViewPageViewModel()
+    {
+    }
+
+    #endregion
+}

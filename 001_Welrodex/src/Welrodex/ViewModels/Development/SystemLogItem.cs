@@ -1,0 +1,13 @@
+using CommunityToolkit.Maui.Core;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using Welrodex.Utilities.Logging;
+using Microsoft.Extensions.Logging;
+using Welrodex.Validation;
+
+namespace Welrodex.ViewModels.Development;
+
+public class SystemLogItem
+{
+    public string? LogText { get; set; }
+}

@@ -1,0 +1,5 @@
+using System;
+
+namespace Welrodex.Exceptions;
+
+public class EnumerationParseException(string message) : Exception(message);

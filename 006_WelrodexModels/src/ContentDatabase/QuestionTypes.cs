@@ -1,0 +1,10 @@
+namespace Welrodex.Models.ContentDatabase;
+
+public enum QuestionTypes
+{
+    Radio,
+    Checkbox,
+    DropDown,
+    DragAndDrop,
+    Unknown
+}

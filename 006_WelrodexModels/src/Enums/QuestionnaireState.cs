@@ -1,0 +1,9 @@
+namespace Welrodex.Models.Enums;
+
+public enum QuestionnaireState
+{
+    NotStarted = 0,
+    Incomplete = 1,
+    Fail = 2,
+    Success = 3,
+}

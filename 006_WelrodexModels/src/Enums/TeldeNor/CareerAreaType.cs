@@ -1,0 +1,7 @@
+namespace Welrodex.Models.Enums.TeldeNor;
+
+public enum CareerAreaType
+{
+    Credential = 0,
+    Moc = 1
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Welrodex.Services.Generic
+{
+    public interface ISupportTicketService
+    {
+        Task CreateTicket();
+    }
+}
