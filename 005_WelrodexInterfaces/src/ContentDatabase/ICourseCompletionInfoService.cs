@@ -2,7 +2,6 @@ using Welrodex.Models.ContentDatabase;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Welrodex.Models.Utils;
 using Welrodex.Models.Enums;
 
 namespace Welrodex.Interfaces.ContentDatabase

@@ -26,7 +26,7 @@ namespace Welrodex.Interfaces.ContentDatabase
         /// Gets a list of links that own the content passed in as a argument.
         /// </summary>
         Task<List<Link>> GetParentLinksOfContentAsync(Content content);
-        Task AddUpdateLinkAsync(Link link, bool tryUpdate = true);
+        Task AddUpdateLinkAsync(Link link, bool saveChanges = true);
         /// <summary>
         /// Returns the course endpoint link
         /// </summary>

@@ -15,7 +15,7 @@ public interface IAlertService
     /// <param name="actionSheetDestruction">The text of the optional destructive button, which will be shown with a highlighted first tone.</param>
     /// <param name="actionSheetButtons">An optional array of additional buttons that will render under the higher-emphasis options.</param>
     /// <returns></returns>
-    public Task<string> DisplayActionSheet(string actionSheetTitle = "", string actionSheetCancel = "Cancel", string actionSheetDestruction = default, string[] actionSheetButtons = default);
+    public Task<string> DisplayActionSheet(string actionSheetTitle = "", string actionSheetCancel = "Cancel", string actionSheetDestruction = default, params string[] actionSheetButtons);
 
     /// <summary>
     /// Displays a native alert dialog with a title, a message, and a cancellation button.

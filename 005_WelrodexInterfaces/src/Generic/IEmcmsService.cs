@@ -80,6 +80,17 @@ namespace Welrodex.Interfaces.Generic
         Task<bool> BeginDownloadProcess(AppConfiguration appConfiguration, CancellationToken cancellationToken, IProgress<DownloadProgressInfo> progress, bool connectivityChecked = false);
 
         /// <summary>
+        /// Downloads, verifies and installs an app configuration; the download queue calls it for each queued item.
+        /// </summary>
+        /// <param name="appConfiguration">The configuration to be downloaded</param>
+        /// <param name="isUpdate">Indicates if the configuration replaces an installed version.</param>
+        /// <param name="cancellationToken">A cancellation token for process cancellation</param>
+        /// <param name="progress">Receives the download progress</param>
+        /// <param name="rethrow">Throw failures instead of reporting them and returning false.</param>
+        /// <returns></returns>
+        Task<bool> BeginDownloadTasksAsync(AppConfiguration appConfiguration, bool isUpdate, CancellationToken cancellationToken, Action<DownloadProgressInfo> progress, bool rethrow = false);
+
+        /// <summary>
         /// Removes existing content and updates an app configuration with an available update.
         /// </summary>
         /// <param name="appConfiguration">The configuration to be updated</param>

@@ -1,5 +1,6 @@
 using Welrodex.Models.Generic;
 using Newtonsoft.Json;
+using Timer = Welrodex.Models.Generic.Timer;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -6,5 +6,14 @@ public enum QuestionTypes
     Checkbox,
     DropDown,
     DragAndDrop,
-    Unknown
+    Unknown,
+    OrderedMultipleChoice,
+    Assessment,
+    TrueOrFalse,
+    ApplicationSpecific,
+    // Names the services use for the kinds above
+    SingleChoice = Radio,
+    MultipleChoice = Checkbox,
+    Matching = DropDown,
+    Sequencing = DragAndDrop
 }

@@ -6,4 +6,8 @@ public enum QuestionnaireState
     Incomplete = 1,
     Fail = 2,
     Success = 3,
+    Blank = 4,
+    InProgress = 5,
+    Passed = 6,
+    Failed = 7,
 }

@@ -6,5 +6,14 @@ public enum ViewedContentStatus
     NotViewed = 1,
     Complete = 2,
     NotSet = 3,
-    Blocks = 4
+    Blocks = 4,
+    InProgress = 5,
+    // Names the services use for the same states
+    Completed = Viewed,
+    VIEWED = Viewed,
+    NotStarted = NotViewed,
+    NOT_VIEWED = NotViewed,
+    Untouched = NotViewed,
+    BLOCKED = Blocks,
+    TrackingDisabled = Blocks
 }

@@ -4,5 +4,6 @@ public enum OccupationType
 {
     CivEquiv = 0,
     FedOcc = 1,
-    Msc = 2
+    Msc = 2,
+    FederalOccupation = FedOcc
 }

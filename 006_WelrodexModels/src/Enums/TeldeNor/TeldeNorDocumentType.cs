@@ -5,5 +5,6 @@ public enum TeldeNorDocumentType
     Info = 0,
     Ladr = 1,
     Jst = 2,
-    Bib = 3
+    Bib = 3,
+    RatingInfo = Info
 }

@@ -6,5 +6,6 @@ public enum FmsNavMode : int
     None = 0,
     Bottom = 1,
     Top = 2,
-    All = Bottom | Top
+    All = Bottom | Top,
+    NavOnly = Top
 }

@@ -9,5 +9,5 @@ public interface ICategoryNavigationService
     Task<bool> IsCompletionLockedAsync(Category category);
     Task<bool> IsLockedAsync(Category category);
     Task<bool> CanNavigateSequentiallyAsync(Category category);
-    string GetTimedLockNavigationPreventionMessage(int hoursUntilNavigation, string prefix = "This module is locked for", string postfix = "Please try again later.");
+    string GetTimedLockNavigationPreventionMessage(int hoursUntilNavigation, string prefix = "This module is locked for", string suffix = "Please try again later.");
 }
