@@ -4,7 +4,7 @@ namespace Welrodex.Settings;
 
 public static class BuildSettings
 {
-	public static string RestUrl => "https://www.applocker.example/webservices/applocker.svc";
+	public static string RestUrl => Environment.GetEnvironmentVariable("WELRODEX_REST_URL") ?? "https://www.applocker.example/webservices/applocker.svc";
 
 	public static string RestAppId => "YOUR_REST_APP_ID";
 	public static string EmcmsEnvironmentId => "7_0";

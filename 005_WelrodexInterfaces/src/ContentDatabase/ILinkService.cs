@@ -26,7 +26,7 @@ namespace Welrodex.Interfaces.ContentDatabase
         /// Gets a list of links that own the content passed in as a argument.
         /// </summary>
         Task<List<Link>> GetParentLinksOfContentAsync(Content content);
-        Task AddUpdateLinkAsync(Link link, bool saveChanges = true);
+        Task AddUpdateLinkAsync(Link link, bool tryUpdate = true);
         /// <summary>
         /// Returns the course endpoint link
         /// </summary>

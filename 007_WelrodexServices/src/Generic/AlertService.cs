@@ -1,6 +1,5 @@
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
-using Welrodex.Settings.Global;
 using Microsoft.Maui.ApplicationModel;
 using System;
 using System.Threading.Tasks;
@@ -48,7 +47,7 @@ namespace Welrodex.Services.Generic
         /// <param name="actionSheetDestruction">The destructive button text of the action sheet.</param>
         /// <param name="actionSheetButtons">An array of button texts for the action sheet.</param>
         /// <returns>A Task<string> that returns the button text of the selected action.</returns>
-        public Task<string> DisplayActionSheet(string actionSheetTitle = "", string actionSheetCancel = "Cancel", string actionSheetDestruction = null, string[] actionSheetButtons = null)
+        public Task<string> DisplayActionSheet(string actionSheetTitle = "", string actionSheetCancel = "Cancel", string actionSheetDestruction = null, params string[] actionSheetButtons)
         {
             return MainThread.InvokeOnMainThreadAsync(async () =>
             {

@@ -9,7 +9,6 @@ using Microsoft.Data.Sqlite;
 using SQLite;
 using Microsoft.Extensions.Logging;
 using System.Threading;
-using Welrodex.Interfaces.Services;
 
 namespace Welrodex.Services.Generic;
 

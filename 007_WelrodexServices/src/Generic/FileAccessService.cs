@@ -5,6 +5,8 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Storage;
+using IFileSystem = System.IO.Abstractions.IFileSystem;
+using FileSystem = Microsoft.Maui.Storage.FileSystem;
 
 namespace Welrodex.Services.Generic;
 

@@ -5,7 +5,7 @@ namespace Welrodex.Services.Generic
 {
     public interface IDatabaseSupportService
     {
-        void WaitForUnlock(string databasePath, CancellationToken cancellationToken);
-        Task WaitForUnlockAsync(string databasePath, CancellationToken cancellationToken);
+        void WaitForUnlock(string databasePath, CancellationToken cancellationToken = default);
+        Task WaitForUnlockAsync(string databasePath, CancellationToken cancellationToken = default);
     }
 }

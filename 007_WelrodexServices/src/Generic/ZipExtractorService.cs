@@ -39,36 +39,36 @@ public sealed class ZipExtractorService(
     {
         try
         {
-            using (var archive = ArchiveFactory.Open(fileName, null))
+            using (var archive = ArchiveFactory.OpenArchive(fileName, null))
             {
                 switch (archive.Type)
                 {
                     case ArchiveType.Rar:
-                        using (var reader = RarArchive.Open(fileName))
+                        using (var reader = RarArchive.OpenArchive(fileName))
                         {
                             reader.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.Zip:
-                        using (var archive2 = ZipArchive.Open(fileName))
+                        using (var archive2 = ZipArchive.OpenArchive(fileName))
                         {
                             archive2.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.Tar:
-                        using (var archive3 = TarArchive.Open(fileName))
+                        using (var archive3 = TarArchive.OpenArchive(fileName))
                         {
                             archive3.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.SevenZip:
-                        using (var archive4 = SevenZipArchive.Open(fileName))
+                        using (var archive4 = SevenZipArchive.OpenArchive(fileName))
                         {
                             archive4.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.GZip:
-                        using (var archive5 = GZipArchive.Open(fileName))
+                        using (var archive5 = GZipArchive.OpenArchive(fileName))
                         {
                             archive5.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }

@@ -1,9 +1,7 @@
 using Welrodex.Constants;
-using Welrodex.Exceptions.GlobalDatabaseExceptions;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Interfaces.GlobalDatabase;
 using Welrodex.Models.GlobalDatabase;
-using Welrodex.Settings.Global;
 using Welrodex.Utilities;
 using Microsoft.Extensions.Logging;
 using SQLite;
