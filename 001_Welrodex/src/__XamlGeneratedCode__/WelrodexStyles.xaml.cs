@@ -4,7 +4,7 @@
  */
 namespace __XamlGeneratedCode__;
 
-[global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Resources/Styles/WelrodexStyles.xaml")]
+// Its XamlFilePath attribute comes from the XAML source generator (WelrodexStyles.xaml names this class).
 [global::Microsoft.Maui.Controls.Xaml.XamlCompilationAttribute(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
 [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 public partial class __TypeD92FCAA01EBD5357 : global::Microsoft.Maui.Controls.ResourceDictionary

@@ -187,7 +187,7 @@ public sealed class CategoryService : ICategoryService
         }
 
         // check if record exists
-        if (Exists(category.CategoryId) || tryUpdate)
+        if (Exists(category.CategoryId) && tryUpdate)
         {
             await db.UpdateAsync(category);
         }

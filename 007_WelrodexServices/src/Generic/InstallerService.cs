@@ -103,7 +103,8 @@ public sealed partial class InstallerService : ObservableObject, IInstallerServi
             {
                 await _appConfigurationService.CopyFavoritesToTempFolders(appConfiguration);
 
-                if (_appSettingsService.RetainViewedProgressOnConfigurationUpdate)
+                // Before the first install no content database is open, so there is no progress (nor setting) to read.
+                if (_contentDatabaseAccessService.GetConnection() != null && _appSettingsService.RetainViewedProgressOnConfigurationUpdate)
                 {
                     await _appConfigurationService.CopyProgressToTempFolders(appConfiguration);
                 }

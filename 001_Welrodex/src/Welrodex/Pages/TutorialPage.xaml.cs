@@ -4,6 +4,7 @@ using Welrodex.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
+using Page = Microsoft.Maui.Controls.Page;
 
 namespace Welrodex.Pages;
 

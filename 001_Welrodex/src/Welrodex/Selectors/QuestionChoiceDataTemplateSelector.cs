@@ -14,7 +14,8 @@ public class QuestionChoiceDataTemplateSelector : DataTemplateSelector
         return questionChoice.Type switch
         {
             QuestionTypes.Checkbox => CheckboxTemplate,
-            QuestionTypes.Matching => MatchingTemplate
+            QuestionTypes.Matching or QuestionTypes.Sequencing => MatchingTemplate,
+            _ => CheckboxTemplate
         };
     }
 }

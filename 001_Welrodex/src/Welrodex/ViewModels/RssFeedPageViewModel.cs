@@ -12,7 +12,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Models.Generic;
-using Welrodex.ViewModels.Base;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Networking;
 using System.Xml;

@@ -18,6 +18,7 @@ using Welrodex.Settings;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Devices;
 using Welrodex.Pages.Flyout;
+using Page = Microsoft.Maui.Controls.Page;
 
 namespace Welrodex.ViewModels
 {

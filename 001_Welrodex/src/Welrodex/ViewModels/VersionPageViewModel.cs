@@ -157,9 +157,9 @@ namespace Welrodex.ViewModels
                 if (!result)
                     return;
 
-                // The work is handed to the navigation service with forceOverride set to true.
+                // The work is handed to the navigation service as an update.
                 // Nothing here resets HasUpdates after that call succeeds.
-                await _navigationService.PrepareEmcmsObjectBeforeNavigation(MatchingConfig, forceOverride: true);
+                await _navigationService.PrepareEmcmsObjectBeforeNavigation(MatchingConfig, isUpdate: true);
             }
             catch (Exception exception)
             {

@@ -3,7 +3,6 @@
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Welrodex.Constants;
-using Welrodex.Controls.FormPhoto;
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Interfaces.GlobalDatabase;

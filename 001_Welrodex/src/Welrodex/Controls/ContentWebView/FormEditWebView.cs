@@ -1,12 +1,10 @@
 using System.Text.Json;
 using Welrodex.Constants;
-using Welrodex.Controls.FormPhoto;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Interfaces.GlobalDatabase;
 using Welrodex.Models.Enums;
 using Welrodex.Models.GlobalDatabase;
 using Welrodex.Models.Generic;
-using Welrodex.Resources.Translations.Generic;
 using Welrodex.Services;
 using Welrodex.Services.Generic;
 using Welrodex.Utilities;

@@ -1,9 +1,10 @@
 namespace Welrodex.FmsCalculator.Components;
 
-using Data.Repos;
 using Enums;
 using Helpers;
 using Interfaces.Generic;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 using Microsoft.Maui.ApplicationModel;
 using Newtonsoft.Json;
 using Services;

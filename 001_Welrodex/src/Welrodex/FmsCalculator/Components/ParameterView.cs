@@ -17,7 +17,7 @@ public abstract partial class ParameterView : ContentView
     public static readonly BindableProperty TutorialButtonIsVisibleProperty = BindableProperty.Create(nameof(TutorialButtonIsVisible), typeof(bool), typeof(ParameterView), false);
     private static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(ParameterView), string.Empty);
     private static readonly BindableProperty CanToggleProperty = BindableProperty.Create(nameof(CanToggle), typeof(bool), typeof(ParameterView), true);
-    private static readonly BindableProperty TutorialButtonImageSourceProperty = BindableProperty.Create(nameof(TutorialButtonImageSource), typeof(ImageSource), typeof(ParameterView), new FontImageSource { Color = Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White, Glyph = FmsIcons.FmsParameterTutorialButtonImage, Size = 20 });
+    private static readonly BindableProperty TutorialButtonImageSourceProperty = BindableProperty.Create(nameof(TutorialButtonImageSource), typeof(ImageSource), typeof(ParameterView), new FontImageSource { Color = Welrodex.Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White, Glyph = FmsIcons.FmsParameterTutorialButtonImage, Size = 20 });
 
     private readonly Interfaces.Generic.IAlertService _alertService = App.ServiceProvider.GetRequiredService<Interfaces.Generic.IAlertService>();
     private readonly Interfaces.Generic.IFileAccessService _fileAccessService = App.ServiceProvider.GetRequiredService<Interfaces.Generic.IFileAccessService>();

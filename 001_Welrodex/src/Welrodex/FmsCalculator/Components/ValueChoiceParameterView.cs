@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Reflection;
 using Microsoft.Maui.Layouts;
-using Resx;
 
 namespace Welrodex.FmsCalculator.Components;
 

@@ -4,7 +4,6 @@ using Welrodex.FmsCalculator.Helpers;
 using Welrodex.Interfaces.Generic;
 using Microsoft.Extensions.DependencyInjection;
 using System.Diagnostics.CodeAnalysis;
-using Welrodex.Models.SrMarking.SharedEnums;
 using Microsoft.Maui.Graphics;
 
 namespace Welrodex.FmsCalculator.Models;

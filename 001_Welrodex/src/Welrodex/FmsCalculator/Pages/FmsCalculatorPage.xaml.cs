@@ -150,7 +150,7 @@ public partial class FmsCalculatorPage : BackgroundImageBase
                 Command = new Command(() => ResetButtonClicked(null, null)),
                 IconImageSource = new FontImageSource
                 {
-                    Color = Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
+                    Color = Welrodex.Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
                     Glyph = FmsIcons.FmsResetNavButtonImage,
                     Size = 20
                 }
@@ -162,7 +162,7 @@ public partial class FmsCalculatorPage : BackgroundImageBase
                 Command = new Command(() => SetMaxButtonClicked(null, null)),
                 IconImageSource = new FontImageSource
                 {
-                    Color = Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
+                    Color = Welrodex.Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
                     Glyph = FmsIcons.FmsMaxNavButtonImage,
                     Size = 20
                 }
@@ -174,7 +174,7 @@ public partial class FmsCalculatorPage : BackgroundImageBase
                 Command = new Command(() => CalculateButtonClicked(null, null)),
                 IconImageSource = new FontImageSource
                 {
-                    Color = Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
+                    Color = Welrodex.Helpers.ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Colors.White,
                     Glyph = FmsIcons.FmsCalculateNavButtonImage,
                     Size = 20
                 }

@@ -3,8 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Welrodex.Exceptions;
 using Welrodex.Pages.Templates;
 using Welrodex.FmsCalculator.Components;
-using Welrodex.FmsCalculator.Data;
-using Welrodex.FmsCalculator.Messages;
 using Welrodex.FmsCalculator.Models;
 using Welrodex.FmsCalculator.ViewModels;
 using Welrodex.Models.Navigation;

@@ -1,6 +1,7 @@
 using System.Collections;
 using Welrodex.FmsCalculator.Components;
 using Welrodex.FmsCalculator.Enums;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
 namespace Welrodex.FmsCalculator.Parameters;
@@ -15,6 +16,23 @@ public class FmsParameterGroup : IEnumerator<ParameterView>, IEnumerable<Paramet
     private FmsPayGrade _lastSelectedPaygrade = FmsPayGrade.Undefined;
     private static string FactorLabel => "Final Multiple Score";
     public ParameterGroupMatch GroupMatch { get; private set; }
+
+    public FmsParameterGroup(ParameterGroupMatch groupMatch)
+    {
+        _logger = App.ServiceProvider.GetRequiredService<ILogger<FmsParameterGroup>>();
+
+        PaygradeForm = new SegmentedParameterView("Prospective Paygrade", string.Empty,
+            [new ChoiceValue(nameof(FmsPayGrade.E5), 0), new ChoiceValue(nameof(FmsPayGrade.E6), 0), new ChoiceValue(nameof(FmsPayGrade.E7), 0)]) { CanToggle = false };
+        PaygradeForm.OnPaygradeChange += OnPaygradeChange;
+
+        CycleForm = new CycleParameterView("Cycle", string.Empty) { CanToggle = false };
+        CycleForm.OnCycleChange += OnCycleChange;
+
+        GroupMatch = groupMatch;
+        Parameters = InsertCycleAndPaygrade(groupMatch.ToArray());
+        DebugDataFileName = groupMatch.DataFileName ?? string.Empty;
+        SetValueGetters(groupMatch);
+    }
 
     private async void OnPaygradeChange(object sender, FmsPayGrade paygrade)
     {

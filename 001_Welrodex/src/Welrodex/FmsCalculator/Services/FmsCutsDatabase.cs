@@ -15,6 +15,15 @@ public class FmsCutsDatabase : IFmsCutsDatabase
     private const string EmbeddedCutsFile  = "FmsCalculator/FMSCuts.csv";
     private const string CachedCutsFile = "FMSCutsCache.csv";
 
+    public FmsCutsDatabase(IConnectivityService connectivityService, IFileAccessService fileAccessService, IFmsCutsService fmsCutsService, ILogger<FmsCutsDatabase> logger)
+    {
+        _connectivityService = connectivityService;
+        _fileAccessService = fileAccessService;
+        _fmsCutsService = fmsCutsService;
+        _logger = logger;
+        Records = new SortedFmsCutRecordSet();
+    }
+
     public SortedFmsCutRecordSet Records { get; set; }
     public SortedFmsCutRecordSet AllRecords => Records;
     private bool IsEmpty => AllRecords is not {Count: > 0};

@@ -30,7 +30,7 @@ public class FmsCutsService : IFmsCutsService
             var webRequestResult = await _restService.ExecuteGetServiceForJsonResult(
                 "GetAppConfigurations", parameters);
 
-            var configurations = (List<Welrodex.Models.GlobalDatabase.AppConfiguration>)_emcmsService.ParseConfiguration(webRequestResult);
+            var configurations = (List<Welrodex.Models.GlobalDatabase.AppConfiguration>)_emcmsService.ParseConfiguration(webRequestResult.ToString());
 
             var appConfiguration = configurations.FirstOrDefault(x =>
                 x.FileName == _fmsAppSettings.FmsCutsCsvFileName);

@@ -1,4 +1,3 @@
-using Welrodex.FmsCalculator.Files;
 
 namespace Welrodex.FmsCalculator.Services;
 

@@ -1,6 +1,5 @@
 using Welrodex.Exceptions;
 using Welrodex.FmsCalculator.Enums;
-using Welrodex.FmsCalculator.Files;
 using Welrodex.FmsCalculator.Models;
 
 namespace Welrodex.FmsCalculator.Services;

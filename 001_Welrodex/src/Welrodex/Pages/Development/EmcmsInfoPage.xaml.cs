@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Welrodex.Interfaces.ViewModel;
 using Welrodex.Models.GlobalDatabase;
 using Microsoft.Extensions.Logging;
 

@@ -1,4 +1,3 @@
-using Welrodex.Services.DataServices;
 using Welrodex.ViewModels.Flyout;
 using Microsoft.Extensions.DependencyInjection;
 using CommunityToolkit.Mvvm.Messaging;

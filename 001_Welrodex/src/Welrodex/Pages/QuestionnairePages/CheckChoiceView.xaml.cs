@@ -81,6 +81,7 @@ public sealed partial class CheckChoiceView : QuestionChoiceView
             // Checked is flipped while ReadOnly is still false, so OnCheckedChanged still runs
             // ToggleCommand before the option locks below.
             Checked = !Checked;
+            OnToggle?.Invoke(this, new ChoiceCheckEventArgs(Checked));
             if (GradeImmediately && !ReadOnly)
             {
                 // Locking here makes an immediately graded choice final: the next tap returns at

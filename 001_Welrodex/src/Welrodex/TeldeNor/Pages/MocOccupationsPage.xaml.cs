@@ -8,7 +8,7 @@ public partial class MocOccupationsPage : BackgroundImageBase
 {
 	private readonly MocOccupationsPageViewModel _viewModel = App.ServiceProvider.GetRequiredService<MocOccupationsPageViewModel>();
 
-	public MocOccupationsPage(Models.TeldeNor.Moc moc)
+	public MocOccupationsPage(global::Welrodex.Models.TeldeNor.Moc moc)
 	{
 		_viewModel.Moc = moc;
 		InitializeComponent();

@@ -12,6 +12,12 @@ public class BackgroundService : IBackgroundService
     public TaskCompletionSource<bool>? BuildCancelPromise { get; set; }
     public Queue<Func<Task>> BuildTasks { get; }
 
+    public BackgroundService(ILogger<BackgroundService> logger)
+    {
+        _logger = logger;
+        BuildTasks = new Queue<Func<Task>>();
+    }
+
     public async Task BackgroundAction()
     {
         _logger.LogInformation("Build tasks to process: {buildTasks.Count}", BuildTasks.Count);

@@ -179,7 +179,7 @@ namespace Welrodex.TeldeNor.Services
                                 break;
                         }
 
-                        return new Models.ContentDatabase.Link()
+                        return new global::Welrodex.Models.ContentDatabase.Link()
                         {
                             LinkId = x.Key.LinkId,
                             LinkParentId = categoryLinkParentId,
@@ -191,7 +191,7 @@ namespace Welrodex.TeldeNor.Services
                 // Save our second level links
                 var secondLevelLinkSave = await _teldeNorDatabaseService.InsertAllLinkAsync(careerAreaList.Where(x => x.Level == 2)
                         .GroupBy(x => new { x.LinkId, x.Title, x.LinkOrder, x.ParentId })
-                        .Select(x => new Models.ContentDatabase.Link()
+                        .Select(x => new global::Welrodex.Models.ContentDatabase.Link()
                         {
                             LinkId = x.Key.LinkId,
                             LinkParentId = GetCareerAreaById(x.Key.ParentId),

@@ -1,7 +1,6 @@
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
 using Welrodex.TeldeNor.Settings;
-using Welrodex.TeldeNor.Utilities;
 using Microsoft.Extensions.Logging;
 using SQLite;
 using System.Linq.Expressions;

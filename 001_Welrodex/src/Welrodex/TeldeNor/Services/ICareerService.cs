@@ -1,5 +1,3 @@
-using Welrodex.Resources.Strings;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;

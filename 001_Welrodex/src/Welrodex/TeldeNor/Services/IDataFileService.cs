@@ -1,9 +1,7 @@
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Interfaces.GlobalDatabase;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;
-using Welrodex.TeldeNor.Router;
 using Welrodex.Services.ContentDatabase;
 using Welrodex.Services.Generic;
 using Welrodex.Models.GlobalDatabase;

@@ -1,13 +1,10 @@
 using Welrodex.Constants;
-using Welrodex.Resources.Strings;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;
 using Welrodex.Models.TeldeNor;
 using Welrodex.Models.TeldeNor.FedOcc;
 using Welrodex.TeldeNor.Interfaces;
-using Welrodex.TeldeNor.Interfaces.AbstractData;
 using Welrodex.Services.ContentDatabase;
 using Welrodex.Services.Generic;
 using Welrodex.Utilities;
@@ -18,9 +15,9 @@ namespace Welrodex.TeldeNor.Services;
 
 public interface IFedOccService
 {
-    public Task<Models.TeldeNor.FedOcc.FedOcc?> GetByFedOccId(Guid target);
-    public Task<List<Models.TeldeNor.Occupation>> GetByMoc(int target);
-    public Task<Models.ContentDatabase.Link> GetLink(Guid target);
+    public Task<global::Welrodex.Models.TeldeNor.FedOcc.FedOcc?> GetByFedOccId(Guid target);
+    public Task<List<global::Welrodex.Models.TeldeNor.Occupation>> GetByMoc(int target);
+    public Task<global::Welrodex.Models.ContentDatabase.Link> GetLink(Guid target);
     public Task<bool> CheckFavoriteStatus(Guid target);
     public Task ProcessDataFile();
 }

@@ -1,5 +1,3 @@
-using Welrodex.Resources.Strings;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;
@@ -17,7 +15,7 @@ public interface IInDemandService
 {
     public Task<List<Credential>> GetInDemandListByCareerArea(int target);
     public Task<List<Credential>> GetInDemandMarinerLicListByCareerArea(int target);
-    public Task<Models.ContentDatabase.Link> GetLink(Guid target);
+    public Task<global::Welrodex.Models.ContentDatabase.Link> GetLink(Guid target);
     public Task<bool> CheckFavoriteStatus(Guid target);
     public Task ProcessDataFile();
 }

@@ -1,4 +1,3 @@
-using Welrodex.Resources.Strings;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;
 using Welrodex.TeldeNor.Interfaces;

@@ -1,6 +1,5 @@
 using System.Web;
 using Welrodex.Constants;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;

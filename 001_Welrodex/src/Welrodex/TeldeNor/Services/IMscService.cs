@@ -1,14 +1,11 @@
 using System.Web;
 using Welrodex.Constants;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Helpers;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.Enums;
 using Welrodex.Models.TeldeNor;
 using Welrodex.TeldeNor.Interfaces;
-using Welrodex.TeldeNor.Interfaces.AbstractData;
 using Welrodex.Services.ContentDatabase;
-using Welrodex.Services.TeldeNor;
 using Welrodex.Utilities;
 using Welrodex.Controls.ContentWebView;
 using Welrodex.Services.GlobalDatabase;
@@ -17,9 +14,9 @@ namespace Welrodex.TeldeNor.Services;
 
 public interface IMscService
 {
-    public Task<Models.TeldeNor.Msc.Msc?> GetByMscId(Guid target);
-    public Task<List<Models.TeldeNor.Occupation>> GetByMoc(int target);
-    public Task<Models.ContentDatabase.Link> GetLink(Guid target);
+    public Task<global::Welrodex.Models.TeldeNor.Msc.Msc?> GetByMscId(Guid target);
+    public Task<List<global::Welrodex.Models.TeldeNor.Occupation>> GetByMoc(int target);
+    public Task<global::Welrodex.Models.ContentDatabase.Link> GetLink(Guid target);
     public Task<bool> CheckFavoriteStatus(Guid target);
     public Task ProcessDataFile();
 }

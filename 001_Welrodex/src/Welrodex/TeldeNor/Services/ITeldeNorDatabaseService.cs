@@ -1,18 +1,14 @@
 using Welrodex.Interfaces;
 using Welrodex.Models.ContentDatabase;
-using Welrodex.Pages.Initialization;
 using Welrodex.Services.ContentDatabase;
-using Welrodex.Startup.Startup;
 using Microsoft.Extensions.Logging;
 using Welrodex.Constants;
 using Welrodex.Controls.ContentWebView;
 using Welrodex.Interfaces.ContentDatabase;
-using Welrodex.Resources.Translations.TeldeNor;
 using Welrodex.Models.TeldeNor;
 using Welrodex.Models.Enums.TeldeNor;
 using Welrodex.Models.TeldeNor.Credential;
 using Welrodex.Utilities;
-using Welrodex.Extensions_and_Util;
 using Welrodex.Services.GlobalDatabase;
 
 namespace Welrodex.TeldeNor.Services;

@@ -1,5 +1,6 @@
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.TeldeNor.Document;
+using Document = Welrodex.Models.TeldeNor.Document.Document;
 
 namespace Welrodex.TeldeNor.Services;
 

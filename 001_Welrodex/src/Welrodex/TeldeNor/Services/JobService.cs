@@ -10,7 +10,6 @@ using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Models.TeldeNor.Job;
-using Welrodex.Models.TeldeNor.Moc;
 using Welrodex.Models.Utilities.TeldeNor;
 using Welrodex.TeldeNor.Settings;
 using Microsoft.Extensions.Logging;

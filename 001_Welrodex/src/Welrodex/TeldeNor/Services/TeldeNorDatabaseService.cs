@@ -102,7 +102,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             if (connection is null)
                 throw new NullReferenceException("AppConfiguration database connection returned null");
 
-            var moc = await connection.Table<Models.TeldeNor.Moc>().ToListAsync();
+            var moc = await connection.Table<global::Welrodex.Models.TeldeNor.Moc>().ToListAsync();
             if (moc is not null && moc.Count > 0)
                 return true;
 
@@ -210,7 +210,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkParentId = Constants.TeldeNorConstants.CivilianRelatedOccupationCategoryId,
             LinkActionIconImage = "html/images/civilian_icon.png",
             LinkOrder = 0
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.FederalId,
@@ -220,7 +220,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkParentId = Constants.TeldeNorConstants.CivilianRelatedOccupationCategoryId,
             LinkActionIconImage = "html/images/federal_icon.png",
             LinkOrder = 1
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.MilitaryId,
@@ -230,7 +230,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkParentId = Constants.TeldeNorConstants.CivilianRelatedOccupationCategoryId,
             LinkActionIconImage = "html/images/msc_icon.png",
             LinkOrder = 2
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _categoryService.AddUpdateAsync(new Category
         {
             CategoryId = Constants.TeldeNorConstants.CredentialCategoryId,
@@ -308,28 +308,28 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkParentId = Constants.TeldeNorConstants.OptionalSearchesCategoryId,
             LinkText = "Navy Career Area - Officer",
             LinkOrder = 0
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.NavyCareerAreaEnlistedLinkId,
             LinkParentId = Constants.TeldeNorConstants.OptionalSearchesCategoryId,
             LinkText = "Navy Career Area - Enlisted",
             LinkOrder = 1
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.InDemandByCareerOfficerLinkId,
             LinkText = "In Demand By Career Area - Officer",
             LinkParentId = Constants.TeldeNorConstants.OptionalSearchesCategoryId,
             LinkOrder = 2
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.InDemandByCareerEnlistedLinkId,
             LinkText = "In Demand By Career Area - Enlisted",
             LinkParentId = Constants.TeldeNorConstants.OptionalSearchesCategoryId,
             LinkOrder = 3
-        }, saveChanges: true);
+        }, tryUpdate: true);
     }
 
     /// <summary>
@@ -358,7 +358,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkIsHidden = true,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 0
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.EducationResourcesLinkId,
@@ -367,7 +367,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 1
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.GeneralCareerAndCredentialingInformationLinkId,
@@ -376,7 +376,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 2
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.ResourceSitesForVeteransLinkId,
@@ -385,7 +385,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 3
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.ResourcesForCredentialingCostsLinkId,
@@ -394,7 +394,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 4
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.TestVendorsLinkId,
@@ -403,7 +403,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 5
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.TranslatingNavyKnowledgeToTheCivilianWorldLinkId,
@@ -412,7 +412,7 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 6
-        }, saveChanges: true);
+        }, tryUpdate: true);
         await _linkService.AddUpdateLinkAsync(new Link
         {
             LinkId = Constants.TeldeNorConstants.UsNavyRecruitingAndTransitionLinkId,
@@ -421,6 +421,6 @@ public class TeldeNorDatabaseService : ITeldeNorDatabaseService
             LinkExcludeFromSearchResults = false,
             LinkParentId = Constants.TeldeNorConstants.RelatedSitesCategoryId,
             LinkOrder = 7
-        }, saveChanges: true);
+        }, tryUpdate: true);
     }
 }

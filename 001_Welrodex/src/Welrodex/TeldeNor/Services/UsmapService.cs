@@ -147,7 +147,7 @@ public class UsmapService : IUsmapService
         List<Usmap> objectList = [];
 
         await DataFileUtility.ReadAndProcessDataItems<Usmap>(dataFilePath,
-            action: x => { objectList.Add(x); });
+            onItemRead: x => { objectList.Add(x); });
 
         objectList = new List<Usmap>(objectList.OrderBy(x => x.Title).ToList());
         for (int i = 0; i < objectList.Count; i++)

@@ -1,6 +1,5 @@
 using Welrodex.Models.ContentDatabase;
 using Welrodex.Navigation;
-using Welrodex.Interfaces.Backup;
 using Microsoft.Extensions.Logging;
 using Welrodex.Validation;
 

@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using Welrodex.Utilities.Logging;
 using Microsoft.Extensions.Logging;
 using Welrodex.Validation;
 

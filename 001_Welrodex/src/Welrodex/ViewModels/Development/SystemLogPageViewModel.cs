@@ -80,6 +80,16 @@ public sealed partial class SystemLogPageViewModel : ViewModelBase
     }
     #endregion
     #region Properties
+    /// <summary>
+    /// The icon of the page's Refresh toolbar item.
+    /// </summary>
+    public FontImageSource RefreshIcon { get; } = new()
+    {
+        FontFamily = "BootstrapIcons",
+        Glyph = Constants.BootstrapIcons.BiArrowClockwise,
+        Size = 20
+    };
+
     [ObservableProperty]
     private ObservableCollection<SystemLogItem>
         _logItems;

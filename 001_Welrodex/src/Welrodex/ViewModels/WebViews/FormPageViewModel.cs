@@ -2,8 +2,6 @@ using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Welrodex.Constants;
-using Welrodex.Constants.Flyout;
-using Welrodex.Constants.Navigation;
 using Welrodex.Controls;
 using Welrodex.Controls.ContentWebView;
 using Welrodex.Extensions;

@@ -138,7 +138,7 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
 
         ViewLoading = true; // show the loading spinner whilst WebView is Loading
 
-        if (_appSettingsService.AppType == ApplicationType.Resource) // Resource = 1
+        if (_appSettingsService.AppType == ApplicationSetting.ApplicationType.Resource) // Resource = 1
         {
             HideNavigationalButtons = true;
             UpdateNavigationState();
@@ -264,7 +264,7 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
     {
         // Only resource apps with the course completion email option enabled go on to the checks
         // below.
-        if (_appSettingsService.AppType != ApplicationType.Resource) return;
+        if (_appSettingsService.AppType != ApplicationSetting.ApplicationType.Resource) return;
 
         if (_appSettingsService.EnableCourseCompletionEmail)
         {
