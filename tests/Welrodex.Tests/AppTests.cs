@@ -1,0 +1,86 @@
+using Microsoft.AspNetCore.Builder;
+using Welrodex.Phone;
+using Device = Welrodex.Phone.Device;
+using Xunit;
+
+namespace Welrodex.Tests;
+
+/// <summary>
+/// The program as a user meets it: the content server stand-in on a free 127.0.0.1 port and the app on
+/// the phone stand-in, started as the program starts, on a data folder of its own.
+/// </summary>
+public sealed class App : IDisposable
+{
+	readonly string _folder = Directory.CreateTempSubdirectory("welrodex-app-").FullName;
+	readonly WebApplication _server;
+
+	public PhoneHost Phone { get; private set; }
+
+	public string DataFolder => Path.Combine(_folder, "phone");
+
+	public App()
+	{
+		_server = ContentServer.Program.Start(["--port", "0", "--data", PhoneFixture.DataFolder, "--cache", Path.Combine(_folder, "cache")]);
+		Environment.SetEnvironmentVariable("WELRODEX_REST_URL", _server.Urls.First() + ContentServer.Program.RestBase);
+		Device.Output = _ => { };
+		Phone = Start();
+	}
+
+	/// <summary>Starts the program again on the same data folder, as after closing it.</summary>
+	public PhoneHost Start() => Phone = PhoneHost.Start(DataFolder, Path.Combine(AppContext.BaseDirectory, "Package"));
+
+	/// <summary>Accepts the disclaimer and installs the sample configuration, as a new user does.</summary>
+	public App Install()
+	{
+		Phone.WaitFor("[toolbar Accept]");
+		Phone.Tap("Accept");
+		Phone.WaitFor("Sample Configuration");
+		Phone.Tap("Sample Configuration");
+		Phone.WaitFor("== GenericInterfacePage: Help");
+		return this;
+	}
+
+	public void Dispose()
+	{
+		_server.StopAsync().GetAwaiter().GetResult();
+		Directory.Delete(_folder, recursive: true);
+	}
+}
+
+// Issue 7: the program's start.
+[Collection(PhoneCollection.Name)]
+public sealed class StartTests
+{
+	[Fact]
+	public void FirstStartShowsTheDisclaimerAndAfterTheInstallARestartOpensTheMenu()
+	{
+		using var app = new App();
+		Assert.Contains("== DisclaimerPage", app.Phone.WaitFor("Disclaimer"));
+
+		app.Install();
+		app.Start();
+		app.Phone.WaitFor("== GenericInterfacePage: Help");
+		app.Phone.Menu();
+		var menu = app.Phone.WaitFor("Getting Started");
+		Assert.Contains("== FlyoutPageMenu", menu);
+		Assert.Contains("Contact", menu);
+	}
+
+	[Fact]
+	public void FailedInstallShowsTheAppsMessage()
+	{
+		using var app = new App();
+		app.Phone.Tap("Accept");
+		app.Phone.WaitFor("Sample Configuration");
+		Device.Online = false;
+		try
+		{
+			app.Phone.Tap("Sample Configuration");
+			Assert.Contains("You need an active connection", app.Phone.WaitFor("active connection"));
+		}
+		finally
+		{
+			Device.Online = true;
+		}
+	}
+}
