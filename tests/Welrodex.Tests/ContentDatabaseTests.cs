@@ -21,9 +21,9 @@ public sealed class InstalledSample : PhoneFixture
 		{
 			var copy = Path.Combine(target, Path.GetRelativePath(source, file));
 			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			if (file.EndsWith(".sql"))
+			if (Path.GetFileName(file) == "sample.sql")
 				Program.BuildDatabase(file, Path.ChangeExtension(copy, ".db"));
-			else
+			else if (!file.EndsWith(".sql"))
 				File.Copy(file, copy);
 		}
 
