@@ -47,7 +47,7 @@ public static class Device
 		Set(typeof(MediaPicker), "SetDefault", new Handoff());
 		Set(typeof(AppInfo), "SetCurrent", new PhoneInfo());
 		Set(typeof(DeviceInfo), "SetCurrent", new PhoneInfo());
-		Set(typeof(DeviceDisplay), "SetCurrent", new PhoneInfo());
+		Set(typeof(DeviceDisplay), "SetCurrent", _display = new PhoneInfo());
 		Set(typeof(Connectivity), "SetCurrent", new PhoneInfo());
 		if (!_patched)
 		{
@@ -55,8 +55,38 @@ public static class Device
 			var harmony = new Harmony("welrodex.phone");
 			harmony.Patch(AccessTools.PropertyGetter(typeof(MainThread), "PlatformIsMainThread"),
 				prefix: new HarmonyMethod(typeof(Device), nameof(IsMainThread)));
+			// The phone's user grants what the app asks for.
+			foreach (var method in new[] { "CheckStatusAsync", "RequestAsync" })
+				harmony.Patch(AccessTools.Method(typeof(Permissions.BasePlatformPermission), method),
+					prefix: new HarmonyMethod(typeof(Device), nameof(Granted)));
+			// No platform view holds a MauiContext here: animations run on the stand-in's own ticker.
+			harmony.Patch(AccessTools.Method("Microsoft.Maui.Controls.ViewExtensions:GetAnimationManager"),
+				prefix: new HarmonyMethod(typeof(Device), nameof(Animations)));
+			// A picked or shared file (FileResult) is read from its path, as on a phone.
+			harmony.Patch(AccessTools.Method(typeof(FileBase), "PlatformOpenReadAsync"),
+				prefix: new HarmonyMethod(typeof(Device), nameof(OpenRead)));
+			// The stand-in's web views have no JS engine: a script the app runs is written out and returns no value.
+			harmony.Patch(AccessTools.Method(typeof(Microsoft.Maui.Controls.WebView), nameof(Microsoft.Maui.Controls.WebView.EvaluateJavaScriptAsync)),
+				prefix: new HarmonyMethod(typeof(Device), nameof(Script)));
 			_patched = true;
 		}
+	}
+
+	static bool OpenRead(FileBase __instance, ref Task<Stream> __result)
+	{
+		__result = Task.FromResult<Stream>(File.OpenRead(__instance.FullPath));
+		return false;
+	}
+
+	/// <summary>Every script the app ran in a web view, in order (also written to the console, shortened).</summary>
+	public static ConcurrentQueue<string> Scripts { get; } = new();
+
+	static bool Script(string script, ref Task<string?> __result)
+	{
+		Scripts.Enqueue(script);
+		Output($"[js] {(script.Length > 300 ? script[..300] + "…" : script)}");
+		__result = Task.FromResult<string?>(null);
+		return false;
 	}
 
 	static bool IsMainThread(ref bool __result)
@@ -65,11 +95,39 @@ public static class Device
 		return false;
 	}
 
+	static bool Granted(ref Task<PermissionStatus> __result)
+	{
+		__result = Task.FromResult(PermissionStatus.Granted);
+		return false;
+	}
+
+	static readonly Microsoft.Maui.Animations.IAnimationManager AnimationManager = new Microsoft.Maui.Animations.AnimationManager(new Microsoft.Maui.Animations.Ticker());
+
+	static bool Animations(ref Microsoft.Maui.Animations.IAnimationManager __result)
+	{
+		__result = AnimationManager;
+		return false;
+	}
+
 	static void Set(Type type, string method, object value) =>
 		type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)!.Invoke(null, [value]);
 
 	/// <summary>A file the next photo request returns (the stand-in's camera roll).</summary>
 	public static string? NextPhoto { get; set; }
+
+	static PhoneInfo? _display;
+	static DisplayOrientation _orientation = DisplayOrientation.Portrait;
+
+	/// <summary>How the phone is held; turning it tells the app, as the platform does (MainDisplayInfoChanged).</summary>
+	public static DisplayOrientation Orientation
+	{
+		get => _orientation;
+		set
+		{
+			_orientation = value;
+			_display?.Turned();
+		}
+	}
 
 	/// <summary>Whether the phone has a network connection.</summary>
 	public static bool Online { get; set; } = true;
@@ -277,8 +335,11 @@ public static class Device
 		public DeviceType DeviceType => DeviceType.Virtual;
 
 		public bool KeepScreenOn { get; set; }
-		public DisplayInfo MainDisplayInfo => new(1080, 2340, 2.75, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
+		public DisplayInfo MainDisplayInfo => Orientation == DisplayOrientation.Landscape
+			? new(2340, 1080, 2.75, DisplayOrientation.Landscape, DisplayRotation.Rotation90, 60)
+			: new(1080, 2340, 2.75, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
 		public event EventHandler<DisplayInfoChangedEventArgs>? MainDisplayInfoChanged;
+		internal void Turned() => MainDisplayInfoChanged?.Invoke(this, new DisplayInfoChangedEventArgs(MainDisplayInfo));
 
 		public NetworkAccess NetworkAccess => Online ? NetworkAccess.Internet : NetworkAccess.None;
 		public IEnumerable<ConnectionProfile> ConnectionProfiles => Online ? [ConnectionProfile.WiFi] : [];

@@ -27,6 +27,7 @@ public sealed class PhoneHost : IPlatformApplication
 	static PhoneHost? _current;
 	readonly Dictionary<(object, object), View> _itemViews = new(ReferenceTuple.Comparer);
 	int _webPages;
+	readonly Dictionary<string, string> _webFiles = [];
 
 	PhoneHost(string dataFolder) => DataFolder = dataFolder;
 
@@ -42,6 +43,8 @@ public sealed class PhoneHost : IPlatformApplication
 		var mauiApp = MauiProgram.CreateMauiApp();
 		host.Services = mauiApp.Services;
 		IPlatformApplication.Current = host;
+		// A new start is a new process on a phone: the app's static service provider is this start's.
+		typeof(App).GetField("_serviceProvider", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, null);
 		host.Application = mauiApp.Services.GetRequiredService<IApplication>();
 		host.Window = (Window)host.Application.CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
 		((IWindow)host.Window).Created();
@@ -113,17 +116,25 @@ public sealed class PhoneHost : IPlatformApplication
 			var page = CurrentPage;
 			output.AppendLine($"== {page.GetType().Name}: {page.Title}");
 			foreach (var item in page.ToolbarItems)
-				output.AppendLine($"[toolbar {item.Text}]");
+				output.AppendLine($"[toolbar {ToolbarText(item)}]");
 			if (page is TabbedPage tabs)
 			{
 				output.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? $"*{c.Title}*" : c.Title)));
-				page = tabs.CurrentPage;
+				page = tabs.CurrentPage is NavigationPage { CurrentPage: { } shownInTab } ? shownInTab : tabs.CurrentPage;
 				output.AppendLine($"-- {page.GetType().Name}: {page.Title}");
+				foreach (var item in page.ToolbarItems)
+					output.AppendLine($"[toolbar {ToolbarText(item)}]");
 			}
 			foreach (var element in Elements(page))
 			{
 				var line = Describe(element);
 				if (!string.IsNullOrWhiteSpace(line))
+					output.AppendLine(line);
+			}
+			if (CommunityToolkit.Maui.Views.Popup.OpenPopups.LastOrDefault() is { } popup)
+			{
+				output.AppendLine("-- popup");
+				foreach (var line in Elements(popup).Select(Describe).Where(l => !string.IsNullOrWhiteSpace(l)))
 					output.AppendLine(line);
 			}
 			if (OpenDialog != null)
@@ -140,7 +151,7 @@ public sealed class PhoneHost : IPlatformApplication
 	{
 		Label label => label.FormattedText?.ToString() is { Length: > 0 } formatted ? formatted : label.Text,
 		Button button => $"[{button.Text}]",
-		ImageButton image => $"[image {image.Source}]",
+		ImageButton image => $"[image {Glyph(image.Source)}]",
 		SearchBar search => $"{{search {search.Placeholder}: {search.Text}}}",
 		Entry entry => $"{{{entry.Placeholder}: {(entry.IsPassword ? "***" : entry.Text)}}}",
 		Editor editor => $"{{{editor.Placeholder}: {editor.Text}}}",
@@ -155,19 +166,39 @@ public sealed class PhoneHost : IPlatformApplication
 		ProgressBar progress => $"<progress {progress.Progress:P0}>",
 		ActivityIndicator { IsRunning: true } => "<busy>",
 		WebView web => $"<web {WriteWebPage(web)}>",
+		TextCell cell => $"{cell.Text}: {cell.Detail}",
+		SwitchCell cell => $"({(cell.On ? "on" : "off")}) {cell.Text}",
+		CommunityToolkit.Maui.Views.MediaElement media => $"<video {media.Source} {media.CurrentState} {media.Position:mm\\:ss}/{media.Duration:mm\\:ss}>",
 		Image image when image.Source != null => $"<image {image.Source}>",
+		OxyPlot.Maui.Skia.PlotView plot => $"<plot {Plot(plot.Model)}>",
 		_ => null!
 	};
+
+	/// <summary>A plot as text: its category labels, then each series with its values (bars, slices, a line's first level).</summary>
+	static string Plot(OxyPlot.PlotModel? model) => model == null ? "(empty)" : string.Join("; ",
+		model.Axes.OfType<OxyPlot.Axes.CategoryAxis>().Select(axis => $"{axis.Title}: {string.Join(", ", axis.ActualLabels)}").Concat(
+		model.Series.Select(series => series switch
+		{
+			OxyPlot.Series.BarSeries bars => $"{bars.Title}: {string.Join(", ", bars.Items.Select(item => item.Value))}",
+			OxyPlot.Series.PieSeries pie => string.Join(", ", pie.Slices.Select(slice => $"{slice.Label} {slice.Value}")),
+			OxyPlot.Series.DataPointSeries line => $"{line.Title}: {line.Points.FirstOrDefault().Y}",
+			_ => series.Title
+		})));
 
 	string WriteWebPage(WebView web)
 	{
 		switch (web.Source)
 		{
 			case HtmlWebViewSource html:
+				// The same HTML keeps its file, so a page that shows it again reads the same (and settles).
+				if (_webFiles.TryGetValue(html.Html ?? string.Empty, out var written))
+					return written;
 				var folder = Directory.CreateDirectory(Path.Combine(DataFolder, "web")).FullName;
 				var file = Path.Combine(folder, $"page{++_webPages % 50}.html");
+				foreach (var stale in _webFiles.Where(f => f.Value == file).ToList())
+					_webFiles.Remove(stale.Key);
 				File.WriteAllText(file, html.Html ?? string.Empty);
-				return file;
+				return _webFiles[html.Html ?? string.Empty] = file;
 			case UrlWebViewSource url:
 				return url.Url;
 			default:
@@ -191,6 +222,12 @@ public sealed class PhoneHost : IPlatformApplication
 		switch (element)
 		{
 			case ItemsView items:
+				if (items is StructuredItemsView { Header: Element itemsHeader })
+				{
+					// As the platform's list does, the header view takes the list's binding context.
+					if (itemsHeader.Parent == null) itemsHeader.Parent = items;
+					yield return itemsHeader;
+				}
 				var list = (items.ItemsSource as IEnumerable)?.Cast<object>().ToList() ?? [];
 				if (list.Count == 0)
 				{
@@ -222,6 +259,10 @@ public sealed class PhoneHost : IPlatformApplication
 					else if (ItemView(listView, item, listView.ItemTemplate) is { } view)
 						yield return view;
 				}
+				break;
+			case TableView table:
+				foreach (var cell in table.Root.SelectMany(section => section))
+					yield return cell;
 				break;
 			case TemplatedView templated when templated.ControlTemplate != null:
 				foreach (var child in ((IVisualTreeElement)templated).GetVisualChildren().OfType<Element>())
@@ -262,12 +303,13 @@ public sealed class PhoneHost : IPlatformApplication
 	{
 		if (OpenDialog != null)
 		{
-			OpenDialog.Answer(text);
+			var dialog = OpenDialog;
 			OpenDialog = null;
+			dialog.Answer(text);
 			return;
 		}
 		var page = CurrentPage;
-		if (page.ToolbarItems.FirstOrDefault(i => i.Text == text) is { } toolbarItem)
+		if (page.ToolbarItems.FirstOrDefault(i => ToolbarText(i) == text) is { } toolbarItem)
 		{
 			((IMenuItemController)toolbarItem).Activate();
 			return;
@@ -279,14 +321,45 @@ public sealed class PhoneHost : IPlatformApplication
 				tabs.CurrentPage = tab;
 				return;
 			}
-			page = tabs.CurrentPage;
+			page = tabs.CurrentPage is NavigationPage { CurrentPage: { } shownInTab } ? shownInTab : tabs.CurrentPage;
+			if (page.ToolbarItems.FirstOrDefault(i => ToolbarText(i) == text) is { } tabToolbarItem)
+			{
+				((IMenuItemController)tabToolbarItem).Activate();
+				return;
+			}
 		}
-		var elements = Elements(page).ToList();
+		var elements = Elements(CommunityToolkit.Maui.Views.Popup.OpenPopups.LastOrDefault() ?? (Element)page).ToList();
 		var target = elements.FirstOrDefault(e => Describe(e)?.Trim('[', ']') == text)
 			?? elements.FirstOrDefault(e => Describe(e)?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)
+			?? InRow(elements, text)
 			?? throw new InvalidOperationException($"nothing shows \"{text}\"");
 		Activate(target);
 	}
+
+	/// <summary>"TEXT in ROW": the element showing TEXT within the nearest group around the element showing ROW (e.g. a link's favorite star).</summary>
+	Element? InRow(List<Element> elements, string text)
+	{
+		var split = text.LastIndexOf(" in ", StringComparison.OrdinalIgnoreCase);
+		if (split < 0)
+			return null;
+		var (part, row) = (text[..split], text[(split + 4)..]);
+		var shown = elements.FirstOrDefault(e => Describe(e)?.Contains(row, StringComparison.OrdinalIgnoreCase) == true);
+		for (var group = shown?.Parent; group != null; group = group.Parent)
+		{
+			var inGroup = Elements(group).ToList();
+			if ((inGroup.FirstOrDefault(e => Describe(e)?.Trim('[', ']') == part) ?? inGroup.FirstOrDefault(e => Describe(e)?.Contains(part, StringComparison.OrdinalIgnoreCase) == true)) is { } target)
+				return target;
+		}
+		return null;
+	}
+
+	/// <summary>A toolbar item by its text, or by its icon when it has no text.</summary>
+	static string? ToolbarText(ToolbarItem item) => string.IsNullOrEmpty(item.Text) ? Glyph(item.IconImageSource) : item.Text;
+
+	/// <summary>An icon font glyph by its name in the app's icon set (e.g. BiStarFill), any other image source as it is.</summary>
+	static string? Glyph(ImageSource source) => source is FontImageSource font
+		? typeof(Welrodex.Constants.BootstrapIcons).GetFields().FirstOrDefault(f => (string?)f.GetValue(null) == font.Glyph)?.Name ?? font.Glyph
+		: source?.ToString();
 
 	void Activate(Element target)
 	{
@@ -306,6 +379,12 @@ public sealed class PhoneHost : IPlatformApplication
 				return;
 			case RadioButton radio:
 				radio.IsChecked = true;
+				return;
+			case SwitchCell switchCell:
+				switchCell.On = !switchCell.On;
+				return;
+			case Cell cell:
+				typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)!.Invoke(cell, null);
 				return;
 		}
 		for (Element? element = target; element != null; element = element.Parent)
@@ -343,13 +422,14 @@ public sealed class PhoneHost : IPlatformApplication
 	public void Enter(string field, string text)
 	{
 		var elements = Elements(CurrentPage is TabbedPage tabs ? tabs.CurrentPage : CurrentPage).ToList();
-		InputView? input = elements.OfType<InputView>().FirstOrDefault(i => i.Placeholder?.Contains(field, StringComparison.OrdinalIgnoreCase) == true || i.AutomationId == field);
+		InputView? input = elements.OfType<InputView>().FirstOrDefault(i => i.Placeholder?.Contains(field, StringComparison.OrdinalIgnoreCase) == true || i.AutomationId == field
+			|| (i is SearchBar && field.Equals("search", StringComparison.OrdinalIgnoreCase)));
 		if (input == null)
 		{
-			var label = elements.FindIndex(e => e is Label l && l.Text?.Contains(field, StringComparison.OrdinalIgnoreCase) == true);
-			input = elements.Skip(label + 1).OfType<InputView>().FirstOrDefault();
+			var label = elements.FindIndex(e => e is Label l && (l.Text ?? l.FormattedText?.ToString())?.Contains(field, StringComparison.OrdinalIgnoreCase) == true);
+			input = label < 0 ? null : elements.Skip(label + 1).OfType<InputView>().FirstOrDefault();
 		}
-		if (input == null || (input is SearchBar == false && elements.OfType<InputView>().Count() > 1 && field.Length == 0))
+		if (input == null)
 			throw new InvalidOperationException($"no field \"{field}\"");
 		input.Text = text;
 		switch (input)
@@ -363,11 +443,19 @@ public sealed class PhoneHost : IPlatformApplication
 		}
 	}
 
-	/// <summary>Picks an item of the picker whose title names it.</summary>
+	/// <summary>Picks an item of the picker whose title names it, else of the picker (or a date, month/day/year, in the date picker) after the label naming it.</summary>
 	public void Pick(string field, string item)
 	{
-		var picker = Elements(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.Title?.Contains(field, StringComparison.OrdinalIgnoreCase) == true)
-			?? throw new InvalidOperationException($"no picker \"{field}\"");
+		var elements = Elements(CurrentPage).ToList();
+		var label = elements.FindIndex(e => e is Label l && (l.Text ?? l.FormattedText?.ToString())?.Contains(field, StringComparison.OrdinalIgnoreCase) == true);
+		if ((elements.OfType<Picker>().FirstOrDefault(p => p.Title?.Contains(field, StringComparison.OrdinalIgnoreCase) == true)
+			?? (label < 0 ? null : elements.Skip(label + 1).FirstOrDefault(e => e is Picker or DatePicker) as Picker)) is not { } picker)
+		{
+			var date = (label < 0 ? null : elements.Skip(label + 1).OfType<DatePicker>().FirstOrDefault())
+				?? throw new InvalidOperationException($"no picker \"{field}\"");
+			date.Date = DateTime.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
+			return;
+		}
 		picker.SelectedIndex = picker.Items.IndexOf(item);
 	}
 
@@ -396,8 +484,9 @@ public sealed class PhoneHost : IPlatformApplication
 	{
 		if (OpenDialog != null)
 		{
-			OpenDialog.Answer(null);
+			var dialog = OpenDialog;
 			OpenDialog = null;
+			dialog.Answer(null);
 			return;
 		}
 		var page = CurrentPage;
@@ -411,10 +500,10 @@ public sealed class PhoneHost : IPlatformApplication
 			tabsNavigation.PopAsync();
 	}
 
-	/// <summary>Opens or closes the flyout menu.</summary>
+	/// <summary>Opens or closes the flyout menu (of the top modal page when that is a flyout page, e.g. a form's drafts).</summary>
 	public void Menu()
 	{
-		Page page = Window.Page!;
+		Page page = Window.Navigation.ModalStack.LastOrDefault() as FlyoutPage ?? Window.Page!;
 		if (page is FlyoutPage flyout)
 			flyout.IsPresented = !flyout.IsPresented;
 	}

@@ -3,7 +3,7 @@ namespace Welrodex.Phone;
 
 public static class Program
 {
-	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM | link URL | menu | back | show | quit";
+	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM | link URL | photo FILE (the next picture taken or picked) | menu | back | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -25,6 +25,7 @@ public static class Program
 					case "enter": host.Enter(rest.Split(' ', 2)[0], rest.Split(' ', 2).ElementAtOrDefault(1) ?? string.Empty); break;
 					case "pick": host.Pick(rest.Split(' ', 2)[0], rest.Split(' ', 2).ElementAtOrDefault(1) ?? string.Empty); break;
 					case "link": host.Link(rest); break;
+					case "photo": Device.NextPhoto = Path.GetFullPath(rest); break;
 					case "menu": host.Menu(); break;
 					case "back": host.Back(); break;
 					case "show": break;

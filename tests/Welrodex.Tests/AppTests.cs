@@ -29,14 +29,14 @@ public sealed class App : IDisposable
 	/// <summary>Starts the program again on the same data folder, as after closing it.</summary>
 	public PhoneHost Start() => Phone = PhoneHost.Start(DataFolder, Path.Combine(AppContext.BaseDirectory, "Package"));
 
-	/// <summary>Accepts the disclaimer and installs the sample configuration, as a new user does.</summary>
-	public App Install()
+	/// <summary>Accepts the disclaimer and installs the sample configuration (or the one titled), as a new user does; waits for its first page.</summary>
+	public App Install(string title = "Sample Configuration", string firstPage = "== GenericInterfacePage: Help")
 	{
 		Phone.WaitFor("[toolbar Accept]");
 		Phone.Tap("Accept");
-		Phone.WaitFor("Sample Configuration");
-		Phone.Tap("Sample Configuration");
-		Phone.WaitFor("== GenericInterfacePage: Help");
+		Phone.WaitFor(title);
+		Phone.Tap(title);
+		Phone.WaitFor(firstPage);
 		return this;
 	}
 

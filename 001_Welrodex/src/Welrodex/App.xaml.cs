@@ -28,6 +28,9 @@ public partial class App : Application
         
         EnsureServiceProviderInitialization();
 
+        // The theme chosen on the preferences page ("System" or none: the device's)
+        UserAppTheme = Enum.TryParse<AppTheme>(UserSettings.Theme, out var theme) ? theme : AppTheme.Unspecified;
+
         AppDomain.CurrentDomain.FirstChanceException += delegate (object? _, FirstChanceExceptionEventArgs eventArgs)
         {
         };

@@ -168,7 +168,8 @@ public static class MauiProgram
 		builder.Services.AddTransient<CredentialPageViewModel>();
 		builder.Services.AddTransient<FedOccPageViewModel>();
 		builder.Services.AddTransient<CourseTabbedPageViewModel>();
-		builder.Services.AddTransient<FormPageViewModel>();
+		// One for a form's flyout (drafts) and its page, which each resolve it.
+		builder.Services.AddSingleton<FormPageViewModel>();
 		builder.Services.AddTransientPopup<BusyIndicatorPage, BusyIndicatorPageViewModel>();
 		builder.Services.AddTransientPopup<LoadingPopUpPage, LoadingPopUpPageViewModel>();
 

@@ -697,7 +697,8 @@ public sealed class AppSettingsService : IAppSettingsService
     /// </summary>
     public async Task<List<ApplicationSetting>> GetBooleanSettings()
     {
-        return new List<ApplicationSetting>();
+        var settings = await (await _contentDatabaseAccessService.GetAsyncConnection()).Table<ApplicationSetting>().ToListAsync();
+        return settings.Where(x => bool.TryParse(x.SettingValue, out _)).ToList();
     }
 
     /// <summary>
@@ -705,5 +706,9 @@ public sealed class AppSettingsService : IAppSettingsService
     /// </summary>
     public async Task UpdateBooleanSetting(string targetSettingName, bool value)
     {
+        SQLiteAsyncConnection connection = await _contentDatabaseAccessService.GetAsyncConnection();
+        ApplicationSetting setting = await connection.Table<ApplicationSetting>().FirstOrDefaultAsync(x => x.SettingName == targetSettingName);
+        setting.SettingValue = value.ToString();
+        await connection.UpdateAsync(setting);
     }
 }

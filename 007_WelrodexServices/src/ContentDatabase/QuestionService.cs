@@ -84,6 +84,7 @@ public class QuestionService : IQuestionService
 
         switch (question.Type)
         {
+            case QuestionTypes.SingleChoice:
             case QuestionTypes.MultipleChoice:
             case QuestionTypes.OrderedMultipleChoice:
                 MultipleChoiceQuestion? multipleChoiceQuestion = await connection.Table<MultipleChoiceQuestion>()

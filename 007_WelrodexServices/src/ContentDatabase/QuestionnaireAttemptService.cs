@@ -285,6 +285,7 @@ namespace Welrodex.Services.ContentDatabase
                         qArray[i].QuestionCategoryId = question.QuestionCategoryId;
                         qArray[i].CurrentAttempt = attempt;
                         qArray[i].Choices = choices;
+                        qArray[i].ReadOnly = question.ReadOnly;
                         qArray[i].Timer = attempt.Timer;
                     }
 

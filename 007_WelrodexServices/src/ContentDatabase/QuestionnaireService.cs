@@ -109,6 +109,7 @@ public class QuestionnaireService : IQuestionnaireService
         {
             switch (question.Type)
             {
+                case QuestionTypes.SingleChoice:
                 case QuestionTypes.MultipleChoice:
                 case QuestionTypes.OrderedMultipleChoice:
                     var multipleChoiceQuestion = await db.Table<MultipleChoiceQuestion>()

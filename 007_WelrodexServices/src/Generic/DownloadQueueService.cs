@@ -334,9 +334,9 @@ namespace Welrodex.Services.Generic
                         // by the next clause.
                         await Task.Delay(TimeSpan.FromSeconds(delaySeconds), cts.Token);
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (!cts.IsCancellationRequested)
                     {
-                        // Non-retriable error - exit retry loop
+                        // Non-retriable error - exit retry loop (a cancelled download leaves to the queue's own catch)
                         _logger.LogError(ex, "Non-retriable error for {FileKey}", item.FileKey);
 
                         // Show error to user
@@ -370,6 +370,8 @@ namespace Welrodex.Services.Generic
                 // Runs on every exit path, including exceptions, so a finished download's token
                 // source is never left registered.
                 _downloadCts.TryRemove(item.AppConfigurationId, out _);
+                // The item is done however it ended, so observers see it idle.
+                UpdateState(item.AppConfigurationId, false, false, 0, null);
             }
         }
 

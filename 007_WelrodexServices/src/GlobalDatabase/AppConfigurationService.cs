@@ -762,7 +762,7 @@ public sealed class AppConfigurationService : Interfaces.GlobalDatabase.IAppConf
 
                 if(lastAppConfig != null)
                 {
-                    return lastAppConfig;
+                    return ProcessAppConfiguration(lastAppConfig);
                 }
             }
 

@@ -537,7 +537,7 @@ namespace Welrodex.Navigation
                         var appConfiguration = await appConfigurationService.GetByFileKeyAsync(fileKey);
                         var targetSource = fileAccessService.CombinePaths(fileAccessService.StorageLocation, appConfiguration.FileKey);
                         
-                        if (fileAccessService.FileExists(targetSource) && appConfiguration.ServerUpdateAvailable == false)
+                        if ((fileAccessService.FileExists(targetSource) || fileAccessService.DirectoryExists(fileAccessService.GetFilePathWithoutExtension(targetSource))) && appConfiguration.ServerUpdateAvailable == false)
                         {
                             parameters.ContentPageTitle = appConfiguration.DisplayTitle;
 
@@ -1074,6 +1074,7 @@ namespace Welrodex.Navigation
                     break;
 
                 case "LoadFMSCalculator":
+                    await App.ServiceProvider.GetRequiredService<FmsCalculator.Services.IFmsBootService>().LoadDefaultParameters();
                     FmsCalculatorPageNavigationHandler(parameters);
                     break;
 

@@ -2,7 +2,8 @@
  * Downloads and installs the configuration chosen on the initialization selection page when the
  * initialization page appears, showing the connection, the download size and the progress the
  * download and the installer report. Once installed, the configuration becomes the active one and
- * the app opens on the flyout root. Leaving the page cancels a download still running.
+ * the app opens on the flyout root (first on the configuration's tutorials where it has them).
+ * Leaving the page cancels a download still running.
  */
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -136,7 +137,14 @@ public sealed partial class InitializationPageViewModel : ViewModelBase
             Progress = 1;
             DownloadStatusLabel = "Complete";
 
-            if (Application.Current != null)
+            // Where the configuration has tutorials, they open first; closing them opens the welcome page
+            var appSettingsService = App.ServiceProvider.GetRequiredService<IAppSettingsService>();
+            var fileAccessService = App.ServiceProvider.GetRequiredService<IFileAccessService>();
+            if (appSettingsService.EnableTutorials && fileAccessService.DirectoryExists(fileAccessService.CombinePaths(fileAccessService.Assets, appSettingsService.TutorialResourcesLocation.Trim('/'))))
+            {
+                App.ServiceProvider.GetRequiredService<Navigation.INavigationService>().TutorialPageNavigationHandler(null, null, CallingPage);
+            }
+            else if (Application.Current != null)
             {
                 Application.Current.Windows[0].Page = new FlyoutPageBase();
             }

@@ -27,5 +27,6 @@ public sealed partial class PreferencesPageViewModel : ViewModelBase
     partial void OnSelectedThemeChanged(string value)
     {
         UserSettings.Theme = value;
+        Application.Current.UserAppTheme = Enum.TryParse<AppTheme>(value, out var theme) ? theme : AppTheme.Unspecified;
     }
 }

@@ -66,8 +66,9 @@ public partial class ViewModelBase : ObservableObject
     }
 
     /// <summary>
-    /// Records the owner link's content as completely viewed (keeping an earlier completion date)
-    /// and tells the flyout menu so its viewed indicator updates. A null link does nothing.
+    /// Records the owner link's content as completely viewed (keeping an earlier completion date),
+    /// brings its parent links and category up to date, and tells the flyout menu so its viewed
+    /// indicator updates. A null link does nothing.
     /// </summary>
     public async void SetLastActiveContentAsViewedHandler(LinkContext ownerLink)
     {

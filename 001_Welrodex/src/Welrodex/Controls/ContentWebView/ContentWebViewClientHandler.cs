@@ -216,11 +216,11 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
 
                         if (emailUrl.StartsWith("mailto://"))
                         {
-                            address = emailUrl.Split("mailto://")[1];
+                            address = emailUrl.Split("mailto://")[1].Split('?')[0];
                         }
                         else if (emailUrl.StartsWith("mailto:"))
                         {
-                            address = emailUrl.Split(':')[1];
+                            address = emailUrl.Split(':')[1].Split('?')[0];
                         }
                         else
                         {
@@ -604,6 +604,7 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                         break;
                     }
 
+                case "LoadLearningCourseCompletionPage":
                 case "OpenCourseCompletionPage":
                     await _navigationService.CompletionPageNavigationHandler();
                     break;
@@ -662,6 +663,7 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                     break;
 
                 case "LoadFMSCalculator":
+                    await App.ServiceProvider.GetRequiredService<FmsCalculator.Services.IFmsBootService>().LoadDefaultParameters();
                     await MainThread.InvokeOnMainThreadAsync(() =>
                     {
                         _navigationService.FmsCalculatorPageNavigationHandler();
@@ -783,7 +785,6 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                 case "RecordLastAudioPlayerTimestamp":
                 case "GetLastAudioPlayerTimestamp":
                 case "LoadUrl":
-                case "LoadLearningCourseCompletionPage":
                 case "ToggleCategoryMenu":
                 case "SaveRoleSelectionAndAccept":
                 case "RemoveContentFromFavorites":

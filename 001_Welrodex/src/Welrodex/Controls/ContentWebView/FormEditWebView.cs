@@ -44,9 +44,13 @@ public class FormEditWebView : ContentWebView
 
     public System.Func<Task>? afterSaveAction = null;
 
+    // The wait of the running SaveForm: a form error ends it, or the Save and Print commands stay busy.
+    private TaskCompletionSource? saveCompletion;
+
     public async Task DisplayFormErrorMessage(string? errorMessage)
     {
         afterSaveAction = null;
+        saveCompletion?.TrySetResult();
         await _alertService.DisplayAlert("Error", "Please fix these errors before continuing: " + errorMessage, "OK");
     }
 
@@ -142,7 +146,7 @@ public class FormEditWebView : ContentWebView
     /// </summary>
     public async Task SaveForm(Func<Task>? afterSaveAction = null)
     {
-        var tcs = new TaskCompletionSource();
+        var tcs = saveCompletion = new TaskCompletionSource();
         
         this.afterSaveAction = async () =>
         {

@@ -253,7 +253,7 @@ public partial class FormPageViewModel : GenericInterfacePageViewModel
     {
         if (selectedDraft == null) return;
 
-        var confirm = await _alertService.DisplayConfirmationAlert("Delete Draft", "Are you sure you want to delete this draft?", "Delete", "Cancel");
+        var confirm = await _alertService.DisplayConfirmationAlert("Are you sure you want to delete this draft?", "Delete Draft", "Delete", "Cancel");
         if (!confirm) return;
 
         try

@@ -1,0 +1,64 @@
+-- Browse part (issue 9), run after sample.sql: a "Browse" category with a page of in-page links
+-- (category, content, link, app actions, mailto, tel, sms, http), an interface (the HTML page package
+-- interface.dpk beside sample.zip), the menu's app actions (favorites, help, instructions, privacy
+-- policy, disclaimer), a link that asks before it opens and a locked link.
+-- Ids: 00000091-<table>-...; tables as in sample.sql, 000c Interface.
+
+CREATE TABLE "Interface" (
+"InterfaceId" varchar(36) primary key not null ,
+"InterfaceSource" varchar );
+
+INSERT INTO ApplicationSetting (SettingId, SettingName, SettingValue) VALUES
+('00000091-0001-0000-0000-000000000001', 'PrivacyPolicyLocation', 'browse/privacy.html');
+
+INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally) VALUES
+('00000091-0002-0000-0000-000000000001', 'Browse', 9, 1, 0);
+
+INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkSubtitle, LinkIsHidden, LinkIsExpandable, LinkExcludeFromSearchResults) VALUES
+('00000091-0003-0000-0000-000000000001', 'Links Demo', '00000091-0002-0000-0000-000000000001', 1, NULL, 0, 0, 0),
+('00000091-0003-0000-0000-000000000002', 'Quick Reference', '00000091-0002-0000-0000-000000000001', 2, NULL, 0, 0, 0),
+('00000091-0003-0000-0000-000000000003', 'My Favorites', '00000091-0002-0000-0000-000000000001', 3, NULL, 0, 0, 1),
+('00000091-0003-0000-0000-000000000004', 'Help', '00000091-0002-0000-0000-000000000001', 4, NULL, 0, 0, 1),
+('00000091-0003-0000-0000-000000000005', 'Instructions', '00000091-0002-0000-0000-000000000001', 5, NULL, 0, 0, 1),
+('00000091-0003-0000-0000-000000000006', 'Privacy Policy', '00000091-0002-0000-0000-000000000001', 6, NULL, 0, 0, 1),
+('00000091-0003-0000-0000-000000000007', 'Disclaimer', '00000091-0002-0000-0000-000000000001', 7, NULL, 0, 0, 1);
+
+-- A link that asks before it opens (an external page: the browser), and a locked one that only says why.
+INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkIsHidden, LinkIsExpandable, LinkExcludeFromSearchResults, LinkNavigationConfirmMessage, LinkIsLocked, LinkNavigationPreventionMessage) VALUES
+('00000091-0003-0000-0000-000000000008', 'Web Site', '00000091-0002-0000-0000-000000000001', 8, 0, 0, 0, 'This opens the web site in your browser. Continue?', 0, NULL),
+('00000091-0003-0000-0000-000000000009', 'Locked Topic', '00000091-0002-0000-0000-000000000001', 9, 0, 0, 0, NULL, 1, 'Finish the Links Demo first.');
+
+INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTracking) VALUES
+('00000091-0004-0000-0000-000000000001', '00000091-0006-0000-0000-000000000001', 'PAGE', 0),
+('00000091-0004-0000-0000-000000000002', '00000091-000c-0000-0000-000000000001', 'INTERFACE', 0),
+('00000091-0004-0000-0000-000000000003', '00000091-000b-0000-0000-000000000001', 'COMMAND', 1),
+('00000091-0004-0000-0000-000000000004', '00000091-000b-0000-0000-000000000002', 'COMMAND', 1),
+('00000091-0004-0000-0000-000000000005', '00000091-000b-0000-0000-000000000003', 'COMMAND', 1),
+('00000091-0004-0000-0000-000000000006', '00000091-000b-0000-0000-000000000004', 'COMMAND', 1),
+('00000091-0004-0000-0000-000000000007', '00000091-000b-0000-0000-000000000005', 'COMMAND', 1),
+('00000091-0004-0000-0000-000000000008', '00000091-0006-0000-0000-000000000002', 'PAGE', 0);
+
+INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId, ContentLinkOrder) VALUES
+('00000091-0005-0000-0000-000000000001', '00000091-0003-0000-0000-000000000001', '00000091-0004-0000-0000-000000000001', 1),
+('00000091-0005-0000-0000-000000000002', '00000091-0003-0000-0000-000000000002', '00000091-0004-0000-0000-000000000002', 1),
+('00000091-0005-0000-0000-000000000003', '00000091-0003-0000-0000-000000000003', '00000091-0004-0000-0000-000000000003', 1),
+('00000091-0005-0000-0000-000000000004', '00000091-0003-0000-0000-000000000004', '00000091-0004-0000-0000-000000000004', 1),
+('00000091-0005-0000-0000-000000000005', '00000091-0003-0000-0000-000000000005', '00000091-0004-0000-0000-000000000005', 1),
+('00000091-0005-0000-0000-000000000006', '00000091-0003-0000-0000-000000000006', '00000091-0004-0000-0000-000000000006', 1),
+('00000091-0005-0000-0000-000000000007', '00000091-0003-0000-0000-000000000007', '00000091-0004-0000-0000-000000000007', 1),
+('00000091-0005-0000-0000-000000000008', '00000091-0003-0000-0000-000000000008', '00000091-0004-0000-0000-000000000008', 1);
+
+INSERT INTO Page (PageId, PageSource, PageText, PageMarkViewedOnOpen) VALUES
+('00000091-0006-0000-0000-000000000001', 'browse/links.html', 'Links Demo', 1),
+('00000091-0006-0000-0000-000000000002', 'https://www.example.org/', 'Web Site', 0);
+
+-- The interface's source names the package's S3 object: emcms://<host>/<file key>
+INSERT INTO Interface (InterfaceId, InterfaceSource) VALUES
+('00000091-000c-0000-0000-000000000001', 'emcms://welrodex-content/YOUR_REST_APP_ID/7_0/interface.dpk');
+
+INSERT INTO Command (CommandId, CommandAction) VALUES
+('00000091-000b-0000-0000-000000000001', 'app://LoadFavorites'),
+('00000091-000b-0000-0000-000000000002', 'app://LoadHelpPage'),
+('00000091-000b-0000-0000-000000000003', 'app://LoadInstructionsPage'),
+('00000091-000b-0000-0000-000000000004', 'app://LoadPrivacyPolicyPage'),
+('00000091-000b-0000-0000-000000000005', 'app://LoadDisclaimerPage');
