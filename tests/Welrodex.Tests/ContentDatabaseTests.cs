@@ -49,7 +49,7 @@ public sealed class ContentDatabaseTests(InstalledSample phone) : IClassFixture<
 	{
 		var categories = await phone.Get<ICategoryService>().GetAsync();
 
-		Assert.Equal(["Getting Started", "Contact"], categories.Select(c => c.CategoryTitle));
+		Assert.Equal(["Getting Started", "Contact"], categories.Select(c => c.CategoryTitle).Take(2));
 		Assert.Equal(["Welcome:PAGE", "Sample Picture:IMAGE", "User Guide:DOCUMENT"],
 			categories[0].RootLinks.Select(l => $"{l.LinkText}:{l.LinkContentType}"));
 

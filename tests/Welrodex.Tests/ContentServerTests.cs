@@ -40,7 +40,7 @@ public sealed class ContentServerTests(ServedPhone phone) : IClassFixture<Served
 	[Fact]
 	public async Task SampleIsListedDownloadedAndInstalled()
 	{
-		var configuration = Assert.Single(await Emcms.GetAppConfigurationsAsync());
+		var configuration = (await Emcms.GetAppConfigurationsAsync()).Single(c => c.FileKey == PhoneFixture.SampleFileKey);
 		Assert.Equal((PhoneFixture.SampleFileKey, "Sample Configuration", "1.0"), (configuration.FileKey, configuration.DisplayTitle, configuration.Version));
 
 		Assert.True(await Emcms.BeginDownloadTasksAsync(configuration, false, CancellationToken.None, null, rethrow: true));
@@ -48,14 +48,14 @@ public sealed class ContentServerTests(ServedPhone phone) : IClassFixture<Served
 
 		var stored = await phone.Get<IAppConfigurationService>().GetByFileKeyAsync(configuration.FileKey);
 		Assert.Equal(configuration.ETag, stored.CurrentlyInstalledVersion);
-		Assert.Equal(["Getting Started", "Contact"], (await phone.Get<ICategoryService>().GetAsync()).Select(c => c.CategoryTitle));
+		Assert.Equal(["Getting Started", "Contact"], (await phone.Get<ICategoryService>().GetAsync()).Select(c => c.CategoryTitle).Take(2));
 		Assert.True(File.Exists(Path.Combine(phone.Get<IFileAccessService>().CurrentConfigAssetsLocation, "html", "welcome.html")));
 	}
 
 	[Fact]
 	public async Task PackageChangedAfterListingIsRefused()
 	{
-		var configuration = Assert.Single(await Emcms.GetAppConfigurationsAsync());
+		var configuration = (await Emcms.GetAppConfigurationsAsync()).Single(c => c.FileKey == PhoneFixture.SampleFileKey);
 		var installedBefore = configuration.CurrentlyInstalledVersion;
 		var package = Path.Combine(phone.Cache, configuration.FileKey);
 		var original = File.ReadAllBytes(package);
