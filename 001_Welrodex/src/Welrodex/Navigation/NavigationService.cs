@@ -1596,9 +1596,10 @@ namespace Welrodex.Navigation
                 case EmcmsObject.ConfigurationType.Course:
                 case EmcmsObject.ConfigurationType.CourseAssets:
                 {
-                    await contentDatabaseAccessService.CleanupAndShutdownAsync();
-                    
+                    // Set first: a database opened while the old one closes is then the new configuration's
                     appConfigurationService.Set(appConfiguration);
+                    
+                    await contentDatabaseAccessService.CleanupAndShutdownAsync();
                     
                     MainThread.BeginInvokeOnMainThread(() =>
                     {

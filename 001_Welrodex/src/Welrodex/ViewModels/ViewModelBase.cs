@@ -89,6 +89,8 @@ public partial class ViewModelBase : ObservableObject
                 ViewedContentIsComplete = true,
                 DateCompleted = existing?.DateCompleted ?? DateTime.UtcNow
             });
+            await App.ServiceProvider.GetRequiredService<ILinkService>().UpdateViewedStatusForParentsAsync(ownerLink.Link,
+                viewedContentService, App.ServiceProvider.GetRequiredService<ICategoryService>());
 
             MainThread.BeginInvokeOnMainThread(() =>
                 FlyoutPageMenuViewModel.RaiseViewedStatusUpdated(ownerLink.Link.LinkId));

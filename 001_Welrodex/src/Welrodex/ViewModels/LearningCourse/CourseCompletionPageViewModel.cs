@@ -123,7 +123,6 @@ public partial class CourseCompletionPageViewModel : ViewModelBase
 
         completionInfo = new CourseCompletionInfo
         {
-            CourseCompletionInfoId = Guid.NewGuid(),
             CompletionDate = DateTime.Now,
             CompletionDateIsSet = true
         };
