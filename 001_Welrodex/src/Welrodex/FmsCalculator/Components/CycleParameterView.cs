@@ -92,6 +92,7 @@ public partial class CycleParameterView : ParameterView
             SortedSet<String> cycleStrings = [];
 
             Years = [];
+            YearPicker.Items.Clear();
             Months = new List<String>(payGrade == FmsPayGrade.E7 ? _e7Months : _nonE7Months);
 
             for (Int32 year = lowCycleObj.Year; year <= highCycleObj.Year; year++)
