@@ -36,6 +36,7 @@ public abstract class PhoneFixture : IDisposable
 	{
 		Phone.Device.Output = _ => { };
 		Phone.Device.Install(Path.Combine(Folder, "phone"), Path.Combine(Folder, "package"));
+		Microsoft.Maui.Controls.Application.Current = null; // no app of an earlier test shows (and awaits) the services' alerts
 
 		var services = new ServiceCollection()
 			.AddSingleton<System.IO.Abstractions.IFileSystem, System.IO.Abstractions.FileSystem>()
