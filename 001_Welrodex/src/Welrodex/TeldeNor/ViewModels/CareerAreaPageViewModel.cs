@@ -3,6 +3,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Models.Enums.TeldeNor;
+using Welrodex.Models.Navigation;
 using Welrodex.Models.TeldeNor;
 using Welrodex.Navigation;
 using Welrodex.TeldeNor.Models;
@@ -59,6 +60,6 @@ public partial class CareerAreaPageViewModel(ICareerAreaService careerAreaServic
         if (content is null)
             return;
 
-        await _navigationService.ContentTypeNavigationHandler(content);
+        await _navigationService.ContentTypeNavigationHandler(content, new NavigationParameter { ContentPageTitle = moc.Title });
     }
 }

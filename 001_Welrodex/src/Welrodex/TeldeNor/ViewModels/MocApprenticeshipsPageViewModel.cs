@@ -65,6 +65,6 @@ public partial class MocApprenticeshipsPageViewModel(IUsmapService usmapService,
     [RelayCommand]
     private void GroupHeaderSelected(UsmapGroup group)
     {
-        _navigationService.GenericInterfacePageNavigationHandler(TeldeNorConstants.UsmapSource, new NavigationParameter { ContentPageTitle = group.GroupTitle });
+        _navigationService.GenericInterfacePageNavigationHandler(TeldeNorConstants.UsmapSource, new NavigationParameter { ContentPageTitle = group.GroupTitle, ModalPage = true });
     }
 }

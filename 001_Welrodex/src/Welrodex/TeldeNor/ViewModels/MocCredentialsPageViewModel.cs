@@ -50,7 +50,7 @@ public partial class MocCredentialsPageViewModel(ICredentialService credentialSe
     [RelayCommand]
     private void SelectionChanged(Credential credential)
     {
-        _navigationService.CredentialPageNavigationHandler(credential);
+        _navigationService.CredentialPageNavigationHandler(credential, new NavigationParameter { ModalPage = true });
     }
 
     [RelayCommand]
@@ -76,6 +76,6 @@ public partial class MocCredentialsPageViewModel(ICredentialService credentialSe
         if (source is null)
             return;
 
-        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle });
+        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle, ModalPage = true });
     }
 }

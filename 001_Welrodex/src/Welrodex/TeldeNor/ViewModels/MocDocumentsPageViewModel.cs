@@ -84,7 +84,7 @@ public partial class MocDocumentsPageViewModel(ITeldeNorDocumentService teldeNor
         if (source is null)
             return;
 
-        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle });
+        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle, ModalPage = true });
     }
 
     private static string GetGroupTitle(TeldeNorDocumentType docType)

@@ -65,7 +65,7 @@ public partial class MocOccupationsPageViewModel(ICivEquivService civEquivServic
         if (content is null)
             return;
 
-        await _navigationService.ContentTypeNavigationHandler(content);
+        await _navigationService.ContentTypeNavigationHandler(content, new NavigationParameter { ModalPage = true });
     }
 
     [RelayCommand]
@@ -92,7 +92,7 @@ public partial class MocOccupationsPageViewModel(ICivEquivService civEquivServic
         if (source is null)
             return;
 
-        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle });
+        _navigationService.GenericInterfacePageNavigationHandler(source, new NavigationParameter { ContentPageTitle = group.GroupTitle, ModalPage = true });
     }
 
     private Task<global::Welrodex.Models.ContentDatabase.Link> GetLinkAsync(Occupation occupation)

@@ -2,17 +2,20 @@
  * Backs the flyout menu: the categories of the active configuration's content database, each
  * expanding to its root links. A category with a single root link opens that link at once. A link
  * opens its content, or the list of its child links; in a learning course a link with child links
- * expands in place instead. Viewed statuses (the stoplights) are read from the viewed content
- * service and refreshed whenever content is marked viewed, through RaiseViewedStatusUpdated.
+ * expands in place instead, and an optional search of the occupation data opens its career area
+ * page. Viewed statuses (the stoplights) are read from the viewed content service and refreshed
+ * whenever content is marked viewed, through RaiseViewedStatusUpdated.
  */
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Welrodex.Extensions;
+using Welrodex.Constants;
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
 using Welrodex.Models.ContentDatabase;
+using Welrodex.Models.Enums.TeldeNor;
 using Welrodex.Models.Generic;
 using Welrodex.Models.Navigation;
 using Welrodex.Navigation;
@@ -290,6 +293,17 @@ public sealed partial class FlyoutPageMenuViewModel : ViewModelBase
     }
 
     /// <summary>
+    /// The optional searches of the occupation data: each opens its career area page.
+    /// </summary>
+    private static readonly Dictionary<Guid, (CareerAreaCategory Category, CareerAreaType Type)> CareerAreaSearches = new()
+    {
+        [TeldeNorConstants.NavyCareerAreaEnlistedLinkId] = (CareerAreaCategory.Enlisted, CareerAreaType.MOCByCareerArea),
+        [TeldeNorConstants.NavyCareerAreaOfficerLinkId] = (CareerAreaCategory.Officer, CareerAreaType.MOCByCareerArea),
+        [TeldeNorConstants.InDemandByCareerEnlistedLinkId] = (CareerAreaCategory.Enlisted, CareerAreaType.InDemand),
+        [TeldeNorConstants.InDemandByCareerOfficerLinkId] = (CareerAreaCategory.Officer, CareerAreaType.InDemand)
+    };
+
+    /// <summary>
     /// Opens a link: its content, or else the list of its child links. A locked link only says why.
     /// </summary>
     private async Task OpenLink(Link link)
@@ -306,6 +320,12 @@ public sealed partial class FlyoutPageMenuViewModel : ViewModelBase
         if (!string.IsNullOrWhiteSpace(link.LinkNavigationConfirmMessage)
             && !await _alertService.DisplayNavigationConfirmationAlert(link.LinkNavigationConfirmMessage))
         {
+            return;
+        }
+
+        if (CareerAreaSearches.TryGetValue(link.LinkId, out var careerArea))
+        {
+            _navigationService.CareerAreaPageNavigationHandler(careerArea.Category, careerArea.Type);
             return;
         }
 
