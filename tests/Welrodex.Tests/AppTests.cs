@@ -33,8 +33,10 @@ public sealed class App : IDisposable
 	public App Install(string title = "Sample Configuration", string firstPage = "== GenericInterfacePage: Help")
 	{
 		Phone.WaitFor("[toolbar Accept]");
+		Phone.Settle();
 		Phone.Tap("Accept");
 		Phone.WaitFor(title);
+		Phone.Settle();
 		Phone.Tap(title);
 		Phone.WaitFor(firstPage);
 		return this;
@@ -70,8 +72,10 @@ public sealed class StartTests
 	public void FailedInstallShowsTheAppsMessage()
 	{
 		using var app = new App();
+		app.Phone.Settle();
 		app.Phone.Tap("Accept");
 		app.Phone.WaitFor("Sample Configuration");
+		app.Phone.Settle();
 		Device.Online = false;
 		try
 		{

@@ -17,8 +17,10 @@ public sealed class ConfigurationJobTests
 	public void AChosenConfigurationIsInstalledRecordedAndShownAndAnotherCanBeChosenLater()
 	{
 		using var app = new App();
+		app.Phone.Settle();
 		app.Phone.Tap("Accept");
-		var offered = app.Phone.WaitFor("Second Configuration");
+		app.Phone.WaitFor("Second Configuration");
+		var offered = app.Phone.Settle();
 		Assert.Contains("Sample Configuration\nVersion: 1.0\nDownload size: ", offered);
 
 		app.Phone.Tap("Sample Configuration");

@@ -113,8 +113,10 @@ public sealed class MediaJobTests
 		using var app = new App();
 		EnableTutorialsInTheServedSample(app);
 		app.Phone.WaitFor("[toolbar Accept]");
+		app.Phone.Settle();
 		app.Phone.Tap("Accept");
 		app.Phone.WaitFor("Sample Configuration");
+		app.Phone.Settle();
 		app.Phone.Tap("Sample Configuration");
 		Assert.Contains("phone/portrait/01.svg", app.Phone.WaitFor("== TutorialPage"));
 

@@ -131,6 +131,7 @@ public sealed class QuizJobTests
 	/// <summary>Submits the shown question; waits for its hint and feedback.</summary>
 	static void Submit(App app, string shown)
 	{
+		Thread.Sleep(1000); // as a user reads the page: the last answer's own saving is done
 		app.Phone.Tap("Submit Answer");
 		app.Phone.WaitFor(shown);
 	}
