@@ -71,6 +71,7 @@ public sealed class ConfigurationJobTests
 		app.Phone.WaitFor("== AppConfigurationManagerPage");
 		WaitForRow(app, "Second Configuration", "[Delete]");
 		WaitForRow(app, "Learning Course", "[Delete]");
+		WaitForRow(app, "TeldeNor Occupations", "[Delete]");
 
 		app.Phone.Tap("Second Configuration");
 		app.Phone.WaitFor("== GenericInterfacePage: Second Help");
