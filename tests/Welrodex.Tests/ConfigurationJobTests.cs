@@ -144,7 +144,8 @@ public sealed class ConfigurationJobTests
 	static string Open(App app, string link, string shown)
 	{
 		app.Phone.Menu();
-		if (!app.Phone.WaitFor("Configurations").Contains(link))
+		app.Phone.WaitFor("Configurations");
+		if (!app.Phone.Settle().Contains(link))
 			app.Phone.Tap("Configurations");
 		app.Phone.WaitFor(link);
 		app.Phone.Tap(link);
