@@ -72,6 +72,7 @@ public sealed class ConfigurationJobTests
 		WaitForRow(app, "Second Configuration", "[Delete]");
 		WaitForRow(app, "Learning Course", "[Delete]");
 		WaitForRow(app, "TeldeNor Occupations", "[Delete]");
+		app.Phone.Settle();
 
 		app.Phone.Tap("Second Configuration");
 		app.Phone.WaitFor("== GenericInterfacePage: Second Help");

@@ -122,6 +122,7 @@ public sealed class CourseJobTests
 		app.Phone.WaitFor("Learning Course");
 		app.Phone.Tap("Download in Learning Course");
 		app.Phone.WaitFor("Learning Course\nVersion: 1.0\n[Delete]");
+		app.Phone.Settle();
 		app.Phone.Tap("Learning Course");
 		app.Phone.WaitFor("tabs: *Course* | Completion | Exit\n" + Welcome);
 
