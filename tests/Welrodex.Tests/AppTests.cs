@@ -42,6 +42,17 @@ public sealed class App : IDisposable
 		return this;
 	}
 
+	/// <summary>Opens the menu, then a link of a category. The menu may be rebuilt (collapsed) while the app refreshes it
+	/// after a start, so the category is tapped again until its link shows.</summary>
+	public void OpenMenuLink(string category, string link)
+	{
+		Phone.Menu();
+		Phone.WaitFor(category);
+		for (var tries = 0; !Phone.Settle().Contains(link) && tries < 5; tries++)
+			Phone.Tap(category);
+		Phone.Tap(link);
+	}
+
 	public void Dispose()
 	{
 		_server.StopAsync().GetAwaiter().GetResult();

@@ -144,12 +144,7 @@ public sealed class ConfigurationJobTests
 	/// <summary>Opens a link of the menu's Configurations category and waits for the page it opens.</summary>
 	static string Open(App app, string link, string shown)
 	{
-		app.Phone.Menu();
-		app.Phone.WaitFor("Configurations");
-		if (!app.Phone.Settle().Contains(link))
-			app.Phone.Tap("Configurations");
-		app.Phone.WaitFor(link);
-		app.Phone.Tap(link);
+		app.OpenMenuLink("Configurations", link);
 		return app.Phone.WaitFor(shown);
 	}
 

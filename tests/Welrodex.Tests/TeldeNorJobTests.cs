@@ -104,11 +104,7 @@ public sealed class TeldeNorJobTests : IDisposable
 
 	static void OpenMenuLink(App app, string category, string link)
 	{
-		app.Phone.Menu();
-		if (!app.Phone.WaitFor(category).Contains(link))
-			app.Phone.Tap(category);
-		app.Phone.WaitFor(link);
-		app.Phone.Tap(link);
+		app.OpenMenuLink(category, link);
 	}
 
 	static string HandedOff(Action touch)
