@@ -19,7 +19,7 @@ public sealed class CourseJobTests
 	public void ACourseIsTakenFromItsWelcomePageThroughItsModulesToTheSentCompletionAndItsCertificate()
 	{
 		using var app = new App().Install("Learning Course", Welcome);
-		Assert.Contains("tabs: *Course* | Completion\n", app.Phone.Show());
+		app.Phone.WaitFor("tabs: *Course* | Completion\n");
 		app.Phone.Tap("Completion");
 		app.Phone.WaitFor("Complete all of the course content to finish the course.");
 		app.Phone.Tap("Course");
