@@ -4,6 +4,7 @@ using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Navigation;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 using static Welrodex.Tests.MediaJobTests;
 
 namespace Welrodex.Tests;

@@ -53,8 +53,30 @@ public sealed class App : IDisposable
 		Phone.Tap(link);
 	}
 
+	/// <summary>Waits (30 s at most) until the condition holds.</summary>
+	public static void WaitUntil(Func<bool> condition)
+	{
+		for (var waited = 0; !condition(); waited += 100)
+		{
+			Assert.True(waited < 30000, "timed out");
+			Thread.Sleep(100);
+		}
+	}
+
+	/// <summary>Does what the touch does and returns what the app handed to another app for it.</summary>
+	public static string HandedOff(Action touch)
+	{
+		var before = Device.Requests.Count;
+		touch();
+		for (var waited = 0; waited < 10000 && Device.Requests.Count == before; waited += 100)
+			Thread.Sleep(100);
+		return Device.Requests.Skip(before).FirstOrDefault() ?? "(nothing handed off)";
+	}
+
 	public void Dispose()
 	{
+		// The app's own work (an install's last steps, a refresh) ends with its process on a phone; here it ends before the next test's phone starts.
+		Phone.Settle(5000);
 		_server.StopAsync().GetAwaiter().GetResult();
 		Directory.Delete(_folder, recursive: true);
 	}

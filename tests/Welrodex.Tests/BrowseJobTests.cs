@@ -1,5 +1,6 @@
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -9,16 +10,6 @@ namespace Welrodex.Tests;
 [Collection(PhoneCollection.Name)]
 public sealed class BrowseJobTests
 {
-	/// <summary>Does what the touch does and returns what the app handed to another app for it.</summary>
-	private static string HandedOff(Action touch)
-	{
-		var before = Device.Requests.Count;
-		touch();
-		for (var waited = 0; waited < 10000 && Device.Requests.Count == before; waited += 100)
-			Thread.Sleep(100);
-		return Device.Requests.Skip(before).FirstOrDefault() ?? "(nothing handed off)";
-	}
-
 	private static void OpenMenuAt(App app, string category)
 	{
 		app.Phone.Menu();
@@ -34,8 +25,7 @@ public sealed class BrowseJobTests
 		OpenMenuAt(app, "Getting Started");
 		app.Phone.WaitFor("Welcome");
 		app.Phone.Tap("Welcome");
-		var page = app.Phone.WaitFor("== GenericInterfacePage: Welcome");
-		Assert.Contains("This is the sample configuration", File.ReadAllText(WebFile(page)));
+		Assert.Contains("This is the sample configuration", File.ReadAllText(WebFile(app, "== GenericInterfacePage: Welcome")));
 
 		OpenMenuAt(app, "Sample Picture");
 		Assert.Contains("images/sample.svg", app.Phone.WaitFor("== ImagePage: Sample Picture"));
@@ -88,7 +78,8 @@ public sealed class BrowseJobTests
 		OpenMenuAt(app, "Browse");
 		app.Phone.WaitFor("Quick Reference");
 		app.Phone.Tap("Quick Reference");
-		var page = WebFile(app.Phone.WaitFor("== GenericInterfacePage: Quick Reference", 60000));
+		app.Phone.WaitFor("== GenericInterfacePage: Quick Reference", 60000);
+		var page = WebFile(app, "== GenericInterfacePage: Quick Reference");
 		Assert.EndsWith("/YOUR_REST_APP_ID/7_0/interface/index.html", page);
 		Assert.Contains("data:image/png;base64,", File.ReadAllText(page));
 
@@ -96,7 +87,7 @@ public sealed class BrowseJobTests
 		app.Phone.Menu();
 		app.Phone.WaitFor("Quick Reference");
 		app.Phone.Tap("Quick Reference");
-		Assert.EndsWith("/interface/index.html", WebFile(app.Phone.WaitFor("== GenericInterfacePage: Quick Reference")));
+		Assert.EndsWith("/interface/index.html", WebFile(app, "== GenericInterfacePage: Quick Reference"));
 		OpenMenuAt(app, "Links Demo");
 		app.Phone.WaitFor("== GenericInterfacePage: Links Demo");
 	}
@@ -207,21 +198,21 @@ public sealed class BrowseJobTests
 		OpenMenuAt(app, "Browse");
 		app.Phone.WaitFor("Privacy Policy");
 		app.Phone.Tap("Privacy Policy");
-		var privacy = app.Phone.WaitFor("== GenericInterfacePage: Privacy Policy");
-		Assert.EndsWith("/Assets/browse/privacy.html", WebFile(privacy));
+		Assert.EndsWith("/Assets/browse/privacy.html", WebFile(app, "== GenericInterfacePage: Privacy Policy"));
 
 		OpenMenuAt(app, "Disclaimer");
 		var disclaimer = app.Phone.WaitFor("== DisclaimerPage: Disclaimer");
 		Assert.DoesNotContain("[toolbar Accept]", disclaimer);
 
 		OpenMenuAt(app, "Help");
-		Assert.EndsWith("/Assets/html/help.html", WebFile(app.Phone.WaitFor("== GenericInterfacePage: Help")));
+		Assert.EndsWith("/Assets/html/help.html", WebFile(app, "== GenericInterfacePage: Help"));
 	}
 
-	/// <summary>The file a shown web view loads.</summary>
-	private static string WebFile(string shown)
+	/// <summary>The file the page's web view loads, once the page shows it (its source may be set after its title).</summary>
+	private static string WebFile(App app, string page)
 	{
-		var line = shown.Split('\n').First(l => l.StartsWith("<web "));
+		string line = null;
+		WaitUntil(() => app.Phone.Show() is var shown && shown.Contains(page) && (line = shown.Split('\n').FirstOrDefault(l => l.StartsWith("<web "))) != null);
 		return line["<web ".Length..].TrimEnd('>', '\r').Replace("file://", string.Empty);
 	}
 }

@@ -4,6 +4,7 @@ using Welrodex.Interfaces.GlobalDatabase;
 using Welrodex.Models.GlobalDatabase;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -173,13 +174,4 @@ public sealed class ConfigurationJobTests
 		var start = shown.IndexOf(title + "\n", StringComparison.Ordinal);
 		return start >= 0 && shown[start..shown.IndexOf("[Info]", start, StringComparison.Ordinal)].Contains(button);
 	});
-
-	static void WaitUntil(Func<bool> condition)
-	{
-		for (var waited = 0; !condition(); waited += 100)
-		{
-			Assert.True(waited < 30000, "timed out");
-			Thread.Sleep(100);
-		}
-	}
 }

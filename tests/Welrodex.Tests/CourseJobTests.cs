@@ -4,6 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Welrodex.Interfaces.ContentDatabase;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -134,14 +135,4 @@ public sealed class CourseJobTests
 
 	/// <summary>Waits for a topic of the course with its Previous and Next.</summary>
 	static void Topic(App app, string title) => app.Phone.WaitFor($"-- GenericInterfacePage: {title}\n[toolbar Previous]\n[toolbar Next]");
-
-	/// <summary>Does what the touch does and returns what the app handed to another app for it.</summary>
-	static string HandedOff(Action touch)
-	{
-		var before = Device.Requests.Count;
-		touch();
-		for (var waited = 0; waited < 5000 && Device.Requests.Count == before; waited += 100)
-			Thread.Sleep(100);
-		return Device.Requests.Skip(before).FirstOrDefault() ?? "(nothing handed off)";
-	}
 }

@@ -8,6 +8,7 @@ using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Models.ContentDatabase;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -140,15 +141,6 @@ public sealed class MediaJobTests
 	{
 		WaitUntil(() => Device.Requests.Skip(after).Any(r => r.StartsWith(start)));
 		return Device.Requests.Skip(after).First(r => r.StartsWith(start));
-	}
-
-	internal static void WaitUntil(Func<bool> condition)
-	{
-		for (var waited = 0; !condition(); waited += 100)
-		{
-			Assert.True(waited < 30000, "timed out");
-			Thread.Sleep(100);
-		}
 	}
 
 	/// <summary>The shown video's player (the user moves through the video with its position).</summary>

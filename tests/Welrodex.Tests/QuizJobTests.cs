@@ -2,6 +2,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Models.ContentDatabase;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -142,14 +143,5 @@ public sealed class QuizJobTests
 		app.Phone.Tap("image BiChevronRight");
 		app.Phone.WaitFor(question);
 		app.Phone.WaitFor(hint);
-	}
-
-	static void WaitUntil(Func<bool> condition)
-	{
-		for (var waited = 0; !condition(); waited += 100)
-		{
-			Assert.True(waited < 30000, "timed out");
-			Thread.Sleep(100);
-		}
 	}
 }

@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using Welrodex.TeldeNor.Settings;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -22,7 +23,8 @@ public sealed class TeldeNorJobTests : IDisposable
 		OpenSearch(app);
 		app.Phone.Enter("search", "beacon");
 		app.Phone.Tap("Beacon Technician");
-		var general = app.Phone.WaitFor("-- MocGeneralPage");
+		string general = null;
+		WaitUntil(() => (general = app.Phone.Show()).Contains("-- MocGeneralPage") && general.Contains("<web "));
 		Assert.Contains("tabs: *General* | Credentials | Occupations | Apprenticeships | Documents", general);
 		Assert.Contains("<h2>BX - Beacon Technician</h2>", File.ReadAllText(Regex.Match(general, "<web (.*)>").Groups[1].Value));
 
@@ -92,7 +94,7 @@ public sealed class TeldeNorJobTests : IDisposable
 	{
 		var app = new App().Install("TeldeNor Occupations", "The occupation data is being prepared");
 		app.Phone.Tap("OK");
-		MediaJobTests.WaitUntil(() => TeldeNorSettings.DataReady);
+		WaitUntil(() => TeldeNorSettings.DataReady);
 		return app;
 	}
 
@@ -105,13 +107,5 @@ public sealed class TeldeNorJobTests : IDisposable
 	static void OpenMenuLink(App app, string category, string link)
 	{
 		app.OpenMenuLink(category, link);
-	}
-
-	static string HandedOff(Action touch)
-	{
-		var before = Device.Requests.Count;
-		touch();
-		MediaJobTests.WaitUntil(() => Device.Requests.Count > before);
-		return Device.Requests.Skip(before).First();
 	}
 }
