@@ -73,6 +73,13 @@ public sealed class App : IDisposable
 		return Device.Requests.Skip(before).FirstOrDefault() ?? "(nothing handed off)";
 	}
 
+	/// <summary>Waits for the app to hand another app a request that starts so (one made after the first `after`) and returns it.</summary>
+	public static string WaitForRequest(int after, string start)
+	{
+		WaitUntil(() => Device.Requests.Skip(after).Any(r => r.StartsWith(start)));
+		return Device.Requests.Skip(after).First(r => r.StartsWith(start));
+	}
+
 	public void Dispose()
 	{
 		// The app's own work (an install's last steps, a refresh) ends with its process on a phone; here it ends before the next test's phone starts.

@@ -3,6 +3,7 @@ using Welrodex.Interfaces.GlobalDatabase;
 using Welrodex.Models.GlobalDatabase;
 using Device = Welrodex.Phone.Device;
 using Xunit;
+using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
@@ -113,15 +114,4 @@ public sealed class CommandCoinJobTests
 	}
 
 	static ICommandCoinService Coins(App app) => app.Phone.Services.GetRequiredService<ICommandCoinService>();
-
-	static string WaitForRequest(int after, string start)
-	{
-		for (var waited = 0; waited < 10000; waited += 100)
-		{
-			if (Device.Requests.Skip(after).FirstOrDefault(r => r.StartsWith(start)) is { } request)
-				return request;
-			Thread.Sleep(100);
-		}
-		throw new TimeoutException($"no request \"{start}\"");
-	}
 }

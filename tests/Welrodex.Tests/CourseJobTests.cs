@@ -2,7 +2,6 @@ using System.Text;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
 using Welrodex.Interfaces.ContentDatabase;
-using Device = Welrodex.Phone.Device;
 using Xunit;
 using static Welrodex.Tests.App;
 

@@ -137,12 +137,6 @@ public sealed class MediaJobTests
 		return app.Phone.WaitFor(shown);
 	}
 
-	internal static string WaitForRequest(int after, string start)
-	{
-		WaitUntil(() => Device.Requests.Skip(after).Any(r => r.StartsWith(start)));
-		return Device.Requests.Skip(after).First(r => r.StartsWith(start));
-	}
-
 	/// <summary>The shown video's player (the user moves through the video with its position).</summary>
 	static MediaElement Player(App app) => app.Phone.Elements(app.Phone.CurrentPage).OfType<MediaElement>().Single();
 

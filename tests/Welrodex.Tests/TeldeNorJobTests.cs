@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using Welrodex.TeldeNor.Settings;
-using Device = Welrodex.Phone.Device;
 using Xunit;
 using static Welrodex.Tests.App;
 
