@@ -42,15 +42,24 @@ public sealed class App : IDisposable
 		return this;
 	}
 
-	/// <summary>Opens the menu, then a link of a category. The menu may be rebuilt (collapsed) while the app refreshes it
+	/// <summary>Opens the menu (unless it shows), then a link of a category. The menu may be rebuilt (collapsed) while the app refreshes it
 	/// after a start, so the category is tapped again until its link shows.</summary>
 	public void OpenMenuLink(string category, string link)
 	{
-		Phone.Menu();
+		if (Phone.CurrentPage is not Pages.Flyout.FlyoutPageMenu)
+			Phone.Menu();
 		Phone.WaitFor(category);
 		for (var tries = 0; !Phone.Settle().Contains(link) && tries < 5; tries++)
 			Phone.Tap(category);
 		Phone.Tap(link);
+	}
+
+	/// <summary>The file the page's web view loads, once the page shows it (its source may be set after its title).</summary>
+	public string WebFile(string page)
+	{
+		string line = null;
+		WaitUntil(() => Phone.Show() is var shown && shown.Contains(page) && (line = shown.Split('\n').FirstOrDefault(l => l.StartsWith("<web "))) != null);
+		return line["<web ".Length..].TrimEnd('>', '\r').Replace("file://", string.Empty);
 	}
 
 	/// <summary>Waits (30 s at most) until the condition holds.</summary>

@@ -25,7 +25,7 @@ public sealed class BrowseJobTests
 		OpenMenuAt(app, "Getting Started");
 		app.Phone.WaitFor("Welcome");
 		app.Phone.Tap("Welcome");
-		Assert.Contains("This is the sample configuration", File.ReadAllText(WebFile(app, "== GenericInterfacePage: Welcome")));
+		Assert.Contains("This is the sample configuration", File.ReadAllText(app.WebFile("== GenericInterfacePage: Welcome")));
 
 		OpenMenuAt(app, "Sample Picture");
 		Assert.Contains("images/sample.svg", app.Phone.WaitFor("== ImagePage: Sample Picture"));
@@ -79,7 +79,7 @@ public sealed class BrowseJobTests
 		app.Phone.WaitFor("Quick Reference");
 		app.Phone.Tap("Quick Reference");
 		app.Phone.WaitFor("== GenericInterfacePage: Quick Reference", 60000);
-		var page = WebFile(app, "== GenericInterfacePage: Quick Reference");
+		var page = app.WebFile("== GenericInterfacePage: Quick Reference");
 		Assert.EndsWith("/YOUR_REST_APP_ID/7_0/interface/index.html", page);
 		Assert.Contains("data:image/png;base64,", File.ReadAllText(page));
 
@@ -87,7 +87,7 @@ public sealed class BrowseJobTests
 		app.Phone.Menu();
 		app.Phone.WaitFor("Quick Reference");
 		app.Phone.Tap("Quick Reference");
-		Assert.EndsWith("/interface/index.html", WebFile(app, "== GenericInterfacePage: Quick Reference"));
+		Assert.EndsWith("/interface/index.html", app.WebFile("== GenericInterfacePage: Quick Reference"));
 		OpenMenuAt(app, "Links Demo");
 		app.Phone.WaitFor("== GenericInterfacePage: Links Demo");
 	}
@@ -198,21 +198,13 @@ public sealed class BrowseJobTests
 		OpenMenuAt(app, "Browse");
 		app.Phone.WaitFor("Privacy Policy");
 		app.Phone.Tap("Privacy Policy");
-		Assert.EndsWith("/Assets/browse/privacy.html", WebFile(app, "== GenericInterfacePage: Privacy Policy"));
+		Assert.EndsWith("/Assets/browse/privacy.html", app.WebFile("== GenericInterfacePage: Privacy Policy"));
 
 		OpenMenuAt(app, "Disclaimer");
 		var disclaimer = app.Phone.WaitFor("== DisclaimerPage: Disclaimer");
 		Assert.DoesNotContain("[toolbar Accept]", disclaimer);
 
 		OpenMenuAt(app, "Help");
-		Assert.EndsWith("/Assets/html/help.html", WebFile(app, "== GenericInterfacePage: Help"));
-	}
-
-	/// <summary>The file the page's web view loads, once the page shows it (its source may be set after its title).</summary>
-	private static string WebFile(App app, string page)
-	{
-		string line = null;
-		WaitUntil(() => app.Phone.Show() is var shown && shown.Contains(page) && (line = shown.Split('\n').FirstOrDefault(l => l.StartsWith("<web "))) != null);
-		return line["<web ".Length..].TrimEnd('>', '\r').Replace("file://", string.Empty);
+		Assert.EndsWith("/Assets/html/help.html", app.WebFile("== GenericInterfacePage: Help"));
 	}
 }

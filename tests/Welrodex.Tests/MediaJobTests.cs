@@ -128,12 +128,7 @@ public sealed class MediaJobTests
 	/// <summary>Opens a link of a menu category, as the user does; returns the page once it shows the given text.</summary>
 	internal static string Open(App app, string category, string link, string shown)
 	{
-		if (app.Phone.CurrentPage is not Pages.Flyout.FlyoutPageMenu)
-			app.Phone.Menu();
-		if (!app.Phone.WaitFor(category).Contains(link))
-			app.Phone.Tap(category);
-		app.Phone.WaitFor(link);
-		app.Phone.Tap(link);
+		app.OpenMenuLink(category, link);
 		return app.Phone.WaitFor(shown);
 	}
 

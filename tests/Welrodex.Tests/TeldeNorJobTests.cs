@@ -22,10 +22,9 @@ public sealed class TeldeNorJobTests : IDisposable
 		OpenSearch(app);
 		app.Phone.Enter("search", "beacon");
 		app.Phone.Tap("Beacon Technician");
-		string general = null;
-		WaitUntil(() => (general = app.Phone.Show()).Contains("-- MocGeneralPage") && general.Contains("<web "));
-		Assert.Contains("tabs: *General* | Credentials | Occupations | Apprenticeships | Documents", general);
-		Assert.Contains("<h2>BX - Beacon Technician</h2>", File.ReadAllText(Regex.Match(general, "<web (.*)>").Groups[1].Value));
+		var general = app.WebFile("-- MocGeneralPage");
+		Assert.Contains("tabs: *General* | Credentials | Occupations | Apprenticeships | Documents", app.Phone.Show());
+		Assert.Contains("<h2>BX - Beacon Technician</h2>", File.ReadAllText(general));
 
 		app.Phone.Tap("Credentials");
 		Assert.Matches("Navy Bucks\n1\n(.|\n)*Certified Beacon Keeper\nCredentials\n1\n(.|\n)*Signal Lamp Operator", app.Phone.WaitFor("Signal Lamp Operator"));
@@ -59,12 +58,12 @@ public sealed class TeldeNorJobTests : IDisposable
 		app.Phone.Tap("Certified Beacon Keeper");
 		app.Phone.WaitFor("== CredentialPage: Certified Beacon Keeper");
 
-		OpenMenuLink(app, "Optional Searches", "Navy Career Area - Enlisted");
+		app.OpenMenuLink("Optional Searches", "Navy Career Area - Enlisted");
 		Assert.Matches("== CareerAreaPage: Navy Career Area - Enlisted\nHarbor Operations\nMaritime Signals\n1\nHarbor Warden\nMaritime Signals\n1\nBeacon Technician", app.Phone.WaitFor("Beacon Technician"));
 		app.Phone.Tap("Harbor Warden");
 		Assert.Contains("tabs: *General* | Credentials\n", app.Phone.WaitFor("== MocTabbedPage: Harbor Warden"));
 
-		OpenMenuLink(app, "Optional Searches", "In Demand By Career Area - Officer");
+		app.OpenMenuLink("Optional Searches", "In Demand By Career Area - Officer");
 		Assert.Contains("== CareerAreaCredentialPage: In Demand By Career Area - Officer\nNavigation\n1\nHarbor Pilot License", app.Phone.WaitFor("Harbor Pilot License"));
 		app.Phone.Tap("Harbor Pilot License");
 		app.Phone.WaitFor("== CredentialPage: Harbor Pilot License");
@@ -99,12 +98,7 @@ public sealed class TeldeNorJobTests : IDisposable
 
 	static void OpenSearch(App app)
 	{
-		OpenMenuLink(app, "Occupations", "Occupation Search");
+		app.OpenMenuLink("Occupations", "Occupation Search");
 		app.Phone.WaitFor("== MocSelectionPage: Occupation Search");
-	}
-
-	static void OpenMenuLink(App app, string category, string link)
-	{
-		app.OpenMenuLink(category, link);
 	}
 }
