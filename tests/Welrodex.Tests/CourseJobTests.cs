@@ -20,6 +20,8 @@ public sealed class CourseJobTests
 	{
 		using var app = new App().Install("Learning Course", Welcome);
 		app.Phone.WaitFor("tabs: *Course* | Completion\n");
+		// The install sets the course as root, then pushes its welcome page, which turns the tabs back to Course
+		app.Phone.Settle();
 		app.Phone.Tap("Completion");
 		app.Phone.WaitFor("Complete all of the course content to finish the course.");
 		app.Phone.Tap("Course");
