@@ -161,6 +161,18 @@ public sealed class BrowseJobTests
 	}
 
 	[Fact]
+	public void MenuSearchListsALinkWithNoContentOfItsOwnAndOpensIt()
+	{
+		using var app = new App().Install();
+		app.Phone.Menu();
+		app.Phone.WaitFor("{search");
+		app.Phone.Enter("search", "Desk");
+		Assert.Contains("Help Desk", app.Phone.WaitFor("== LinkListPage: Search Results"));
+		app.Phone.Tap("Help Desk");
+		Assert.Contains("Call Support", app.Phone.WaitFor("== LinkListPage: Help Desk"));
+	}
+
+	[Fact]
 	public void FavoritesAreAddedInTheMenuListedAndRemoved()
 	{
 		using var app = new App().Install();

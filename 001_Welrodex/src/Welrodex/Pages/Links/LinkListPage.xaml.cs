@@ -43,7 +43,7 @@ public sealed partial class LinkListPage : BackgroundImageBase
 
         foreach (var contentType in groupNames.OrderBy(x => x))
         {
-            var linkListGroup = linkList.Where(x => x.LinkContentType == contentType).ToList();
+            var linkListGroup = linkList.Where(x => (x.LinkContentType ?? string.Empty) == contentType).ToList();
             if (linkListGroup.Count > 0)
             {
                 _viewModel.GroupedLinkList?.Add(new SearchResultsGroup(contentType, linkListGroup));
