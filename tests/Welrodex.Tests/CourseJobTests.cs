@@ -113,6 +113,18 @@ public sealed class CourseJobTests
 	}
 
 	[Fact]
+	public void TheMenuRefusesALaterModulesLinkUntilTheModulesBeforeItAreDone()
+	{
+		using var app = new App().Install("Learning Course", Welcome);
+		app.Phone.Settle();
+		app.OpenMenuLink("Module 3: Review", "Summary");
+		app.Phone.WaitFor("Navigation Blocked: Please complete the rest of the course before accessing this content.");
+		app.Phone.Tap("OK");
+		var viewed = app.Phone.Services.GetRequiredService<IViewedContentService>().GetAllViewedContentAsync().Result;
+		Assert.DoesNotContain(viewed, v => v.CategoryId == new Guid("000000d1-0002-0000-0000-000000000003") || v.LinkId == new Guid("000000d1-0003-0000-0000-000000000004"));
+	}
+
+	[Fact]
 	public void ACourseOpenedFromAnotherConfigurationExitsBackToIt()
 	{
 		using var app = new App().Install();

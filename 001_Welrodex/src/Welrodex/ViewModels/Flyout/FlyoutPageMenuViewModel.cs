@@ -20,6 +20,7 @@ using Welrodex.Models.Generic;
 using Welrodex.Models.Navigation;
 using Welrodex.Navigation;
 using Welrodex.Pages.Links;
+using Welrodex.Services.Generic;
 using Microsoft.Extensions.Logging;
 
 namespace Welrodex.ViewModels.Flyout;
@@ -28,9 +29,11 @@ public sealed partial class FlyoutPageMenuViewModel : ViewModelBase
 {
     private readonly IAlertService _alertService;
     private readonly IAppSettingsService _appSettingsService;
+    private readonly ICategoryNavigationService _categoryNavigationService;
     private readonly ICategoryService _categoryService;
     private readonly IContentService _contentService;
     private readonly IFavoriteService _favoriteService;
+    private readonly ILinkNavigationService _linkNavigationService;
     private readonly ILinkService _linkService;
     private readonly ILogger<FlyoutPageMenuViewModel> _logger;
     private readonly IMessenger _messenger;
@@ -47,15 +50,17 @@ public sealed partial class FlyoutPageMenuViewModel : ViewModelBase
     [ObservableProperty] private bool _applicationIsLearningCourse;
 
     public FlyoutPageMenuViewModel(IAlertService alertService, IAppSettingsService appSettingsService,
-        ICategoryService categoryService, IContentService contentService, IFavoriteService favoriteService,
-        ILinkService linkService, ILogger<FlyoutPageMenuViewModel> logger, IMessenger messenger,
+        ICategoryNavigationService categoryNavigationService, ICategoryService categoryService, IContentService contentService,
+        IFavoriteService favoriteService, ILinkNavigationService linkNavigationService, ILinkService linkService, ILogger<FlyoutPageMenuViewModel> logger, IMessenger messenger,
         INavigationService navigationService, IViewedContentService viewedContentService)
     {
         _alertService = alertService;
         _appSettingsService = appSettingsService;
+        _categoryNavigationService = categoryNavigationService;
         _categoryService = categoryService;
         _contentService = contentService;
         _favoriteService = favoriteService;
+        _linkNavigationService = linkNavigationService;
         _linkService = linkService;
         _logger = logger;
         _messenger = messenger;
@@ -304,10 +309,23 @@ public sealed partial class FlyoutPageMenuViewModel : ViewModelBase
     };
 
     /// <summary>
-    /// Opens a link: its content, or else the list of its child links. A locked link only says why.
+    /// Opens a link: its content, or else the list of its child links. A locked link, or in a learning course
+    /// a link of a locked module, only says why.
     /// </summary>
     private async Task OpenLink(Link link)
     {
+        if (ApplicationIsLearningCourse && await _linkNavigationService.GetParentCategoryAsync(link) is { } category
+            && await _categoryNavigationService.IsLockedAsync(category))
+        {
+            var hoursUntilAvailable = await _categoryNavigationService.GetHoursUntilNavigationIsAvailableAsync(category);
+            await _alertService.DisplayAlert("Navigation Blocked", hoursUntilAvailable > 0
+                ? _categoryNavigationService.GetTimedLockNavigationPreventionMessage(hoursUntilAvailable)
+                : await _categoryNavigationService.IsCompletionLockedAsync(category)
+                    ? "The selected lesson is complete and cannot be viewed again."
+                    : "Please complete the rest of the course before accessing this content.");
+            return;
+        }
+
         if (link.LinkIsLocked)
         {
             await _alertService.DisplayAlert("Navigation Blocked",
