@@ -66,7 +66,8 @@ public sealed class QuizJobTests
 		app.Phone.WaitFor("[image BiCheck2All]");
 		app.Phone.Tap("( ) in True");
 		app.Phone.Tap("image BiCheck2All");
-		app.Phone.WaitFor("== QuestionnaireAttemptReviewPage");
+		// Q2 and Q3 (the matching question) were never opened
+		Assert.Contains("Q3: \nUnanswered\nMatch each country", app.Phone.WaitFor("== QuestionnaireAttemptReviewPage"));
 		app.Phone.Tap("BiCheck2All");
 		app.Phone.WaitFor("** Assessment Incomplete");
 		app.Phone.Tap("Yes");

@@ -102,8 +102,8 @@ public partial class QuestionnaireQuestionsPageViewModel : ViewModelBase
         "true", StringComparison.InvariantCultureIgnoreCase);
 
     /// <summary>
-    /// The picker numbers are built as soon as the page hands over its attempt, so the picker has
-    /// its items before its selected index is bound.
+    /// The picker numbers and the questions' choices are built as soon as the page hands over its attempt,
+    /// so the picker has its items before its selected index is bound.
     /// </summary>
     partial void OnAttemptChanged(QuestionnaireAttempt value)
     {
@@ -111,6 +111,8 @@ public partial class QuestionnaireQuestionsPageViewModel : ViewModelBase
         MaxQuestions = count;
         QuestionNumberPickerChoices = new ObservableCollection<string>(
             Enumerable.Range(1, count).Select(x => x.ToString()));
+        foreach (var question in value?.Questions ?? [])
+            BuildChoices(question);
     }
 
     partial void OnCurrentQuestionNumberChanged(int value)
@@ -185,7 +187,8 @@ public partial class QuestionnaireQuestionsPageViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Builds the question's choices the first time it is shown; a matching question gets one
+    /// Builds the question's choices once, when the attempt is handed over (so that a question never shown
+    /// reviews as unanswered); a matching question gets one
     /// drop-down row per item, any other question one tick choice per answer letter. Unless the
     /// question prevents it, the order is shuffled.
     /// </summary>
