@@ -456,7 +456,8 @@ public sealed class PhoneHost : IPlatformApplication
 			date.Date = DateTime.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
 			return;
 		}
-		picker.SelectedIndex = picker.Items.IndexOf(item);
+		var index = picker.Items.IndexOf(item);
+		picker.SelectedIndex = index >= 0 ? index : throw new InvalidOperationException($"no item \"{item}\" in \"{field}\"");
 	}
 
 	/// <summary>A link tapped inside the current page's web view: the web view's navigating event, as the platform raises it.</summary>

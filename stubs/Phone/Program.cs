@@ -3,7 +3,7 @@ namespace Welrodex.Phone;
 
 public static class Program
 {
-	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM | link URL | photo FILE (the next picture taken or picked) | menu | back | show | quit";
+	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM (a FIELD of several words in quotes: pick \"Coin Type\" ORF) | link URL | photo FILE (the next picture taken or picked) | menu | back | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -22,8 +22,8 @@ public static class Program
 				switch (words[0])
 				{
 					case "tap": host.Tap(rest); break;
-					case "enter": host.Enter(rest.Split(' ', 2)[0], rest.Split(' ', 2).ElementAtOrDefault(1) ?? string.Empty); break;
-					case "pick": host.Pick(rest.Split(' ', 2)[0], rest.Split(' ', 2).ElementAtOrDefault(1) ?? string.Empty); break;
+					case "enter" when FieldAndRest(rest) is var (field, text): host.Enter(field, text); break;
+					case "pick" when FieldAndRest(rest) is var (pickerField, item): host.Pick(pickerField, item); break;
 					case "link": host.Link(rest); break;
 					case "photo": Device.NextPhoto = Path.GetFullPath(rest); break;
 					case "menu": host.Menu(); break;
@@ -41,5 +41,15 @@ public static class Program
 			Console.Write(host.Settle());
 		}
 		return 0;
+	}
+
+	/// <summary>Splits "FIELD REST", where FIELD is one word or a name of several words in double quotes.</summary>
+	static (string, string) FieldAndRest(string text)
+	{
+		var end = text.StartsWith('"') ? text.IndexOf('"', 1) : -1;
+		if (end > 0)
+			return (text[1..end], text[(end + 1)..].TrimStart());
+		var words = text.Split(' ', 2);
+		return (words[0], words.ElementAtOrDefault(1) ?? string.Empty);
 	}
 }
