@@ -7,7 +7,6 @@
  * children, an in-place collection sort, and Thickness addition.
  */
 using WELRODEX.Abstractions;
-using WELRODEX.BluetoothBeacons;
 using WELRODEX.Constants;
 using WELRODEX.Data;
 using WELRODEX.Data.Models;
@@ -23,8 +22,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using XLabs.Platform.Services.Media;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX
 {

@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Abstractions
 {

@@ -9,6 +9,7 @@ using WELRODEX.Forms.Components;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Abstractions
 {

@@ -34,7 +34,7 @@ namespace WELRODEX.Data
         public object locker = new object();
 
         public DefaultDataAccess(string path)
-            : base(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true, null)
+            : base(new SQLiteConnectionString(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true, null))
         {
         }
     }

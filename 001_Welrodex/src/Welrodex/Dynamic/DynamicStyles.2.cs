@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using WELRODEX.Settings;
-using WELRODEX.Model;
 using WELRODEX.Forms.Components;
 using WELRODEX.Abstractions;
 

@@ -139,6 +139,7 @@ namespace WELRODEX.Dynamic
         //PDF Preview
         public static string PdfPreviewShareIconImage { get; set; } = "images/icons/ShareFile.png";
         public static string PdfPreviewCloseIconImage { get; set; } = "images/icons/delete-red.png";
+        public static string ModalCloseIconImage { get; set; } = "images/icons/delete-red.png";
 
         //STATUSBAR
         public enum StatusBarTheme

@@ -10,7 +10,6 @@ using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 
 using WELRODEX.Settings;
-using WELRODEX.CustomElements;
 using WELRODEX.Utilities;
 
 namespace WELRODEX.Dynamic

@@ -11,7 +11,7 @@ using XLabs.Ioc;
 using WELRODEX.WebViews;
 using WELRODEX.Abstractions;
 using WELRODEX.Data;
-namespace WELRODEX.Forms
+namespace WELRODEX.Forms.Components
 {
     public class MainInterfaceWebView: InterfaceWebView
     {

@@ -58,6 +58,11 @@ namespace WELRODEX.Installation
         public abstract Task InstallAsync(Action<int> onPercentUpdate);
 
         /// <summary>
+        /// Installs a given package (when the installer takes one), observing a boxed CancellationToken.
+        /// </summary>
+        public virtual Task InstallAsync(Action<int> onPercentUpdate, object cancellationToken, IFile installationPackage = null) => InstallAsync(onPercentUpdate);
+
+        /// <summary>
         /// Install the app to the designated location
         /// </summary>
         /// <param name="onInstallMessageUpdate">The

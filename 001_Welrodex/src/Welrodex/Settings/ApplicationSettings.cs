@@ -28,7 +28,14 @@ namespace WELRODEX.Settings
             LearningCourse,
             Tabs,
             None,
-            Error
+            Error,
+            RefGuide,
+            Modular,
+            Info,
+            Navigation,
+            InstallationSite,
+            eWELRODEX,
+            Course
         }
 
         private ApplicationSettings()
@@ -94,7 +101,7 @@ namespace WELRODEX.Settings
                     case "LearningCourse": return ApplicationType.LearningCourse;
                     case "Reference": return ApplicationType.Reference;
                     case "Tabs": return ApplicationType.Tabs;
-                    default: return ApplicationType.None;
+                    default: return Enum.TryParse(appType, out ApplicationType other) ? other : ApplicationType.None;
                 }
             }
             catch (Exception)
@@ -114,7 +121,7 @@ namespace WELRODEX.Settings
                     case "LearningCourse": return ApplicationType.LearningCourse;
                     case "Reference": return ApplicationType.Reference;
                     case "Tabs": return ApplicationType.Tabs;
-                    default: return ApplicationType.None;
+                    default: return Enum.TryParse(appType, out ApplicationType other) ? other : ApplicationType.None;
                 }
             }
             catch (Exception)
@@ -246,6 +253,7 @@ namespace WELRODEX.Settings
         public static string PIIDisclosureWarningMessage
             => ApplicationSettingLib.GetStringValueForSettingByNameWithDefault("PIIDisclosureWarningMessage", "The Dept. of the Navy defines PII as:\nPersonal information about an individual that identifies, links, relates, or is unique to, or describes him or her, such as a social security number; age; marital status; race; salary; home phone numbers; other demographic, biometric, personnel, medical, and financial information, or similar information.");
         public static string RESTAppId => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("RESTAppId", DependencyService.Get<INativeOperations>().AppPackageId);
+        public static string InitializationContactSupportEmail => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("InitializationContactSupportEmail", "support@helpdesk.example");
         public static string RESTUrl => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("RESTUrl", "http://api-server.example");
 
         public static bool EnablePrivacyPolicy

@@ -24,6 +24,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.WebServices
 {
@@ -157,6 +158,23 @@ namespace WELRODEX.WebServices
             var parameters = new Dictionary<string, object>();
             parameters.Add("FileKey", fileKey);
             return await ExecuteGetServiceForStreamResult("GetConfiguration", parameters);
+        }
+
+        /// <summary>
+        /// The S3 object's content, as GetConfiguration serves it.
+        /// </summary>
+        public async Task<Stream> DownloadAWSObject(string fileKey) => await GetConfiguration(fileKey);
+
+        /// <summary>
+        /// Size, version and ETag of the object the server lists for this app and environment; an object it does not
+        /// list gives size "N/A".
+        /// </summary>
+        public async Task<InitialConfiguration> GetAWSFileMetadataAsync(string fileKey)
+        {
+            AppConfiguration listed = (await GetApplicationConfigurations()).Items.Find(x => x.FileKey == fileKey);
+            return listed == null
+                ? new InitialConfiguration { ConfigurationSize = "N/A", ConfigurationEnabled = false }
+                : new InitialConfiguration { ConfigurationSize = WelrodexShared.GetSizeUnits(listed.size, 1), ConfigurationVersion = listed.Version, ConfigurationETag = listed.ETag, ConfigurationEnabled = true };
         }
 
 

@@ -1,6 +1,6 @@
 using WELRODEX.Data.Models;
 using WELRODEX.Forms.Components;
-using WELRODEX.WebViews.Constants;
+using WELRODEX.Constants;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using System;

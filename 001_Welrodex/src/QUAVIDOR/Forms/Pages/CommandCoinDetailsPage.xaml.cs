@@ -53,7 +53,7 @@ namespace QUAVIDOR.Forms.Pages
             // Pan shifts the window instead of resizing it when the soft keyboard opens on
             // Android; the setting is made on Application.Current, so it affects the whole
             // application, not just this page.
-            Application.Current.On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
+            Xamarin.Forms.Application.Current.On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Pan);
 
             // Populate all the coin types
             foreach(string type in CommandCoinLib.CoinTypes)

@@ -210,17 +210,26 @@ namespace WELRODEX.Data.Lib
         /// This returns all the configurations that should be show in an application's configuration selector
         /// </summary>
         /// <returns>The app configurations.</returns>
-        public static async Task<List<AppConfiguration>> GetAllSelectableConfigurations()
+        public static async Task<List<AppConfiguration>> GetAllSelectableConfigurations(bool excludeCurrentConfiguration = true)
         {
 			string sqlStatement = "SELECT ac.* FROM AppConfiguration ac WHERE LOWER(ac.FileName) NOT LIKE 'default%' ";
 			List<object> parameters = new List<object>();
-			if (App.installer.Configuration != null)
+			if (excludeCurrentConfiguration && App.installer.Configuration != null)
 			{
 				sqlStatement += "AND ac.AppConfigurationId <> ?";
 				parameters.Add(App.installer.Configuration.AppConfigurationId);
 			}
             return await GlobalDataAccessAsync.Instance.
                  QueryAsync<AppConfiguration>(sqlStatement, parameters.ToArray());
+		}
+
+		public static bool IsConfigurationAlreadyInstalled(string fileName, string version)
+		{
+			lock (GlobalDataAccess.Instance.locker)
+			{
+				return GlobalDataAccess.Instance.Table<AppConfiguration>()
+					.Where(x => x.FileName == fileName && x.CurrentlyInstalledVersionLabel == version && x.CurrentlyInstalledVersion != null && x.CurrentlyInstalledVersion != "").FirstOrDefault() != null;
+			}
 		}
 
 		/// <summary>

@@ -92,6 +92,19 @@ namespace WELRODEX.Data.Models
         /// returns no warning.
         /// </summary>
         public bool RetainViewedProgressOnConfigurationUpdate { get; set; }
+        public bool IsInitializationSelectionConfiguration { get; set; }
+
+        public static async Task<AppConfiguration> SetDefaultConfiguration(string fileKey)
+        {
+            await GlobalDataAccessAsync.Instance.ExecuteAsync("UPDATE AppConfiguration SET IsInitializationSelectionConfiguration = 0 WHERE FileKey <> ?", fileKey);
+            var configuration = await AppConfigurationLib.GetAppConfigurationByS3Key(fileKey) ?? new AppConfiguration { FileKey = fileKey, FileName = Path.GetFileName(fileKey) };
+            configuration.IsInitializationSelectionConfiguration = true;
+            await configuration.AddUpdate();
+            return configuration;
+        }
+
+        [Ignore]
+        public bool IsConfigurationAlreadyInstalled => !string.IsNullOrEmpty(CurrentlyInstalledVersion) && CurrentlyInstalledVersion == ETag;
 
         /// <summary>
         /// Chooses the type from the file extension: FileName when present, otherwise the last
@@ -858,6 +871,9 @@ namespace WELRODEX.Data.Models
             }
         }
 
+
+        [Ignore]
+        public string TotalInstallUpdateMessage => string.IsNullOrEmpty(InstallPercentageUpdateMessage) ? InstallUpdateMessage : $"{InstallUpdateMessage} {InstallPercentageUpdateMessage}%";
 
         string _installPercentageUpdateMessage = null;
         [Ignore]

@@ -32,10 +32,10 @@ namespace WELRODEX.Data.Models
         }
 
         public override async Task OnClick(
-            Func<Page, Task> onNavigation,
+            Func<Xamarin.Forms.Page, Task> onNavigation,
             Content parentContent,
             string titleOverride,
-            Page callingPage,
+            Xamarin.Forms.Page callingPage,
             Func<bool, Task> SetComplete,
             bool presentedModally = false
         )
@@ -186,9 +186,9 @@ namespace WELRODEX.Data.Models
 
                             var _titleOverride = actionParser.GetParameterValue("Title", null);
                             if (!string.IsNullOrEmpty(_titleOverride))
-                                ((Page)targetPage).Title = _titleOverride;
+                                ((Xamarin.Forms.Page)targetPage).Title = _titleOverride;
                             else if (!string.IsNullOrEmpty(titleOverride))
-                                ((Page)targetPage).Title = titleOverride;
+                                ((Xamarin.Forms.Page)targetPage).Title = titleOverride;
 
                             await SetComplete(true);
                             await onNavigation(targetPage);

@@ -19,6 +19,8 @@ namespace WELRODEX.Data.Models
         Configuration,
         Configuration_Default,
         Unknown,
-        None
+        None,
+        TRB,
+        Course
     }
 }

@@ -30,6 +30,7 @@ namespace WELRODEX.Data.Models
 			ConfigurationTypeMapping.Definitions.Add(FileExtension.xlsx, ConfigurationType.MS_PowerPoint);
 			ConfigurationTypeMapping.Definitions.Add(FileExtension.docx, ConfigurationType.MS_PowerPoint);
 			ConfigurationTypeMapping.Definitions.Add(FileExtension.zip, ConfigurationType.ZIP);
+			ConfigurationTypeMapping.Definitions.Add(FileExtension.trb, ConfigurationType.TRB);
 		}
 
 		public ConfigurationType GetConfigurationType(string Extension)

@@ -15,7 +15,6 @@ using XLabs.Ioc;
 using WELRODEX.Abstractions;
 using WELRODEX.Dynamic;
 using WELRODEX.Forms;
-using XLabs.Forms.Controls;
 
 namespace WELRODEX.Data.Models
 {

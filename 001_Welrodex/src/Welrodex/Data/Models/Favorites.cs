@@ -21,7 +21,6 @@ using System.Xml.Linq;
 using WELRODEX.Abstractions;
 using WELRODEX.Dynamic;
 using WELRODEX.Settings;
-using WELRODEX.WebViews.RazorViews.Managers;
 using WELRODEX.WebViews.RazorViews.Models;
 using WELRODEX.Utilities;
 using WELRODEX.Data.Models;

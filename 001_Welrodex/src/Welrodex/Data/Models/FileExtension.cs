@@ -17,7 +17,8 @@ namespace WELRODEX.Data.Models
         html,
         xlsx,
         docx,
-        zip
+        zip,
+        trb
 
     }
 

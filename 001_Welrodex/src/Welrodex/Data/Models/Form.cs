@@ -6,7 +6,6 @@ using SQLite;
 using WELRODEX.Forms.Pages;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using WELRODEX.Utilities.Forms;
 
 namespace WELRODEX.Data.Models
 {
@@ -32,7 +31,7 @@ namespace WELRODEX.Data.Models
         }
         public override string DefaultTitleOverride { get { return FormName; } }
 
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             await SetComplete(true);
             var fp = new FormMasterDetailPage(this, titleOverride);

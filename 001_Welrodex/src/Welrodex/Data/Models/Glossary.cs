@@ -23,18 +23,18 @@ namespace WELRODEX.Data.Models
 
         public override string DefaultTitleOverride { get { return GlossaryName; } }
 
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false )
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false )
         {
             var entryGroups = await GetGroupedEntries();
 
             await SetComplete(true);
 
-            Page fp;
+            Xamarin.Forms.Page fp;
             if (Settings.ApplicationSettings.AppType == Settings.ApplicationSettings.ApplicationType.LearningCourse)
                 fp = new LearningCourseGlossaryPage(entryGroups) { Title = titleOverride };
             else fp = new GlossaryPage(entryGroups) { Title = titleOverride };
 
-            await onNavigation?.Invoke((Page)fp);
+            await onNavigation?.Invoke((Xamarin.Forms.Page)fp);
         }
     }
 

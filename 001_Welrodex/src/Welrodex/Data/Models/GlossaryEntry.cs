@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using WELRODEX.Annotations;
 
 namespace WELRODEX.Data.Models
 {

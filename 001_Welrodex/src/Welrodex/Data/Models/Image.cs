@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
 using Xamarin.Forms;
-using WELRODEX.Data.Models.Base;
 using SQLite;
 using WELRODEX;
 using WELRODEX.Data.Lib;
@@ -14,6 +13,7 @@ using WELRODEX.Abstractions;
 using WELRODEX.Utilities;
 using XLabs.Ioc;
 using PCLStorage;
+using FileAccess = PCLStorage.FileAccess;
 using WELRODEX.WebViews;
 using WELRODEX.WebViews.RazorViews;
 using WELRODEX.Forms.Pages;
@@ -89,7 +89,7 @@ namespace WELRODEX.Data.Models
         /// <summary>
         /// Writes an html page showing the image to local storage and navigates to a page displaying it
         /// </summary>
-        public async override Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public async override Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             //for now create a file that mimics what is shown in an iframe for an em sister and save it to the local storage
 
@@ -131,7 +131,7 @@ namespace WELRODEX.Data.Models
         /// <summary>
         /// Creates a page that displays the given local image file. Nothing is downloaded.
         /// </summary>
-        public static async Task<Page> GetImagePageFromFile(PCLStorage.IFile image, string imageTitle, bool useAlternatePresentation)
+        public static async Task<Xamarin.Forms.Page> GetImagePageFromFile(PCLStorage.IFile image, string imageTitle, bool useAlternatePresentation)
         {
             if (image == null)
             {
@@ -148,7 +148,7 @@ namespace WELRODEX.Data.Models
                 Model = new Image() { ImageSource = image.Path }
             }.GenerateString(), htmlFileName, Forms.App.installer.InstallLocation);
 
-            Page webViewPage;
+            Xamarin.Forms.Page webViewPage;
 
             if (useAlternatePresentation)
             {

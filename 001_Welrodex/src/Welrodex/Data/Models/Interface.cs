@@ -3,13 +3,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using SQLite;
 using WELRODEX;
-using WELRODEX.Data.Models.Base;
 using Xamarin.Forms;
 using System.IO;
 using WELRODEX.Data.Lib;
 using WELRODEX.WebViews;
 using WELRODEX.Forms.Pages;
 using WELRODEX.Settings;
+using WELRODEX.Utilities;
+using AppType = WELRODEX.Settings.ApplicationSettings.ApplicationType;
 using PCLStorage;
 
 namespace WELRODEX.Data.Models
@@ -58,7 +59,7 @@ namespace WELRODEX.Data.Models
 
         public override string DefaultTitleOverride { get { return this.InterfaceTitle; } }
 
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             if (!string.IsNullOrEmpty(this.EMCMSKey))
             {
@@ -69,7 +70,7 @@ namespace WELRODEX.Data.Models
             await LocalOnClick(onNavigation, SetComplete);
         }
 
-        private async Task EMCMSOnClick(string titleOverride, Page callingPage, Func<bool, Task> SetComplete)
+        private async Task EMCMSOnClick(string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete)
         {
             if (!string.IsNullOrEmpty(this.EMCMSKey))
             {
@@ -93,7 +94,7 @@ namespace WELRODEX.Data.Models
             Forms.App.LoadFullLoadingPage();
             await this.EMCMSConfiguration.Boot();
 
-            Page page;
+            Xamarin.Forms.Page page;
             if (UserSettings.TutorialViewedOnce || !ApplicationSettings.EnableTutorials)
             {
                 if (ApplicationSettings.UseXamarinFormsInterface)

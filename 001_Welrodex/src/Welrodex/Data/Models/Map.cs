@@ -54,19 +54,19 @@ namespace WELRODEX.Data.Models
 
 		#region Methods
 
-		public async Task OnClick(Func<Page, Task> onNavigation, MapLocation startingLocation, string titleOverride)
+		public async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, MapLocation startingLocation, string titleOverride)
 		{
 			await OnClick(onNavigation, startingLocation, titleOverride, false);
 		}
 
-		public async Task OnClick(Func<Page, Task> onNavigation, MapLocation startingLocation, string titleOverride, bool useAlternatePresentation)
+		public async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, MapLocation startingLocation, string titleOverride, bool useAlternatePresentation)
 		{
 			// Supplies a SetComplete that does nothing, so the main overload can call it
 			// unconditionally.
 			await OnClick(onNavigation, useAlternatePresentation, titleOverride, null, async (bool c) => { await Task.Yield(); }, false, startingLocation);
 		}
 
-		public async Task OnClick(Func<Page, Task> onNavigation, MapLocation startingLocation, string titleOverride, bool useAlternatePresentation, Func<bool, Task> SetComplete)
+		public async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, MapLocation startingLocation, string titleOverride, bool useAlternatePresentation, Func<bool, Task> SetComplete)
 		{
 			await OnClick(onNavigation, useAlternatePresentation, titleOverride, null, SetComplete, false, startingLocation);
 		}
@@ -76,14 +76,14 @@ namespace WELRODEX.Data.Models
 			get { return MapName; }
 		}
 
-		public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+		public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
 		{
 			// Uses the parent content's presentation flag, or false when there is no parent, and
 			// passes no starting location.
 			await OnClick(onNavigation, parentContent?.ContentUseAlternatePresentation ?? false, titleOverride, callingPage, SetComplete, presentedModally, null);
 		}
 
-		public async Task OnClick(Func<Page, Task> onNavigation, bool useAlternatePresentation, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally, MapLocation startingLocation)
+		public async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, bool useAlternatePresentation, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally, MapLocation startingLocation)
 		{
 			if (await Utilities.PermissionsManager.RequestLocationPermissionAsync())
 			{
@@ -106,7 +106,7 @@ namespace WELRODEX.Data.Models
 
 				// SetComplete(true) is awaited before GetLocations and page construction below.
 				await SetComplete(true);
-				Page page;
+				Xamarin.Forms.Page page;
 
 				if (MapUseSplitView)
 				{

@@ -522,7 +522,7 @@ namespace WELRODEX.Data.Models
         /// Throws when location permission is denied. ToMapPin runs first so the pin and its
         /// position are cached before any map page reads them.
         /// </summary>
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             // Request our location permissions
             if (await PermissionsManager.RequestLocationPermissionAsync())

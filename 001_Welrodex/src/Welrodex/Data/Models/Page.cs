@@ -107,6 +107,16 @@ namespace WELRODEX.Data.Models
 
         public override string DefaultTitleOverride => string.Empty;
 
+        public async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, string titleOverride, bool presentedModally = false, bool doShowActionButton = true)
+        {
+            await base.OnClick(async page =>
+            {
+                if (!doShowActionButton)
+                    page.ToolbarItems.Clear();
+                await onNavigation(page);
+            }, titleOverride, presentedModally);
+        }
+
         public override async System.Threading.Tasks.Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             //This is for when there is raw html but it doesn't need to be opened in a new activity, just need to a new 

@@ -11,8 +11,6 @@
 using WELRODEX.Dynamic;
 using WELRODEX.Forms;
 using WELRODEX.Forms.Pages;
-using WELRODEX.Forms.Renderers;
-using WELRODEX.Resources;
 using WELRODEX.Utilities;
 using Newtonsoft.Json;
 using PCLStorage;
@@ -28,7 +26,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using XLabs.Serialization;
 
 namespace WELRODEX.Data.Models
 {
@@ -468,7 +465,7 @@ namespace WELRODEX.Data.Models
         /// question image into a temp HTML file with a fresh Guid name on every tap and shows it as
         /// a popup over the page.
         /// </summary>
-        public Command ImageTapCommand => new Command(async () =>
+        public Xamarin.Forms.Command ImageTapCommand => new Xamarin.Forms.Command(async () =>
         {
             if (_page == null) return;
             var htmlFileName = "tempcache.content_" + Guid.NewGuid() + ".htm";

@@ -223,7 +223,7 @@ namespace WELRODEX.Data.Models
 			}
 		}
 
-		public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+		public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
 		{
 			// Loads the questions before any page is built, so the pages can read Questions
 			// without a synchronous load; the item is then marked not complete before navigating.
@@ -239,7 +239,7 @@ namespace WELRODEX.Data.Models
 			}
 		}
 
-		private async Task FormsOnClick(Func<Page, Task> onNavigation, string titleOverride)
+		private async Task FormsOnClick(Func<Xamarin.Forms.Page, Task> onNavigation, string titleOverride)
 		{
 			// Nothing is shown when no navigation delegate is given.
 			if (onNavigation != null) 

@@ -9,7 +9,6 @@ using WELRODEX.Utilities;
 using WELRODEX.Forms;
 using WELRODEX.Forms.Pages;
 using System.Threading.Tasks;
-using WELRODEX.Forms.Pages.Multimedia;
 using Rg.Plugins.Popup.Extensions;
 
 namespace WELRODEX.Data.Models
@@ -117,7 +116,7 @@ namespace WELRODEX.Data.Models
             savePromise.TrySetResult(true);
         }
         
-        public async Task<bool> PromtAndTryToResume(Page callingPage, QuestionnaireWelcomePage WelcomePage)
+        public async Task<bool> PromtAndTryToResume(Xamarin.Forms.Page callingPage, QuestionnaireWelcomePage WelcomePage)
         {
             return await PromtAndTryToResume(callingPage, WelcomePage, null);
         }
@@ -125,7 +124,7 @@ namespace WELRODEX.Data.Models
         /// Navigates to the saved attempt if the user chooses to resume the attempt.
         /// </summary>
         /// <param name="callingPage">Page that initiated this call.</param>
-        public async Task<bool> PromtAndTryToResume(Page callingPage, Func<Page, Task> OnWelcomePageNavigation = null)
+        public async Task<bool> PromtAndTryToResume(Xamarin.Forms.Page callingPage, Func<Xamarin.Forms.Page, Task> OnWelcomePageNavigation = null)
         {
             return await PromtAndTryToResume(callingPage, OnWelcomePageNavigation, true);
         }
@@ -134,7 +133,7 @@ namespace WELRODEX.Data.Models
         /// Navigates to the saved attempt if the user chooses to resume the attempt.
         /// </summary>
         /// <param name="callingPage">Page that initiated this call.</param>
-        public async Task<bool> PromtAndTryToResume(Page callingPage, Func<Page, Task> OnWelcomePageNavigation, bool updateInProgress = true)
+        public async Task<bool> PromtAndTryToResume(Xamarin.Forms.Page callingPage, Func<Xamarin.Forms.Page, Task> OnWelcomePageNavigation, bool updateInProgress = true)
         {
             return await PromtAndTryToResume(callingPage, null, OnWelcomePageNavigation, updateInProgress);
         }
@@ -143,7 +142,7 @@ namespace WELRODEX.Data.Models
         /// Navigates to the saved attempt if the user chooses to resume the attempt.
         /// </summary>
         /// <param name="callingPage">Page that initiated this call.</param>
-        private async Task<bool> PromtAndTryToResume(Page callingPage, QuestionnaireWelcomePage WelcomePage, Func<Page, Task> OnWelcomePageNavigation, bool updateInProgress = true)
+        private async Task<bool> PromtAndTryToResume(Xamarin.Forms.Page callingPage, QuestionnaireWelcomePage WelcomePage, Func<Xamarin.Forms.Page, Task> OnWelcomePageNavigation, bool updateInProgress = true)
         {
             callingPage = callingPage ?? App.Instance.MainPage;
 

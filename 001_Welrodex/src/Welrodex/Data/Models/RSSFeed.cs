@@ -27,7 +27,7 @@ namespace WELRODEX.Data.Models
 			}
 		}
 
-		public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+		public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
 		{
 			// The offline check runs before the try block, so its message reaches the caller
 			// unchanged.

@@ -68,7 +68,7 @@ namespace WELRODEX.Data.Models
         /// boolean result is passed to SetComplete. Otherwise the role is simply marked complete,
         /// with no navigation.
         /// </summary>
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             var customFunctionality = XLabs.Ioc.Resolver.Resolve<WELRODEX.Abstractions.ICustomFunctionality>();
             if(customFunctionality != null)

@@ -21,6 +21,11 @@ namespace WELRODEX.Data.Models
         public string TutorialResourceFolderPath { get; set; }
         public string TutorialType { get; set; }
 
+        [Ignore]
+        public WebViews.RazorViews.Models.TutorialsViewModel TutorialsViewModel { get; set; }
+        [Ignore]
+        public bool loadsMainViewOnExit { get; set; }
+
         // What is the type of tutorial this is (videos or slides)
         // Videos must be an mp4 or youtube url
         // Slicdes must be a directory of png files to show as the images for the swipable tutorial
@@ -36,6 +41,8 @@ namespace WELRODEX.Data.Models
                         return Data.Models.TutorialType.Slides;
                     case "Videos":
                         return Data.Models.TutorialType.Videos;
+                    case "PageSwipe":
+                        return Data.Models.TutorialType.PageSwipe;
                     default:
                         return Data.Models.TutorialType.Slides;
                 }

@@ -7,5 +7,6 @@ namespace WELRODEX.Data.Models
     {
         Slides,
         Videos,
+        PageSwipe,
     }
 }

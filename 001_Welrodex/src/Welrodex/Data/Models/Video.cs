@@ -12,7 +12,6 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
-using WELRODEX.Utilities.Forms;
 
 namespace WELRODEX.Data.Models
 {
@@ -88,7 +87,7 @@ namespace WELRODEX.Data.Models
 
         public override string DefaultTitleOverride { get { return VideoTitle; } }
 
-        public override async Task OnClick(Func<Page, Task> onNavigation, Content parentContent, string titleOverride, Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
+        public override async Task OnClick(Func<Xamarin.Forms.Page, Task> onNavigation, Content parentContent, string titleOverride, Xamarin.Forms.Page callingPage, Func<bool, Task> SetComplete, bool presentedModally = false)
         {
             if (!string.IsNullOrEmpty(EMCMSKey))
             {

@@ -17,7 +17,7 @@ namespace WELRODEX.Data.Models
         /// Action that occurs when the owner of this listener is clicked.
         /// </summary>
         public abstract Task OnClick(
-            Func<Page, Task> onNavigation,
+            Func<Xamarin.Forms.Page, Task> onNavigation,
             Content parentContent,
             string titleOverride,
             Xamarin.Forms.Page callingPage,

@@ -27,10 +27,10 @@ namespace WELRODEX.Forms.Behaviors
         /// </summary>
         public string DynamicErrorStyle { get; set; }
 
-        static readonly BindablePropertyKey ErrorTextPropertyKey = BindableProperty.CreateReadOnly("ErrorText", typeof(string), typeof(EntryValidator), string.Empty);
+        static readonly BindablePropertyKey ErrorTextPropertyKey = BindableProperty.CreateReadOnly("ErrorText", typeof(string), typeof(EditorValidator), string.Empty);
         public static readonly BindableProperty ErrorTextProperty = ErrorTextPropertyKey.BindableProperty;
 
-        static readonly BindablePropertyKey IsValidPropertyKey = BindableProperty.CreateReadOnly("IsValid", typeof(bool), typeof(EntryValidator), true);
+        static readonly BindablePropertyKey IsValidPropertyKey = BindableProperty.CreateReadOnly("IsValid", typeof(bool), typeof(EditorValidator), true);
         public static readonly BindableProperty IsValidProperty = IsValidPropertyKey.BindableProperty;
 
         public string ErrorText {

@@ -15,7 +15,6 @@ using WELRODEX.Abstractions;
 using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
 using WELRODEX.Utilities;
-using WELRODEX.ViewModel.Base;
 using WELRODEX.WebViews;
 using Xamarin.Forms;
 using Constants = WELRODEX.WebViews.Constants;

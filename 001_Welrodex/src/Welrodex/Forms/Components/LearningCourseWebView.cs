@@ -6,7 +6,6 @@ using WELRODEX.Abstractions;
 using WELRODEX.Utilities;
 using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
-using WELRODEX.ViewModel.Base;
 using WELRODEX.WebViews;
 using Newtonsoft.Json;
 using Xamarin.Forms;

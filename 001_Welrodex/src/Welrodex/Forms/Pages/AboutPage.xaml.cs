@@ -12,7 +12,6 @@ using WELRODEX.Settings;
 using WELRODEX.Constants;
 using WELRODEX.Utilities;
 using System.Threading;
-using WELRODEX.Exceptions;
 using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages

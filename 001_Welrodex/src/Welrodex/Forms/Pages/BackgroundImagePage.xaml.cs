@@ -21,6 +21,7 @@ using XLabs.Ioc;
 using XLabs.Platform.Device;
 using Point = Xamarin.Forms.Point;
 using Size = Xamarin.Forms.Size;
+using Command = Xamarin.Forms.Command;
 
 namespace WELRODEX.Forms.Pages
 {
@@ -249,6 +250,20 @@ namespace WELRODEX.Forms.Pages
             await Navigation.PopAsync();
         }
 
+        /// <summary>
+        /// Leaves this page as the only page of its navigation stack; does nothing when the page is
+        /// not on that stack.
+        /// </summary>
+        protected void RemoveAllOtherPagesFromNavigationStack()
+        {
+            var stack = new System.Collections.Generic.List<Xamarin.Forms.Page>(Navigation.NavigationStack);
+            if (!stack.Contains(this)) { return; }
+            foreach (var page in stack)
+            {
+                if (page != this) { Navigation.RemovePage(page); }
+            }
+        }
+
         #endregion
 
         #region BindingProperties
@@ -311,6 +326,15 @@ namespace WELRODEX.Forms.Pages
         {
             get { return (Command) GetValue(DebugLayoutTapCommandProperty); }
             set { SetValue(DebugLayoutTapCommandProperty, value); }
+        }
+
+        public static readonly BindableProperty IsDebugLayoutVisibleProperty =
+            BindableProperty.Create("IsDebugLayoutVisible", typeof(bool), typeof(BackgroundImagePage), false);
+
+        public bool IsDebugLayoutVisible
+        {
+            get { return (bool) GetValue(IsDebugLayoutVisibleProperty); }
+            set { SetValue(IsDebugLayoutVisibleProperty, value); }
         }
 
         #endregion

@@ -5,8 +5,6 @@ using Xamarin.Forms.Xaml;
 
 using WELRODEX.Data.Models;
 using WELRODEX.Forms.Components;
-using WELRODEX.Data.Helpers;
-using WELRODEX.Forms.Helpers;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -19,7 +19,6 @@ using WELRODEX.Data;
 using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
 
-using WELRODEX.Logging;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebServices;
@@ -34,7 +33,6 @@ using System.IO;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePathAttribute("Pages/Configurations/ConfigurationDownloadSelectionPage.xaml")]
     public partial class ConfigurationDownloadSelectionPage : BackgroundImagePage
     {
         /// <summary>
@@ -125,6 +123,7 @@ namespace WELRODEX.Forms.Pages
 
         public ConfigurationDownloadSelectionPage() : this(null, false) { }
         public ConfigurationDownloadSelectionPage(List<AppConfiguration> configurations, bool enableBackButton) : this(configurations, null, enableBackButton) { }
+        public ConfigurationDownloadSelectionPage(List<AppConfiguration> configurations, bool isGrouping, Grouping grouping = null) : this(configurations, null, false, grouping) { }
 
         /// <summary>
         /// The back button is enabled exactly when a caller page is given.

@@ -18,6 +18,7 @@ using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.Data.Models;
 using WELRODEX.Data.Lib;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages {
     [Obsolete("This page is based on the notion that there is no default configuration for WELRODEX app to load into. This is no longer in scope to the app.")]

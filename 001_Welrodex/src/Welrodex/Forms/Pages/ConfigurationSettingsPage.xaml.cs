@@ -65,7 +65,7 @@ namespace WELRODEX.Forms.Pages
 						await Navigation.PushAsync (new ConfigurationDownloadSelectionPage (bootableConfigurations, null));
 					}
 					else {
-						await Navigation.PushAsync (new ConfigurationSelectionPage (bootableConfigurations, showBackButton: false));
+						await Navigation.PushAsync (new ConfigurationSelectionPage (bootableConfigurations, enableBackButton: false));
 					}
 				}, order: ToolbarItemOrder.Default, priority: 1));
 			}

@@ -232,7 +232,7 @@ namespace WELRODEX.Forms.Pages
                                 }
 
 
-                                await installingConfiguration.DownloadAndInstall(installationPackage, onConfigurationInstallUpdate);
+                                await installingConfiguration.DownloadAndInstall(installationPackage, onConfigurationInstallUpdate, null);
 
                             }
                             else

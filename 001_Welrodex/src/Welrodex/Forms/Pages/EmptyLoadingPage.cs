@@ -2,8 +2,6 @@
  * Blank page whose loading indicator is on from construction until DismissLoading is called or the
  * page disappears; both turn it off with force set.
  */
-using WELRODEX.Base;
-using WELRODEX.Forms.Style;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using System;

@@ -6,7 +6,6 @@ using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using WELRODEX.Abstractions;
-using WELRODEX.Models;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using static WELRODEX.Utilities.WelrodexShared;
@@ -34,7 +33,7 @@ namespace WELRODEX.Forms.Pages
 
             ResultsImageSource = new FileImageSource()
             {
-                File =  RelativePathToFullPath(success ? DynamicStyles.FeedbackSuccessImage : DynamicStyles.FeedbackErrorImage, false)
+                File =  WelrodexShared.RelativePathToFullPath(success ? DynamicStyles.FeedbackSuccessImage : DynamicStyles.FeedbackErrorImage, false)
             };
 
             TryAgainButton.IsVisible = !success;

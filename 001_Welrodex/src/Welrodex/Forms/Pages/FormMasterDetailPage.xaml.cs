@@ -17,6 +17,7 @@ using WELRODEX.Dynamic;
 
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -18,6 +18,7 @@ using WELRODEX.Utilities;
 using WELRODEX.Dynamic;
 using WELRODEX.Settings;
 using WELRODEX.Forms.Components;
+using Command = Xamarin.Forms.Command;
 
 namespace WELRODEX.Forms.Pages
 {

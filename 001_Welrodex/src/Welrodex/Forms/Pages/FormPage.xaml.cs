@@ -1,18 +1,17 @@
 using System;
 using System.Threading.Tasks;
 using WELRODEX.Abstractions;
-using WELRODEX.Data.Managers;
 using WELRODEX.Data.Models;
-using WELRODEX.Data.Models.SupportModels;
 using WELRODEX.Dynamic;
 using WELRODEX.Forms.Components;
-using WELRODEX.Logging;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews.Constants;
+using WELRODEX.Constants;
 using PCLStorage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Command = Xamarin.Forms.Command;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -23,13 +23,9 @@ using WELRODEX.Forms.Components;
 using WELRODEX.Installation;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews;
-using WELRODEX.WebViews.JavaScript;
-using Rg.Plugins.Popup.Exceptions;
 using XLabs.Ioc;
 using WELRODEX.Settings;
-using WELRODEX.ClientHandler;
 using WELRODEX.Abstractions;
-using WELRODEX.Configuration;
 using WELRODEX.WebViews.Constants;
 
 namespace WELRODEX.Forms.Pages {

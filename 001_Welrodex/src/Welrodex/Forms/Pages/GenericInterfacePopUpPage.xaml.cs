@@ -1,4 +1,3 @@
-using WELRODEX.Data.Helpers;
 using WELRODEX.Forms.Components;
 using Rg.Plugins.Popup.Pages;
 using System;

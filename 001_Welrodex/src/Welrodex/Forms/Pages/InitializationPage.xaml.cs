@@ -18,9 +18,7 @@ namespace WELRODEX.Forms.Pages
     using WELRODEX.Abstractions;
     using WELRODEX.Data.Lib;
     using WELRODEX.Data.Models;
-    using WELRODEX.Data.Relational;
     using WELRODEX.Dynamic;
-    using WELRODEX.Enums;
     using WELRODEX.Installation;
     using WELRODEX.Settings;
     using WELRODEX.Utilities;
@@ -32,6 +30,8 @@ namespace WELRODEX.Forms.Pages
 	using Xamarin.Forms.Xaml;
 
     using Resolver = XLabs.Ioc.Resolver;
+    using Command = Xamarin.Forms.Command;
+    using Page = Xamarin.Forms.Page;
 
     /// <summary>
     /// The initialization page.

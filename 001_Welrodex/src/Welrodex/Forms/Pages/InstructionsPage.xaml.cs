@@ -7,12 +7,7 @@ using System;
 
 using Xamarin.Forms;
 
-using WELRODEX.Timing;
 using WELRODEX.Settings;
-using WELRODEX.Json;
-using WELRODEX.Auxiliary;
-using WELRODEX.Configuration;
-using WELRODEX.Content;
 
 namespace WELRODEX.Forms.Pages
 {

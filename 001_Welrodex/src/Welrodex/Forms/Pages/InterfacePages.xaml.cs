@@ -5,34 +5,25 @@ using XLabs.Platform.Services;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
 using Rg.Plugins.Popup.Services;
-using XLabs.Platform.Settings;
-using WELRODEX.Models;
 using WELRODEX.Data;
 using WELRODEX.Settings;
-using WELRODEX.Components;
 using WELRODEX.Utilities;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
 using WELRODEX.Dynamic;
 using Xamarin.Forms.Maps;
-using ProgressRingControl.Forms.Plugin;
 using XLabs.Platform.Mvvm;
-using Rg.Plugins.Popup.Animations;
-using FFImageLoading.Forms;
 using WELRODEX.WebViews;
-using WELRODEX.CustomRenderers;
 using WELRODEX.WebViews.RazorViews;
 using WELRODEX.Data.Lib;
 using WELRODEX.WebViews.RazorViews.Models;
-using WELRODEX.WebViews.Helpers;
 using Newtonsoft.Json.Converters;
-using WELRODEX.Data.Models.SubModels;
-using WELRODEX.Data.Helpers;
 using WELRODEX;
 using HtmlAgilityPack;
 using WELRODEX.Data.Models;
 using Newtonsoft.Json;
 using WELRODEX.Forms.Components;
+using Command = Xamarin.Forms.Command;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/LearningCourseCompletionPage.xaml")]
     public partial class LearningCourseCompletionPage : LearningCourseCompletionBasePage
     {
         public LearningCourseCompletionPage()

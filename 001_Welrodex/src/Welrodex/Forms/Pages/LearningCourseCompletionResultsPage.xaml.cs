@@ -17,7 +17,6 @@ using Newtonsoft.Json.Linq;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/LearningCourseCompletionResultsPage.xaml")]
     public partial class LearningCourseCompletionResultsPage : LearningCourseCompletionBasePage
     {
         public static readonly BindableProperty ResultImageSourceProperty = BindableProperty.Create("ResultImageSource", typeof(FileImageSource), typeof(LearningCourseCompletionResultsPage), null);

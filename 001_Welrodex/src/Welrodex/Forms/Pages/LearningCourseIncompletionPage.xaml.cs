@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/LearningCourseIncompletionPage.xaml")]
     public partial class LearningCourseIncompletionPage : BackgroundImagePage
     {
         public LearningCourseIncompletionPage()

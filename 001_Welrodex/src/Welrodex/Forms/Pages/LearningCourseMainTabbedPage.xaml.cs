@@ -22,15 +22,13 @@ using WELRODEX.Data;
 using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
 using WELRODEX.Dynamic;
-using WELRODEX.Globals;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews;
-using WELRODEX.Forms.ContentViews;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/LearningCourseMainTabbedPage.xaml")]
     public partial class LearningCourseMainTabbedPage : WelrodexTabbedPage
     {
         /// <summary>

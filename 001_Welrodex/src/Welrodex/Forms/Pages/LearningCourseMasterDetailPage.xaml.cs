@@ -23,14 +23,13 @@ using WELRODEX.Data;
 using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
 using WELRODEX.Dynamic;
-using WELRODEX.Globals;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/LearningCourseMasterDetailPage.xaml")]
     public partial class LearningCourseMasterDetailPage : WelrodexMasterDetailPage
     {
         /// <summary>

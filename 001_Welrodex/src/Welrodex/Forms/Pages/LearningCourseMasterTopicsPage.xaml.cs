@@ -12,9 +12,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using WELRODEX.Abstractions;
-using WELRODEX.Data.Services;
 using WELRODEX.Data.Models;
-using WELRODEX.Data.Services.DataManagement;
 using WELRODEX.Dynamic;
 using WELRODEX.Forms.Components;
 using WELRODEX.Settings;
@@ -24,7 +22,7 @@ using Plugin.Media.Abstractions;
 using XLabs.Ioc;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using WELRODEX.Utilities.Ui;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -13,12 +13,10 @@ using System.Threading.Tasks;
 using WELRODEX.Data.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using WELRODEX.Forms.Controls;
 using WELRODEX.Utilities;
-using WELRODEX.Data.Models.HelperTypes;
-using WELRODEX.GeneralInterface.Controls;
 using WELRODEX.Dynamic;
 using WELRODEX.Settings;
+using Command = Xamarin.Forms.Command;
 
 namespace WELRODEX.Forms.Pages
 {

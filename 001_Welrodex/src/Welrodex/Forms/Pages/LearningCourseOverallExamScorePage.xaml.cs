@@ -17,7 +17,6 @@ using WELRODEX.Settings;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LearningCourse/OverallExamScore/LearningCourseOverallExamScorePage.xaml")]
     public partial class LearningCourseOverallExamScorePage : LearningCourseNavigationInterfacePage
     {
         public static readonly BindableProperty ScoresProperty =

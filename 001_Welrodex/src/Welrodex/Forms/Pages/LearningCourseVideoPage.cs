@@ -6,6 +6,7 @@
  */
 using WELRODEX.WebViews;
 using WELRODEX.WebViews.Constants;
+using WELRODEX.Constants;
 using Xamarin.Forms;
 using SDictionary = System.Collections.Generic.Dictionary<string, string>;
 using System.Collections.Generic;
@@ -14,10 +15,6 @@ using System.Threading.Tasks;
 using WELRODEX.Utilities;
 using System;
 using WELRODEX.Data.Models;
-using WELRODEX.Forms.GenericViews;
-using WELRODEX.Controllers;
-using WELRODEX.Utilities.TinCan;
-using WELRODEX.Utilities.TinCan.XApi.ActivityStates;
 
 namespace WELRODEX.Forms.Pages
 {

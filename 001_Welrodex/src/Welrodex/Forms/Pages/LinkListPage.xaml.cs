@@ -5,13 +5,12 @@ using System.Reflection;
 using System.Threading.Tasks;
 using WELRODEX.Abstractions;
 using WELRODEX.Data.Models;
-using WELRODEX.Data.Models.SupportModels;
 using WELRODEX.Dynamic;
 using WELRODEX.Forms.Components;
-using WELRODEX.Logging;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages

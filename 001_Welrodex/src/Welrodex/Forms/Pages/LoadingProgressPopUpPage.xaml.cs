@@ -18,7 +18,6 @@ using Rg.Plugins.Popup.Pages;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/LoadingPages/LoadingProgressPopUpPage.xaml")]
     public partial class LoadingProgressPopUpPage : PopupPage
     {
         /// <summary>

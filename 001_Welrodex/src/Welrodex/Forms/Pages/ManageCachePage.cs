@@ -15,7 +15,6 @@ using PCLStorage;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using WELRODEX.Abstractions;
-using WELRODEX.Forms.Style;
 using XLabs.Ioc;
 using WELRODEX.Dynamic;
 using System;

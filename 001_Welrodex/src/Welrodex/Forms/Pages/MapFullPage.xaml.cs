@@ -15,6 +15,7 @@ using WELRODEX.Dynamic;
 using WELRODEX.Forms.Components;
 using WELRODEX.Utilities;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
 using Xamarin.Forms.Maps;
 
 namespace WELRODEX.Forms.Pages

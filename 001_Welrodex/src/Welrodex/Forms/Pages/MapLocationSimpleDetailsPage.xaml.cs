@@ -13,12 +13,8 @@ using XLabs.Ioc;
 
 using GeoTimeZone;
 
-using WELRODEX.Globals;
 using WELRODEX.Data.Models;
-using WELRODEX.Data.JSON;
 using WELRODEX.Settings;
-using WELRODEX.Bluetooth;
-using WELRODEX.Forms.ContentViews;
 using WELRODEX.Utilities;
 
 using XLabs;

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
+using Page = Xamarin.Forms.Page;
 using WELRODEX.Data.Models;
 using WELRODEX.Utilities;
 using Xamarin.Forms.Maps;

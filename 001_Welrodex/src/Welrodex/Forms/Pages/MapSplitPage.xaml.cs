@@ -1,13 +1,7 @@
 using WELRODEX.Abstractions;
-using WELRODEX.Business;
-using WELRODEX.Data.Database;
 using WELRODEX.Data.Models;
 using WELRODEX.Dynamic;
-using WELRODEX.Forms.Application.Pages;
 using WELRODEX.Forms.Components;
-using WELRODEX.Forms.Components.MapPinDisplays;
-using WELRODEX.Forms.Pages.Map.Location;
-using WELRODEX.Forms.Pages.Media;
 using WELRODEX.Utilities;
 using Plugin.Media.Abstractions;
 using System;
@@ -15,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 

@@ -17,9 +17,7 @@ using Xamarin.Forms.Xaml;
 
 using WELRODEX.Data.Models;
 using WELRODEX.Forms.Components;
-using WELRODEX.Forms.GenericViews;
 using WELRODEX.Utilities;
-using WELRODEX.IO;
 using Newtonsoft.Json;
 using XLabs.Ioc;
 

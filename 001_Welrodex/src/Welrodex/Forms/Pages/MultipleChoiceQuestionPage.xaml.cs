@@ -18,14 +18,10 @@ using Xamarin.Forms.Xaml;
 
 using WELRODEX.Data.Models;
 using WELRODEX.Forms.Components;
-using WELRODEX.Forms.GenericViews;
 using WELRODEX.Utilities;
-using WELRODEX.Forms.Extensions;
 
 using XLabs.Ioc;
 using Newtonsoft.Json;
-using WELRODEX.Controllers;
-using WELRODEX.IO;
 
 namespace WELRODEX.Forms.Pages
 {

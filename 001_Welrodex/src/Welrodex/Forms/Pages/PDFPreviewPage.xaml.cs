@@ -20,8 +20,8 @@ namespace WELRODEX.Forms.Pages
         public string PageTitle { get; set; }
         public bool PresentedModally { get; set; }
 
-        public PDFPreviewPage(string pdfFilePath, string title, bool addCloseButton = false)
-            : this(pdfFilePath, pdfFilePath, title, addCloseButton)
+        public PDFPreviewPage(string pdfFilePath, string title, bool showButtons = false)
+            : this(pdfFilePath, pdfFilePath, title, showButtons)
         {
         }
 

@@ -21,6 +21,8 @@ using WELRODEX.Forms.Components;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -14,13 +14,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using WELRODEX.Utilities;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
 using Xamarin.Forms.Xaml;
 
 using WELRODEX.Dynamic;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/Questionnaire/QuestionnaireAttemptReviewPage.xaml")]
     public partial class QuestionnaireAttemptReviewPage : BackgroundImagePage
     {
         /// <summary>

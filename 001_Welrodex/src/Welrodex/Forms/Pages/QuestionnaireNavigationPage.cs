@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 
 using WELRODEX.Data.Models;
-using WELRODEX.Forms.Helpers;
+using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.Forms.Pages
 {
@@ -13,6 +13,12 @@ namespace WELRODEX.Forms.Pages
         public static QuestionnaireNavigationPage Instance { get; private set; }
 
         private QuestionnaireAttempt _attempt;
+
+        public QuestionnaireNavigationPage(QuestionnaireAttempt attempt, bool useLastViewedQuestion = false, bool presentsShareImagesWhenFinished = true)
+            : base(((useLastViewedQuestion ? attempt.LastViewedQuestion : null) ?? attempt.FirstQuestion).Page)
+        {
+            _attempt = attempt;
+        }
 
         protected override void OnAppearing()
         {

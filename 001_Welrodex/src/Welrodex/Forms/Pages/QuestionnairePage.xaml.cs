@@ -3,7 +3,6 @@
  * of its own.
  */
 using WELRODEX.Forms.Components;
-using WELRODEX.Resources;
 using HtmlAgilityPack;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath ("Pages/Questionnaire/QuestionnaireWelcomePage.xaml")]
     public partial class QuestionnaireWelcomePage : LearningCourseNavigationInterfacePage
     {
         readonly Questionnaire _questionnaire;

@@ -6,7 +6,6 @@
  * page appears. The _initialized flag stops a feed that parsed successfully from being downloaded
  * again on later appearances.
  */
-using WELRODEX.Base;
 using WELRODEX.Data.Models;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;

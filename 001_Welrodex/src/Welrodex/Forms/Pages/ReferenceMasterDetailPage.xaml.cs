@@ -10,10 +10,12 @@
  */
 using WELRODEX.Abstractions;
 using WELRODEX.WebViews;
+using WELRODEX.Dynamic;
 using System;
 using System.Reflection;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Page = Xamarin.Forms.Page;
 using Xamarin.Forms.Xaml;
 using WELRODEX.Data.Lib;
 using WELRODEX.Settings;

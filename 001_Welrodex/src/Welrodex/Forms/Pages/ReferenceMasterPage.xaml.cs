@@ -14,12 +14,12 @@ using WELRODEX.Installation;
 using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews;
-using WELRODEX.WebViews.Export;
 using WELRODEX.WebViews.RazorViews;
 using WELRODEX.WebViews.RazorViews.Models;
-using WELRODEX.WebViews.RazorViews.Snippets;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
+using Page = Xamarin.Forms.Page;
 using XLabs.Ioc;
 
 namespace WELRODEX.Forms.Pages

@@ -8,15 +8,12 @@
  */
 using WELRODEX.Abstractions;
 using WELRODEX.Dynamic;
-using WELRODEX.Forms.Style;
-using WELRODEX.Models.Dynamic;
 using WELRODEX.Utilities;
 using WELRODEX.WebServices;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XLabs.Ioc;
-using XLabs.Platform.Services.Media;
 
 namespace WELRODEX.Forms.Pages
 {

@@ -9,7 +9,6 @@ using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
 namespace WELRODEX.Forms.Pages
 {
-    [XamlFilePath("Pages/SoftInputInterfacePage.xaml")]
     public partial class SoftInputInterfacePage : GenericInterfacePage
     {
         /// <summary>

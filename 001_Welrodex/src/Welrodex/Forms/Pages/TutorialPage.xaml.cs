@@ -1,5 +1,3 @@
-using WELRODEX.Components;
-using WELRODEX.Data.Helpers;
 using WELRODEX.Data.Models;
 using WELRODEX.Forms.Components;
 using WELRODEX.Utilities;
@@ -8,7 +6,6 @@ using WELRODEX.WebViews.RazorViews;
 using WELRODEX.WebViews.RazorViews.Models;
 using Xamarin.Forms;
 using XLabs.Platform.Services;
-using WELRODEX.CustomRenderers;
 using System;
 using System.Threading.Tasks;
 using Plugin.Settings;
@@ -19,25 +16,16 @@ using XLabs.Ioc;
 using XLabs.Platform.Device;
 using XLabs.Platform.Mvvm;
 using Application = Xamarin.Forms.Application;
-using XLabs.Platform.Settings;
 using Xamarin.Forms;
-using WELRODEX.Components;
 using XLabs.Platform.Services;
 using XLabs.Platform.Device;
-using ProgressRingControl.Forms.Plugin;
 using Xamarin.Forms.Maps;
 using WELRODEX.Utilities;
-using WELRODEX.Models;
 using WELRODEX.Data;
 using WELRODEX.Settings;
 using Rg.Plugins.Popup;
-using Rg.Plugins.Popup.Events;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using Rg.Plugins.Popup.Animations;
-using WELRODEX.CustomRenderers;
-using WELRODEX.Data.Helpers;
-using FFImageLoading.Forms;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
 using XLabs.Platform.Services;
@@ -71,9 +59,9 @@ namespace WELRODEX.Forms.Pages
 			}
 		}
 
-		public TutorialPage(bool presentedModally = false) : this()
+		public TutorialPage(bool popOnOK = false) : this()
 		{
-			this.presentedModally = presentedModally;
+			this.presentedModally = popOnOK;
 		}
 
 		public TutorialPage(WELRODEX.Data.Models.Tutorial tutorial) : this(true)

@@ -22,7 +22,6 @@ using Xamarin.Forms.Xaml;
 
 namespace WELRODEX.Forms.Pages
 {
-  [XamlFilePath("Pages/TutorialPageCarousel.xaml")]
   public partial class TutorialPageCarousel : Xamarin.Forms.CarouselPage
   {
     public bool presentedModally { get; set; } = false;
@@ -146,7 +145,7 @@ namespace WELRODEX.Forms.Pages
       // On platforms other than iOS, the main NavigationPage's bar is hidden as well.
       if (Device.OS != TargetPlatform.iOS)
       {
-        (Application.Current.MainPage as NavigationPage).SetHideNavigationBarPropertiess(true);
+        NavigationPage.SetHasNavigationBar(this, false);
       }
     }
 

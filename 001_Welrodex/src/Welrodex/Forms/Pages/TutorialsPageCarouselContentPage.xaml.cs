@@ -12,7 +12,6 @@ using PCLStorage;
 
 namespace WELRODEX.Forms.Pages
 {
-  [XamlFilePath("Pages/TutorialsPageCarouselContentPage.xaml")]
   public partial class TutorialsPageCarouselContentPage : ContentPage
   {
     public event EventHandler onCloseButton;

@@ -3,7 +3,6 @@
  * page; it adds nothing else.
  */
 using WELRODEX.Data.Models;
-using WELRODEX.Data.Models.StaticData;
 using WELRODEX.Forms.Components;
 using WELRODEX.Settings;
 using Xamarin.Forms;

@@ -2,7 +2,7 @@ using System;
 using WELRODEX.Utilities;
 using WELRODEX.Settings;
 
-namespace WELRODEX.WebViews.Constants
+namespace WELRODEX.Constants
 {
 	public static class JsFunctions
 	{

@@ -63,7 +63,6 @@ using WELRODEX.WebViews.RazorViews.Models;
 #line default
 #line hidden
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorTemplatePreprocessor", "2.6.0.0")]
     public partial class ContentView : ContentViewBase
     {
 #line hidden

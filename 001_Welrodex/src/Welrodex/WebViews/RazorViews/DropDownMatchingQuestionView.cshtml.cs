@@ -1,7 +1,6 @@
 using System;
 using WELRODEX.Data.Models;
 using WELRODEX.Settings;
-using WELRODEX.Units;
 using System.Collections.Generic;
 using WELRODEX.Utilities;
 using System.IO;

@@ -2,7 +2,6 @@ namespace WELRODEX.WebViews.RazorViews
 {
     using Settings;
     using Forms;
-    using Interface;
     using Installation;
     using Utilities;
     using Data.Lib;

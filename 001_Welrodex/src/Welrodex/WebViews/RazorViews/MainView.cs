@@ -10,12 +10,8 @@ using WELRODEX.Data.Lib;
 using WELRODEX.Data.Models;
 using WELRODEX.Settings;
 using System.IO;
-using WELRODEX.Data.Models.Directus;
-using WELRODEX.Data.Lib.Loaders;
 using Newtonsoft.Json;
 using PCLStorage;
-using WELRODEX.Data.Lib.Directus;
-using WELRODEX.Data.Lib.Settings;
 
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorTemplatePreprocessor", "2.6.0.0")]

@@ -10,7 +10,6 @@ namespace WELRODEX.WebViews.RazorViews
     
     #line default
     #line hidden
-    using WELRODEX.Domain;
     using PCLStorage;
     
     #line 8 "..\..\WebViews\RazorViews\ManageCacheView.cshtml"
@@ -20,7 +19,6 @@ namespace WELRODEX.WebViews.RazorViews
     using WELRODEX.Settings;
     using WELRODEX.Utilities;
     using WELRODEX.Forms;
-    using WELRODEX.ResourceFiles.ImageModification;
 
     #line default
     #line hidden
@@ -38,7 +36,6 @@ namespace WELRODEX.WebViews.RazorViews
     #line hidden
     
     #line 9 "..\..\WebViews\RazorViews\ManageCacheView.cshtml"
-    using WELRODEX.WebViews.Resources;
 
     #line default
     #line hidden

@@ -3,12 +3,9 @@ namespace WELRODEX.WebViews.RazorViews
     using System;
     using System.IO;
 
-    using WELRODEX.Domain;
     using WELRODEX.Utilities;
     using WELRODEX.Settings;
     using WELRODEX.Forms;
-    using WELRODEX.WebViews.Resources;
-    using WELRODEX.ResourceFiles.ImageModification;
 
 using PCLStorage;
 using Xamarin.Forms;

@@ -7,12 +7,6 @@ using WELRODEX.Forms;
     using Xamarin.Forms.Xaml;
     using WELRODEX.Settings;
     using System.IO;
-    using WELRODEX.Courses;
-    using WELRODEX.Courses.CoursePages.PrepData;
-    using WELRODEX.Courses.Elements;
-    using WELRODEX.Courses.CoursePages.RegSections;
-    using WELRODEX.Courses.CoursePages.LCSections;
-    using WELRODEX.Courses.CoursePages;
     
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorTemplatePreprocessor", "2.6.0.0")]

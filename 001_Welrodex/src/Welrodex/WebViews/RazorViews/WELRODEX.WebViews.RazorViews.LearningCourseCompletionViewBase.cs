@@ -6,12 +6,6 @@ namespace WELRODEX.WebViews.RazorViews
     using WELRODEX.Settings;
     using System.IO;
     using System.Net;
-    using WELRODEX.Courses;
-    using WELRODEX.Courses.CoursePages.PrepData;
-    using WELRODEX.Courses.Elements;
-    using WELRODEX.Courses.CoursePages.RegSections;
-    using WELRODEX.Courses.CoursePages.LCSections;
-    using WELRODEX.Courses.CoursePages;
     
 
     /// <summary>
