@@ -62,6 +62,7 @@ namespace WELRODEX.Forms.Pages {
 
 		public GenericInterfacePage () : base() {
 			InitializeComponent ();
+			ClearValue (Xamarin.Forms.Internals.NameScope.NameScopeProperty); // Xamarin.Forms 5 shares one name scope across XAML levels: a derived page's XAML names its own MainWebView
 			// assign the binding context for the page to itself to allow for binding of the element
 			this.BindingContext = this;
 
