@@ -368,7 +368,7 @@ namespace WELRODEX.Droid {
                 var cx = XLabs.Ioc.Resolver.Resolve<INativeOperations>();
 
                 MainActivity.Instance.RunOnUiThread(async () => {
-                    var hasPermission = await PermissionsManager.RequestCalendarPermissionAsync();
+                    var hasPermission = await Utilities.PermissionsManager.RequestCalendarPermissionAsync();
                     if (hasPermission) {
                         MainActivity.Instance.CheckAndInitiateCalendar();
                         onSuccess();

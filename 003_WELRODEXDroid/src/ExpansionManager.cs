@@ -22,7 +22,6 @@ using System.Linq;
 using static ExpansionDownloader.Service.Helpers;
 using WELRODEX.Data.Models;
 using LicenseVerificationLibrary.Policy;
-using WELRODEX.Expansion;
 using ExpansionDownloader;
 using ExpansionDownloader.Database;
 using ExpansionDownloader.Service;

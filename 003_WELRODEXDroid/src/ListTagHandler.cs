@@ -1,5 +1,4 @@
 using Android.Text;
-using Android.Text.Style;
 using Java.Lang;
 using Org.Xml.Sax;
 

@@ -11,7 +11,6 @@ using WELRODEX.WebViews;
 using FFImageLoading.Forms.Platform;
 using Octane.Xamarin.Forms.VideoPlayer.Android;
 using Plugin.CurrentActivity;
-using ProgressRing.Forms.Plugin.Android;
 using System;
 using System.IO;
 using Xamarin.Forms;

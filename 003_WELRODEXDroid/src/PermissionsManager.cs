@@ -35,7 +35,7 @@ namespace WELRODEX.Droid
                     {
                         global::Android.Manifest.Permission.Camera
                     };
-                case Utilities.PermissionsManager.PermissionType.MediaLibrary:
+                case Utilities.PermissionsManager.PermissionType.Photos:
                     return new[]
                     {
                         global::Android.Manifest.Permission.MediaContentControl

@@ -8,7 +8,7 @@ namespace WELRODEX.Droid {
 		PackageInfo _appInfo;
 
 		public VersionAndBuild_Android() {
-			var ctx = Application.Context;
+			var ctx = Android.App.Application.Context;
 			_appInfo = ctx.PackageManager.GetPackageInfo(ctx.PackageName, 0);
 		}
 

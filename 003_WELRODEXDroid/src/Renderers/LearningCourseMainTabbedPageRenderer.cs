@@ -14,12 +14,10 @@ using Xamarin.Forms;
 using WELRODEX.Dynamic;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
-using Android.Animation;
 using AImageView = Android.Widget.ImageView;
 using Android.Views;
 using Android.Graphics;
 using Java.IO;
-using DrawableCompat = Android.Support.V4.Graphics.Drawable.DrawableCompat;
 using View = Android.Views.View;
 
 namespace WELRODEX.Droid.Renderers

@@ -7,11 +7,9 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 
 using WELRODEX.Dynamic;
 using WELRODEX.Forms.Pages;
-using O = Android.Opengl;
 
 using AToolbar = Android.Support.V7.Widget.Toolbar;
 using ATextView = Android.Support.V7.Widget.AppCompatTextView;
-using DrawableCompat = Android.Support.V4.Graphics.Drawable.DrawableCompat;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Widget;

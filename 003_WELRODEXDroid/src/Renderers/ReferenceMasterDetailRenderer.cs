@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Animation;
 
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;

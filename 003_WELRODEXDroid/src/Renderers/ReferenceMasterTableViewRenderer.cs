@@ -1,6 +1,5 @@
 using System;
 using Android.Content;
-using Android.Printing;
 using Android.Views;
 using Android.Widget;
 using WELRODEX.Dynamic;

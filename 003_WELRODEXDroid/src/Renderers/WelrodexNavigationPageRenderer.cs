@@ -29,7 +29,7 @@ namespace WELRODEX.Droid.Renderers
             if (!DynamicStyles.HasInitialized || DynamicStyles.NavBarBackgroundColor.A > 0)
                 return;
             
-            var activity = context as Activity;
+            var activity = context as Android.App.Activity;
             activity.Window.AddFlags(WindowManagerFlags.TranslucentNavigation);
         }
 

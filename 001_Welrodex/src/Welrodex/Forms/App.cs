@@ -140,6 +140,16 @@ namespace WELRODEX.Forms
             page.Last = null;
         }
 
+        // A loading page swapped out before it was ever shown (a first start replaces it at once) takes its popup along.
+        protected override void OnPropertyChanging(string propertyName = null)
+        {
+            base.OnPropertyChanging(propertyName);
+            if (propertyName == nameof(MainPage) && MainPage is EmptyLoadingPage loadingPage)
+            {
+                _ = loadingPage.DismissLoading();
+            }
+        }
+
         protected override void OnSleep()
         {
             OnBackgroundEnter?.Invoke(this, EventArgs.Empty);

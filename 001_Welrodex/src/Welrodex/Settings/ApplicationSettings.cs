@@ -254,7 +254,7 @@ namespace WELRODEX.Settings
             => ApplicationSettingLib.GetStringValueForSettingByNameWithDefault("PIIDisclosureWarningMessage", "The Dept. of the Navy defines PII as:\nPersonal information about an individual that identifies, links, relates, or is unique to, or describes him or her, such as a social security number; age; marital status; race; salary; home phone numbers; other demographic, biometric, personnel, medical, and financial information, or similar information.");
         public static string RESTAppId => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("RESTAppId", DependencyService.Get<INativeOperations>().AppPackageId);
         public static string InitializationContactSupportEmail => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("InitializationContactSupportEmail", "support@helpdesk.example");
-        public static string RESTUrl => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("RESTUrl", "http://api-server.example");
+        public static string RESTUrl => ApplicationSettingLib.GetStringValueForDefaultSettingByNameWithDefault("RESTUrl", Environment.GetEnvironmentVariable("WELRODEX_REST_URL") ?? "http://api-server.example");
 
         public static bool EnablePrivacyPolicy
             => ApplicationSettingLib.GetBooleanValueForSettingByName("EnablePrivacyPolicy");
@@ -361,6 +361,7 @@ namespace WELRODEX.Settings
             public static string ApplicationFieldValue => ApplicationSettingLib.GetStringValueForSettingByName("ApplicationFieldValue");
             public static string DeviceTypeFieldID => ApplicationSettingLib.GetStringValueForSettingByNameWithDefault("DeviceTypeFieldID", "24139303");
             public static string ApplicationVersionFieldID => ApplicationSettingLib.GetStringValueForSettingByNameWithDefault("ApplicationVersionFieldID", "25191406");
+            public static string ZendeskUrl => ApplicationSettingLib.GetStringValueForSettingByNameWithDefault("ZendeskUrl", "https://helpdesk.example");
         }
     }
 }

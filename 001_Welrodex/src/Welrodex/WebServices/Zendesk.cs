@@ -46,7 +46,7 @@ namespace WELRODEX.WebServices
             var applicationVersionId = "25505966";
             string ticket = "{\"ticket\":{\"tags\":" + tags + ",\"ticket_form_id\":55554,\"brand_id\":81100,\"subject\":\"" + EscapeJson(subject) + "\",\"comment\":{\"body\":\"" + EscapeJson(message) + "\"},\"custom_fields\":[{ \"id\":" + custom_field_id + ", \"value\":\"" + custom_field_value + "\"}, { \"id\":" + category_id + ", \"value\":\"" + EscapeJson(feedbackCategory) + "\"}, { \"id\":" + deviceTypeFieldId + ", \"value\":\"" + deviceType + "\"},{ \"id\":" + appVersionFieldId + ", \"value\":\"" + appVersion + "\"}"+ ((WELRODEX.Settings.ApplicationSettings.UseMCM && WELRODEX.Forms.App.installer.Configuration != null) ? ",{ \"id\":" + applicationTitleId + ", \"value\":\"" + WELRODEX.Forms.App.installer.Configuration.Title + "\"},{ \"id\":" + applicationVersionId + ", \"value\":\"" + WELRODEX.Forms.App.installer.Configuration.Version + "\"}" : "")+ "],\"requester\":{\"name\":\"" + EscapeJson(senderName) + "\",\"email\":\"" + EscapeJson(senderEmail) + "\"}}}";
 
-            Uri targetUri = new Uri("https://helpdesk.example/api/v2/tickets.json");
+            Uri targetUri = new Uri(WELRODEX.Settings.ApplicationSettings.FeedbackConfigurationSettings.ZendeskUrl + "/api/v2/tickets.json");
 
             HttpClient httpClient = new HttpClient();
             HttpContent content = new StringContent(ticket, Encoding.UTF8, "application/json");
@@ -60,7 +60,7 @@ namespace WELRODEX.WebServices
 
         public async Task<string> GetFeedbackCategories()
         {
-            Uri targetUri = new Uri("https://helpdesk.example/api/v2/ticket_fields/24202256.json");
+            Uri targetUri = new Uri(WELRODEX.Settings.ApplicationSettings.FeedbackConfigurationSettings.ZendeskUrl + "/api/v2/ticket_fields/24202256.json");
 
             HttpClient httpClient = new HttpClient();
 

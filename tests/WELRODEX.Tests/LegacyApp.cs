@@ -1,0 +1,70 @@
+using Microsoft.AspNetCore.Builder;
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+[CollectionDefinition(Name, DisableParallelization = true)]
+public sealed class PhoneDroidCollection { public const string Name = "phone"; }
+
+/// <summary>
+/// The older version as a new user meets it: the content server stand-in on a free 127.0.0.1 port and the app launched by its
+/// phone (SplashScreenActivity, MainActivity) on a data folder of its own; the variables it sets are put back.
+/// </summary>
+public sealed class LegacyApp : IDisposable
+{
+	readonly string folder = Directory.CreateTempSubdirectory("welrodex-droid-").FullName;
+	readonly (string, string)[] variables = [("WELRODEX_DATA", Environment.GetEnvironmentVariable("WELRODEX_DATA")), ("WELRODEX_REST_URL", Environment.GetEnvironmentVariable("WELRODEX_REST_URL"))];
+	readonly WebApplication server;
+
+	public LegacyApp()
+	{
+		server = Welrodex.ContentServer.Program.Start(["--port", "0", "--data", FindUp(Path.Combine("stubs", "ContentServer", "data")), "--cache", Path.Combine(folder, "cache")]);
+		Environment.SetEnvironmentVariable("WELRODEX_REST_URL", server.Urls.First() + "/webservices/");
+		PhoneHost.Output = _ => { };
+	}
+
+	public string DataFolder => Path.Combine(folder, "phone");
+
+	/// <summary>What the server received (form exports, helpdesk tickets), under its cache folder.</summary>
+	public string ReceivedFolder => Path.Combine(folder, "cache", "received");
+
+	public PhoneHost Phone { get; private set; }
+
+	/// <summary>Starts the app on its phone, as a tap on its icon does (a running one is ended first).</summary>
+	public PhoneHost Start()
+	{
+		Phone?.Dispose();
+		return Phone = PhoneHost.Start(DataFolder);
+	}
+
+	/// <summary>A first start that installs the server's configuration and opens the main interface.</summary>
+	public LegacyApp Install()
+	{
+		Start();
+#if !DEBUG // a debug build accepts the disclaimer by itself (WelrodexShared.IsDebug)
+		Phone.WaitFor("[toolbar Accept]");
+		Phone.Tap("Accept");
+#endif
+		Phone.WaitFor("== MainInterfacePage");
+		Phone.Settle(5000);
+		return this;
+	}
+
+	public void Dispose()
+	{
+		Phone?.Dispose();
+		server.StopAsync().GetAwaiter().GetResult();
+		foreach (var (name, value) in variables)
+			Environment.SetEnvironmentVariable(name, value);
+		Directory.Delete(folder, recursive: true);
+	}
+
+	static string FindUp(string relative)
+	{
+		for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+			if (Directory.Exists(Path.Combine(dir.FullName, relative)))
+				return Path.Combine(dir.FullName, relative);
+		throw new DirectoryNotFoundException(relative);
+	}
+}
