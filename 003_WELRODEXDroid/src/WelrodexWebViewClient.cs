@@ -205,7 +205,7 @@ namespace WELRODEX.Droid
                 case "https":
                 case "pdfviewer":
                 case "printform":
-                case "talraFen":
+                case "talrafen":
                 case "tel":                       
                     _ = System.Threading.Tasks.Task.Run(async () => { await ClientHandler?.InterceptClientRequest(url); });
                     // Returning true stops the WebView from loading the URL itself; the handler

@@ -42,8 +42,12 @@ sealed class Phone
 			Sync();
 			app.PropertyChanged += (sender, e) =>
 			{
-				if (e.PropertyName == nameof(Application.MainPage))
-					_main.Post(Sync);
+				if (e.PropertyName != nameof(Application.MainPage))
+					return;
+				// As Android's platform does on a new main page, the modal pages go with the old one.
+				while (app.MainPage?.Navigation.ModalStack.Count > 0)
+					app.MainPage.Navigation.PopModalAsync(false);
+				_main.Post(Sync);
 			};
 			app.ModalPushed += (sender, e) => _main.Post(Sync);
 			app.ModalPopped += (sender, e) => _main.Post(Sync);
@@ -279,6 +283,8 @@ sealed class Phone
 		SwitchCell cell => $"({(cell.On ? "on" : "off")}) {cell.Text}",
 		EntryCell cell => $"{{{cell.Label} {cell.Placeholder}: {cell.Text}}}",
 		Image image when image.Source != null => $"<image {image.Source}>",
+		Xamarin.Forms.Maps.Map { VisibleRegion: { } region } => $"<map at {region.Center.Latitude:0.####},{region.Center.Longitude:0.####} {region.LatitudeDegrees:0.####}° high>",
+		Xamarin.Forms.Maps.Pin pin => $"<pin {pin.Label} at {pin.Position.Latitude:0.####},{pin.Position.Longitude:0.####}>",
 		_ => null
 	};
 
@@ -353,6 +359,10 @@ sealed class Phone
 			case TableView table:
 				foreach (var cell in table.Root.SelectMany(section => section))
 					yield return cell;
+				break;
+			case WELRODEX.Forms.Components.WelrodexMap map:
+				foreach (var pin in map.CustomPins)
+					yield return pin;
 				break;
 			case ViewCell cell:
 				if (cell.View != null)
@@ -467,6 +477,10 @@ sealed class Phone
 			case SwitchCell switchCell:
 				switchCell.On = !switchCell.On;
 				return;
+			case WELRODEX.Forms.Components.WelrodexMapPin pin:
+				// As Android's map does: the pin's info window is tapped (003's map renderer hands it to the map).
+				ShownElements().OfType<WELRODEX.Forms.Components.WelrodexMap>().First(m => m.CustomPins.Contains(pin)).OnCalloutActionTapped?.Invoke(pin);
+				return;
 		}
 		for (var element = target; element != null; element = element.Parent)
 		{
@@ -569,7 +583,10 @@ sealed class Phone
 	/// <summary>A link tapped inside the current page's web view: through the web view's Android client, as Android's web view sends it; what the client leaves, the web view's Navigating event gets.</summary>
 	public void Link(string url) => _main.Invoke(() =>
 	{
-		var web = ShownElements().OfType<WebView>().FirstOrDefault() ?? throw new InvalidOperationException("no web view on this page");
+		// As Android's web view canonicalizes a URL, its scheme comes lower-cased (talraFen:// arrives as talrafen://).
+		url = url.IndexOf(':') is > 0 and var colon ? url[..colon].ToLowerInvariant() + url[colon..] : url;
+		// A web view behind an open drawer still sends its page's links.
+		var web = ShownElements().OfType<WebView>().FirstOrDefault() ?? ShownPages().SelectMany(Elements).OfType<WebView>().FirstOrDefault() ?? throw new InvalidOperationException("no web view on this page");
 		if (Activities.ClientTakes(web, url, out var native))
 			return true;
 		var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);

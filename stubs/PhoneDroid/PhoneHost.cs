@@ -69,6 +69,9 @@ public sealed class PhoneHost : IDisposable
 
 	public void Menu() => Call(nameof(Menu));
 
+	/// <summary>An assembly as the phone's process loads it (to set what a stand-in takes from the phone: its place, the addresses it knows).</summary>
+	public Assembly Assembly(string name) => AssemblyLoadContext.GetLoadContext(_phone.GetType().Assembly)!.Assemblies.Single(a => a.GetName().Name == name);
+
 	public void Back() => Call(nameof(Back));
 
 	/// <summary>Turns the phone off (its process ends), e.g. before starting the app again on the same data folder.</summary>

@@ -70,7 +70,7 @@ namespace WELRODEX.WebViews
                         return true;
                     case "link":
                         var link = await LinkLib.GetLinkAsync(id);
-                        await OnUIThread(() => link == null ? NotFound() : link.OnClick(push));
+                        await OnUIThread(() => link == null ? NotFound() : link.OnClick(push, CallingPage));
                         return true;
                     case "content":
                         var content = await ContentLib.GetContentAsync(id);
@@ -268,6 +268,7 @@ namespace WELRODEX.WebViews
                     await onNavigation(new PDFPreviewPage(configuration.DownloadLocation, title));
                     break;
                 case ConfigurationType.ZIP:
+                case ConfigurationType.TRB:
                     await DataAccessAsync.ResetInstance();
                     await configuration.Boot();
                     await onModalNavigation(ApplicationSettings.UseXamarinFormsInterface ? await App.GetMainInterfacePage() : new MainInterfacePage());
@@ -309,6 +310,9 @@ namespace WELRODEX.WebViews
             await OnUIThread(() => target == null ? NotFound() : target.OnClick(View.Navigation.PushAsync));
             return true;
         }
+
+        // The page that shows the web view: a form opens modally over it.
+        protected Page CallingPage { get { var element = View as Element; while (element != null && !(element is Page)) element = element.Parent; return element as Page; } }
 
         protected Task NotFound()
         {

@@ -284,7 +284,7 @@ namespace WELRODEX.Forms.Components
             ContentPage page;
             if (!ApplicationSettings.UseConfigurationSelectionPage)
             {
-                page = new ConfigurationDownloadSelectionPage(bootableConfigurations, null);
+                page = new ConfigurationDownloadSelectionPage(await AppConfigurationLib.GetAllSelectableConfigurations(), null);
             }
             else
             {

@@ -158,6 +158,7 @@ namespace WELRODEX.Forms.Pages
 
 				// Boots the new configuration before the old progress data is cleared and the main
 				// page is rebuilt.
+				await WELRODEX.Data.DataAccessAsync.ResetInstance(); // its database file was replaced: drop the open connection
 				await currentUpdateConfig.Boot();
 
 				this.UpdateSectionVisible = false;

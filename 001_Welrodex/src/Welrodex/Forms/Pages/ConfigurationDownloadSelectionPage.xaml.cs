@@ -606,9 +606,9 @@ namespace WELRODEX.Forms.Pages
 			await DoConfigurationSelection (SelectedConfiguration);
 		}
 
-		protected async void OnAccordionConfigurationSelected(object sender, AccordionCellViewSelectionArgs e)
+		protected async void OnAccordionConfigurationSelected(object sender, EventArgs e)
 		{
-			await DoConfigurationSelection ((AppConfiguration)e.Context);
+			await DoConfigurationSelection ((AppConfiguration)((AccordionCellViewSelectionArgs)e).Context);
 		}
 
 		/// <summary>
@@ -640,6 +640,7 @@ namespace WELRODEX.Forms.Pages
                 switch (SelectedConfiguration.ConfigurationType)
                 {
                     case ConfigurationType.ZIP: // Boot
+                    case ConfigurationType.TRB:
                         await BootConfiguration(SelectedConfiguration);
                         break;
                     case ConfigurationType.Video: // Load Video

@@ -121,7 +121,7 @@ namespace WELRODEX.Forms.Pages
 		{
 			// The sender is expected to be the FormInstance itself, not the control that raised
 			// the event.
-			FormInstance instance = (FormInstance)sender;
+			FormInstance instance = sender as FormInstance ?? (FormInstance)((BindableObject)sender).BindingContext;
 			var detailsPage = new FormInstanceDetailsPage (instance, this);
 			await Navigation.PushAsync (detailsPage);
 		}
@@ -136,7 +136,7 @@ namespace WELRODEX.Forms.Pages
 			if (await DisplayAlert (ApplicationSettings.PIIDisclosureWarningTitle,
 				ApplicationSettings.PIIDisclosureWarningMessage, "OK", "Cancel"))
 			{
-				FormInstance instance = (FormInstance)sender;
+				FormInstance instance = sender as FormInstance ?? (FormInstance)((BindableObject)sender).BindingContext;
 				IsLoading = true;
 				var result = await instance.Export ();
 				IsLoading = false;

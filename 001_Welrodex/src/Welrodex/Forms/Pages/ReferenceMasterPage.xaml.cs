@@ -105,6 +105,7 @@ namespace WELRODEX.Forms.Pages
 		public ReferenceMasterPage(List<Category> categories)
 		{
 			InitializeComponent();
+			ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty); // as GenericInterfacePage: a derived master page's XAML names its own HeaderImage
 
 			this.BindingContext = this;
 

@@ -10,7 +10,7 @@ CREATE TABLE "Category" ("CategoryId" varchar(36) primary key not null, "Categor
 CREATE TABLE "Command" ("CommandId" varchar(36) primary key not null, "CommandAction" varchar, "CommandImage" varchar);
 CREATE TABLE "Content" ("ContentId" varchar(36) primary key not null, "TargetId" varchar(36), "ContentPages" varchar, "ContentType" varchar, "ContentBlockViewedTracking" integer, "ContentUseAlternatePresentation" integer);
 CREATE TABLE "CourseCompletionInfo" ("CourseCompletionInfoId" varchar(36) primary key not null, "CourseCompletionInfoDODID" varchar, "CompletionCertificatePath" varchar, "PretestCourseOverriden" integer, "PretestTaken" integer, "FailStrikes" integer, "CompletionDate" bigint, "CompletionDateIsSet" integer);
-CREATE TABLE "ContentLink" ("ContentLinkId" varchar(36) primary key not null, "LinkId" varchar(36), "ContentId" varchar(36));
+CREATE TABLE "ContentLink" ("ContentLinkId" varchar(36) primary key not null, "LinkId" varchar(36), "ContentId" varchar(36), "ContentLinkOrder" integer);
 CREATE TABLE "Document" ("DocumentId" varchar(36) primary key not null, "DocumentDisplayName" varchar, "DocumentFileName" varchar, "DocumentExtension" varchar, "DocumentLocation" varchar, "DocumentIsDefaultResource" integer);
 CREATE TABLE "Email" ("EmailId" varchar(36) primary key not null, "EmailAddress" varchar);
 CREATE TABLE "Favorite" ("FavoriteId" varchar(36) primary key not null, "UserId" varchar(36), "LinkId" varchar(36), "ContentId" varchar(36));
@@ -41,6 +41,8 @@ CREATE TABLE "RSSFeed" ("RSSFeedId" varchar(36) primary key not null, "RSSFeedLi
 CREATE TABLE "Video" ("VideoId" varchar(36) primary key not null, "VideoTitle" varchar, "VideoSource" varchar, "VideoMarkViewedOnOpen" integer, "VideoLoadNextContentOnFinished" integer, "VideoLoadHelpPageOnFinished" integer, "VideoAutoPlay" integer, "VideoShowsControls" integer, "VideoTrackTimeWatched" integer, "LastTimestampWatched" varchar);
 CREATE TABLE "Tutorial" ("TutorialId" varchar(36) primary key not null, "TutorialTarget" varchar, "TutorialIsViewed" integer, "TutorialResourceFolderPath" varchar, "TutorialType" varchar);
 CREATE TABLE "ViewedContent" ("ViewedContentId" varchar(36) primary key not null, "UserId" varchar(36), "ContentId" varchar(36), "LinkId" varchar(36), "CategoryId" varchar(36), "DateCompleted" bigint, "ViewedContentIsComplete" integer);
+-- What the search (LinkLib's full-text query) reads: each link with the document name and page text of its content
+CREATE VIEW vw_allContent AS SELECT cl.LinkId, d.DocumentDisplayName, p.PageText FROM ContentLink cl JOIN Content c ON c.ContentId = cl.ContentId LEFT JOIN Document d ON d.DocumentId = c.TargetId LEFT JOIN Page p ON p.PageId = c.TargetId;
 
 -- The settings ApplicationSettings reads from the configuration (the helpdesk's address and the tags of its tickets too)
 INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES

@@ -1,0 +1,114 @@
+using System.Collections.Concurrent;
+using System.Text.RegularExpressions;
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 22: the main interface's browsing, each content type opened from its link, search and favorites, on the sample "Browse"
+// category (welrodex.browse.sql).
+[Collection(PhoneDroidCollection.Name)]
+public sealed class BrowseJobTests
+{
+	const string Browse = "00000022-0000-0000-0000-00000000c001";
+	readonly ConcurrentQueue<string> _lines = new();
+
+	static string Link(int n) => $"link://00000022-0000-0000-0000-00000000b00{n}";
+
+	LegacyApp Install()
+	{
+		var app = new LegacyApp();
+		PhoneHost.Output = _lines.Enqueue;
+		return app.Install();
+	}
+
+	/// <summary>Taps a link of the web view and returns the HTML of the page the app then loads into its content frame.</summary>
+	string Frame(PhoneHost phone, string url) =>
+		File.ReadAllText(Regex.Match(Script(phone, url, "transitionUrlOnFrame("), @"transitionUrlOnFrame\('([^']+)'").Groups[1].Value);
+
+	/// <summary>Taps a link of the web view and waits for the script the app runs in answer.</summary>
+	string Script(PhoneHost phone, string url, string call)
+	{
+		var count = _lines.Count;
+		phone.Link(url);
+		return Wait(() => _lines.Skip(count).LastOrDefault(l => l.StartsWith("[js]") && l.Contains(call)));
+	}
+
+	T Wait<T>(Func<T> found)
+	{
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (found() is { } value && !Equals(value, false))
+				return value;
+		throw new TimeoutException("the app's last lines:\n" + string.Join("\n", _lines.TakeLast(8)));
+	}
+
+	[Fact]
+	public void ACategoryListsItsLinksAndEachContentTypeOpensFromItsLink()
+	{
+		using var app = Install();
+		var phone = app.Phone;
+		Assert.Contains("talraFen://FetchCategoryContent?CategoryId=" + Browse, File.ReadAllText(Directory.GetFiles(Path.Combine(app.DataFolder, "web")).Max()!));
+		var category = Frame(phone, "talraFen://FetchCategoryContent?CategoryId=" + Browse);
+		Assert.Contains($"href=\"{Link(2)}\">Field guide", category);
+
+		phone.Link(Link(1));
+		Assert.Contains("browse/links.html", phone.WaitFor("== GenericInterfacePage: Browse links"));
+		var requests = PhoneHost.Requests.Count;
+		phone.Link("mailto:help@example.com");
+		phone.Link("tel:5550122");
+		phone.Link("image://00000022-0000-0000-0000-00000000f003");
+		phone.WaitFor("== ImageWebviewPage");
+		phone.Back();
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+
+		phone.Link(Link(2));
+		phone.Link(Link(5));
+		phone.Link(Link(6));
+		var handed = Wait(() => PhoneHost.Requests.Count >= requests + 5 ? PhoneHost.Requests.Skip(requests).Order().ToList() : null);
+		Assert.Equal(["dial tel:5550122", "dial tel:5550122", "sendto mailto:help@example.com", "view mailto:help@example.com"], handed.Where(r => !r.Contains(".pdf")));
+		Assert.Matches(@"^view content://.*/eDIVOWorkingPdf\.pdf \(application/pdf\)$", Assert.Single(handed, r => r.Contains(".pdf")));
+
+		phone.Link(Link(3));
+		var image = phone.WaitFor("== ImageWebviewPage: Unit badge");
+		Assert.Contains("browse/badge.png", File.ReadAllText(new Uri(Regex.Match(image, @"<web (\S+)>").Groups[1].Value).LocalPath));
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Link(Link(4));
+		var video = phone.WaitFor("== VideoPage: Training clip");
+		Assert.Contains("browse/clip.mp4", File.ReadAllText(new Uri(Regex.Match(video, @"<web (\S+)>").Groups[1].Value).LocalPath));
+	}
+
+	[Fact]
+	public void ASearchListsTheMatchingLinksAndAnEmptySearchNone()
+	{
+		using var app = Install();
+		var found = Frame(app.Phone, "talraFen://LoadSearchPage?Query=guide&FilterResults=false");
+		Assert.Contains($"href=\"{Link(2)}\">Field guide", found);
+		Assert.DoesNotContain("Unit badge", found);
+		var none = Frame(app.Phone, "talraFen://LoadSearchPage?Query=&FilterResults=false");
+		Assert.Contains("No results found", none);
+		Assert.DoesNotContain("link://", none);
+	}
+
+	[Fact]
+	public void TwoFavoritesAddedAndOneRemovedLeaveOneThatARestartKeeps()
+	{
+		using var app = Install();
+		var phone = app.Phone;
+		Script(phone, "app://SaveContentToFavorites?LinkId=00000022-0000-0000-0000-00000000b002", "SetActiveFavorites(");
+		Script(phone, "app://SaveContentToFavorites?LinkId=00000022-0000-0000-0000-00000000b003", "SetActiveFavorites(");
+		Assert.Contains("('#favButton_00000022-0000-0000-0000-00000000b003::')",
+			Script(phone, "app://RemoveContentFromFavorites?LinkId=00000022-0000-0000-0000-00000000b002", "SetActiveFavorites("));
+		var favorites = Frame(phone, "talraFen://ShowFavorites");
+		Assert.Contains($"href=\"{Link(3)}\">Unit badge", favorites);
+		Assert.DoesNotContain("Field guide", favorites);
+
+		app.Start().WaitFor("== MainInterfacePage");
+		app.Phone.Settle(5000);
+		app.Phone.Link(Link(7));
+		var page = app.Phone.WaitFor("== FavoritesPage: Favorites");
+		Assert.Contains("Unit badge", page);
+		Assert.DoesNotContain("Field guide", page);
+	}
+}

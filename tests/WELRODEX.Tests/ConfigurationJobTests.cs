@@ -1,0 +1,104 @@
+using System.IO.Compression;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using SQLite;
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 26: the server's configurations (ConfigurationDownloadSelectionPage), a second one downloaded to external storage
+// (ConfigurationSettingsPage), installed and booted, kept over a restart, the switch back to the default configuration and
+// to it again (ConfigurationSelectionPage), and the update AboutPage offers.
+[Collection(PhoneDroidCollection.Name)]
+public sealed class ConfigurationJobTests
+{
+	[Fact]
+	public void ASecondConfigurationIsListedDownloadedToExternalStorageBootedAndSwitchedWithTheDefaultOne()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link("App://LoadConfigurationSelectionView");
+		var list = phone.WaitFor("Second Configuration");
+		Assert.Contains("Version 2.0", list);
+		Assert.Matches(@"\d MB", list);
+		phone.Tap("Settings"); // ConfigurationSettingsPage: configurations kept on external storage
+		phone.Tap("(off)");
+		phone.Back();
+
+		phone.Tap("Second Configuration");
+		phone.WaitFor("success_icon.png"); // installed: its delete button shows
+		Assert.True(Directory.Exists(Path.Combine(External(app), "WELRODEX", "dev", "second", "Databases")));
+		phone.Tap("Second Configuration");
+		Assert.Contains("Second Configuration", Web(phone));
+
+		// The default configuration's list of the installed configurations (ConfigurationSelectionPage) instead of the download page
+		TurnOn(app, "WELRODEX/dev/default/Databases/welrodex.db", "UseConfigurationSelectionPage");
+		Assert.Contains("Second Configuration", Web(phone = app.Start()));
+		phone.Link("link://00000026-0000-0000-0000-0000000000b1"); // second.trb's link back: the command LoadDefaultConfiguration
+		phone.Settle();
+		Assert.Contains("Getting Started", Web(phone));
+		phone.Link("App://LoadConfigurationSelectionView");
+		phone.WaitFor("== ConfigurationSelectionPage");
+		phone.Tap("Second Configuration");
+		Assert.Contains("Second Configuration", Web(phone));
+	}
+
+	[Fact]
+	public void TheAboutPageOffersTheServersNewerVersionOfTheBootedConfigurationAndInstallsIt()
+	{
+		using var app = new LegacyApp().Install();
+		app.Phone.Link("emcms://content/WELRODEX/dev/second.trb");
+		Assert.Matches(@"Download Second Configuration \([\d.]+ MB\)\?", app.Phone.WaitFor("[OK] [Cancel]"));
+		app.Phone.Tap("OK");
+		app.Phone.Settle();
+		Assert.Contains("Second Configuration", Web(app.Phone));
+		app.Phone.Link("link://00000026-0000-0000-0000-0000000000b1"); // back to the default configuration, from the modal page
+		app.Phone.Settle();
+		Assert.Contains("Getting Started", Web(app.Phone));
+		app.Phone.Link("emcms://content/WELRODEX/dev/second.trb"); // installed: booted without a download
+		app.Phone.Settle();
+		Assert.Contains("Second Configuration", Web(app.Phone));
+		TurnOn(app, "databases/Database.Welrodex.db", "UseXamarinFormsInterface");
+		var package = Path.Combine(Path.GetDirectoryName(app.ReceivedFolder)!, "WELRODEX", "dev", "second.trb");
+		using (var zip = ZipFile.Open(package, ZipArchiveMode.Update)) // the server's newer version
+			zip.CreateEntry("Assets/newer.txt");
+
+		var phone = app.Start();
+		phone.WaitFor("There is an update available. Update now?");
+		phone.Tap("No");
+		phone.Menu();
+		phone.Tap("Version");
+		Assert.Contains("Content Version: 2.0", phone.WaitFor("[Update]"));
+		phone.Tap("Update");
+		phone.WaitFor("Update Successful!");
+		phone.Tap("OK");
+		phone.Settle(); // the main interface is built again
+		phone.Menu();
+		phone.Tap("Version");
+		Assert.DoesNotContain("[Update]", phone.Settle());
+		using var global = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "GlobalDataBase.db"));
+		Assert.Equal(Convert.ToHexString(MD5.HashData(File.ReadAllBytes(package))).ToLowerInvariant(),
+			global.ExecuteScalar<string>("SELECT CurrentlyInstalledVersion FROM AppConfiguration WHERE FileName = 'second.trb'"));
+	}
+
+	/// <summary>The app's files on the phone's external storage (INativeOperations.ExternalStoragePath).</summary>
+	internal static string External(LegacyApp app) =>
+		Path.Combine(Directory.GetDirectories(Path.Combine(app.DataFolder, "external", "Android", "data")).Single(), "files");
+
+	/// <summary>Turns a setting on in an installed database (the app's own, databases/Database.Welrodex.db, or a configuration's).</summary>
+	internal static void TurnOn(LegacyApp app, string database, string setting)
+	{
+		using var db = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", database));
+		if (db.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = ?", setting) == 0)
+			db.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES (?, ?, 'bool', 'True')", Guid.NewGuid().ToString(), setting);
+	}
+
+	/// <summary>The HTML of the main interface's web view, once it shows a page.</summary>
+	internal static string Web(PhoneHost phone)
+	{
+		var screen = phone.WaitFor(".html>");
+		Assert.Contains("== MainInterfacePage", screen);
+		return File.ReadAllText(Regex.Match(screen, "<web ([^>]+)>").Groups[1].Value);
+	}
+}

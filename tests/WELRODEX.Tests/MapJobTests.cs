@@ -1,0 +1,68 @@
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 23: the map and the reminders of the sample content's "Places" category, as a new user opens them from the main interface.
+[Collection(PhoneDroidCollection.Name)]
+public sealed class MapJobTests
+{
+	const string Places = "talraFen://FetchCategoryContent?CategoryId=00000023-0000-0000-0000-0000000000c1";
+
+	[Fact]
+	public void TheClinicMapShowsItsPinsListsFiltersAndOpensALocation()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		// The pharmacy has an address and no coordinates: its pin goes where the phone's geocoder finds the address.
+		Knows(phone, "200 Oak Ave, Arlington, VA", 38.88, -77.1);
+		phone.Link(Places);
+		phone.Settle();
+		phone.Link("link://00000023-0000-0000-0000-0000000000b1");
+		var map = phone.WaitFor("<pin Corner Pharmacy");
+		Assert.Contains("<map at 38.9,-77.03", map);
+		Assert.Contains("<pin Harbor Clinic at 38.8,-77.05>", map);
+		Assert.Contains("<pin Corner Pharmacy at 38.88,-77.1>", map);
+
+		var requests = PhoneHost.Requests.Count;
+		phone.Tap("Corner Pharmacy");
+		phone.WaitFor("** Corner Pharmacy");
+		phone.Tap("View in Maps");
+		Assert.Contains("view geo:0,0?q=200+Oak+Ave%2C+Arlington%2C+VA", PhoneHost.Requests.Skip(requests));
+
+		phone.Tap("List");
+		phone.Tap("Filter");
+		phone.WaitFor("-- popup MapLocationTypeSelectionPage");
+		phone.Tap("Pharmacies");
+		phone.Tap("Close");
+		var list = phone.Settle();
+		Assert.Contains("Harbor Clinic", list);
+		Assert.DoesNotContain("Corner Pharmacy", list);
+
+		phone.Tap("Harbor Clinic");
+		Assert.Contains("map/harbor.html", phone.WaitFor("== MapLocationSimpleDetailsPage: Harbor Clinic"));
+	}
+
+	// Reminders reach their page and hand a new event to the calendar app; saving it there (and what follows) the calendar stand-in doesn't do yet.
+	[Fact]
+	public void MyRemindersOpenTheRemindersPageWhoseAddHandsANewEventToTheCalendar()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link(Places);
+		phone.Settle();
+		phone.Link("link://00000023-0000-0000-0000-0000000000b2");
+		Assert.Contains("[toolbar Add]", phone.WaitFor("== RemindersPage: Reminders"));
+		var requests = PhoneHost.Requests.Count;
+		phone.Tap("Add");
+		phone.Settle();
+		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.StartsWith("insert (vnd.android.cursor.item/event)") && r.Contains("title=WELRODEX Reminder"));
+	}
+
+	static void Knows(PhoneHost phone, string address, double latitude, double longitude)
+	{
+		var maps = phone.Assembly("Xamarin.Forms.Maps");
+		var addresses = maps.GetType("Xamarin.Forms.Maps.Geocoder")!.GetField("Addresses")!.GetValue(null)!;
+		addresses.GetType().GetMethod("TryAdd")!.Invoke(addresses, [address, Activator.CreateInstance(maps.GetType("Xamarin.Forms.Maps.Position")!, latitude, longitude)]);
+	}
+}

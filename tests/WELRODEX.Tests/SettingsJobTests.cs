@@ -1,0 +1,100 @@
+using System.Collections.Concurrent;
+using System.Text.RegularExpressions;
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 26: the settings and information pages, and the documents cached on external storage listed and removed: through
+// the web interface's Razor views (SettingsView, AboutView, ManageCacheView) and the Xamarin.Forms interface's pages
+// (UtilitiesPage, PrivacyPolicyPage, ManageCachePage, InstructionsPage, DisclaimerPage) of the second configuration.
+[Collection(PhoneDroidCollection.Name)]
+public sealed class SettingsJobTests
+{
+	readonly ConcurrentQueue<string> _lines = new();
+
+	LegacyApp Install(params string[] cached)
+	{
+		var app = new LegacyApp();
+		PhoneHost.Output = _lines.Enqueue;
+		app.Install();
+		foreach (var name in cached)
+			File.WriteAllText(Path.Combine(ConfigurationJobTests.External(app), name), "%PDF-1.4");
+		return app;
+	}
+
+	/// <summary>Taps a link of the web view and returns the HTML of the page the app's script then shows.</summary>
+	string Page(PhoneHost phone, string url, string call)
+	{
+		var count = _lines.Count;
+		phone.Link(url);
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (_lines.Skip(count).FirstOrDefault(l => l.StartsWith("[js]") && l.Contains(call)) is { } script)
+				return File.ReadAllText(Regex.Match(script, Regex.Escape(call) + "'([^']+)'").Groups[1].Value);
+		throw new TimeoutException("no " + call + " after " + url);
+	}
+
+	[Fact]
+	public void TheWebInterfacesSettingsAndAboutViewsOpenAndItsCacheViewListsAndRemovesTheCachedDocuments()
+	{
+		using var app = Install("first.pdf", "second.pdf", "notes.txt");
+		var phone = app.Phone;
+		var settings = Page(phone, "talraFen://LoadSettingsPage", "showSettingsPage(");
+		Assert.Contains("setGlobalFontSize", settings);
+		Assert.Contains("App://ManageCachedDocuments", settings);
+		Assert.Contains("App://LoadConfigurationSelectionView", settings);
+		Assert.Matches(@"<h1>[^<]+</h1>\s*<p[^>]*>Version \d", Page(phone, "talraFen://LoadAboutPage", "showAboutPage("));
+		var requests = PhoneHost.Requests.Count;
+		phone.Link("https://example.org/welrodex"); // on Android the app's browser is the phone's (no NavigationWebViewPage)
+		phone.Settle();
+		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.Contains("https://example.org/welrodex"));
+
+		var cache = Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame(");
+		Assert.Contains("first.pdf", cache);
+		Assert.DoesNotContain("notes.txt", cache);
+		var delete = Regex.Match(cache, "eDivo://DeleteDocumentAtLocation\\?FileLocation=[^\"']*first.pdf").Value;
+		cache = Page(phone, delete, "showExternalPageOnSettingsFrame(");
+		Assert.DoesNotContain("first.pdf", cache);
+		Assert.Contains("second.pdf", cache);
+		Assert.False(File.Exists(delete[(delete.IndexOf('=') + 1)..]));
+
+		var count = _lines.Count;
+		phone.Link("eDivo://ClearAllCachedDocuments");
+		phone.Settle();
+		Assert.Contains(_lines.Skip(count), l => l.Contains("clearCachedDocumentsListItems()"));
+		Assert.DoesNotContain("second.pdf", Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame("));
+	}
+
+	[Fact]
+	public void TheFormsInterfacesUtilitiesHelpAndDisclaimerPagesOpenAndItsCachePageRemovesTheCachedDocuments()
+	{
+		using var app = Install("first.pdf", "second.pdf");
+		app.Phone.Link("emcms://content/WELRODEX/dev/second.trb");
+		app.Phone.WaitFor("[OK] [Cancel]");
+		app.Phone.Tap("OK");
+		app.Phone.Settle();
+		ConfigurationJobTests.TurnOn(app, "databases/Database.Welrodex.db", "UseXamarinFormsInterface");
+		var phone = app.Start();
+		Assert.Contains("/html/welcome.html>", phone.WaitFor("== InstructionsPage: Help"));
+
+		phone.Menu();
+		phone.Tap("Utilities");
+		phone.Tap("Privacy Policy");
+		Assert.Contains("/html/about.html>", phone.WaitFor("== PrivacyPolicyPage"));
+		phone.Back();
+		phone.Tap("Manage Cache");
+		Assert.Contains("second.pdf", phone.WaitFor("first.pdf"));
+		phone.Tap("first.pdf");
+		phone.WaitFor("[Delete]");
+		phone.Tap("Delete");
+		Assert.DoesNotContain("first.pdf", phone.Settle());
+		phone.Tap("Clear");
+		phone.Tap("Yes");
+		Assert.Contains("There are no files in the local cache.", phone.Settle());
+		Assert.Empty(Directory.GetFiles(ConfigurationJobTests.External(app)));
+
+		phone.Menu();
+		phone.Tap("Disclaimer");
+		Assert.DoesNotContain("[toolbar Accept]", phone.WaitFor("== DisclaimerPage"));
+	}
+}
