@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using WELRODEX.PhoneDroid;
 using Xunit;
 
@@ -43,11 +44,13 @@ public sealed class MapJobTests
 		Assert.Contains("map/harbor.html", phone.WaitFor("== MapLocationSimpleDetailsPage: Harbor Clinic"));
 	}
 
-	// Reminders reach their page and hand a new event to the calendar app; saving it there (and what follows) the calendar stand-in doesn't do yet.
+	// A new user adds a reminder: the calendar app saves the event (as the user taps Save there), and the reminder is listed, edited and deleted.
 	[Fact]
-	public void MyRemindersOpenTheRemindersPageWhoseAddHandsANewEventToTheCalendar()
+	public void AReminderAddedThroughTheCalendarIsListedEditedAndDeleted()
 	{
 		using var app = new LegacyApp().Install();
+		var scripts = new ConcurrentQueue<string>();
+		PhoneHost.Output = line => { if (line.Contains("{refreshCalendar(")) scripts.Enqueue(line); };
 		var phone = app.Phone;
 		phone.Link(Places);
 		phone.Settle();
@@ -55,9 +58,28 @@ public sealed class MapJobTests
 		Assert.Contains("[toolbar Add]", phone.WaitFor("== RemindersPage: Reminders"));
 		var requests = PhoneHost.Requests.Count;
 		phone.Tap("Add");
-		phone.Settle();
 		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.StartsWith("insert (vnd.android.cursor.item/event)") && r.Contains("title=WELRODEX Reminder"));
+		var added = Listed(phone, scripts);
+		Assert.Contains("'title' : 'WELRODEX Reminder'", added);
+
+		// Editing saves a new event in the calendar app; the app keeps it as the reminder and drops the old one.
+		var edit = Href(added);
+		phone.Link(edit);
+		var edited = Listed(phone, scripts);
+		Assert.Contains("'title' : 'WELRODEX Reminder'", edited);
+		Assert.NotEqual(edit, Href(edited));
+
+		phone.Link(Href(edited).Replace("EditReminder", "DeleteReminder"));
+		Assert.Contains("{refreshCalendar([]);}", Listed(phone, scripts));
 	}
+
+	static string Listed(PhoneHost phone, ConcurrentQueue<string> scripts)
+	{
+		phone.Settle();
+		return scripts.Last();
+	}
+
+	static string Href(string list) => list.Split("'editHref' : '")[1].Split('\'')[0];
 
 	static void Knows(PhoneHost phone, string address, double latitude, double longitude)
 	{

@@ -205,6 +205,7 @@ public class Activity : ContextWrapper
             return;
         }
         Application.HandOffIntent(intent);
+        Android.Provider.CalendarProvider.Save(intent);
         new Handler(Looper.MainLooper).Post(() => OnActivityResult(requestCode, Result.Canceled, null));
     }
 

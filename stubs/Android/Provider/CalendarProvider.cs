@@ -19,6 +19,25 @@ CREATE VIEW IF NOT EXISTS view_events AS SELECT Events.*, Calendars.calendar_dis
     readonly object sync = new();
     sqlite3 db;
 
+    /// <summary>The calendar app on an intent to insert an event, as the user taps Save: the extras' event (at the next full hour for an hour when it has no time) goes into the first visible calendar.</summary>
+    internal static void Save(Intent intent)
+    {
+        if (intent.Action != Intent.ActionInsert || intent.Type != "vnd.android.cursor.item/event")
+            return;
+        using var calendars = ContentResolver.Instance.Query(CalendarContract.Calendars.ContentUri, new[] { "_id" }, "visible = 1 AND deleted = 0", null, "_id");
+        if (!calendars.MoveToFirst())
+            return;
+        const long hour = 3600000;
+        var begin = intent.Extras.Get("beginTime") is long b && b > 0 ? b : (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / hour + 1) * hour;
+        var values = new ContentValues();
+        values.Put("calendar_id", calendars.GetLong(0));
+        values.Put("dtstart", begin);
+        values.Put("dtend", intent.Extras.Get("endTime") is long e && e > begin ? e : begin + hour);
+        foreach (var column in new[] { "title", "description", "allDay", "rrule", "eventTimezone", "eventEndTimezone" })
+            values.Values[column] = intent.Extras.Get(column) is bool flag ? (flag ? 1 : 0) : intent.Extras.Get(column);
+        ContentResolver.Instance.Insert(CalendarContract.Events.ContentUri, values);
+    }
+
     public override Android.Net.Uri Insert(Android.Net.Uri uri, ContentValues values)
     {
         var table = Table(uri, out _);

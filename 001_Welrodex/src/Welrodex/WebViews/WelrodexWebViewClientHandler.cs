@@ -155,6 +155,12 @@ namespace WELRODEX.WebViews
                 case Actions.LoadAddReminderPage:
                     View.DoLoadAddReminderPage(Parameter("TargetTimestamp"));
                     break;
+                case Actions.EditReminder:
+                    View.DoEditReminder(ReminderLib.GetReminder(IdParameter("ReminderId")));
+                    break;
+                case Actions.DeleteReminder:
+                    View.DoDeleteReminder(ReminderLib.GetReminder(IdParameter("ReminderId")));
+                    break;
                 case Actions.LoadTutorialPage:
                     View.LoadTutorialPage();
                     break;

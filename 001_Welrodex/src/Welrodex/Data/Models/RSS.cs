@@ -15,6 +15,7 @@ namespace WELRODEX.Data.Models
 		[XmlElement("channel")]
 		public RSSChannel[] channels { get; set; }
 
+		[XmlIgnore]
 		public ObservableCollection<RSSItemCollection> ChannelList
 		{
 			get

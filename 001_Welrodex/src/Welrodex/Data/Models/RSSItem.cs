@@ -20,7 +20,7 @@ namespace WELRODEX.Data.Models
 		public string category { get; set; }
 		public string pubDate { get; set; }
 
-		[XmlElement("dc:creator")]
+		[XmlElement("creator", Namespace = "http://purl.org/dc/elements/1.1/")]
 		public string creator { get; set; }
 
 		[XmlElement("enclosure")]

@@ -67,6 +67,7 @@ namespace WELRODEX.Forms.Pages
 		public AboutPage ()
 		{
 			InitializeComponent ();
+			ClearValue (Xamarin.Forms.Internals.NameScope.NameScopeProperty); // as GenericInterfacePage: LearningCourseAboutPage's XAML names its own ContentVersionLabelArea
 			// assign the binding context for the page to itself to allow for binding of the element
 			this.BindingContext = this;
 

@@ -162,6 +162,7 @@ namespace WELRODEX.Forms.Pages
 
             switch (type)
             {
+                case TutorialType.Slides:
                 case TutorialType.PageSwipe:
                     var tutorialsViewModel = this.TutorialsViewModel ?? await TutorialsViewModel.GetModelForSourceFolder(sourceFileFolder);
                     var tutorialView = new TutorialView { Model = tutorialsViewModel };

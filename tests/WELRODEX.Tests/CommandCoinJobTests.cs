@@ -1,0 +1,86 @@
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 25: the command coin log (QUAVIDOR), reached from the sample's "Unit" category (a Command link app://OpenCommandCoinLog).
+[Collection(PhoneDroidCollection.Name)]
+public sealed class CommandCoinJobTests
+{
+	const string Unit = "talraFen://FetchCategoryContent?CategoryId=00000025-1000-0000-0000-0000000000c1";
+	PhoneHost phone;
+
+	[Fact]
+	public void TwoCoinsAreLoggedOneEditedOneDeletedAndTheLogExportedAsCsvAfterItsWarning()
+	{
+		using var app = new LegacyApp().Install();
+		phone = app.Phone;
+		phone.Link(Unit);
+		phone.Link("link://00000025-1000-0000-0000-0000000000b1");
+		phone.WaitFor("tabs: *APF* | ORF | Personal");
+
+		// A coin without its justification is not saved: no confirmation, and the form stays.
+		Log("APF", "SSG Ann Smith", null);
+		Assert.DoesNotContain("**", phone.Settle(3000));
+		phone.Enter("Justification", "Led the move");
+		phone.Tap("Log");
+		phone.WaitFor("successfully saved");
+		phone.Tap("View Coins");
+		Log("ORF", "Mr. Bob Jones", "Hosted the visit");
+		phone.WaitFor("successfully saved");
+		phone.Tap("View Coins");
+		phone.WaitFor("SSG Ann Smith: ");
+
+		phone.Tap("SSG Ann Smith");
+		phone.WaitFor("== CommandCoinDetailsPage");
+		phone.Enter("Justification", "Led the move, twice");
+		phone.Tap("Save");
+		phone.WaitFor("successfully updated");
+		phone.Tap("Ok");
+		phone.Tap("Close");
+		phone.Tap("ORF");
+		phone.WaitFor("Mr. Bob Jones: ");
+		phone.Tap("Mr. Bob Jones");
+		phone.WaitFor("== CommandCoinDetailsPage");
+		phone.Tap("Delete");
+		phone.WaitFor("Are you sure you want to delete this coin log?");
+		phone.Tap("Yes");
+		phone.WaitFor("-- CommandCoinListViewPage: ORF");
+		Assert.DoesNotContain("Mr. Bob Jones", phone.Settle(2000));
+
+		// The export warns first (Cancel hands nothing over), then the CSV goes to a viewer.
+		var requests = PhoneHost.Requests.Count;
+		phone.Tap("Export");
+		phone.WaitFor("do not transmit PII");
+		phone.Tap("Cancel");
+		phone.Tap("Export");
+		phone.WaitFor("do not transmit PII");
+		phone.Tap("Export");
+		var view = WaitFor(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.EndsWith(".csv (text/csv)")));
+		Assert.Single(PhoneHost.Requests.Skip(requests));
+		var csv = File.ReadAllLines(view[(view.IndexOf("/files/") + 6)..view.LastIndexOf(" (")]);
+		Assert.Equal("Appropriated Fund Coin Log,,,", csv[0]);
+		Assert.Matches("^\"\\d\\d/\\d\\d/\\d{4}\",\"Change of command\",\"SSG Ann Smith\",\"Led the move, twice\"$", csv[2]);
+		Assert.Equal(["Official Representation Fund Coin Log,,,", "Date,Occasion,\"Recipient(Name, rank/title/position)\",Justification", ",,,"], csv[4..7]);
+	}
+
+	void Log(string type, string recipient, string justification)
+	{
+		phone.Tap("Add");
+		phone.WaitFor("== CreateCommandCoinPage");
+		phone.Pick("Coin Type", type);
+		phone.Enter("Occasion", "Change of command");
+		phone.Enter("Recipient", recipient);
+		if (justification != null)
+			phone.Enter("Justification", justification);
+		phone.Tap("Log");
+	}
+
+	static string WaitFor(Func<string> found)
+	{
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (found() is { } value)
+				return value;
+		throw new TimeoutException("never came");
+	}
+}

@@ -1,0 +1,144 @@
+using System.Text.RegularExpressions;
+using SQLite;
+using WELRODEX.PhoneDroid;
+using Xunit;
+
+namespace WELRODEX.Tests;
+
+// Issue 22: the native reference interface (UseXamarinFormsInterface), the glossary, notes and role selection.
+[Collection(PhoneDroidCollection.Name)]
+public sealed class ReferenceJobTests
+{
+	static SQLiteConnection Content(LegacyApp app) =>
+		new(Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db"));
+
+	/// <summary>Turns on the native (Xamarin.Forms) interface in the installed default database, then restarts.</summary>
+	static PhoneHost Native(LegacyApp app, params (string Name, string Value)[] settings)
+	{
+		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
+			defaults.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'UseXamarinFormsInterface'");
+		using (var content = Content(app))
+			foreach (var (name, value) in settings)
+				content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES (?, ?, 'bool', ?)", Guid.NewGuid().ToString(), name, value);
+		return app.Start();
+	}
+
+	[Fact]
+	public void TheNativeMenuListsCategoriesAndTheirLinksAndMarksWhatWasViewed()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = Native(app, ("EnableViewedContentTracking", "True"));
+		Assert.Contains("About this app", phone.WaitFor("== LinkListPage: Getting Started"));
+		phone.Tap("About this app");
+		Assert.Contains("html/about.html", phone.WaitFor("== GenericInterfacePage: About this app"));
+		phone.Back();
+		phone.WaitFor("== LinkListPage: Getting Started");
+		phone.Menu();
+		Assert.DoesNotContain("Field guide", phone.WaitFor("== ReferenceAccordionMasterPage"));
+		phone.Tap("Browse");
+		phone.WaitFor("Field guide");
+		var requests = PhoneHost.Requests.Count;
+		phone.Tap("Field guide"); // handed to a viewer
+		for (var waited = 0; !PhoneHost.Requests.Skip(requests).Any(r => r.EndsWith("eDIVOWorkingPdf.pdf (application/pdf)")); waited += 100, Thread.Sleep(100))
+			Assert.True(waited < 20000, "the document is not handed to a viewer");
+		phone.Tap("Browse links");
+		Assert.Contains("browse/links.html", phone.WaitFor("== GenericInterfacePage: Browse links"));
+
+		using var content = Content(app);
+		Assert.Equal(["00000022-0000-0000-0000-00000000b001", "00000022-0000-0000-0000-00000000b002", "b0000000-0000-0000-0000-000000000002"],
+			content.QueryScalars<string>("SELECT LinkId FROM ViewedContent WHERE ViewedContentIsComplete = 1 ORDER BY LinkId"));
+	}
+
+	[Fact]
+	public void AGlossaryListsItsTermsByLetterAndOpensAnEntry()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link("link://00000022-1000-0000-0000-00000000b001");
+		var list = phone.WaitFor("== GlossaryPage: Glossary");
+		Assert.Contains("A\nAzimuth\nB\nBearing\nG\nGrid line\n", list);
+		phone.Tap("Bearing");
+		var entry = phone.WaitFor("== GlossaryEntryPage: Bearing");
+		Assert.Contains("The direction of a point, measured clockwise from north.", entry);
+		phone.Tap("Back");
+		phone.WaitFor("== GlossaryPage: Glossary");
+
+		// A learning course shows an entry in a pop-up over its glossary page.
+		using (var content = Content(app))
+			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
+		phone = app.Start();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Link("link://00000022-1000-0000-0000-00000000b001");
+		phone.WaitFor("== LearningCourseGlossaryPage: Glossary");
+		phone.Tap("Azimuth");
+		Assert.DoesNotContain("[Back]", phone.WaitFor("-- popup GlossaryEntryPopUpPage\nAzimuth\nA bearing given in degrees."));
+	}
+
+	[Fact]
+	public void APageShowsItsNotesFromItsNotesButtonAndMissingNotesAreSaidSo()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link("link://00000022-1000-0000-0000-00000000b002");
+		Assert.DoesNotContain("compass-notes.html", phone.WaitFor("== GenericInterfacePage: Using a compass"));
+		phone.Tap("Notes");
+		phone.WaitFor("glossary/compass-notes.html>");
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Link("link://00000022-1000-0000-0000-00000000b003");
+		phone.WaitFor("== GenericInterfacePage: Reading a map");
+		phone.Tap("Notes");
+		phone.WaitFor("** Invalid Notes: The notes at glossary/map-notes.html do not exist.");
+	}
+
+	/// <summary>Turns on role filtering and its selection page (and the given settings) in the installed configuration, then restarts.</summary>
+	static PhoneHost Roles(LegacyApp app, params string[] settings)
+	{
+		using (var content = Content(app))
+		{
+			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'FilterContentByRoles'");
+			foreach (var name in settings.Append("UseRoleSelectionPage"))
+				content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES (?, ?, 'bool', 'True')", Guid.NewGuid().ToString(), name);
+		}
+		var phone = app.Start();
+		phone.WaitFor("== RoleSelectionPage");
+		return phone;
+	}
+
+	static string MainHtml(LegacyApp app, PhoneHost phone)
+	{
+		phone.WaitFor("== MainInterfacePage");
+		phone.Settle(5000);
+		return File.ReadAllText(Directory.GetFiles(Path.Combine(app.DataFolder, "web")).Max()!);
+	}
+
+	[Fact]
+	public void TheRoleChosenFromTheListFiltersTheCategories()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = Roles(app);
+		var roles = File.ReadAllText(new Uri(Regex.Match(phone.WaitFor(".html>"), @"<web (\S+)>").Groups[1].Value).LocalPath);
+		Assert.Contains("App://SaveRoleSelection?RoleId=00000022-1000-0000-0000-00000000a102", roles);
+		phone.Link("App://SaveRoleSelection?RoleId=00000022-1000-0000-0000-00000000a101");
+		phone.Tap("Accept");
+		var main = MainHtml(app, phone);
+		Assert.Contains("CategoryId=00000022-1000-0000-0000-00000000c001", main);
+		Assert.DoesNotContain("CategoryId=00000022-1000-0000-0000-00000000c002", main);
+		Assert.DoesNotContain("CategoryId=00000022-0000-0000-0000-00000000c001", main);
+
+		app.Start().WaitFor("== MainInterfacePage"); // the role is kept
+	}
+
+	[Fact]
+	public void ARatingPickedFromItsListFiltersTheCategories()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = Roles(app, "RolesAsRatings");
+		var ratings = File.ReadAllText(new Uri(Regex.Match(phone.WaitFor(".html>"), @"<web (\S+)>").Groups[1].Value).LocalPath);
+		Assert.Contains("<option value=\"00000022-1000-0000-0000-00000000a102\">Driver", ratings);
+		phone.Link("eDivo://SaveRoleSelectionAndAccept?RoleId=00000022-1000-0000-0000-00000000a102");
+		var main = MainHtml(app, phone);
+		Assert.Contains("CategoryId=00000022-1000-0000-0000-00000000c002", main);
+		Assert.DoesNotContain("CategoryId=00000022-1000-0000-0000-00000000c001", main);
+	}
+}
