@@ -80,6 +80,47 @@ public sealed class BrowseJobTests
 	}
 
 	[Fact]
+	public void AnInterfaceLinkOpensItsContentDatabaseOrItsServersConfigurationAndTheBackButtonReturns()
+	{
+		using var app = Install();
+		var phone = app.Phone;
+		string Web() => Regex.Match(phone.Show(), @"<web (\S+)>").Groups[1].Value;
+		var main = Web();
+		phone.Link(Link(8));
+		var unit = Wait(() => Web() is var file && file != main && file.EndsWith(".html") ? File.ReadAllText(file) : null);
+		Assert.Contains("Unit Handbook", unit);
+		Assert.Contains("href=\"talraFen://PopCurrentInterface\"", unit);
+		Assert.DoesNotContain("CategoryId=" + Browse, unit);
+		phone.Settle(5000);
+		Assert.Contains(">Morning drill", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=00000022-2000-0000-0000-00000000c001"));
+
+		phone.Link("talraFen://PopCurrentInterface");
+		phone.Settle(5000);
+		Assert.Contains($"href=\"{Link(2)}\">Field guide", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=" + Browse));
+
+		// An interface whose source is a configuration of the server: downloaded, booted and shown.
+		main = Web();
+		phone.Link(Link(9));
+		Assert.Contains("Second Configuration", Wait(() => Web() is var file && file != main && file.EndsWith(".html") ? File.ReadAllText(file) : null));
+	}
+
+	[Fact]
+	public void AnEmcmsLinkInAPageDownloadsTheServersDocumentAndPreviewsItForSharing()
+	{
+		using var app = Install();
+		var phone = app.Phone;
+		phone.Link(Link(1));
+		phone.WaitFor("== GenericInterfacePage: Browse links");
+		phone.Link("emcms://content/WELRODEX/dev/handbook.pdf");
+		Assert.Contains("Download Field handbook (591 B)?", phone.WaitFor("[OK] [Cancel]"));
+		phone.Tap("OK");
+		phone.WaitFor("== PDFPreviewPage: Field handbook");
+		var requests = PhoneHost.Requests.Count;
+		phone.Tap("Share");
+		Assert.Matches(@"^send \(application/pdf\) stream=content://.*/WELRODEX/dev/handbook\.pdf$", Wait(() => PhoneHost.Requests.Skip(requests).FirstOrDefault()));
+	}
+
+	[Fact]
 	public void ASearchListsTheMatchingLinksAndAnEmptySearchNone()
 	{
 		using var app = Install();

@@ -1,4 +1,7 @@
+using System.Collections.Concurrent;
 using System.Text;
+using System.Text.RegularExpressions;
+using iTextSharp.text.pdf;
 using SQLite;
 using WELRODEX.PhoneDroid;
 using Xunit;
@@ -6,12 +9,13 @@ using Xunit;
 namespace WELRODEX.Tests;
 
 // Issue 24: the learning course (AppType LearningCourse in the Xamarin.Forms interface) opened from the start on the
-// course part of the sample (welrodex.course.sql), its modules taken in order and the course completed by e-mail.
+// course part of the sample (welrodex.course.sql), its modules taken in order, the course completed by e-mail and its
+// certificate printed; and its resources and timed lock.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class CourseJobTests
 {
 	[Fact]
-	public void ACourseLocksItsLaterModuleUntilTheEarlierIsViewedAndSendsItsCompletion()
+	public void ACourseLocksItsLaterModuleUntilTheEarlierIsViewedAndSendsItsCompletionAndCertificate()
 	{
 		using var app = new LegacyApp().Install();
 		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
@@ -63,5 +67,120 @@ public sealed class CourseJobTests
 		Assert.Contains("<CourseTitle>Welrodex basics</CourseTitle>", xml);
 		using var record = new SQLiteConnection(contentPath);
 		Assert.Equal("1234567890", record.ExecuteScalar<string>("SELECT CourseCompletionInfoDODID FROM CourseCompletionInfo WHERE CompletionDateIsSet = 1"));
+
+		// The certificate: the course's template (welrodex.course.sql) filled in by 003's NativeOperations, handed to a PDF viewer.
+		phone.Enter("Name", "Pat Doe");
+		phone.Enter("Confirm Name", "Pat Doe");
+		requests = PhoneHost.Requests.Count;
+		phone.Tap("Print Certificate");
+		phone.WaitFor("[Reprint Certificate]");
+		var certificate = record.ExecuteScalar<string>("SELECT CompletionCertificatePath FROM CourseCompletionInfo WHERE CompletionDateIsSet = 1");
+		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.StartsWith("view ") && r.Contains(Path.GetFileName(certificate)));
+		var pdf = new PdfReader(certificate);
+		Assert.Equal("Pat Doe", pdf.AcroFields.GetField("Name"));
+		Assert.Equal("Welrodex basics", pdf.AcroFields.GetField("CourseTitle"));
+		pdf.Close();
+	}
+
+	// The course's resources module (a glossary, a video and the overall exam score page, each opened in the course's own page), then
+	// the timed lock: with HoursToLockCourseModules set, the module after a completed one stays locked for those hours.
+	[Fact]
+	public void ACoursesResourcesOpenInItsPagesAndItsNextModuleWaitsOutTheTimedLock()
+	{
+		using var app = new LegacyApp().Install();
+		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
+			defaults.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'UseXamarinFormsInterface'");
+		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
+		using (var content = new SQLiteConnection(contentPath))
+		{
+			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
+			content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES ('00000024-2000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True'), ('00000024-2000-0000-0000-00000000a012', 'HoursToLockCourseModules', 'int', '24')");
+			content.Execute("DELETE FROM Category WHERE CategoryId NOT LIKE '00000024-1%' AND CategoryId NOT LIKE '00000024-2%'");
+			content.Execute("DELETE FROM Link WHERE LinkId NOT LIKE '00000024-1%' AND LinkId NOT LIKE '00000024-2%'");
+		}
+		var phone = app.Start();
+		phone.WaitFor("-- AboutPage");
+		phone.Menu();
+		phone.WaitFor("Course resources");
+		phone.Tap("Course resources");
+		phone.WaitFor("Course glossary");
+		phone.Tap("Course glossary");
+		Assert.Contains("Bearing", phone.WaitFor("-- LearningCourseGlossaryPage: Course glossary"));
+		phone.Menu();
+		phone.WaitFor("== LearningCourseMasterTopicsPage");
+		phone.Tap("Course video");
+		phone.WaitFor("-- LearningCourseVideoPage: Course video");
+		phone.Menu();
+		phone.WaitFor("== LearningCourseMasterTopicsPage");
+		phone.Tap("Exam scores");
+		phone.WaitFor("-- LearningCourseOverallExamScorePage");
+		phone.Tap("Forward"); // the next link, Module 1's, a module later
+		Assert.Contains("The next module is locked for 24 more hours.", phone.WaitFor("** Navigation Blocked"));
+		phone.Tap("Ok");
+
+		phone.Menu();
+		phone.WaitFor("Module 1: Basics");
+		phone.Tap("Module 1: Basics");
+		phone.WaitFor("Course basics");
+		phone.Tap("Course basics");
+		Assert.Contains("This module is locked for 24 more hours.", phone.WaitFor("** Navigation Blocked"));
+		phone.Tap("Ok");
+		using (var content = new SQLiteConnection(contentPath)) // a day and an hour later
+			content.Execute("UPDATE ViewedContent SET DateCompleted = DateCompleted - ? WHERE CategoryId = '00000024-2000-0000-0000-00000000c001'", TimeSpan.FromHours(25).Ticks);
+		phone.Tap("Course basics");
+		phone.WaitFor("-- LearningCourseNavigationInterfacePage: Course basics");
+		phone.Link("app://GetNextSequentialContent"); // the page's Next topic: Module 2's, which this module's completion locks in turn
+		Assert.Contains("The next module is locked for 24 more hours.", phone.WaitFor("** Navigation Blocked"));
+		phone.Tap("Ok");
+		phone.Tap("Info"); // the about page
+		phone.WaitFor("-- LearningCourseAboutPage");
+	}
+
+	// The course in the web interface (UseXamarinFormsInterface off, as shipped): LearningCourseMainView's info and completion links
+	// load their Razor pages on its frames, the completion page's Submit sends the completion (the zipped record, .Idk, attached)
+	// and shows the results page, whose Print fills the same certificate template.
+	[Fact]
+	public void ACourseInTheWebInterfaceSendsItsCompletionAndPrintsItsCertificate()
+	{
+		var lines = new ConcurrentQueue<string>();
+		using var app = new LegacyApp();
+		PhoneHost.Output = lines.Enqueue;
+		app.Install();
+		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
+		using (var content = new SQLiteConnection(contentPath))
+			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
+		var phone = app.Start();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Settle(5000);
+		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
+		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
+		var requests = PhoneHost.Requests.Count;
+		var results = File.ReadAllText(Script(lines, phone, "eDivo://SendCourseCompletion?DODID=1234567890&ConfirmationEmail=", "showExternalPageOnCompleteFrame"));
+		Assert.Contains("eDivo://PrintCourseCompletionCertificate?FullName=", results);
+		var mail = PhoneHost.Requests.Skip(requests).Single(r => r.Contains("email=completions@example.com"));
+		Assert.EndsWith(".Idk", mail);
+		using var record = new SQLiteConnection(contentPath);
+		Assert.Equal("1234567890", record.ExecuteScalar<string>("SELECT CourseCompletionInfoDODID FROM CourseCompletionInfo"));
+
+		requests = PhoneHost.Requests.Count;
+		phone.Link("eDivo://PrintCourseCompletionCertificate?FullName=Pat%20Doe");
+		phone.Settle(3000);
+		var certificate = record.ExecuteScalar<string>("SELECT CompletionCertificatePath FROM CourseCompletionInfo");
+		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.StartsWith("view ") && r.Contains(Path.GetFileName(certificate)));
+		var pdf = new PdfReader(certificate);
+		Assert.Equal("Pat Doe", pdf.AcroFields.GetField("Name"));
+		Assert.Equal("WLX-101", pdf.AcroFields.GetField("CourseNumber"));
+		pdf.Close();
+	}
+
+	/// <summary>Taps a link of the web view and returns the page the script the app runs in answer (a call of the function named) loads.</summary>
+	static string Script(ConcurrentQueue<string> lines, PhoneHost phone, string url, string function)
+	{
+		var count = lines.Count;
+		phone.Link(url);
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (lines.Skip(count).Select(l => Regex.Match(l, function + @"\('([^']+)'")).FirstOrDefault(m => m.Success) is { } found)
+				return found.Groups[1].Value;
+		throw new TimeoutException(url);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Text.RegularExpressions;
 using WELRODEX.PhoneDroid;
 using Xunit;
 
@@ -44,6 +45,23 @@ public sealed class MapJobTests
 		Assert.Contains("map/harbor.html", phone.WaitFor("== MapLocationSimpleDetailsPage: Harbor Clinic"));
 	}
 
+	// A map shown split: its pins above and its list below; a location tapped in the list moves the map to that location's region.
+	[Fact]
+	public void ASplitMapMovesToTheLocationTappedInItsList()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link(Places);
+		phone.Settle();
+		phone.Link("link://00000023-0000-0000-0000-0000000000b3");
+		var map = phone.WaitFor("== MapSplitPage: Walk-in clinics");
+		Assert.Contains("<pin Hilltop Walk-in at 38.95,-77.08>", phone.WaitFor("<pin Riverside Walk-in at 38.86,-77.02>"));
+		Assert.Contains("<map at 38.85,-77", map);
+
+		phone.Tap("Hilltop Walk-in");
+		Assert.Contains("<map at 38.95,-77.08 0.018° high>", phone.Settle());
+	}
+
 	// A new user adds a reminder: the calendar app saves the event (as the user taps Save there), and the reminder is listed, edited and deleted.
 	[Fact]
 	public void AReminderAddedThroughTheCalendarIsListedEditedAndDeleted()
@@ -71,6 +89,46 @@ public sealed class MapJobTests
 
 		phone.Link(Href(edited).Replace("EditReminder", "DeleteReminder"));
 		Assert.Contains("{refreshCalendar([]);}", Listed(phone, scripts));
+	}
+
+	// A reminder list: its page's Create, with the date and time entered, puts the list's items as repeating events into a
+	// calendar titled after the list, which then lists them; Clear All deletes that calendar.
+	[Fact]
+	public void AReminderListFillsACalendarOfItsOwnAndIsCleared()
+	{
+		using var app = new LegacyApp().Install();
+		var scripts = new ConcurrentQueue<string>();
+		PhoneHost.Output = line => { if (line.StartsWith("[js]")) scripts.Enqueue(line); };
+		var phone = app.Phone;
+		phone.Link("app://LoadPnPReminderList");
+		var create = Regex.Match(File.ReadAllText(SettingsFramePage(phone, scripts)), "targetHref=\"([^\"]+)\"").Groups[1].Value;
+		Assert.Equal("eDivo://CreateAndShowReminderList?ReminderListId=f71fc667-919c-4971-af81-00a7b9adca5a&TimeStamp=x", create);
+		phone.Link("eDivo://CreateAndShowReminderList?ReminderListId=" + Guid.Empty + "&TimeStamp=1");
+		Assert.Contains("raiseApplicationErrorOnClient('The requested content was not found.')", Listed(phone, scripts));
+
+		var start = new DateTimeOffset(DateTime.UtcNow.Date.AddDays(2).AddHours(9), TimeSpan.Zero);
+		phone.Link(create.Replace("TimeStamp=x", "TimeStamp=" + start.ToUnixTimeMilliseconds()));
+		var list = File.ReadAllText(SettingsFramePage(phone, scripts));
+		Assert.Contains("targetHref=\"app://DeleteReminderList?ReminderListTitle=Prenatal Care\"", list);
+		Assert.Contains("'title' : 'Prenatal checkup'", list);
+		Assert.Contains("'title' : 'Take vitamins'", list);
+		using (var calendar = new SQLite.SQLiteConnection(Path.Combine(app.DataFolder, "data", "calendar.db")))
+		{
+			var rules = calendar.QueryScalars<string>("SELECT rrule FROM Events JOIN Calendars ON calendar_id = Calendars._id WHERE calendar_displayName = 'Prenatal Care' ORDER BY title");
+			var until = start.UtcDateTime.AddDays(85).ToString("yyyyMMdd");
+			Assert.Equal(["FREQ=WEEKLY;INTERVAL=4;UNTIL=" + until, "FREQ=DAILY;INTERVAL=1;UNTIL=" + until], rules);
+		}
+
+		phone.Link("app://DeleteReminderList?ReminderListTitle=Prenatal%20Care");
+		Assert.EndsWith("{refreshCalendar([]);}", Listed(phone, scripts));
+		using (var calendar = new SQLite.SQLiteConnection(Path.Combine(app.DataFolder, "data", "calendar.db")))
+			Assert.Equal(0, calendar.ExecuteScalar<int>("SELECT COUNT(*) FROM Calendars WHERE calendar_displayName = 'Prenatal Care'"));
+	}
+
+	static string SettingsFramePage(PhoneHost phone, ConcurrentQueue<string> scripts)
+	{
+		phone.Settle();
+		return Regex.Match(scripts.Last(l => l.Contains("showExternalPageOnSettingsFrame(")), @"showExternalPageOnSettingsFrame\('([^']+)'").Groups[1].Value;
 	}
 
 	static string Listed(PhoneHost phone, ConcurrentQueue<string> scripts)

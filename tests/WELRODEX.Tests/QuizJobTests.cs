@@ -1,3 +1,6 @@
+using System.Collections.Concurrent;
+using System.Net;
+using System.Text.RegularExpressions;
 using SQLite;
 using WELRODEX.PhoneDroid;
 using Xunit;
@@ -47,5 +50,59 @@ public sealed class QuizJobTests
 		using var content = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db"));
 		Assert.Equal(66.67, Math.Round(content.ExecuteScalar<double>("SELECT Score FROM QuestionnaireScore WHERE QuestionnaireId = ?", "00000024-0000-0000-0000-00000000a001"), 2));
 		Assert.Equal(1, content.ExecuteScalar<int>("SELECT ViewedContentIsComplete FROM ViewedContent WHERE LinkId = ?", "00000024-0000-0000-0000-00000000b001"));
+	}
+
+	// The same quiz in the web interface (UseXamarinFormsInterface off, as shipped): each link a page sends (the welcome page's Begin,
+	// a question's Next, the last one's Finish) brings the next page onto the container's frame. The answers and the grading live in
+	// the pages' script, which the phone doesn't run: the test sends the links and the score that script sends, with the second
+	// question left empty (its number indicator moves on from it, the results script scores it 0): 2 of 3, 66%.
+	[Fact]
+	public void AQuizInTheWebInterfaceGoesQuestionByQuestionToItsResultsAndKeepsItsScore()
+	{
+		var lines = new ConcurrentQueue<string>();
+		using var app = new LegacyApp();
+		PhoneHost.Output = lines.Enqueue;
+		var phone = app.Install().Phone;
+		phone.Link("link://00000024-0000-0000-0000-00000000b001");
+		var container = phone.WaitFor("== QuestionnairePage: Safety quiz");
+		var welcome = File.ReadAllText(Regex.Match(File.ReadAllText(new Uri(Regex.Match(container, @"<web (\S+)>").Groups[1].Value).LocalPath), "data=\"([^\"]+)\"").Groups[1].Value);
+		var href = Href(welcome, "questionnaireGoButton", "targetHref").Replace("NumQuestions=x", "NumQuestions=3"); // the Begin button's script
+		var questions = new List<string>();
+		while (!href.Contains("LoadQuestionnaireResultPage"))
+		{
+			var count = lines.Count;
+			phone.Link(href);
+			var page = File.ReadAllText(Wait(() => lines.Skip(count).Select(l => Regex.Match(l, @"transitionUrlOnFrame\('([^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value));
+			questions.Add(Regex.Match(page, "<legend>([^<]+)").Groups[1].Value);
+			href = Href(page, "questionnaireNextButton", "cachedHref");
+		}
+		Assert.Equal(["Which extinguisher is for electrical fires?", "Which are protective equipment?", "Match each sign to its colour."], questions);
+		var before = lines.Count;
+		phone.Link(href);
+		var results = File.ReadAllText(Wait(() => lines.Skip(before).Select(l => Regex.Match(l, @"transitionUrlOnFrame\('([^']+questionnaireResults_[^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value));
+		Assert.Contains("var passingGrade = ", results);
+		using var content = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db"));
+		const string score = "app://SetLastActiveContentAsViewedAndRecordAssesmentScore?IsPreTest=False&QuestionnaireId=00000024-0000-0000-0000-00000000a001";
+		phone.Link(score + "&AssesmentScore=33&Passed=false"); // an earlier, failed attempt: kept, the quiz not yet viewed
+		phone.Settle(3000);
+		Assert.Equal(0, content.ExecuteScalar<int>("SELECT COUNT(*) FROM ViewedContent WHERE LinkId = ?", "00000024-0000-0000-0000-00000000b001"));
+		phone.Link(score + "&AssesmentScore=66&Passed=true");
+		phone.Settle(3000);
+		Assert.Equal([33.0, 66.0], content.Query<QuestionnaireScoreRow>("SELECT Score FROM QuestionnaireScore WHERE QuestionnaireId = ? ORDER BY Score", "00000024-0000-0000-0000-00000000a001").Select(r => r.Score));
+		Assert.Equal(1, content.ExecuteScalar<int>("SELECT ViewedContentIsComplete FROM ViewedContent WHERE LinkId = ?", "00000024-0000-0000-0000-00000000b001"));
+	}
+
+	sealed class QuestionnaireScoreRow { public double Score { get; set; } }
+
+	/// <summary>The link a page's button (its id) keeps in the attribute named, as its script sends it.</summary>
+	static string Href(string html, string id, string attribute) =>
+		WebUtility.HtmlDecode(Regex.Match(html, $"id=\"{id}\" {attribute}=\"([^\"]+)\"").Groups[1].Value);
+
+	static T Wait<T>(Func<T> found)
+	{
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (found() is { } value)
+				return value;
+		throw new TimeoutException();
 	}
 }

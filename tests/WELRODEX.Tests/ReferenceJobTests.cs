@@ -24,7 +24,7 @@ public sealed class ReferenceJobTests
 	}
 
 	[Fact]
-	public void TheNativeMenuListsCategoriesAndTheirLinksAndMarksWhatWasViewed()
+	public void TheNativeMenuListsCategoriesAndTheirLinksMarksWhatWasViewedAndOpensAnInterface()
 	{
 		using var app = new LegacyApp().Install();
 		var phone = Native(app, ("EnableViewedContentTracking", "True"));
@@ -47,6 +47,12 @@ public sealed class ReferenceJobTests
 		using var content = Content(app);
 		Assert.Equal(["00000022-0000-0000-0000-00000000b001", "00000022-0000-0000-0000-00000000b002", "b0000000-0000-0000-0000-000000000002"],
 			content.QueryScalars<string>("SELECT LinkId FROM ViewedContent WHERE ViewedContentIsComplete = 1 ORDER BY LinkId"));
+
+		phone.Menu();
+		phone.Tap("Field unit"); // an interface: the content database unit.db in place of this one
+		Assert.Contains("About this app", phone.WaitFor("== LinkListPage: Unit Handbook"));
+		phone.Menu();
+		Assert.DoesNotContain("Browse", phone.WaitFor("Unit Drills"));
 	}
 
 	[Fact]
@@ -89,6 +95,28 @@ public sealed class ReferenceJobTests
 		phone.WaitFor("== GenericInterfacePage: Reading a map");
 		phone.Tap("Notes");
 		phone.WaitFor("** Invalid Notes: The notes at glossary/map-notes.html do not exist.");
+	}
+
+	[Fact]
+	public void ALearningCourseWithNotesLoadsTheEmptyNotesPageIntoItsNotesFrame()
+	{
+		using var app = new LegacyApp().Install();
+		using (var content = Content(app))
+		{
+			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
+			content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES (?, 'EnableNotes', 'bool', 'True')", Guid.NewGuid().ToString());
+		}
+		var lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+		PhoneHost.Output = lines.Enqueue;
+		var phone = app.Start();
+		phone.WaitFor("== MainInterfacePage");
+		var main = Regex.Match(phone.WaitFor(".html>"), @"<web (\S+)>").Groups[1].Value;
+		Assert.Contains("src=\"eDivo://LoadEmptyNotesPage\"", File.ReadAllText(main));
+		phone.Link("eDivo://LoadEmptyNotesPage"); // the notes frame's source, as the web view requests it
+		phone.Settle(5000);
+		var script = Assert.Single(lines, l => l.StartsWith("[js]") && l.Contains("loadNotesPage("));
+		var notes = File.ReadAllText(Regex.Match(script, @"loadNotesPage\('([^']+)'").Groups[1].Value);
+		Assert.Contains("No notes found for current content", notes);
 	}
 
 	/// <summary>Turns on role filtering and its selection page (and the given settings) in the installed configuration, then restarts.</summary>

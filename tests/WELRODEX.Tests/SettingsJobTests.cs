@@ -7,7 +7,8 @@ namespace WELRODEX.Tests;
 
 // Issue 26: the settings and information pages, and the documents cached on external storage listed and removed: through
 // the web interface's Razor views (SettingsView, AboutView, ManageCacheView) and the Xamarin.Forms interface's pages
-// (UtilitiesPage, PrivacyPolicyPage, ManageCachePage, InstructionsPage, DisclaimerPage) of the second configuration.
+// (UtilitiesPage, PrivacyPolicyPage, ManageCachePage, InstructionsPage, DisclaimerPage) of the second configuration; an http
+// page whose content asks for the alternate presentation (SoftInputInterfacePage, welrodex.settings.sql).
 [Collection(PhoneDroidCollection.Name)]
 public sealed class SettingsJobTests
 {
@@ -63,6 +64,31 @@ public sealed class SettingsJobTests
 		phone.Settle();
 		Assert.Contains(_lines.Skip(count), l => l.Contains("clearCachedDocumentsListItems()"));
 		Assert.DoesNotContain("second.pdf", Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame("));
+	}
+
+	[Fact]
+	public void AnHttpPageWithTheAlternatePresentationOpensInTheAppWithTheWindowResizedForTheKeyboard()
+	{
+		using var app = Install();
+		var phone = app.Phone;
+		var before = SoftInputMode(phone);
+		phone.Link("talraFen://FetchCategoryContent?CategoryId=c0000000-0000-0000-0000-000000000002");
+		phone.Link("link://00000026-1000-0000-0000-0000000000b1"); // welrodex.settings.sql: the helpdesk's web request form
+		phone.WaitFor("== SoftInputInterfacePage: Request support online");
+		Assert.Matches(@"<web http://127\.0\.0\.1:\d+/helpdesk/requests/new\.html>", phone.Settle()); // loaded: its loading popup is gone
+		Assert.Equal("Resize", SoftInputMode(phone));
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+		Assert.Equal(before, SoftInputMode(phone));
+	}
+
+	/// <summary>The app's window soft input mode (Xamarin.Forms' Android platform-specific of the phone's Application.Current).</summary>
+	static string SoftInputMode(PhoneHost phone)
+	{
+		var forms = phone.Assembly("Xamarin.Forms.Core");
+		var application = forms.GetType("Xamarin.Forms.Application")!.GetProperty("Current")!.GetValue(null);
+		return forms.GetType("Xamarin.Forms.PlatformConfiguration.AndroidSpecific.Application")!
+			.GetMethod("GetWindowSoftInputModeAdjust", [forms.GetType("Xamarin.Forms.BindableObject")!])!.Invoke(null, [application])!.ToString()!;
 	}
 
 	[Fact]

@@ -45,11 +45,12 @@ namespace WELRODEX.WebViews
             UrlActionParser actionParser = new UrlActionParser(strUrl);
             var promise = new TaskCompletionSource<int>();
 
-            // check for matching scheme (should be "edivo://" or "app://")
+            // check for matching scheme (should be "edivo://", "app://" or the question pages' "talraFen://")
             switch (actionParser.Protocol)
             {
                 case "edivo":
                 case "app":
+                case "talrafen":
                     Action invokeAction = async () =>
                     {
                         // handle based on action

@@ -149,6 +149,9 @@ namespace WELRODEX.WebViews
                 case Actions.LoadHelpPage:
                     ExecuteJS(JsFunctions.loadHelpPage("." + ApplicationSettings.HelpPageLocation));
                     break;
+                case Actions.LoadEmptyNotesPage:
+                    ExecuteJS(JsFunctions.loadNotesPage(await Cache(new NotesView().GenerateString(), HtmlResourcesConstants.Files.NotesPageFilePrefix + Guid.NewGuid() + ".htm")));
+                    break;
                 case Actions.LoadReminderPage:
                     View.LoadReminderPage(reverse);
                     break;
@@ -160,6 +163,31 @@ namespace WELRODEX.WebViews
                     break;
                 case Actions.DeleteReminder:
                     View.DoDeleteReminder(ReminderLib.GetReminder(IdParameter("ReminderId")));
+                    break;
+                case Actions.LoadPnPReminderList:
+                    ExecuteJS(JsFunctions.showExternalPageOnSettingsFrame(await Cache(new PNPReminderListView().GenerateString(), HtmlResourcesConstants.Files.AddReminderHtmlFilePrefix + Guid.NewGuid() + ".htm"), reverse));
+                    break;
+                case Actions.CreateAndShowReminderList:
+                    // The list's items become events of a calendar titled after the list, from the chosen moment (UTC ms of the date and time entered) on.
+                    var reminderList = await ReminderListLib.GetReminderListAsync(IdParameter("ReminderListId"));
+                    if (reminderList == null) { await NotFound(); break; }
+                    var reminderListItems = await reminderList.GetAllReminderListItemsAsync();
+                    var periodStart = DateTimeOffset.FromUnixTimeMilliseconds(long.Parse(Parameter("TimeStamp"))).UtcDateTime;
+                    var periodEnd = TimeSpan.TryParse(reminderList.ReminderListEndTimeSpan, out var reminderListPeriod) ? periodStart + reminderListPeriod : periodStart;
+                    View.RequestCalendarPermissionAndDoAction(async () =>
+                    {
+                        var reminderListTitle = reminderList.ReminderListTitle;
+                        if (!View.CalendarExistsWithTitle(reminderListTitle))
+                            View.InitiateCalendarWithTitle(reminderListTitle);
+                        foreach (var reminderListItem in reminderListItems)
+                            View.CreateNativeReminderFromReminderListItem(periodStart, periodEnd, reminderListTitle, reminderListItem);
+                        var reminderListModel = new ReminderListViewModel { ReminderListTitle = reminderListTitle, ReminderListJSON = Reminder.GetReminderDisplayJson(View.GetAllRemindersForCalendarWithTitle(reminderListTitle)) };
+                        ExecuteJS(JsFunctions.showExternalPageOnSettingsFrame(await Cache(new ReminderListView { Model = reminderListModel }.GenerateString(), HtmlResourcesConstants.Files.RemindersHtmlFilePrefix + Guid.NewGuid() + ".htm"), reverse));
+                    });
+                    break;
+                case Actions.DeleteReminderList:
+                    View.DeleteNativeCalendarWithTitle(Parameter("ReminderListTitle"));
+                    ExecuteJS(JsFunctions.refreshCalendar(Reminder.GetReminderDisplayJson(View.GetAllRemindersForCalendarWithTitle(Parameter("ReminderListTitle")))));
                     break;
                 case Actions.LoadTutorialPage:
                     View.LoadTutorialPage();
@@ -220,6 +248,50 @@ namespace WELRODEX.WebViews
                     break;
                 case Actions.LoadQuestionnaire:
                     await Open(await QuestionnaireLib.GetQuestionnaireAsync(IdParameter("QuestionnaireId")));
+                    break;
+                case Actions.LoadQuestionPage:
+                    // The answers stay in the container page's script; each question is a page of its own on its content frame.
+                    int.TryParse(Parameter("QuestionPlace"), out var questionPlace);
+                    int.TryParse(Parameter("NumQuestions"), out var numQuestions);
+                    var questionnaireQuestion = new QuestionnaireQuestion(IdParameter("QuestionnaireId"), questionPlace, numQuestions, Parameter("QuestionsSignature"));
+                    string questionHtml;
+                    switch (questionnaireQuestion.question.QuestionQuestionType?.QuestionTypeName)
+                    {
+                        case "Matching - DropDown": questionHtml = new DropDownMatchingQuestionView { Model = questionnaireQuestion }.GenerateString(); break;
+                        case "Matching - Drag": questionHtml = new DragMatchingQuestionView { Model = questionnaireQuestion }.GenerateString(); break;
+                        default: questionHtml = new QuestionView { Model = questionnaireQuestion }.GenerateString(); break;
+                    }
+                    var questionPage = await Cache(questionHtml, HtmlResourcesConstants.Files.QuestionHtmlFilePrefix + Guid.NewGuid() + ".htm");
+                    ExecuteJS(JsFunctions.transitionUrlOnFrame(questionPage, "none", false, questionnaireQuestion.questionnaire.QuestionnaireName));
+                    break;
+                case Actions.LoadQuestionnaireResultPage:
+                    var resultsQuestionnaire = await QuestionnaireLib.GetQuestionnaireAsync(IdParameter("QuestionnaireId"));
+                    if (resultsQuestionnaire == null) { await NotFound(); break; }
+                    var resultsPage = await Cache(new QuestionnaireResultsView { Model = resultsQuestionnaire }.GenerateString(), HtmlResourcesConstants.Files.QuestionnaireResultsHtmlFilePrefix + Guid.NewGuid() + ".htm");
+                    ExecuteJS(JsFunctions.transitionUrlOnFrame(resultsPage, "none", false, resultsQuestionnaire.QuestionnaireName));
+                    break;
+                case Actions.SetLastActiveContentAsViewedAndRecordAssesmentScore:
+                    // The results page's script grades the attempt and sends its score; a pre-test, or a pass, marks the questionnaire viewed.
+                    var scoredQuestionnaire = await QuestionnaireLib.GetQuestionnaireAsync(IdParameter("QuestionnaireId"));
+                    if (scoredQuestionnaire == null) { await NotFound(); break; }
+                    float.TryParse(Parameter("AssesmentScore"), out var assesmentScore);
+                    bool.TryParse(Parameter("IsPreTest"), out var isPreTest);
+                    bool.TryParse(Parameter("Passed"), out var passed);
+                    await new QuestionnaireScore
+                    {
+                        QuestionnaireId = scoredQuestionnaire.QuestionnaireId,
+                        CategoryId = (await scoredQuestionnaire.GetParentCategoryAsync())?.CategoryId ?? Guid.Empty,
+                        Score = assesmentScore,
+                        IsPreTest = isPreTest
+                    }.AddAsync();
+                    if (isPreTest || passed)
+                        await ViewedContentLib.MarkQuestionnaireViewed(scoredQuestionnaire.QuestionnaireId);
+                    break;
+                case Actions.LoadLearningCourseInfoPage:
+                    ExecuteJS(JsFunctions.showAboutPage(await Cache(new LearningCourseInfoView().GenerateString(), HtmlResourcesConstants.Files.LearningCourseInfoHtmlFilePrefix + Guid.NewGuid() + ".htm")));
+                    break;
+                case Actions.LoadLearningCourseCompletionPage:
+                    ExecuteJS(JsFunctions.showLearningCourseCompletionPage(await Cache(new LearningCourseCompletionView().GenerateString(), HtmlResourcesConstants.Files.LearningCourseCompletionHtmlFilePrefix + Guid.NewGuid() + ".htm")));
                     break;
                 case Actions.LoadGlossary:
                     await Open(await GlossaryLib.GetGlossaryAsync(IdParameter("GlossaryId")));

@@ -73,7 +73,7 @@ namespace WELRODEX.Data.Lib
 
         public async static Task<Guid> GetLinkIdByContentIdAsync(Guid contentId)
         {
-            return (await DataAccessAsync.Instance.Table<ContentLink>().Where(x => x.ContentId == contentId).FirstOrDefaultAsync()).LinkId;
+            return (await DataAccessAsync.Instance.Table<ContentLink>().Where(x => x.ContentId == contentId).FirstOrDefaultAsync())?.LinkId ?? Guid.Empty;
         }
     }
 }

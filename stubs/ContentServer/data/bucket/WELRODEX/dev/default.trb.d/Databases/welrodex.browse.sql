@@ -1,6 +1,6 @@
 -- Browse part (issue 22), run after welrodex.sql: a "Browse" category with one link for each content type a link opens
--- (page with in-page links, document, image, video, e-mail, phone, app command). Ids 00000022-0000-0000-0000-0000000<t>0nn,
--- <t> by table: c Category, b Link, e Content, d ContentLink, f Page/Document/Image/Video/Email/Phone/Command targets.
+-- (page with in-page links, document, image, video, e-mail, phone, app command, interface). Ids 00000022-0000-0000-0000-0000000<t>0nn,
+-- <t> by table: c Category, b Link, e Content, d ContentLink, f Page/Document/Image/Video/Email/Phone/Command/Interface targets.
 
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally, CategoryAutoLaunch) VALUES
 ('00000022-0000-0000-0000-00000000c001', 'Browse', 3, 1, 0, 0);
@@ -12,7 +12,9 @@ INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkIsHidden) VALUE
 ('00000022-0000-0000-0000-00000000b004', 'Training clip', '00000022-0000-0000-0000-00000000c001', 4, 0),
 ('00000022-0000-0000-0000-00000000b005', 'E-mail support', '00000022-0000-0000-0000-00000000c001', 5, 0),
 ('00000022-0000-0000-0000-00000000b006', 'Call support', '00000022-0000-0000-0000-00000000c001', 6, 0),
-('00000022-0000-0000-0000-00000000b007', 'My favorites', '00000022-0000-0000-0000-00000000c001', 7, 0);
+('00000022-0000-0000-0000-00000000b007', 'My favorites', '00000022-0000-0000-0000-00000000c001', 7, 0),
+('00000022-0000-0000-0000-00000000b008', 'Field unit', '00000022-0000-0000-0000-00000000c001', 8, 0),
+('00000022-0000-0000-0000-00000000b009', 'Second unit', '00000022-0000-0000-0000-00000000c001', 9, 0);
 
 INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTracking) VALUES
 ('00000022-0000-0000-0000-00000000e001', '00000022-0000-0000-0000-00000000f001', 'Page', 0),
@@ -21,7 +23,9 @@ INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTrackin
 ('00000022-0000-0000-0000-00000000e004', '00000022-0000-0000-0000-00000000f004', 'Video', 0),
 ('00000022-0000-0000-0000-00000000e005', '00000022-0000-0000-0000-00000000f005', 'Email', 0),
 ('00000022-0000-0000-0000-00000000e006', '00000022-0000-0000-0000-00000000f006', 'Phone', 0),
-('00000022-0000-0000-0000-00000000e007', '00000022-0000-0000-0000-00000000f007', 'Command', 0);
+('00000022-0000-0000-0000-00000000e007', '00000022-0000-0000-0000-00000000f007', 'Command', 0),
+('00000022-0000-0000-0000-00000000e008', '00000022-0000-0000-0000-00000000f008', 'Interface', 0),
+('00000022-0000-0000-0000-00000000e009', '00000022-0000-0000-0000-00000000f009', 'Interface', 0);
 
 INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId, ContentLinkOrder) VALUES
 ('00000022-0000-0000-0000-00000000d001', '00000022-0000-0000-0000-00000000b001', '00000022-0000-0000-0000-00000000e001', 1),
@@ -30,7 +34,9 @@ INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId, ContentLinkOrder) VAL
 ('00000022-0000-0000-0000-00000000d004', '00000022-0000-0000-0000-00000000b004', '00000022-0000-0000-0000-00000000e004', 1),
 ('00000022-0000-0000-0000-00000000d005', '00000022-0000-0000-0000-00000000b005', '00000022-0000-0000-0000-00000000e005', 1),
 ('00000022-0000-0000-0000-00000000d006', '00000022-0000-0000-0000-00000000b006', '00000022-0000-0000-0000-00000000e006', 1),
-('00000022-0000-0000-0000-00000000d007', '00000022-0000-0000-0000-00000000b007', '00000022-0000-0000-0000-00000000e007', 1);
+('00000022-0000-0000-0000-00000000d007', '00000022-0000-0000-0000-00000000b007', '00000022-0000-0000-0000-00000000e007', 1),
+('00000022-0000-0000-0000-00000000d008', '00000022-0000-0000-0000-00000000b008', '00000022-0000-0000-0000-00000000e008', 1),
+('00000022-0000-0000-0000-00000000d009', '00000022-0000-0000-0000-00000000b009', '00000022-0000-0000-0000-00000000e009', 1);
 
 INSERT INTO Page (PageId, PageSource, PageMarkViewedOnOpen) VALUES ('00000022-0000-0000-0000-00000000f001', 'browse/links.html', 1);
 INSERT INTO Document (DocumentId, DocumentDisplayName, DocumentFileName, DocumentExtension, DocumentLocation, DocumentIsDefaultResource) VALUES
@@ -41,3 +47,8 @@ INSERT INTO Video (VideoId, VideoTitle, VideoSource, VideoMarkViewedOnOpen, Vide
 INSERT INTO Email (EmailId, EmailAddress) VALUES ('00000022-0000-0000-0000-00000000f005', 'help@example.com');
 INSERT INTO Phone (PhoneId, PhoneNumber) VALUES ('00000022-0000-0000-0000-00000000f006', '555-0122');
 INSERT INTO Command (CommandId, CommandAction) VALUES ('00000022-0000-0000-0000-00000000f007', 'app://LoadFavorites');
+-- Two interfaces: the content database unit.db beside this one (unit.sql, unit.interface.sql), opened in place of it, and
+-- the server's configuration second.trb, downloaded and booted.
+INSERT INTO Interface (InterfaceId, InterfaceTitle, InterfaceDbName, InterfaceSource) VALUES
+('00000022-0000-0000-0000-00000000f008', 'Field unit', 'unit.db', NULL),
+('00000022-0000-0000-0000-00000000f009', 'Second unit', NULL, 'emcms://content/WELRODEX/dev/second.trb');

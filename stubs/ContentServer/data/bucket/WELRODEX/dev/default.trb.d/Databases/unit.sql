@@ -1,0 +1,1 @@
+welrodex.sql
