@@ -210,6 +210,9 @@ namespace WELRODEX.WebViews
                 case Actions.PopCurrentInterface:
                     View.PopCurrentInterface();
                     break;
+                case Actions.DismissPopUp:
+                    ImagePopUpPage.DismissInstance();
+                    break;
                 case Actions.DoNativeBackButton:
                     await View.DoNativeBackButton();
                     break;

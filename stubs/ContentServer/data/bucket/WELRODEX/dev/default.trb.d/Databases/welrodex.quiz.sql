@@ -36,3 +36,6 @@ INSERT INTO MultipleChoiceQuestion (MultipleChoiceQuestionId, MultipleChoiceQues
 INSERT INTO MatchingQuestionChoice (MatchingQuestionChoiceId, MatchingQuestionChoiceQuestionId, MatchingQuestionChoiceText, MatchingQuestionChoiceAnswer) VALUES
 ('00000024-0000-0000-0000-000000000031', '00000024-0000-0000-0000-000000000003', 'Stop', 'Red'),
 ('00000024-0000-0000-0000-000000000032', '00000024-0000-0000-0000-000000000003', 'First aid', 'Green');
+
+-- The first question shows an image (under Assets); tapping it opens the image in a popup.
+UPDATE Question SET QuestionImage = 'quiz/extinguisher.png' WHERE QuestionId = '00000024-0000-0000-0000-000000000001';
