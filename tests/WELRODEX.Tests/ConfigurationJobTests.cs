@@ -7,9 +7,10 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 26: the server's configurations (ConfigurationDownloadSelectionPage), a second one downloaded to external storage
-// (ConfigurationSettingsPage), installed and booted, kept over a restart, the switch back to the default configuration and
-// to it again (ConfigurationSelectionPage), and the update AboutPage offers.
+// Issue 26: the server's configurations (ConfigurationDownloadSelectionPage), a second one's details from its icon
+// (AppConfigurationDetailPage), it downloaded to external storage (ConfigurationSettingsPage), installed and booted, kept over
+// a restart, the switch back to the default configuration and to it again (ConfigurationSelectionPage), and the update
+// AboutPage offers.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class ConfigurationJobTests
 {
@@ -24,6 +25,11 @@ public sealed class ConfigurationJobTests
 		Assert.Matches(@"\d MB", list);
 		phone.Tap("Settings"); // ConfigurationSettingsPage: configurations kept on external storage
 		phone.Tap("(off)");
+		phone.Back();
+		phone.Tap("browse/badge.png"); // its icon: its details (AppConfigurationDetailPage)
+		var details = phone.WaitFor("== AppConfigurationDetailPage");
+		Assert.Matches(@"Last Modified: [A-Z][a-z]+day, ", details); // the date written out in full
+		Assert.Contains("Comments: A second configuration to download beside the default one", details);
 		phone.Back();
 
 		phone.Tap("Second Configuration");

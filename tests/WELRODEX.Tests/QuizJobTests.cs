@@ -47,8 +47,8 @@ public sealed class QuizJobTests
 		phone.WaitFor("** Question Incomplete");
 		phone.Tap("Yes");
 		var review = phone.WaitFor("== QuestionnaireAttemptReviewPage");
-		Assert.Contains("Which are protective equipment?: Answered", review);
-		Assert.Contains("Match each sign to its colour.: Unanswered", review);
+		Assert.Contains("Q2: \nWhich are protective equipment?\nAnswered\n", review); // each row: its place, its question, its status
+		Assert.Contains("Q3: \nMatch each sign to its colour.\nUnanswered\n", review);
 		phone.Tap("Submit");
 		phone.WaitFor("** Assessment Incomplete");
 		phone.Tap("Yes");

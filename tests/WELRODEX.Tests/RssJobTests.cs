@@ -16,8 +16,9 @@ public sealed class RssJobTests
 		phone.Link("talraFen://FetchCategoryContent?CategoryId=00000025-1000-0000-0000-0000000000c1");
 		phone.Link("link://00000025-1000-0000-0000-0000000000b2");
 		phone.WaitFor("== RSSFeedPage: News");
-		var shown = phone.WaitFor("Help desk hours: Mon, 01 Apr 2024 12:00:00 GMT");
-		Assert.Contains("New reference pages added: Content Team | Tue, 14 May 2024 09:00:00 GMT", shown);
+		var shown = phone.WaitFor("Help desk hours\nMon, 01 Apr 2024 12:00:00 GMT\nThe help desk answers from 8 to 17 on weekdays.\n");
+		// Each item: its enclosure's image, title, byline and its description without tags.
+		Assert.Contains("<image Uri: https://news.example.org/2024/05/reference-pages.jpg>\nNew reference pages added\nContent Team | Tue, 14 May 2024 09:00:00 GMT\nTwo new reference pages are in the menu.\n", shown);
 		Assert.DoesNotContain("**", shown);
 
 		// On Android an item opens in the browser.
