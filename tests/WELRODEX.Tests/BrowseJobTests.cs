@@ -77,6 +77,24 @@ public sealed class BrowseJobTests
 		phone.Link(Link(4));
 		var video = phone.WaitFor("== VideoPage: Training clip");
 		Assert.Contains("browse/clip.mp4", File.ReadAllText(new Uri(Regex.Match(video, @"<web (\S+)>").Groups[1].Value).LocalPath));
+
+		// The playing video's script logs where it is (the video tracks its time): reopened, it offers to continue; 0 near its end clears it.
+		foreach (var (timestamp, resumes) in new[] { ("12.5", "true"), ("0", "false") })
+		{
+			phone.Link("app://LogVideoPlayTime?VideoId=00000022-0000-0000-0000-00000000f004&TargetTimestamp=" + timestamp);
+			phone.Settle(1000);
+			phone.Back();
+			phone.WaitFor("== MainInterfacePage");
+			phone.Link(Link(4));
+			video = phone.WaitFor("== VideoPage: Training clip");
+			Assert.Contains("var promptsContinuationAtStart = true && " + resumes + ";", File.ReadAllText(new Uri(Regex.Match(video, @"<web (\S+)>").Groups[1].Value).LocalPath));
+		}
+
+		// A tablet's main view asks for the first category's top content once loaded: the sample's first link opens.
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Link("talraFen://LoadFirstCategoryTopContent");
+		phone.WaitFor("== GenericInterfacePage: Welcome");
 	}
 
 	[Fact]

@@ -3,7 +3,8 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: the command coin log (QUAVIDOR), reached from the sample's "Unit" category (a Command link app://OpenCommandCoinLog).
+// Issue 25: the command coin log (QUAVIDOR), reached from the sample's "Unit" category (a Command link app://OpenCommandCoinLog),
+// and its create page from a page's app://CreateCommandCoinLog link.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class CommandCoinJobTests
 {
@@ -15,9 +16,23 @@ public sealed class CommandCoinJobTests
 	{
 		using var app = new LegacyApp().Install();
 		phone = app.Phone;
+		// A page's link opens the create page with its coin type picked.
+		phone.Link("app://CreateCommandCoinLog?CoinType=Personal");
+		Assert.Contains("<Coin Type: Personal>", phone.WaitFor("== CreateCommandCoinPage"));
+		phone.Enter("Occasion", "Retirement");
+		phone.Enter("Recipient", "CPT Pat Doe");
+		phone.Enter("Justification", "Thirty years");
+		phone.Tap("Log");
+		phone.WaitFor("successfully saved");
+		phone.Tap("Close");
+		phone.WaitFor("== MainInterfacePage");
+
 		phone.Link(Unit);
 		phone.Link("link://00000025-1000-0000-0000-0000000000b1");
 		phone.WaitFor("tabs: *APF* | ORF | Personal");
+		phone.Tap("Personal");
+		phone.WaitFor("CPT Pat Doe: ");
+		phone.Tap("APF");
 
 		// A coin without its justification is not saved: no confirmation, and the form stays.
 		Log("APF", "SSG Ann Smith", null);

@@ -23,14 +23,14 @@ public sealed class CourseJobTests
 		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
 		using (var content = new SQLiteConnection(contentPath))
 		{
-			// Only the course's modules stay: the course is complete when every link is viewed.
+			// Only the course's modules and its Emergency category stay: the course is complete when every link is viewed.
 			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
 			content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES ('00000024-1000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True')");
-			content.Execute("DELETE FROM Category WHERE CategoryId NOT LIKE '00000024-1%'");
-			content.Execute("DELETE FROM Link WHERE LinkId NOT LIKE '00000024-1%'");
+			content.Execute("DELETE FROM Category WHERE CategoryId NOT LIKE '00000024-1%' AND CategoryId NOT LIKE '00000024-3%'");
+			content.Execute("DELETE FROM Link WHERE LinkId NOT LIKE '00000024-1%' AND LinkId NOT LIKE '00000024-3%'");
 		}
 		var phone = app.Start();
-		Assert.Contains("tabs: Courses | *Course* | Complete Course | Info", phone.WaitFor("-- AboutPage"));
+		Assert.Contains("tabs: Courses | *Course* | Complete Course | Info | Emergency", phone.WaitFor("-- AboutPage"));
 		phone.Menu();
 		phone.WaitFor("Module 2: Practice");
 		phone.Tap("Module 2: Practice");
@@ -41,7 +41,7 @@ public sealed class CourseJobTests
 		phone.Tap("Module 1: Basics");
 		phone.WaitFor("Course basics");
 		phone.Tap("Course basics");
-		phone.WaitFor("-- LearningCourseNavigationInterfacePage: Course basics");
+		Assert.Contains("| Emergency", phone.WaitFor("-- LearningCourseNavigationInterfacePage: Course basics")); // the tabs built again keep it
 		phone.Menu();
 		phone.WaitFor("== LearningCourseMasterTopicsPage");
 		phone.Tap("Course practice");
@@ -136,7 +136,7 @@ public sealed class CourseJobTests
 		phone.WaitFor("-- LearningCourseAboutPage");
 	}
 
-	// The course in the web interface (UseXamarinFormsInterface off, as shipped): LearningCourseMainView's info and completion links
+	// The course in the web interface (UseXamarinFormsInterface off, as shipped): LearningCourseMainView's emergency, info and completion links
 	// load their Razor pages on its frames, the completion page's Submit sends the completion (the zipped record, .Idk, attached)
 	// and shows the results page, whose Print fills the same certificate template.
 	[Fact]
@@ -152,6 +152,9 @@ public sealed class CourseJobTests
 		var phone = app.Start();
 		phone.WaitFor("== MainInterfacePage");
 		phone.Settle(5000);
+		// The sample's Emergency category gives the course its emergency frame, which loads the category's page.
+		Assert.Contains("data=\"eDivo://LoadEmergencyPage\"", File.ReadAllText(Regex.Match(phone.Show(), @"<web (\S+)>").Groups[1].Value));
+		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", File.ReadAllText(Script(lines, phone, "eDivo://LoadEmergencyPage", "showEmergencyPage")));
 		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
 		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
 		var requests = PhoneHost.Requests.Count;

@@ -122,6 +122,17 @@ namespace WELRODEX.WebViews
                 case Actions.LoadMainCategoryPage:
                     ExecuteJS(JsFunctions.showMainCategoryPage(Path.Combine(InstallLocation, HtmlResourcesHelper.currentCategoryViewFileName)));
                     break;
+                case Actions.LoadEmergencyPage:
+                    var emergency = await CategoryLib.GetCategoryByCategoryTitleAsync("Emergency");
+                    if (emergency == null) { await NotFound(); break; }
+                    ExecuteJS(JsFunctions.showEmergencyPage(await Cache(new CategoryView { Model = emergency }.GenerateString(), HtmlResourcesConstants.Files.EmergencyPageFileName)));
+                    break;
+                case Actions.LoadFirstCategoryTopContent:
+                    // A tablet's main view asks for it once loaded: the first category's top link opens, as a course's next category's does.
+                    var firstCategory = (await CategoryLib.GetCategoriesAsync()).FirstOrDefault();
+                    var topLink = firstCategory == null ? null : (await CategoryLib.GetRootLinksAsync(firstCategory)).FirstOrDefault();
+                    await (topLink?.OnClick(View.Navigation.PushAsync) ?? Task.CompletedTask);
+                    break;
                 case Actions.ShowFavorites:
                     var favoritesPage = await Cache(new CategoryView { Model = UserFavorites.Instance }.GenerateString(), HtmlResourcesConstants.Files.FavoritesPageHtmlFilePrefix + Guid.NewGuid() + ".htm");
                     ExecuteJS(JsFunctions.transitionUrlOnFrame(favoritesPage, "none", true, "Favorites"));
@@ -299,8 +310,18 @@ namespace WELRODEX.WebViews
                 case Actions.LoadGlossary:
                     await Open(await GlossaryLib.GetGlossaryAsync(IdParameter("GlossaryId")));
                     break;
+                case Actions.LogVideoPlayTime:
+                    // The video page's script sends where it is every two seconds, and 0 near its end; the video resumes there.
+                    var video = await VideoLib.GetVideoAsync(IdParameter("VideoId"));
+                    if (video == null || !video.VideoTrackTimeWatched) break;
+                    video.LastTimestampWatched = Parameter("TargetTimestamp");
+                    await video.Update();
+                    break;
                 case Actions.LoadFeedbackPage:
                     await View.LoadFeedbackPage();
+                    break;
+                case Actions.CreateCommandCoinLog:
+                    await View.LoadCreateCommandCoinPage(Parameter("CoinType"));
                     break;
                 case Actions.OpenCommandCoinLog:
                     await View.LoadCommandCoinTabbedPage();

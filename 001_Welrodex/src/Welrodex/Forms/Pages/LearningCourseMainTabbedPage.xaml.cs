@@ -73,6 +73,7 @@ namespace WELRODEX.Forms.Pages
             InitializeComponent();
 
             this.Master = master;
+            this.EmergencyCategory = emergencyCategory;
 
             // Starts with an empty placeholder Course page, which a later LoadCompletePage call
             // replaces.
@@ -158,6 +159,8 @@ namespace WELRODEX.Forms.Pages
 
         private Page CompletionPage { get; set; }
 
+        private Category EmergencyCategory { get; set; }
+
         /// <summary>
         /// Rebuilds every tab, so Info, completion and emergency pages are replaced by new
         /// instances on each load.
@@ -186,7 +189,7 @@ namespace WELRODEX.Forms.Pages
 
         void BuildTabs(Page mainPage)
         {
-            BuildTabs(mainPage, null);
+            BuildTabs(mainPage, EmergencyCategory);
         }
 
         void BuildTabs(Page mainPage, Category emergencyCategory)

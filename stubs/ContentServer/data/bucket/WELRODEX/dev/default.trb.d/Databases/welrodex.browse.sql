@@ -42,8 +42,8 @@ INSERT INTO Page (PageId, PageSource, PageMarkViewedOnOpen) VALUES ('00000022-00
 INSERT INTO Document (DocumentId, DocumentDisplayName, DocumentFileName, DocumentExtension, DocumentLocation, DocumentIsDefaultResource) VALUES
 ('00000022-0000-0000-0000-00000000f002', 'Field guide', 'guide', 'pdf', 'browse/guide.pdf', 0);
 INSERT INTO Image (ImageId, ImageSource) VALUES ('00000022-0000-0000-0000-00000000f003', 'browse/badge.png');
-INSERT INTO Video (VideoId, VideoTitle, VideoSource, VideoMarkViewedOnOpen, VideoAutoPlay, VideoShowsControls) VALUES
-('00000022-0000-0000-0000-00000000f004', 'Training clip', 'browse/clip.mp4', 1, 0, 1);
+INSERT INTO Video (VideoId, VideoTitle, VideoSource, VideoMarkViewedOnOpen, VideoAutoPlay, VideoShowsControls, VideoTrackTimeWatched) VALUES
+('00000022-0000-0000-0000-00000000f004', 'Training clip', 'browse/clip.mp4', 1, 0, 1, 1);
 INSERT INTO Email (EmailId, EmailAddress) VALUES ('00000022-0000-0000-0000-00000000f005', 'help@example.com');
 INSERT INTO Phone (PhoneId, PhoneNumber) VALUES ('00000022-0000-0000-0000-00000000f006', '555-0122');
 INSERT INTO Command (CommandId, CommandAction) VALUES ('00000022-0000-0000-0000-00000000f007', 'app://LoadFavorites');

@@ -52,3 +52,17 @@ INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId, ContentLinkOrder) VAL
 ('00000024-2000-0000-0000-00000000d003', '00000024-2000-0000-0000-00000000b003', '00000024-2000-0000-0000-00000000e003', 1);
 
 INSERT INTO Command (CommandId, CommandAction) VALUES ('00000024-2000-0000-0000-00000000a001', 'app://LoadOverallExamScorePage');
+
+-- The course's Emergency category (ids 00000024-3): its page loads on the web interface's emergency frame (LoadEmergencyPage);
+-- the Forms course tests leave it out.
+INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally, CategoryAutoLaunch) VALUES
+('00000024-3000-0000-0000-00000000c001', 'Emergency', 99, 1, 0, 0);
+
+INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkIsHidden) VALUES
+('00000024-3000-0000-0000-00000000b001', 'Emergency line', '00000024-3000-0000-0000-00000000c001', 1, 0);
+
+INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTracking) VALUES
+('00000024-3000-0000-0000-00000000e001', '00000022-0000-0000-0000-00000000f006', 'Phone', 1);
+
+INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId, ContentLinkOrder) VALUES
+('00000024-3000-0000-0000-00000000d001', '00000024-3000-0000-0000-00000000b001', '00000024-3000-0000-0000-00000000e001', 1);
