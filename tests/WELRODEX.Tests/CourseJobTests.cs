@@ -18,17 +18,8 @@ public sealed class CourseJobTests
 	public void ACourseLocksItsLaterModuleUntilTheEarlierIsViewedAndSendsItsCompletionAndCertificate()
 	{
 		using var app = new LegacyApp().Install();
-		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
-			defaults.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'UseXamarinFormsInterface'");
-		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
-		using (var content = new SQLiteConnection(contentPath))
-		{
-			// Only the course's modules and its Emergency category stay: the course is complete when every link is viewed.
-			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
-			content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES ('00000024-1000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True')");
-			content.Execute("DELETE FROM Category WHERE CategoryId NOT LIKE '00000024-1%' AND CategoryId NOT LIKE '00000024-3%'");
-			content.Execute("DELETE FROM Link WHERE LinkId NOT LIKE '00000024-1%' AND LinkId NOT LIKE '00000024-3%'");
-		}
+		// Only the course's modules and its Emergency category stay: the course is complete when every link is viewed.
+		var contentPath = FormsCourse(app, "('00000024-1000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True')", "00000024-1", "00000024-3");
 		var phone = app.Start();
 		Assert.Contains("tabs: Courses | *Course* | Complete Course | Info | Emergency", phone.WaitFor("-- AboutPage"));
 		phone.Menu();
@@ -88,16 +79,7 @@ public sealed class CourseJobTests
 	public void ACoursesResourcesOpenInItsPagesAndItsNextModuleWaitsOutTheTimedLock()
 	{
 		using var app = new LegacyApp().Install();
-		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
-			defaults.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'UseXamarinFormsInterface'");
-		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
-		using (var content = new SQLiteConnection(contentPath))
-		{
-			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
-			content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES ('00000024-2000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True'), ('00000024-2000-0000-0000-00000000a012', 'HoursToLockCourseModules', 'int', '24')");
-			content.Execute("DELETE FROM Category WHERE CategoryId NOT LIKE '00000024-1%' AND CategoryId NOT LIKE '00000024-2%'");
-			content.Execute("DELETE FROM Link WHERE LinkId NOT LIKE '00000024-1%' AND LinkId NOT LIKE '00000024-2%'");
-		}
+		var contentPath = FormsCourse(app, "('00000024-2000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True'), ('00000024-2000-0000-0000-00000000a012', 'HoursToLockCourseModules', 'int', '24')", "00000024-1", "00000024-2");
 		var phone = app.Start();
 		phone.WaitFor("-- AboutPage");
 		phone.Menu();
@@ -174,6 +156,21 @@ public sealed class CourseJobTests
 		Assert.Equal("Pat Doe", pdf.AcroFields.GetField("Name"));
 		Assert.Equal("WLX-101", pdf.AcroFields.GetField("CourseNumber"));
 		pdf.Close();
+	}
+
+	/// <summary>The installed sample as a learning course in the Xamarin.Forms interface, with the settings given and only the categories and
+	/// links whose ids start as one of those kept; returns its content database.</summary>
+	static string FormsCourse(LegacyApp app, string settings, params string[] kept)
+	{
+		using (var defaults = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "databases", "Database.Welrodex.db")))
+			defaults.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'UseXamarinFormsInterface'");
+		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
+		using var content = new SQLiteConnection(contentPath);
+		content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
+		content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES " + settings);
+		foreach (var (table, id) in new[] { ("Category", "CategoryId"), ("Link", "LinkId") })
+			content.Execute($"DELETE FROM {table} WHERE " + string.Join(" AND ", kept.Select(k => $"{id} NOT LIKE '{k}%'")));
+		return contentPath;
 	}
 
 	/// <summary>Taps a link of the web view and returns the page the script the app runs in answer (a call of the function named) loads.</summary>
