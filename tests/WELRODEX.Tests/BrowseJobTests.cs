@@ -34,13 +34,7 @@ public sealed class BrowseJobTests
 		return Wait(() => _lines.Skip(count).LastOrDefault(l => l.StartsWith("[js]") && l.Contains(call)));
 	}
 
-	T Wait<T>(Func<T> found)
-	{
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (found() is { } value && !Equals(value, false))
-				return value;
-		throw new TimeoutException("the app's last lines:\n" + string.Join("\n", _lines.TakeLast(8)));
-	}
+	T Wait<T>(Func<T> found) => LegacyApp.Wait(found, () => "the app's last lines:\n" + string.Join("\n", _lines.TakeLast(8)));
 
 	[Fact]
 	public void ACategoryListsItsLinksAndEachContentTypeOpensFromItsLink()

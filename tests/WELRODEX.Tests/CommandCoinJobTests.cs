@@ -71,7 +71,7 @@ public sealed class CommandCoinJobTests
 		phone.Tap("Export");
 		phone.WaitFor("do not transmit PII");
 		phone.Tap("Export");
-		var view = WaitFor(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.EndsWith(".csv (text/csv)")));
+		var view = LegacyApp.Wait(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.EndsWith(".csv (text/csv)")));
 		Assert.Single(PhoneHost.Requests.Skip(requests));
 		var csv = File.ReadAllLines(view[(view.IndexOf("/files/") + 6)..view.LastIndexOf(" (")]);
 		Assert.Equal("Appropriated Fund Coin Log,,,", csv[0]);
@@ -89,13 +89,5 @@ public sealed class CommandCoinJobTests
 		if (justification != null)
 			phone.Enter("Justification", justification);
 		phone.Tap("Log");
-	}
-
-	static string WaitFor(Func<string> found)
-	{
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (found() is { } value)
-				return value;
-		throw new TimeoutException("never came");
 	}
 }

@@ -136,11 +136,11 @@ public sealed class CourseJobTests
 		phone.Settle(5000);
 		// The sample's Emergency category gives the course its emergency frame, which loads the category's page.
 		Assert.Contains("data=\"eDivo://LoadEmergencyPage\"", File.ReadAllText(Regex.Match(phone.Show(), @"<web (\S+)>").Groups[1].Value));
-		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", File.ReadAllText(Script(lines, phone, "eDivo://LoadEmergencyPage", "showEmergencyPage")));
-		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
-		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
+		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadEmergencyPage", "showEmergencyPage")));
+		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
+		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
 		var requests = PhoneHost.Requests.Count;
-		var results = File.ReadAllText(Script(lines, phone, "eDivo://SendCourseCompletion?DODID=1234567890&ConfirmationEmail=", "showExternalPageOnCompleteFrame"));
+		var results = File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://SendCourseCompletion?DODID=1234567890&ConfirmationEmail=", "showExternalPageOnCompleteFrame"));
 		Assert.Contains("eDivo://PrintCourseCompletionCertificate?FullName=", results);
 		var mail = PhoneHost.Requests.Skip(requests).Single(r => r.Contains("email=completions@example.com"));
 		Assert.EndsWith(".Idk", mail);
@@ -171,16 +171,5 @@ public sealed class CourseJobTests
 		foreach (var (table, id) in new[] { ("Category", "CategoryId"), ("Link", "LinkId") })
 			content.Execute($"DELETE FROM {table} WHERE " + string.Join(" AND ", kept.Select(k => $"{id} NOT LIKE '{k}%'")));
 		return contentPath;
-	}
-
-	/// <summary>Taps a link of the web view and returns the page the script the app runs in answer (a call of the function named) loads.</summary>
-	static string Script(ConcurrentQueue<string> lines, PhoneHost phone, string url, string function)
-	{
-		var count = lines.Count;
-		phone.Link(url);
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (lines.Skip(count).Select(l => Regex.Match(l, function + @"\('([^']+)'")).FirstOrDefault(m => m.Success) is { } found)
-				return found.Groups[1].Value;
-		throw new TimeoutException(url);
 	}
 }

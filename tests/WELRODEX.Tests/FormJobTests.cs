@@ -88,7 +88,7 @@ public sealed class FormJobTests
 		phone.WaitFor("do not transmit PII");
 		phone.Tap("OK");
 		phone.WaitFor("== FormPage");
-		var view = WaitFor(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.Contains(".pdf (application/pdf)")));
+		var view = LegacyApp.Wait(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.Contains(".pdf (application/pdf)")));
 		var pdf = new PdfReader(Uri.UnescapeDataString(view[(view.IndexOf("/files/") + 6)..view.LastIndexOf(" (")]));
 		Assert.Equal("Ann Smith", pdf.AcroFields.GetField("InspectorName"));
 		Assert.Equal("Hinge replaced", pdf.AcroFields.GetField("Remarks"));
@@ -98,7 +98,7 @@ public sealed class FormJobTests
 	void OpenForm()
 	{
 		phone.Link(Inspection);
-		WaitFor(() => phone.Show() is var shown && shown.Contains("== FormPage") && shown.Contains(".html>") ? shown : null);
+		LegacyApp.Wait(() => phone.Show() is var shown && shown.Contains("== FormPage") && shown.Contains(".html>") ? shown : null);
 	}
 
 	static string Twice(string value) => Uri.EscapeDataString(Uri.EscapeDataString(value));
@@ -113,7 +113,7 @@ public sealed class FormJobTests
 	}
 
 	/// <summary>The first script since the last one taken that contains text (the page is looked at meanwhile, as its web view draws); the scripts before it are dropped.</summary>
-	string WaitForScript(string text) => WaitFor(() =>
+	string WaitForScript(string text) => LegacyApp.Wait(() =>
 	{
 		phone.Show();
 		while (scripts.TryDequeue(out var script))
@@ -121,12 +121,4 @@ public sealed class FormJobTests
 				return script;
 		return null;
 	});
-
-	static string WaitFor(Func<string> found)
-	{
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (found() is { } value)
-				return value;
-		throw new TimeoutException("never came");
-	}
 }

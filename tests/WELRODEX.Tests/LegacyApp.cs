@@ -1,3 +1,5 @@
+using System.Collections.Concurrent;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using WELRODEX.PhoneDroid;
 using Xunit;
@@ -58,6 +60,24 @@ public sealed class LegacyApp : IDisposable
 		foreach (var (name, value) in variables)
 			Environment.SetEnvironmentVariable(name, value);
 		Directory.Delete(folder, recursive: true);
+	}
+
+	/// <summary>Polls until found gives a value (not null, not false) and returns it; after 20 s fails, with why's text where given.</summary>
+	public static T Wait<T>(Func<T> found, Func<string> why = null)
+	{
+		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
+			if (found() is { } value && !Equals(value, false))
+				return value;
+		throw new TimeoutException(why?.Invoke() ?? "never came");
+	}
+
+	/// <summary>Taps a link of the web view and returns the argument of the first call of the function named in the scripts the
+	/// app then runs (lines: the phone's output): the page that script loads.</summary>
+	public static string Script(ConcurrentQueue<string> lines, PhoneHost phone, string url, string function)
+	{
+		var count = lines.Count;
+		phone.Link(url);
+		return Wait(() => lines.Skip(count).Select(l => Regex.Match(l, function + @"\('([^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value, () => url);
 	}
 
 	static string FindUp(string relative)

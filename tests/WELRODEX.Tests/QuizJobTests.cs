@@ -91,7 +91,7 @@ public sealed class QuizJobTests
 		Assert.Contains("matchingDraggingQuestionTable", Load(matchingHref)); // the same question as "Matching - Drag": its view of draggable items
 		var before = lines.Count;
 		phone.Link(href);
-		var results = File.ReadAllText(Wait(() => lines.Skip(before).Select(l => Regex.Match(l, @"transitionUrlOnFrame\('([^']+questionnaireResults_[^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value));
+		var results = File.ReadAllText(LegacyApp.Wait(() => lines.Skip(before).Select(l => Regex.Match(l, @"transitionUrlOnFrame\('([^']+questionnaireResults_[^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value));
 		Assert.Contains("var passingGrade = ", results);
 		const string score = "app://SetLastActiveContentAsViewedAndRecordAssesmentScore?IsPreTest=False&QuestionnaireId=00000024-0000-0000-0000-00000000a001";
 		phone.Link(score + "&AssesmentScore=33&Passed=false"); // an earlier, failed attempt: kept, the quiz not yet viewed
@@ -103,12 +103,7 @@ public sealed class QuizJobTests
 		Assert.Equal(1, content.ExecuteScalar<int>("SELECT ViewedContentIsComplete FROM ViewedContent WHERE LinkId = ?", "00000024-0000-0000-0000-00000000b001"));
 
 		// The page a link brings onto the container's frame.
-		string Load(string link)
-		{
-			var count = lines.Count;
-			phone.Link(link);
-			return File.ReadAllText(Wait(() => lines.Skip(count).Select(l => Regex.Match(l, @"transitionUrlOnFrame\('([^']+)'")).FirstOrDefault(m => m.Success)?.Groups[1].Value));
-		}
+		string Load(string link) => File.ReadAllText(LegacyApp.Script(lines, phone, link, "transitionUrlOnFrame"));
 	}
 
 	sealed class QuestionnaireScoreRow { public double Score { get; set; } }
@@ -116,12 +111,4 @@ public sealed class QuizJobTests
 	/// <summary>The link a page's button (its id) keeps in the attribute named, as its script sends it.</summary>
 	static string Href(string html, string id, string attribute) =>
 		WebUtility.HtmlDecode(Regex.Match(html, $"id=\"{id}\" {attribute}=\"([^\"]+)\"").Groups[1].Value);
-
-	static T Wait<T>(Func<T> found)
-	{
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (found() is { } value)
-				return value;
-		throw new TimeoutException();
-	}
 }

@@ -29,10 +29,8 @@ public sealed class SettingsJobTests
 	{
 		var count = _lines.Count;
 		phone.Link(url);
-		for (var waited = 0; waited < 20000; waited += 100, Thread.Sleep(100))
-			if (_lines.Skip(count).FirstOrDefault(l => l.StartsWith("[js]") && l.Contains(call)) is { } script)
-				return File.ReadAllText(Regex.Match(script, Regex.Escape(call) + "'([^']+)'").Groups[1].Value);
-		throw new TimeoutException("no " + call + " after " + url);
+		var script = LegacyApp.Wait(() => _lines.Skip(count).FirstOrDefault(l => l.StartsWith("[js]") && l.Contains(call)), () => "no " + call + " after " + url);
+		return File.ReadAllText(Regex.Match(script, Regex.Escape(call) + "'([^']+)'").Groups[1].Value);
 	}
 
 	[Fact]
