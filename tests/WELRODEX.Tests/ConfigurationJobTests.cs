@@ -90,7 +90,7 @@ public sealed class ConfigurationJobTests
 
 	/// <summary>The app's files on the phone's external storage (INativeOperations.ExternalStoragePath).</summary>
 	internal static string External(LegacyApp app) =>
-		Path.Combine(Directory.GetDirectories(Path.Combine(app.DataFolder, "external", "Android", "data")).Single(), "files");
+		Path.Combine(app.DataFolder, "external", "Android", "data", "com.gallaro.welrodex", "files");
 
 	/// <summary>Turns a setting on in an installed database (the app's own, databases/Database.Welrodex.db, or a configuration's).</summary>
 	internal static void TurnOn(LegacyApp app, string database, string setting)
@@ -103,6 +103,7 @@ public sealed class ConfigurationJobTests
 	/// <summary>The HTML of the main interface's web view, once it shows a page.</summary>
 	internal static string Web(PhoneHost phone)
 	{
+		phone.WaitFor("== MainInterfacePage"); // after the disclaimer at the start after the first (a debug build accepts it by itself)
 		var screen = phone.WaitFor(".html>");
 		Assert.Contains("== MainInterfacePage", screen);
 		return File.ReadAllText(Regex.Match(screen, "<web ([^>]+)>").Groups[1].Value);

@@ -19,9 +19,21 @@ public sealed class LegacyApp : IDisposable
 	readonly (string, string)[] variables = [("WELRODEX_DATA", Environment.GetEnvironmentVariable("WELRODEX_DATA")), ("WELRODEX_REST_URL", Environment.GetEnvironmentVariable("WELRODEX_REST_URL"))];
 	readonly WebApplication server;
 
-	public LegacyApp()
+	/// <summary>configurations: where given, the list of configurations the server offers the older sample's first start in place
+	/// of its own (its data folder is then one of links to the sample's files beside that list).</summary>
+	public LegacyApp(string configurations = null)
 	{
-		server = Welrodex.ContentServer.Program.Start(["--port", "0", "--data", FindUp(Path.Combine("stubs", "ContentServer", "data")), "--cache", Path.Combine(folder, "cache")]);
+		var data = FindUp(Path.Combine("stubs", "ContentServer", "data"));
+		if (configurations != null)
+		{
+			var sample = Path.Combine(data, "bucket", "WELRODEX", "dev");
+			data = Path.Combine(folder, "data");
+			var dev = Directory.CreateDirectory(Path.Combine(data, "bucket", "WELRODEX", "dev")).FullName;
+			foreach (var entry in Directory.EnumerateFileSystemEntries(sample).Where(e => Path.GetFileName(e) != "configurations.json"))
+				File.CreateSymbolicLink(Path.Combine(dev, Path.GetFileName(entry)), entry);
+			File.WriteAllText(Path.Combine(dev, "configurations.json"), configurations);
+		}
+		server = Welrodex.ContentServer.Program.Start(["--port", "0", "--data", data, "--cache", Path.Combine(folder, "cache")]);
 		Environment.SetEnvironmentVariable("WELRODEX_REST_URL", server.Urls.First() + "/webservices/");
 		PhoneHost.Output = _ => { };
 	}
@@ -40,14 +52,12 @@ public sealed class LegacyApp : IDisposable
 		return Phone = PhoneHost.Start(DataFolder);
 	}
 
-	/// <summary>A first start that installs the server's configuration and opens the main interface.</summary>
+	/// <summary>A first start that installs the server's default configuration, chosen from the server's list
+	/// (InitializationSelectionPage: its version and size), and opens the main interface.</summary>
 	public LegacyApp Install()
 	{
-		Start();
-#if !DEBUG // a debug build accepts the disclaimer by itself (WelrodexShared.IsDebug)
-		Phone.WaitFor("[toolbar Accept]");
-		Phone.Tap("Accept");
-#endif
+		Start().WaitFor("Version: 1.0");
+		Phone.Tap("Version: 1.0");
 		Phone.WaitFor("== MainInterfacePage");
 		Phone.Settle(5000);
 		return this;

@@ -19,6 +19,7 @@ public sealed class SettingsJobTests
 		var app = new LegacyApp();
 		PhoneHost.Output = _lines.Enqueue;
 		app.Install();
+		Directory.CreateDirectory(ConfigurationJobTests.External(app)); // where the app caches the documents it opens
 		foreach (var name in cached)
 			File.WriteAllText(Path.Combine(ConfigurationJobTests.External(app), name), "%PDF-1.4");
 		return app;

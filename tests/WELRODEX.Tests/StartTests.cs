@@ -3,20 +3,37 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 21: the older version's start on a fresh data folder, the install from the content server, and a restart.
+// Issues 21 and 26: the older version's start on a fresh data folder: the server's configurations listed (InitializationSelectionPage,
+// as the shipped database's UseConfigurationSelectionPage asks), the one chosen installed (InitializationPage), the disclaimer at the
+// next start, and a start after that; a server that lists none leaves the install to the disclaimer.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class StartTests
 {
 	[Fact]
-	public void AFreshStartInstallsFromTheServerAndARestartOpensTheMainInterface()
+	public void AFreshStartInstallsTheConfigurationChosenFromTheServersListAndTheNextStartShowsTheDisclaimer()
 	{
 		using var app = new LegacyApp();
 		var pages = PhoneHost.Pages.Count;
-		Assert.Contains("<web ", app.Install().Phone.WaitFor("== MainInterfacePage"));
-		Assert.Equal(["DisclaimerPage", "MainInterfacePage"], PhoneHost.Pages.Skip(pages).Where(p => p != "EmptyLoadingPage"));
+		Assert.Contains("Version: 2.0: Download Size: ", app.Start().WaitFor("Version: 1.0: Download Size: "));
+		app.Install();
+		Assert.Contains("<web ", app.Phone.WaitFor("== MainInterfacePage"));
+		Assert.Equal(["InitializationSelectionPage", "InitializationPage", "MainInterfacePage"], PhoneHost.Pages.Skip(pages).Where(p => p != "EmptyLoadingPage").Distinct());
 
+		pages = PhoneHost.Pages.Count;
+		app.Start().WaitFor("== MainInterfacePage"); // a debug build accepts the disclaimer by itself (WelrodexShared.IsDebug)
+		Assert.Contains("DisclaimerPage", PhoneHost.Pages.Skip(pages));
 		pages = PhoneHost.Pages.Count;
 		app.Start().WaitFor("== MainInterfacePage");
 		Assert.DoesNotContain("DisclaimerPage", PhoneHost.Pages.Skip(pages));
+	}
+
+	[Fact]
+	public void WhenTheServerListsNoConfigurationsTheDisclaimerInstallsItsDefaultOne()
+	{
+		using var app = new LegacyApp("""{ "Configurations": [] }""");
+		var pages = PhoneHost.Pages.Count;
+		app.Start().WaitFor("== MainInterfacePage");
+		app.Phone.Settle();
+		Assert.Equal(["InitializationSelectionPage", "DisclaimerPage", "MainInterfacePage"], PhoneHost.Pages.Skip(pages).Where(p => p != "EmptyLoadingPage").Distinct());
 	}
 }
