@@ -51,6 +51,15 @@ public sealed class ConfigurationJobTests
 	}
 
 	[Fact]
+	public void TheFieldKitsCommandListsTheServersConfigurationsUnderTheGroupsOfItsGrouping()
+	{
+		using var app = new LegacyApp().Install();
+		app.Phone.Link("link://00000026-2000-0000-0000-0000000000b1"); // app://LoadEMCMSPage?GroupingId=…
+		app.Phone.WaitFor("== ConfigurationDownloadSelectionPage: Field kits");
+		Assert.Matches(@"\nUnits\n.*\nSecond Configuration\n(.*\n)*Other\nField handbook\n", app.Phone.WaitFor("Field handbook"));
+	}
+
+	[Fact]
 	public void TheAboutPageOffersTheServersNewerVersionOfTheBootedConfigurationAndInstallsIt()
 	{
 		using var app = new LegacyApp().Install();
