@@ -23,8 +23,7 @@ public sealed class BrowseJobTests
 	}
 
 	/// <summary>Taps a link of the web view and returns the HTML of the page the app then loads into its content frame.</summary>
-	string Frame(PhoneHost phone, string url) =>
-		File.ReadAllText(Regex.Match(Script(phone, url, "transitionUrlOnFrame("), @"transitionUrlOnFrame\('([^']+)'").Groups[1].Value);
+	string Frame(PhoneHost phone, string url) => File.ReadAllText(LegacyApp.Script(_lines, phone, url, "transitionUrlOnFrame"));
 
 	/// <summary>Taps a link of the web view and waits for the script the app runs in answer.</summary>
 	string Script(PhoneHost phone, string url, string call)

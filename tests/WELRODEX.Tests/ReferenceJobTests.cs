@@ -39,8 +39,7 @@ public sealed class ReferenceJobTests
 		phone.WaitFor("Field guide");
 		var requests = PhoneHost.Requests.Count;
 		phone.Tap("Field guide"); // handed to a viewer
-		for (var waited = 0; !PhoneHost.Requests.Skip(requests).Any(r => r.EndsWith("eDIVOWorkingPdf.pdf (application/pdf)")); waited += 100, Thread.Sleep(100))
-			Assert.True(waited < 20000, "the document is not handed to a viewer");
+		LegacyApp.Wait(() => PhoneHost.Requests.Skip(requests).Any(r => r.EndsWith("eDIVOWorkingPdf.pdf (application/pdf)")), () => "the document is not handed to a viewer");
 		phone.Tap("Browse links");
 		Assert.Contains("browse/links.html", phone.WaitFor("== GenericInterfacePage: Browse links"));
 

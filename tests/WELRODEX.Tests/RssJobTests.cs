@@ -35,8 +35,7 @@ public sealed class RssJobTests
 		using (var content = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db")))
 			Assert.Equal(1, content.Execute("UPDATE RSSFeed SET RSSFeedLink = replace(RSSFeedLink, 'news.xml', 'missing.xml')"));
 		phone.Link("link://00000025-1000-0000-0000-0000000000b2");
-		for (var waited = 0; !scripts.Any(l => l.Contains("There was an error returning data from the RSS feed, please try again later")); waited += 100, Thread.Sleep(100))
-			Assert.True(waited < 20000, string.Join("\n", scripts));
+		LegacyApp.Wait(() => scripts.Any(l => l.Contains("There was an error returning data from the RSS feed, please try again later")), () => string.Join("\n", scripts));
 		Assert.StartsWith("== MainInterfacePage", phone.Settle(100));
 	}
 }

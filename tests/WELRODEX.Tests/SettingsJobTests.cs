@@ -26,34 +26,28 @@ public sealed class SettingsJobTests
 	}
 
 	/// <summary>Taps a link of the web view and returns the HTML of the page the app's script then shows.</summary>
-	string Page(PhoneHost phone, string url, string call)
-	{
-		var count = _lines.Count;
-		phone.Link(url);
-		var script = LegacyApp.Wait(() => _lines.Skip(count).FirstOrDefault(l => l.StartsWith("[js]") && l.Contains(call)), () => "no " + call + " after " + url);
-		return File.ReadAllText(Regex.Match(script, Regex.Escape(call) + "'([^']+)'").Groups[1].Value);
-	}
+	string Page(PhoneHost phone, string url, string call) => File.ReadAllText(LegacyApp.Script(_lines, phone, url, call));
 
 	[Fact]
 	public void TheWebInterfacesSettingsAndAboutViewsOpenAndItsCacheViewListsAndRemovesTheCachedDocuments()
 	{
 		using var app = Install("first.pdf", "second.pdf", "notes.txt");
 		var phone = app.Phone;
-		var settings = Page(phone, "talraFen://LoadSettingsPage", "showSettingsPage(");
+		var settings = Page(phone, "talraFen://LoadSettingsPage", "showSettingsPage");
 		Assert.Contains("setGlobalFontSize", settings);
 		Assert.Contains("App://ManageCachedDocuments", settings);
 		Assert.Contains("App://LoadConfigurationSelectionView", settings);
-		Assert.Matches(@"<h1>[^<]+</h1>\s*<p[^>]*>Version \d", Page(phone, "talraFen://LoadAboutPage", "showAboutPage("));
+		Assert.Matches(@"<h1>[^<]+</h1>\s*<p[^>]*>Version \d", Page(phone, "talraFen://LoadAboutPage", "showAboutPage"));
 		var requests = PhoneHost.Requests.Count;
 		phone.Link("https://example.org/welrodex"); // on Android the app's browser is the phone's (no NavigationWebViewPage)
 		phone.Settle();
 		Assert.Contains(PhoneHost.Requests.Skip(requests), r => r.Contains("https://example.org/welrodex"));
 
-		var cache = Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame(");
+		var cache = Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame");
 		Assert.Contains("first.pdf", cache);
 		Assert.DoesNotContain("notes.txt", cache);
 		var delete = Regex.Match(cache, "eDivo://DeleteDocumentAtLocation\\?FileLocation=[^\"']*first.pdf").Value;
-		cache = Page(phone, delete, "showExternalPageOnSettingsFrame(");
+		cache = Page(phone, delete, "showExternalPageOnSettingsFrame");
 		Assert.DoesNotContain("first.pdf", cache);
 		Assert.Contains("second.pdf", cache);
 		Assert.False(File.Exists(delete[(delete.IndexOf('=') + 1)..]));
@@ -62,7 +56,7 @@ public sealed class SettingsJobTests
 		phone.Link("eDivo://ClearAllCachedDocuments");
 		phone.Settle();
 		Assert.Contains(_lines.Skip(count), l => l.Contains("clearCachedDocumentsListItems()"));
-		Assert.DoesNotContain("second.pdf", Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame("));
+		Assert.DoesNotContain("second.pdf", Page(phone, "App://ManageCachedDocuments", "showExternalPageOnSettingsFrame"));
 	}
 
 	[Fact]
