@@ -158,7 +158,9 @@ namespace WELRODEX.WebViews
                     ExecuteJS(JsFunctions.showSettingsPage(await Cache(new SettingsView().GenerateString(), HtmlResourcesConstants.Files.SettingsHtmlFilePrefix + Guid.NewGuid() + ".htm")));
                     break;
                 case Actions.LoadHelpPage:
-                    ExecuteJS(JsFunctions.loadHelpPage("." + ApplicationSettings.HelpPageLocation));
+                    // The reference main view loads it on its help frame, the course's on its content frame.
+                    var helpPage = ApplicationSettings.HelpPageLocation.RelativePathToFullPath();
+                    ExecuteJS(ApplicationSettings.AppType == ApplicationSettings.ApplicationType.Reference ? JsFunctions.loadUrlOnHelpPageFrame(helpPage) : JsFunctions.loadHelpPage(helpPage));
                     break;
                 case Actions.LoadEmptyNotesPage:
                     ExecuteJS(JsFunctions.loadNotesPage(await Cache(new NotesView().GenerateString(), HtmlResourcesConstants.Files.NotesPageFilePrefix + Guid.NewGuid() + ".htm")));
