@@ -49,6 +49,10 @@ public sealed class BrowseJobTests
 		var requests = PhoneHost.Requests.Count;
 		phone.Link("mailto:help@example.com");
 		phone.Link("tel:5550122");
+		phone.Link("app://LoadAboutPage"); // outside the main interface: the about page
+		Assert.Contains("App Version:", phone.WaitFor("== AboutPage"));
+		phone.Back();
+		phone.WaitFor("== GenericInterfacePage: Browse links");
 		phone.Link("image://00000022-0000-0000-0000-00000000f003");
 		phone.WaitFor("== ImageWebviewPage");
 		phone.Back();

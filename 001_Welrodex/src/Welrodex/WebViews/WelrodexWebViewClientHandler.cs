@@ -152,6 +152,8 @@ namespace WELRODEX.WebViews
                     ExecuteJS(JsFunctions.transitionUrlOnFrame(searchPage, "none", true, "Search Results"));
                     break;
                 case Actions.LoadAboutPage:
+                    // Only the main interface's views show the about view in their frame; another page opens the about page.
+                    if (!(CallingPage is MainInterfacePage)) { await View.Navigation.PushAsync(new AboutPage()); break; }
                     ExecuteJS(JsFunctions.showAboutPage(await Cache(new AboutView().GenerateString(), HtmlResourcesConstants.Files.AboutHtmlFilePrefix + Guid.NewGuid() + ".htm")));
                     break;
                 case Actions.LoadSettingsPage:
