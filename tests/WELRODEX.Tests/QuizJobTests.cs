@@ -84,6 +84,10 @@ public sealed class QuizJobTests
 			href = Href(page, "questionnaireNextButton", "cachedHref");
 		}
 		Assert.Equal(["Which extinguisher is for electrical fires?", "Which are protective equipment?", "Match each sign to its colour."], questions);
+		phone.Link("image://quiz/extinguisher.png?Modal=true"); // what the first question's picture sends when tapped
+		var popup = phone.WaitFor("-- popup ImagePopUpPage").Split("-- popup ImagePopUpPage")[1];
+		Assert.Contains("Assets/quiz/extinguisher.png", File.ReadAllText(new Uri(Regex.Match(popup, @"<web (\S+)>").Groups[1].Value).LocalPath));
+		phone.Link("app://DismissPopUp");
 		Assert.Contains("matchingQuestionSelect", page); // a "Matching - DropDown" question: its view of drop-downs
 		using var content = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db"));
 		content.Execute("INSERT INTO QuestionType (QuestionTypeId, QuestionTypeName) VALUES ('00000024-0000-0000-0000-00000000f004', 'Matching - Drag')");

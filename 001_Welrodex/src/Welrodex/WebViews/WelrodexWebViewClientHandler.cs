@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using PCLStorage;
+using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using WELRODEX.Abstractions;
@@ -84,7 +86,12 @@ namespace WELRODEX.WebViews
                             : push(new LinkListPage(rootLinks, true, true) { Title = category.CategoryTitle }));
                         return true;
                     case "image":
-                        return await Open(await ImageLib.GetImageAsync(id));
+                        if (id != Guid.Empty)
+                            return await Open(await ImageLib.GetImageAsync(id));
+                        // A file of the configuration (a question's picture): its image page, a popup when Modal=true.
+                        var imagePage = await Data.Models.Image.GetImagePageFromFile(await FileSystem.Current.GetFileFromPathAsync(parser.Action.RelativePathToFullPath()), string.Empty, bool.TryParse(parser.GetParameterValue("Modal"), out var modal) && modal);
+                        await OnUIThread(() => imagePage == null ? NotFound() : imagePage is PopupPage popup ? View.Navigation.PushPopupAsync(popup) : push(imagePage));
+                        return true;
                     case "video":
                         return await Open(await VideoLib.GetVideoAsync(id));
                     case "form":
