@@ -81,6 +81,14 @@ public sealed class BrowseJobTests
 			phone.Link(Link(4));
 			video = phone.WaitFor("== VideoPage: Training clip");
 			Assert.Contains("var promptsContinuationAtStart = true && " + resumes + ";", File.ReadAllText(new Uri(Regex.Match(video, @"<web (\S+)>").Groups[1].Value).LocalPath));
+			if (resumes == "true")
+			{
+				// The HTML leaves the offer to the page: continuing plays from the kept time.
+				phone.WaitFor("** Continue from last placed watched?");
+				var count = _lines.Count;
+				phone.Tap("Continue Watching");
+				Wait(() => _lines.Skip(count).Any(l => l.Contains("continueWatchingVideo('12.5')")));
+			}
 		}
 
 		// A tablet's main view asks for the first category's top content once loaded: the sample's first link opens.
