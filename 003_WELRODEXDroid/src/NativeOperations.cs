@@ -61,9 +61,10 @@ namespace WELRODEX.Droid
             Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
         }
 
+        /// <summary>A back that the app's pages hand on: the activity closes, as Android's back does past the app (OnBackPressed would give it to the pages again).</summary>
         public void DoNativeBackButton()
         {
-            MainActivity.Instance.RunOnUiThread(() => MainActivity.Instance.OnBackPressed());
+            MainActivity.Instance.RunOnUiThread(() => MainActivity.Instance.Finish());
         }
 
         public void HideKeyboard()

@@ -34,6 +34,11 @@ sealed class Phone
 			output("[phone] the app ends (its process is killed)");
 			Close();
 		};
+		Android.App.Activity.LastClosed = () =>
+		{
+			output("[phone] the app's activity closes: the home screen shows");
+			Close();
+		};
 		ConsoleMainThread.Crashed = e => output("! the app failed: " + e.GetBaseException());
 		FormsAppCompatActivity.ApplicationLoaded = (activity, app) =>
 		{
@@ -625,7 +630,6 @@ sealed class Phone
 		{
 			// Nothing in the app takes the back: its activity closes, as Android closes it.
 			activity.OnBackPressed();
-			_output("[phone] back: the app's activity closes");
 		}
 		return true;
 	});

@@ -5,7 +5,7 @@ namespace WELRODEX.Tests;
 
 // Issues 21 and 26: the older version's start on a fresh data folder: the server's configurations listed (InitializationSelectionPage,
 // as the shipped database's UseConfigurationSelectionPage asks), the one chosen installed (InitializationPage), the disclaimer at the
-// next start, and a start after that; a server that lists none leaves the install to the disclaimer.
+// next start, and a start after that, which the back button closes; a server that lists none leaves the install to the disclaimer.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class StartTests
 {
@@ -25,6 +25,11 @@ public sealed class StartTests
 		pages = PhoneHost.Pages.Count;
 		app.Start().WaitFor("== MainInterfacePage");
 		Assert.DoesNotContain("DisclaimerPage", PhoneHost.Pages.Skip(pages));
+
+		// The back button on the main interface: its page hands the press on (it runs no scripts here: the link it sends), and the app closes.
+		app.Phone.Back();
+		app.Phone.Link("talraFen://DoNativeBackButton");
+		LegacyApp.Wait(() => PhoneHost.Requests.Contains("the app's activity closes: the home screen shows"));
 	}
 
 	[Fact]

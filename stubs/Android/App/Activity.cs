@@ -51,6 +51,9 @@ public class Activity : ContextWrapper
         }
     }
 
+    /// <summary>Set by the phone: the app's last activity has closed (the home screen shows).</summary>
+    public static Action LastClosed { get; set; }
+
     public Intent Intent { get; set; }
 
     public bool IsFinishing { get; private set; }
@@ -244,6 +247,8 @@ public class Activity : ContextWrapper
         Stop();
         state = State.Destroyed;
         OnDestroy();
+        if (below == null)
+            LastClosed?.Invoke();
     }
 
     /// <summary>Closes this activity and the ones below it.</summary>
