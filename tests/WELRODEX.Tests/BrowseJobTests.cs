@@ -105,17 +105,21 @@ public sealed class BrowseJobTests
 		var phone = app.Phone;
 		string Web() => Regex.Match(phone.Show(), @"<web (\S+)>").Groups[1].Value;
 		var main = Web();
-		phone.Link(Link(8));
-		var unit = Wait(() => Web() is var file && file != main && file.EndsWith(".html") ? File.ReadAllText(file) : null);
-		Assert.Contains("Unit Handbook", unit);
-		Assert.Contains("href=\"talraFen://PopCurrentInterface\"", unit);
-		Assert.DoesNotContain("CategoryId=" + Browse, unit);
-		phone.Settle(5000);
-		Assert.Contains(">Morning drill", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=00000022-2000-0000-0000-00000000c001"));
+		// Out of the unit by its Back link, then by the back button (its page hands the press to the web view).
+		foreach (var back in new[] { "talraFen://PopCurrentInterface", "talraFen://DoNativeBackButton" })
+		{
+			phone.Link(Link(8));
+			var unit = Wait(() => Web() is var file && file != main && file.EndsWith(".html") ? File.ReadAllText(file) : null);
+			Assert.Contains("Unit Handbook", unit);
+			Assert.Contains("href=\"talraFen://PopCurrentInterface\"", unit);
+			Assert.DoesNotContain("CategoryId=" + Browse, unit);
+			phone.Settle(5000);
+			Assert.Contains(">Morning drill", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=00000022-2000-0000-0000-00000000c001"));
 
-		phone.Link("talraFen://PopCurrentInterface");
-		phone.Settle(5000);
-		Assert.Contains($"href=\"{Link(2)}\">Field guide", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=" + Browse));
+			phone.Link(back);
+			phone.Settle(5000);
+			Assert.Contains($"href=\"{Link(2)}\">Field guide", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=" + Browse));
+		}
 
 		// An interface whose source is a configuration of the server: downloaded, booted and shown.
 		main = Web();

@@ -11,6 +11,7 @@ using XLabs.Ioc;
 using WELRODEX.WebViews;
 using WELRODEX.Abstractions;
 using WELRODEX.Data;
+using WELRODEX.Data.Lib;
 namespace WELRODEX.Forms.Components
 {
     public class MainInterfaceWebView: InterfaceWebView
@@ -21,10 +22,13 @@ namespace WELRODEX.Forms.Components
             // the child will reload it's self when it comes back on front.
             if (HtmlResourcesHelper.activeNumberOfInterfaces >= 2)
             {
-                // Clearing DB_NAME and decrementing before the pop keeps the count in step with
-                // the open interfaces; from 2 it drops to 1, so the next press goes to the
+                // Clearing DB_NAME (or, under UseMCM, the database override the interface set, as
+                // PopCurrentInterface does) and decrementing before the pop keeps the count in step
+                // with the open interfaces; from 2 it drops to 1, so the next press goes to the
                 // platform.
                 DataAccess.DB_NAME = null;
+                DataAccess.PopLasOverridingDbFilePath();
+                ApplicationSettingLib.ResetCache();
                 HtmlResourcesHelper.activeNumberOfInterfaces--;
                 await this.Navigation.PopAsync();
             }
