@@ -387,10 +387,12 @@ namespace WELRODEX.Forms.Pages
                                 // download the latest and greatest configurations available
                                 await AppConfigurationLib.UpdateAvailableConfigurationInformation();
 
-                                // Taken after the available configurations have been refreshed, so
-                                // the default reflects the server's latest information; a
+                                // The configuration chosen in selection mode (the one booted below),
+                                // else the default, taken after the available configurations have
+                                // been refreshed, so it reflects the server's latest information; a
                                 // non-empty NewFileKey or NewETag then overrides its fields.
-                                this.configuration = AppConfiguration.DefaultConfiguration;
+                                selectedConfiguration = await AppConfigurationLib.GetAppConfigurationByS3Key(NewFileKey) ?? selectedConfiguration;
+                                this.configuration = selectedConfiguration ?? AppConfiguration.DefaultConfiguration;
                                 this.configuration.IsInitializationSelectionConfiguration = IsFromConfigurationSelection;
 
                                 if (NewFileKey.Length > 0)
