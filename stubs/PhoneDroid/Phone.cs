@@ -640,6 +640,14 @@ sealed class Phone
 		return true;
 	});
 
+	/// <summary>The shown list's pull-to-refresh, as Android's swipe-refresh layout sends it to the list.</summary>
+	public void Refresh() => _main.Invoke(() =>
+	{
+		var list = ShownElements().OfType<ListView>().FirstOrDefault(l => l.IsPullToRefreshEnabled) ?? throw new InvalidOperationException("no list to pull on this page");
+		((IListViewController)list).SendRefreshing();
+		return true;
+	});
+
 	/// <summary>The next photo the camera takes or the album gives.</summary>
 	public void Photo(string file) => Plugin.Media.MediaImplementation.PhotoFiles.Enqueue(Path.GetFullPath(file));
 

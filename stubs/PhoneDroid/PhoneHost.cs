@@ -69,6 +69,8 @@ public sealed class PhoneHost : IDisposable
 
 	public void Menu() => Call(nameof(Menu));
 
+	public void Refresh() => Call(nameof(Refresh));
+
 	/// <summary>An assembly as the phone's process loads it (to set what a stand-in takes from the phone: its place, the addresses it knows).</summary>
 	public Assembly Assembly(string name) => AssemblyLoadContext.GetLoadContext(_phone.GetType().Assembly)!.Assemblies.Single(a => a.GetName().Name == name);
 

@@ -3,7 +3,7 @@ namespace WELRODEX.PhoneDroid;
 
 public static class Program
 {
-	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM (a FIELD of several words in quotes: pick \"Coin Type\" ORF) | link URL | photo FILE (the next picture taken or picked) | menu | back | show | quit";
+	const string Help = "touches: tap TEXT | enter FIELD TEXT | pick FIELD ITEM (a FIELD of several words in quotes: pick \"Coin Type\" ORF) | link URL | photo FILE (the next picture taken or picked) | menu | refresh (the list's pull-to-refresh) | back | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -25,6 +25,7 @@ public static class Program
 					case "link": host.Link(rest); break;
 					case "photo": host.Photo(rest); break;
 					case "menu": host.Menu(); break;
+					case "refresh": host.Refresh(); break;
 					case "back": host.Back(); break;
 					case "show": break;
 					case "quit": return 0;

@@ -148,8 +148,11 @@ public sealed class BrowseJobTests
 	{
 		using var app = Install();
 		var phone = app.Phone;
+		// The category page's stars and the favorites list's remove buttons (the sample's EnableFavorites).
+		Assert.Contains("href=\"app://SaveContentToFavorites?LinkId=00000022-0000-0000-0000-00000000b002\"", Frame(phone, "talraFen://FetchCategoryContent?CategoryId=" + Browse));
 		Script(phone, "app://SaveContentToFavorites?LinkId=00000022-0000-0000-0000-00000000b002", "SetActiveFavorites(");
 		Script(phone, "app://SaveContentToFavorites?LinkId=00000022-0000-0000-0000-00000000b003", "SetActiveFavorites(");
+		Assert.Contains("href=\"app://RemoveContentFromFavorites?LinkId=00000022-0000-0000-0000-00000000b002\"", Frame(phone, "talraFen://ShowFavorites"));
 		Assert.Contains("('#favButton_00000022-0000-0000-0000-00000000b003::')",
 			Script(phone, "app://RemoveContentFromFavorites?LinkId=00000022-0000-0000-0000-00000000b002", "SetActiveFavorites("));
 		var favorites = Frame(phone, "talraFen://ShowFavorites");

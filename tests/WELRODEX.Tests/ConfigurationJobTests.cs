@@ -97,6 +97,30 @@ public sealed class ConfigurationJobTests
 			global.ExecuteScalar<string>("SELECT CurrentlyInstalledVersion FROM AppConfiguration WHERE FileName = 'second.trb'"));
 	}
 
+	// The list's pull-to-refresh (the phone's refresh) asks the server again and offers the update of a downloaded configuration whose
+	// package changed.
+	[Fact]
+	public void TheConfigurationListOffersTheServersNewerVersionOfADownloadedConfigurationAfterARefresh()
+	{
+		using var app = new LegacyApp().Install();
+		var phone = app.Phone;
+		phone.Link("App://LoadConfigurationSelectionView");
+		phone.WaitFor("Second Configuration");
+		phone.Tap("Second Configuration");
+		phone.WaitFor("success_icon.png");
+		var package = Path.Combine(Path.GetDirectoryName(app.ReceivedFolder)!, "WELRODEX", "dev", "second.trb");
+		using (var zip = ZipFile.Open(package, ZipArchiveMode.Update))
+			zip.CreateEntry("Assets/newer.txt");
+		Assert.DoesNotContain("Images/update", phone.Show());
+		phone.Refresh();
+		phone.WaitFor("Images/update");
+		phone.Tap("Images/update");
+		Assert.DoesNotContain("Images/update", phone.Settle());
+		using var global = new SQLiteConnection(Path.Combine(app.DataFolder, "LocalStorage", "GlobalDataBase.db"));
+		Assert.Equal(Convert.ToHexString(MD5.HashData(File.ReadAllBytes(package))).ToLowerInvariant(),
+			global.ExecuteScalar<string>("SELECT CurrentlyInstalledVersion FROM AppConfiguration WHERE FileName = 'second.trb'"));
+	}
+
 	/// <summary>The app's files on the phone's external storage (INativeOperations.ExternalStoragePath).</summary>
 	internal static string External(LegacyApp app) =>
 		Path.Combine(app.DataFolder, "external", "Android", "data", "com.gallaro.welrodex", "files");

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Text;
-using System.Text.RegularExpressions;
 using iTextSharp.text.pdf;
 using SQLite;
 using WELRODEX.PhoneDroid;
@@ -9,8 +8,8 @@ using Xunit;
 namespace WELRODEX.Tests;
 
 // Issue 24: the learning course (AppType LearningCourse in the Xamarin.Forms interface) opened from the start on the
-// course part of the sample (welrodex.course.sql), its modules taken in order, the course completed by e-mail and its
-// certificate printed; and its resources and timed lock.
+// course part of the sample (welrodex.course.sql, served as course.trb), its modules taken in order, the course completed
+// by e-mail and its certificate printed; and its resources and timed lock.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class CourseJobTests
 {
@@ -18,10 +17,11 @@ public sealed class CourseJobTests
 	public void ACourseLocksItsLaterModuleUntilTheEarlierIsViewedAndSendsItsCompletionAndCertificate()
 	{
 		using var app = new LegacyApp().Install();
-		// Only the course's modules and its Emergency category stay: the course is complete when every link is viewed.
-		var contentPath = FormsCourse(app, "('00000024-1000-0000-0000-00000000a011', 'EnableViewedContentTracking', 'bool', 'True')", "00000024-1", "00000024-3");
+		// The server's course (only its modules and Emergency category): complete when every link is viewed.
+		var contentPath = Course(app);
+		ConfigurationJobTests.TurnOn(app, "databases/Database.Welrodex.db", "UseXamarinFormsInterface");
 		var phone = app.Start();
-		Assert.Contains("tabs: Courses | *Course* | Complete Course | Info | Emergency", phone.WaitFor("-- AboutPage"));
+		Assert.Contains("tabs: Exit | *Course* | Complete Course | Info | Emergency", phone.WaitFor("-- AboutPage")); // Exit: back to the default configuration
 		phone.Menu();
 		phone.WaitFor("Module 2: Practice");
 		phone.Tap("Module 2: Practice");
@@ -127,15 +127,10 @@ public sealed class CourseJobTests
 		var lines = new ConcurrentQueue<string>();
 		using var app = new LegacyApp();
 		PhoneHost.Output = lines.Enqueue;
-		app.Install();
-		var contentPath = Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "default", "Databases", "welrodex.db");
-		using (var content = new SQLiteConnection(contentPath))
-			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
-		var phone = app.Start();
-		phone.WaitFor("== MainInterfacePage");
-		phone.Settle(5000);
+		var contentPath = Course(app.Install());
+		var phone = app.Phone;
 		// The sample's Emergency category gives the course its emergency frame, which loads the category's page.
-		Assert.Contains("data=\"eDivo://LoadEmergencyPage\"", File.ReadAllText(Regex.Match(phone.Show(), @"<web (\S+)>").Groups[1].Value));
+		Assert.Contains("data=\"eDivo://LoadEmergencyPage\"", ConfigurationJobTests.Web(phone));
 		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadEmergencyPage", "showEmergencyPage")));
 		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
 		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
@@ -156,6 +151,17 @@ public sealed class CourseJobTests
 		Assert.Equal("Pat Doe", pdf.AcroFields.GetField("Name"));
 		Assert.Equal("WLX-101", pdf.AcroFields.GetField("CourseNumber"));
 		pdf.Close();
+	}
+
+	/// <summary>The server's learning course (course.trb) downloaded and booted from a link, as the main interface shows it; returns its content database.</summary>
+	static string Course(LegacyApp app)
+	{
+		app.Phone.Link("emcms://content/WELRODEX/dev/course.trb");
+		app.Phone.WaitFor("[OK] [Cancel]");
+		app.Phone.Tap("OK");
+		app.Phone.Settle();
+		Assert.Contains(">Begin Course</a>", ConfigurationJobTests.Web(app.Phone));
+		return Path.Combine(app.DataFolder, "LocalStorage", "WELRODEX", "dev", "course", "Databases", "welrodex.db");
 	}
 
 	/// <summary>The installed sample as a learning course in the Xamarin.Forms interface, with the settings given and only the categories and

@@ -118,16 +118,22 @@ public sealed class ReferenceJobTests
 		Assert.Contains("No notes found for current content", notes);
 	}
 
-	/// <summary>Turns on role filtering and its selection page (and the given settings) in the installed configuration, then restarts.</summary>
+	/// <summary>Downloads the server's configuration with roles (roles.trb) from the configuration list, turns on the given settings in
+	/// it and boots it: its slides, closed, give way to the role list (after the start that shows the disclaimer, which shows the slides
+	/// of a configuration with tutorials again).</summary>
 	static PhoneHost Roles(LegacyApp app, params string[] settings)
 	{
-		using (var content = Content(app))
-		{
-			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName = 'FilterContentByRoles'");
-			foreach (var name in settings.Append("UseRoleSelectionPage"))
-				content.Execute("INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES (?, ?, 'bool', 'True')", Guid.NewGuid().ToString(), name);
-		}
 		var phone = app.Start();
+		phone.WaitFor("== MainInterfacePage");
+		phone.Link("App://LoadConfigurationSelectionView");
+		phone.WaitFor("Roles Configuration");
+		phone.Tap("Roles Configuration");
+		phone.WaitFor("success_icon.png");
+		foreach (var name in settings)
+			ConfigurationJobTests.TurnOn(app, "WELRODEX/dev/roles/Databases/welrodex.db", name);
+		phone.Tap("Roles Configuration");
+		phone.WaitFor("== TutorialPage");
+		phone.Link("app://CloseTutorials");
 		phone.WaitFor("== RoleSelectionPage");
 		return phone;
 	}

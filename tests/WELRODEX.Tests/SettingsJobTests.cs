@@ -92,6 +92,7 @@ public sealed class SettingsJobTests
 		app.Phone.WaitFor("[OK] [Cancel]");
 		app.Phone.Tap("OK");
 		app.Phone.Settle();
+		Assert.Contains("id=\"ulAboutPrivacyPolicy\"", Page(app.Phone, "talraFen://LoadAboutPage", "showAboutPage")); // its EnablePrivacyPolicy
 		ConfigurationJobTests.TurnOn(app, "databases/Database.Welrodex.db", "UseXamarinFormsInterface");
 		var phone = app.Start();
 		Assert.Contains("/html/welcome.html>", phone.WaitFor("== InstructionsPage: Help"));

@@ -24,3 +24,6 @@ INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTrackin
 ('00000026-2000-0000-0000-0000000000e1', '00000026-2000-0000-0000-0000000000a1', 'Command', 0);
 INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId) VALUES
 ('00000026-2000-0000-0000-0000000000d1', '00000026-2000-0000-0000-0000000000b1', '00000026-2000-0000-0000-0000000000e1');
+-- Issue 36: favorites on (the stars of the category pages, the main interface's Favorites tab).
+INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES
+('00000036-0000-0000-0000-00000000a001', 'EnableFavorites', 'bool', 'True');

@@ -1,0 +1,1 @@
+../../default.trb.d/Databases/welrodex.sql
