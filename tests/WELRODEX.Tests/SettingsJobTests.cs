@@ -93,6 +93,7 @@ public sealed class SettingsJobTests
 		app.Phone.Tap("OK");
 		app.Phone.Settle();
 		Assert.Contains("Welcome", Page(app.Phone, "talraFen://LoadHelpPage?StandAlone=true", "loadUrlOnHelpPageFrame")); // the web interface's help tab
+		Assert.Contains("id=\"ulAboutPrivacyPolicy\"", Page(app.Phone, "talraFen://LoadAboutPage", "showAboutPage")); // its EnablePrivacyPolicy
 		ConfigurationJobTests.TurnOn(app, "databases/Database.Welrodex.db", "UseXamarinFormsInterface");
 		var phone = app.Start();
 		Assert.Contains("/html/welcome.html>", phone.WaitFor("== InstructionsPage: Help"));
