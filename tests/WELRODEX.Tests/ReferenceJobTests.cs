@@ -118,20 +118,29 @@ public sealed class ReferenceJobTests
 		Assert.Contains("No notes found for current content", notes);
 	}
 
-	/// <summary>Downloads the server's configuration with roles (roles.trb) from the configuration list, turns on the given settings in
-	/// it and boots it: its slides, closed, give way to the role list (after the start that shows the disclaimer, which shows the slides
+	/// <summary>Boots the server's configuration with roles (roles.trb) from an emcms:// link, or, to turn on the given settings in it
+	/// first, downloads it from the configuration list and boots it there: its slides, closed, give way to the role list (after the start that shows the disclaimer, which shows the slides
 	/// of a configuration with tutorials again).</summary>
 	static PhoneHost Roles(LegacyApp app, params string[] settings)
 	{
 		var phone = app.Start();
 		phone.WaitFor("== MainInterfacePage");
-		phone.Link("App://LoadConfigurationSelectionView");
-		phone.WaitFor("Roles Configuration");
-		phone.Tap("Roles Configuration");
-		phone.WaitFor("success_icon.png");
-		foreach (var name in settings)
-			ConfigurationJobTests.TurnOn(app, "WELRODEX/dev/roles/Databases/welrodex.db", name);
-		phone.Tap("Roles Configuration");
+		if (settings.Length == 0)
+		{
+			phone.Link("emcms://content/WELRODEX/dev/roles.trb"); // downloaded and booted from a link
+			phone.WaitFor("[OK] [Cancel]");
+			phone.Tap("OK");
+		}
+		else
+		{
+			phone.Link("App://LoadConfigurationSelectionView");
+			phone.WaitFor("Roles Configuration");
+			phone.Tap("Roles Configuration");
+			phone.WaitFor("success_icon.png");
+			foreach (var name in settings)
+				ConfigurationJobTests.TurnOn(app, "WELRODEX/dev/roles/Databases/welrodex.db", name);
+			phone.Tap("Roles Configuration");
+		}
 		phone.WaitFor("== TutorialPage");
 		phone.Link("app://CloseTutorials");
 		phone.WaitFor("== RoleSelectionPage");

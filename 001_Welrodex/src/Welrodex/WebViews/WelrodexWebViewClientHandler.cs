@@ -384,7 +384,9 @@ namespace WELRODEX.WebViews
                 case ConfigurationType.TRB:
                     await DataAccessAsync.ResetInstance();
                     await configuration.Boot();
-                    await onModalNavigation(ApplicationSettings.UseXamarinFormsInterface ? await App.GetMainInterfacePage() : new MainInterfacePage());
+                    // As the configuration list boots one: its slides first where tutorials are on and unseen (they go on to the role list).
+                    await onModalNavigation(!UserSettings.TutorialViewedOnce && ApplicationSettings.EnableTutorials ? new WelrodexNavigationPage(new TutorialPage { loadsMainViewOnExit = true })
+                        : ApplicationSettings.UseXamarinFormsInterface ? await App.GetMainInterfacePage() : new MainInterfacePage());
                     break;
                 default:
                     await displayAlert("Not Supported", "Content of type " + configuration.ConfigurationType + " can't be opened here.");
