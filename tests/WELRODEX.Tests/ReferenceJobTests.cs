@@ -118,29 +118,25 @@ public sealed class ReferenceJobTests
 		Assert.Contains("No notes found for current content", notes);
 	}
 
-	/// <summary>Boots the server's configuration with roles (roles.trb) from an emcms:// link, or, to turn on the given settings in it
-	/// first, downloads it from the configuration list and boots it there: its slides, closed, give way to the role list (after the start that shows the disclaimer, which shows the slides
-	/// of a configuration with tutorials again).</summary>
+	/// <summary>The server's configuration with roles (roles.trb) downloaded from an emcms:// link, the given settings turned on in it,
+	/// then booted from the link: its slides, closed, give way to the role list (after the start that shows the disclaimer, which shows
+	/// the slides of a configuration with tutorials again).</summary>
 	static PhoneHost Roles(LegacyApp app, params string[] settings)
 	{
 		var phone = app.Start();
 		phone.WaitFor("== MainInterfacePage");
-		if (settings.Length == 0)
-		{
-			phone.Link("emcms://content/WELRODEX/dev/roles.trb"); // downloaded and booted from a link
-			phone.WaitFor("[OK] [Cancel]");
-			phone.Tap("OK");
-		}
-		else
-		{
-			phone.Link("App://LoadConfigurationSelectionView");
-			phone.WaitFor("Roles Configuration");
-			phone.Tap("Roles Configuration");
-			phone.WaitFor("success_icon.png");
-			foreach (var name in settings)
-				ConfigurationJobTests.TurnOn(app, "WELRODEX/dev/roles/Databases/welrodex.db", name);
-			phone.Tap("Roles Configuration");
-		}
+		phone.Link("emcms://content/WELRODEX/dev/roles.trb?PreventNavigationAfterDownload=true");
+		phone.WaitFor("[OK] [Cancel]");
+		phone.Tap("OK");
+		phone.Settle();
+		foreach (var name in settings)
+			ConfigurationJobTests.TurnOn(app, "WELRODEX/dev/roles/Databases/welrodex.db", name);
+		phone.Link("emcms://content/WELRODEX/dev/roles.trb");
+		return Roles(phone);
+	}
+
+	static PhoneHost Roles(PhoneHost phone)
+	{
 		phone.WaitFor("== TutorialPage");
 		phone.Link("app://CloseTutorials");
 		phone.WaitFor("== RoleSelectionPage");
@@ -157,8 +153,10 @@ public sealed class ReferenceJobTests
 	[Fact]
 	public void TheRoleChosenFromTheListFiltersTheCategories()
 	{
-		using var app = new LegacyApp().Install();
-		var phone = Roles(app);
+		using var app = new LegacyApp(); // roles.trb chosen at the first start
+		app.Start().WaitFor("Version: 4.0");
+		app.Phone.Tap("Version: 4.0");
+		var phone = Roles(app.Phone);
 		var roles = File.ReadAllText(new Uri(Regex.Match(phone.WaitFor(".html>"), @"<web (\S+)>").Groups[1].Value).LocalPath);
 		Assert.Contains("App://SaveRoleSelection?RoleId=00000022-1000-0000-0000-00000000a102", roles);
 		phone.Link("App://SaveRoleSelection?RoleId=00000022-1000-0000-0000-00000000a101");
@@ -168,6 +166,7 @@ public sealed class ReferenceJobTests
 		Assert.DoesNotContain("CategoryId=00000022-1000-0000-0000-00000000c002", main);
 		Assert.DoesNotContain("CategoryId=00000022-0000-0000-0000-00000000c001", main);
 
+		Roles(app.Start()); // the next start's disclaimer shows the slides, then the role list, again
 		app.Start().WaitFor("== MainInterfacePage"); // the role is kept
 	}
 

@@ -67,6 +67,8 @@ namespace WELRODEX.Forms.Pages
 		public TutorialPage(WELRODEX.Data.Models.Tutorial tutorial) : this(true)
 		{
 			this.SourceTutorial = tutorial; 
+			this.TutorialsViewModel = tutorial.TutorialsViewModel;
+			this.loadsMainViewOnExit = tutorial.loadsMainViewOnExit;
 		}
 
         protected override async void OnAppearing()
