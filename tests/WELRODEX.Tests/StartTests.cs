@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using WELRODEX.PhoneDroid;
 using Xunit;
 
@@ -18,18 +17,13 @@ public sealed class StartTests
 		Assert.Contains("Version: 2.0: Download Size: ", app.Start().WaitFor("Version: 1.0: Download Size: "));
 		// The second configuration (the other tests install the default one): it boots now and at the next start.
 		app.Phone.Tap("Version: 2.0");
-		string Main()
-		{
-			app.Phone.WaitFor("== MainInterfacePage");
-			return File.ReadAllText(Regex.Match(app.Phone.WaitFor("<web /"), @"<web (\S+)>").Groups[1].Value);
-		}
-		Assert.Contains("categoryTitle=\"Second Configuration\"", Main());
+		Assert.Contains("categoryTitle=\"Second Configuration\"", ConfigurationJobTests.Web(app.Phone));
 		Assert.Equal(["InitializationSelectionPage", "InitializationPage", "MainInterfacePage"], PhoneHost.Pages.Skip(pages).Where(p => p != "EmptyLoadingPage").Distinct());
 
 		app.Phone.Settle(5000);
 		pages = PhoneHost.Pages.Count;
 		app.Start();
-		Assert.Contains("categoryTitle=\"Second Configuration\"", Main()); // a debug build accepts the disclaimer by itself (WelrodexShared.IsDebug)
+		Assert.Contains("categoryTitle=\"Second Configuration\"", ConfigurationJobTests.Web(app.Phone)); // a debug build accepts the disclaimer by itself (WelrodexShared.IsDebug)
 		Assert.Contains("DisclaimerPage", PhoneHost.Pages.Skip(pages));
 		pages = PhoneHost.Pages.Count;
 		app.Start().WaitFor("== MainInterfacePage");
