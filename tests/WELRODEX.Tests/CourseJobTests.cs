@@ -118,11 +118,12 @@ public sealed class CourseJobTests
 		phone.WaitFor("-- LearningCourseAboutPage");
 	}
 
-	// The course in the web interface (UseXamarinFormsInterface off, as shipped): LearningCourseMainView's emergency, info and completion links
-	// load their Razor pages on its frames, the completion page's Submit sends the completion (the zipped record, .Idk, attached)
-	// and shows the results page, whose Print fills the same certificate template.
+	// The course in the web interface (UseXamarinFormsInterface off, as shipped): its topics frame lists both modules' links, Module 2's
+	// blocked until Module 1 is viewed, and each link opened sends the viewed links to the main view; LearningCourseMainView's emergency,
+	// info and completion links load their Razor pages on its frames, the completion page's Submit sends the completion (the zipped
+	// record, .Idk, attached) and shows the results page, whose Print fills the same certificate template.
 	[Fact]
-	public void ACourseInTheWebInterfaceSendsItsCompletionAndPrintsItsCertificate()
+	public void ACourseInTheWebInterfaceKeepsItsLocksSendsItsCompletionAndPrintsItsCertificate()
 	{
 		var lines = new ConcurrentQueue<string>();
 		using var app = new LegacyApp();
@@ -133,6 +134,22 @@ public sealed class CourseJobTests
 		Assert.Contains("data=\"eDivo://LoadEmergencyPage\"", ConfigurationJobTests.Web(phone));
 		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadEmergencyPage", "showEmergencyPage")));
 		Assert.Contains("App://LoadFeedbackPage", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseInfoPage", "showAboutPage")));
+		var topics = File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadMainCategoryPage", "showMainCategoryPage"));
+		Assert.Contains("\"00000024-1000-0000-0000-00000000c001\":[\"linkItem_00000024-1000-0000-0000-00000000b001\"]", topics); // the contentTrail
+		Assert.Contains("id=\"linkItem_00000024-1000-0000-0000-00000000b001\" href=\"link://00000024-1000-0000-0000-00000000b001\" class=\"trackedContent\">Course basics", topics);
+		Assert.Contains("href=\"link://00000024-1000-0000-0000-00000000b002\" class=\"trackedContent\">Course practice", topics);
+		Assert.Contains("href=\"link://00000024-3000-0000-0000-00000000b001\">Emergency line", topics); // untracked
+		phone.Link("link://00000024-1000-0000-0000-00000000b002");
+		phone.WaitFor("** Navigation Blocked");
+		phone.Tap("Ok");
+		Assert.Equal("#linkItem_00000024-1000-0000-0000-00000000b001::", LegacyApp.Script(lines, phone, "link://00000024-1000-0000-0000-00000000b001", "setViewedContent"));
+		phone.WaitFor("GenericInterfacePage: Course basics");
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
+		Assert.EndsWith("b002::", LegacyApp.Script(lines, phone, "link://00000024-1000-0000-0000-00000000b002", "setViewedContent"));
+		phone.WaitFor("GenericInterfacePage: Course practice");
+		phone.Back();
+		phone.WaitFor("== MainInterfacePage");
 		Assert.Contains("eDivo://SendCourseCompletion?DODID=", File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://LoadLearningCourseCompletionPage", "showLearningCourseCompletionPage")));
 		var requests = PhoneHost.Requests.Count;
 		var results = File.ReadAllText(LegacyApp.Script(lines, phone, "eDivo://SendCourseCompletion?DODID=1234567890&ConfirmationEmail=", "showExternalPageOnCompleteFrame"));

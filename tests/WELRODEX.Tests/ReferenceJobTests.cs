@@ -73,6 +73,9 @@ public sealed class ReferenceJobTests
 			content.Execute("UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType'");
 		phone = app.Start();
 		phone.WaitFor("== MainInterfacePage");
+		phone.Link("app://MarkAllContentAsViewed"); // past the course's lock on the links before it
+		using (var content = Content(app))
+			LegacyApp.Wait(() => content.ExecuteScalar<int>("SELECT COUNT(*) FROM Link WHERE LinkId NOT IN (SELECT LinkId FROM ViewedContent)") == 0);
 		phone.Link("link://00000022-1000-0000-0000-00000000b001");
 		phone.WaitFor("== LearningCourseGlossaryPage: Glossary");
 		phone.Tap("Azimuth");

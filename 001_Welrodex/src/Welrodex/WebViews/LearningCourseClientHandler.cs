@@ -267,57 +267,6 @@ namespace WELRODEX.WebViews
             }
 		}
 
-        private async Task<bool> ValidateLinkForLegalViewedNavigation(Link link, LearningCourseWebView wv = null)
-        {
-            bool isNavigationLegal = true;
-
-            if (!link.BlockViewedTracking())
-            {
-                // Request is a link request
-                if (isNavigationLegal && !await link.CanNavigateSequentially())
-                {
-                    isNavigationLegal = false;
-
-                    // Initialize NavigationPreventionMessage if provided, otherwise set to a default message
-                    string NavigationPreventionMessage =
-                        string.IsNullOrEmpty(link.LinkNavigationPreventionMessage) ?
-                        ApplicationSettings.DefaultNavigationPreventionMessage : link.LinkNavigationPreventionMessage;
-
-                    await lcWebView?.DisplayAlert.Invoke("Navigation Blocked", NavigationPreventionMessage, "Ok");
-                }
-            }
-
-            return isNavigationLegal;
-        }
-
-        private async Task<bool> ValidateLinkForLegalTimedNavigation(Link link, LearningCourseWebView wv = null)
-        {
-            bool isNavigationLegal = true;
-
-            Category parent = await link?.GetParentCategoryAsync();
-            int hoursUntilNavigationIsAvailable = await parent.GetHoursUntilNavigationIsAvailable();
-
-            if (hoursUntilNavigationIsAvailable > 0)
-            {
-                await lcWebView?.DisplayAlert.Invoke("Navigation Blocked", Category.GetTimedLockNavigationPreventionMessage(hoursUntilNavigationIsAvailable, "The next module is locked for", "Please try again later."), "Ok");
-                return false;
-            }
-
-            return isNavigationLegal;
-        }
-
-        private async Task<bool> ValidateLinkForLegalNavigation(Link link, LearningCourseWebView wv = null)
-        {
-            bool isNavigationLegal = await ValidateLinkForLegalViewedNavigation(link, wv);
-
-            if (isNavigationLegal)
-            {
-                isNavigationLegal = await ValidateLinkForLegalTimedNavigation(link, wv);
-            }
-
-            return isNavigationLegal;
-        }
-
 		#endregion
 	}
 }

@@ -19,6 +19,7 @@ using WELRODEX.Settings;
 using WELRODEX.Utilities;
 using WELRODEX.WebViews.RazorViews;
 using WELRODEX.WebViews.RazorViews.Models;
+using InterfaceWebView = WELRODEX.Forms.Components.InterfaceWebView;
 using Page = Xamarin.Forms.Page;
 
 namespace WELRODEX.WebViews
@@ -72,7 +73,13 @@ namespace WELRODEX.WebViews
                         return true;
                     case "link":
                         var link = await LinkLib.GetLinkAsync(id);
+                        // A learning course's link passes the course's locks first; the links viewed then go to its main view.
+                        var inCourse = link != null && ApplicationSettings.AppType == ApplicationSettings.ApplicationType.LearningCourse;
+                        if (inCourse && !await ValidateLinkForLegalNavigation(link, View as InterfaceWebView))
+                            return true;
                         await OnUIThread(() => link == null ? NotFound() : link.OnClick(push, CallingPage));
+                        if (inCourse)
+                            ExecuteJS(JsFunctions.setViewedContent(string.Concat((await ViewedContentLib.GetViewedLinksByUserIdAsync(Guid.Empty)).Select(l => "#linkItem_" + l.LinkId + "::"))));
                         return true;
                     case "content":
                         var content = await ContentLib.GetContentAsync(id);
@@ -384,9 +391,10 @@ namespace WELRODEX.WebViews
                 case ConfigurationType.TRB:
                     await DataAccessAsync.ResetInstance();
                     await configuration.Boot();
-                    // As the configuration list boots one: its slides first where tutorials are on and unseen (they go on to the role list).
+                    // As the configuration list boots one: its slides first where tutorials are on and unseen (they go on to the role list); the web
+                    // interface in a navigation page of its own, as App.LoadPage puts it, so the pages its links open show over it.
                     await onModalNavigation(!UserSettings.TutorialViewedOnce && ApplicationSettings.EnableTutorials ? new WelrodexNavigationPage(new TutorialPage { loadsMainViewOnExit = true })
-                        : ApplicationSettings.UseXamarinFormsInterface ? await App.GetMainInterfacePage() : new MainInterfacePage());
+                        : ApplicationSettings.UseXamarinFormsInterface ? await App.GetMainInterfacePage() : new WelrodexNavigationPage(new MainInterfacePage()));
                     break;
                 default:
                     await displayAlert("Not Supported", "Content of type " + configuration.ConfigurationType + " can't be opened here.");
@@ -439,6 +447,57 @@ namespace WELRODEX.WebViews
 
         protected Task<string> Cache(string html, string fileName) =>
             HtmlResourcesHelper.WriteStringFileToFolderInLocalStorage(html, fileName, InstallLocation);
+
+        protected async Task<bool> ValidateLinkForLegalViewedNavigation(Link link, InterfaceWebView wv = null)
+        {
+            bool isNavigationLegal = true;
+
+            if (!link.BlockViewedTracking())
+            {
+                // Request is a link request
+                if (isNavigationLegal && !await link.CanNavigateSequentially())
+                {
+                    isNavigationLegal = false;
+
+                    // Initialize NavigationPreventionMessage if provided, otherwise set to a default message
+                    string NavigationPreventionMessage =
+                        string.IsNullOrEmpty(link.LinkNavigationPreventionMessage) ?
+                        ApplicationSettings.DefaultNavigationPreventionMessage : link.LinkNavigationPreventionMessage;
+
+                    await wv?.DisplayAlert.Invoke("Navigation Blocked", NavigationPreventionMessage, "Ok");
+                }
+            }
+
+            return isNavigationLegal;
+        }
+
+        protected async Task<bool> ValidateLinkForLegalTimedNavigation(Link link, InterfaceWebView wv = null)
+        {
+            bool isNavigationLegal = true;
+
+            Category parent = await link?.GetParentCategoryAsync();
+            int hoursUntilNavigationIsAvailable = await parent.GetHoursUntilNavigationIsAvailable();
+
+            if (hoursUntilNavigationIsAvailable > 0)
+            {
+                await wv?.DisplayAlert.Invoke("Navigation Blocked", Category.GetTimedLockNavigationPreventionMessage(hoursUntilNavigationIsAvailable, "The next module is locked for", "Please try again later."), "Ok");
+                return false;
+            }
+
+            return isNavigationLegal;
+        }
+
+        protected async Task<bool> ValidateLinkForLegalNavigation(Link link, InterfaceWebView wv = null)
+        {
+            bool isNavigationLegal = await ValidateLinkForLegalViewedNavigation(link, wv);
+
+            if (isNavigationLegal)
+            {
+                isNavigationLegal = await ValidateLinkForLegalTimedNavigation(link, wv);
+            }
+
+            return isNavigationLegal;
+        }
 
         private static async Task<System.Collections.Generic.IList<IFile>> GetCachedDocuments()
         {
