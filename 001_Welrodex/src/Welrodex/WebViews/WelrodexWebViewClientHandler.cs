@@ -73,12 +73,12 @@ namespace WELRODEX.WebViews
                         return true;
                     case "link":
                         var link = await LinkLib.GetLinkAsync(id);
-                        // A learning course's link passes the course's locks first; the links viewed then go to its main view.
+                        // A learning course's link passes the course's locks first; the links viewed then go to its main view, the one page that shows them.
                         var inCourse = link != null && ApplicationSettings.AppType == ApplicationSettings.ApplicationType.LearningCourse;
                         if (inCourse && !await ValidateLinkForLegalNavigation(link, View as InterfaceWebView))
                             return true;
                         await OnUIThread(() => link == null ? NotFound() : link.OnClick(push, CallingPage));
-                        if (inCourse)
+                        if (inCourse && View is WELRODEX.Forms.Components.MainInterfaceWebView)
                             ExecuteJS(JsFunctions.setViewedContent(string.Concat((await ViewedContentLib.GetViewedLinksByUserIdAsync(Guid.Empty)).Select(l => "#linkItem_" + l.LinkId + "::"))));
                         return true;
                     case "content":
