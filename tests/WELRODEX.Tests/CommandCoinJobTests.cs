@@ -77,6 +77,12 @@ public sealed class CommandCoinJobTests
 		Assert.Equal("Appropriated Fund Coin Log,,,", csv[0]);
 		Assert.Matches("^\"\\d\\d/\\d\\d/\\d{4}\",\"Change of command\",\"SSG Ann Smith\",\"Led the move, twice\"$", csv[2]);
 		Assert.Equal(["Official Representation Fund Coin Log,,,", "Date,Occasion,\"Recipient(Name, rank/title/position)\",Justification", ",,,"], csv[4..7]);
+
+		// Closed after its save, a coin added from the log goes back to the log.
+		Log("Personal", "LT Kim Lee", "Mentoring");
+		phone.WaitFor("successfully saved");
+		phone.Tap("Close");
+		phone.WaitFor("tabs: ");
 	}
 
 	void Log(string type, string recipient, string justification)

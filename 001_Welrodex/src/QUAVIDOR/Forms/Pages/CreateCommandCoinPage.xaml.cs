@@ -133,7 +133,7 @@ namespace QUAVIDOR.Forms.Pages
                             );
                     }
                     else
-                        await Navigation.PopModalAsync();
+                        await _onCancelClicked();
                 }
 
             }
