@@ -101,17 +101,17 @@ public class ContentWebViewClient : WebViewClient
         return string.Equals(protocol, "share", StringComparison.OrdinalIgnoreCase);
     }
 
-    private static void ShareFromUrl(string url)
+    private static async void ShareFromUrl(string url)
     {
         try
         {
             var shareRequest = new Microsoft.Maui.ApplicationModel.DataTransfer.ShareFileRequest
             {
                 Title = "Share",
-                File = new Microsoft.Maui.ApplicationModel.DataTransfer.ShareFile(url)
+                File = new Microsoft.Maui.ApplicationModel.DataTransfer.ShareFile(new Uri(url).LocalPath)
             };
 
-            _ = Microsoft.Maui.ApplicationModel.DataTransfer.Share.RequestAsync(shareRequest);
+            await Microsoft.Maui.ApplicationModel.DataTransfer.Share.RequestAsync(shareRequest);
         }
         catch (Exception ex)
         {
