@@ -46,7 +46,8 @@ namespace WELRODEX.Data
             }
         }
 
-        private static DataAccess _instance;
+        private static volatile DataAccess _instance;
+        private static readonly object _instanceLock = new object();
         public static DataAccess Instance
         {
             get
@@ -54,7 +55,11 @@ namespace WELRODEX.Data
                 if (_instance != null)
                     return _instance;
 
-                _instance = new DataAccess(DatabaseFilePath);
+                lock (_instanceLock)
+                {
+                    if (_instance == null)
+                        _instance = new DataAccess(DatabaseFilePath);
+                }
                 return _instance;
             }
         }
@@ -311,7 +316,8 @@ namespace WELRODEX.Data
 
     public class GlobalDataAccess : SQLiteConnection
     {
-        private static GlobalDataAccess _instance;
+        private static volatile GlobalDataAccess _instance;
+        private static readonly object _instanceLock = new object();
 
         public static GlobalDataAccess Instance
         {
@@ -320,7 +326,11 @@ namespace WELRODEX.Data
                 if (_instance != null)
                     return _instance;
 
-                _instance = new GlobalDataAccess(DatabaseFilePath);
+                lock (_instanceLock)
+                {
+                    if (_instance == null)
+                        _instance = new GlobalDataAccess(DatabaseFilePath);
+                }
                 return _instance;
             }
         }

@@ -10,7 +10,9 @@ namespace WELRODEX.Data
 {
     public class DefaultDataAccess : SQLiteConnection
     {
-        private static DefaultDataAccess _instance;
+        private static volatile DefaultDataAccess _instance;
+
+        private static readonly object _instanceLock = new object();
 
         public static string DB_NAME { get { return "Database." + Settings.ApplicationSettings.MainDbFile; } }
 
@@ -26,7 +28,11 @@ namespace WELRODEX.Data
             get
             {
                 if (_instance != null) return _instance;
-                _instance = new DefaultDataAccess(DatabaseFilePath);
+                lock (_instanceLock)
+                {
+                    if (_instance == null)
+                        _instance = new DefaultDataAccess(DatabaseFilePath);
+                }
                 return _instance;
             }
         }
