@@ -13,16 +13,20 @@ namespace WELRODEX.Data.Lib
         private static Dictionary<string, ApplicationSetting>
             cache = new Dictionary<string, ApplicationSetting>();
 
+        private static Dictionary<string, ApplicationSetting>
+            defaultCache = new Dictionary<string, ApplicationSetting>();
+
 
         public static void ResetCache()
         {
             cache.Clear();
+            defaultCache.Clear();
         }
 
         public static ApplicationSetting GetSettingByName(string strName, bool cascade = false)
         {
             ApplicationSetting value;
-            if (cache.ContainsKey(strName) && cache.TryGetValue(strName, out value))
+            if (cache.ContainsKey(strName) && cache.TryGetValue(strName, out value) && (value != null || !cascade))
             {
                 return value;
             }
@@ -51,7 +55,7 @@ namespace WELRODEX.Data.Lib
         public static async Task<ApplicationSetting> GetSettingByNameAsync(string strName, bool cascade = false)
         {
             ApplicationSetting value;
-            if(cache.ContainsKey(strName) && cache.TryGetValue(strName, out value))
+            if(cache.ContainsKey(strName) && cache.TryGetValue(strName, out value) && (value != null || !cascade))
             {
                 return value;
             }
@@ -64,13 +68,16 @@ namespace WELRODEX.Data.Lib
                 setting = GetDefaultSettingByName(strName);
             }
 
-            if (cache.Keys.Contains(strName))
+            lock (DataAccess.Instance.locker)
             {
-                cache[strName] = setting;
-            }
-            else
-            {
-                cache.Add(strName, setting);
+                if (cache.Keys.Contains(strName))
+                {
+                    cache[strName] = setting;
+                }
+                else
+                {
+                    cache.Add(strName, setting);
+                }
             }
 
             return setting;
@@ -79,7 +86,7 @@ namespace WELRODEX.Data.Lib
         public static ApplicationSetting GetDefaultSettingByName(string strName)
         {
             ApplicationSetting value;
-            if (cache.ContainsKey(strName) && cache.TryGetValue(strName, out value))
+            if (defaultCache.ContainsKey(strName) && defaultCache.TryGetValue(strName, out value))
             {
                 return value;
             }
@@ -89,13 +96,13 @@ namespace WELRODEX.Data.Lib
                     DefaultDataAccess.Instance.Table<ApplicationSetting>().FirstOrDefault(
                         x => x.SettingName.ToLower() == strName.ToLower());
 
-                if (cache.Keys.Contains(strName))
+                if (defaultCache.Keys.Contains(strName))
                 {
-                    cache[strName] = setting;
+                    defaultCache[strName] = setting;
                 }
                 else
                 {
-                    cache.Add(strName, setting);
+                    defaultCache.Add(strName, setting);
                 }
                 return setting;
             }
