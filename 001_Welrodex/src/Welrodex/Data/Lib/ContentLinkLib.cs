@@ -57,10 +57,14 @@ namespace WELRODEX.Data.Lib
 
         public async static Task<bool> IsLinkQuestionnaire(Guid LinkId)
         {
-            var theLinks = DataAccess.Instance.Table<ContentLink>().ToList().Where(cl => cl.LinkId == LinkId).Select(cl => cl.ContentId);
-            Guid contentId = theLinks.FirstOrDefault();
-            var contents = DataAccess.Instance.Table<Content>().ToList().Where(cl => cl.ContentId == contentId).Select(cl => cl.TargetId);
-            Guid conseId = contents.FirstOrDefault();
+            Guid conseId;
+            lock (DataAccess.Instance.locker)
+            {
+                var theLinks = DataAccess.Instance.Table<ContentLink>().ToList().Where(cl => cl.LinkId == LinkId).Select(cl => cl.ContentId);
+                Guid contentId = theLinks.FirstOrDefault();
+                var contents = DataAccess.Instance.Table<Content>().ToList().Where(cl => cl.ContentId == contentId).Select(cl => cl.TargetId);
+                conseId = contents.FirstOrDefault();
+            }
 
             if (await Lib.QuestionnaireLib.GetQuestionnaireAsync(conseId) != null)
             {
