@@ -87,7 +87,8 @@ namespace WELRODEX.Data.Lib
 				//if no course completion info created, create now and return it
 				if (completionInfo == null) {
 					completionInfo = new CourseCompletionInfo();
-					Device.BeginInvokeOnMainThread(async() => {completionInfo.CourseCompletionInfoId = await completionInfo.AddAsync();});
+					completionInfo.CourseCompletionInfoId = Guid.NewGuid();
+					DataAccess.Instance.Insert(completionInfo);
 				}
 			    return completionInfo;
 			}
