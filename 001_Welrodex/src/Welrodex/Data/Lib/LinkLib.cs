@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using WELRODEX.Data.Models;
 
@@ -8,6 +9,8 @@ namespace WELRODEX.Data.Lib
 {
     public static class LinkLib
     {
+        private static readonly SemaphoreSlim textQuerySemaphore = new SemaphoreSlim(1, 1);
+
         public static IEnumerable<Data.Models.Link> GetAllLinks()
         {
             lock (DataAccess.Instance.locker)
@@ -106,17 +109,26 @@ namespace WELRODEX.Data.Lib
             object[] insertArgs;
             var setupQueries = GetTextQuerySetupQueries(out insertArgs);
 
-            await DataAccessAsync.Instance.ExecuteAsync(setupQueries[0]);
-            await DataAccessAsync.Instance.ExecuteAsync(setupQueries[1]);
-            await DataAccessAsync.Instance.ExecuteAsync(setupQueries[2], insertArgs);
+            await textQuerySemaphore.WaitAsync();
+            List<Link> result;
+            try
+            {
+                await DataAccessAsync.Instance.ExecuteAsync(setupQueries[0]);
+                await DataAccessAsync.Instance.ExecuteAsync(setupQueries[1]);
+                await DataAccessAsync.Instance.ExecuteAsync(setupQueries[2], insertArgs);
 
-            var whereClause = $"LinkText:{query} OR DocumentDisplayName:{query} OR PageText:{query} OR LinkSubtitle:{query}";
+                var whereClause = $"LinkText:{query} OR DocumentDisplayName:{query} OR PageText:{query} OR LinkSubtitle:{query}";
 
-            var result = await DataAccessAsync.Instance.QueryAsync<Data.Models.Link>(
-                @"
+                result = await DataAccessAsync.Instance.QueryAsync<Data.Models.Link>(
+                    @"
                     SELECT DISTINCT LinkId, LinkText, LinkOrder, LinkSecondaryIconImage, LinkSubtitle, LinkIsHidden, LinkDisableFavorites, LinkExcludeFromSearchResults, LinkActionIconImage, LinkSelectedBackgroundColor, LinkExtendedAccordionListStyle
                     FROM LinkQuery 
                     WHERE (LinkExcludeFromSearchResults = 0 OR LinkExcludeFromSearchResults IS NULL) AND (LinkText MATCH ? OR LinkSubtitle MATCH ?)", whereClause, whereClause);
+            }
+            finally
+            {
+                textQuerySemaphore.Release();
+            }
 
             if (result != null)
             {
