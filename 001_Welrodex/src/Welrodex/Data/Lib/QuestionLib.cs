@@ -45,7 +45,7 @@ namespace WELRODEX.Data.Lib
         {
             lock (DataAccess.Instance.locker)
             {
-                var questions = DataAccess.Instance.Query<Question>("SELECT q.* FROM Question q JOIN Questionnaire qn ON q.QuestionQuestionnaireId = ? ORDER BY RANDOM() ", questionnaire.QuestionnaireId);
+                var questions = DataAccess.Instance.Query<Question>("SELECT q.* FROM Question q JOIN Questionnaire qn ON q.QuestionQuestionnaireId = qn.QuestionnaireId WHERE qn.QuestionnaireId = ? ORDER BY RANDOM() ", questionnaire.QuestionnaireId);
                 if (includeNextPoolQuestions)
                 {
                     return questions.ToList().GetRange(0, Math.Min(numQuestions, questions.Count));
@@ -61,7 +61,7 @@ namespace WELRODEX.Data.Lib
 
         public static async Task<List<Question>> GetRandomQuestionsForQuestionnaireAsync(Questionnaire questionnaire, int numQuestions, bool includeNextPoolQuestions = false)
         {
-            var questions = await DataAccessAsync.Instance.QueryAsync<Question>("SELECT q.* FROM Question q JOIN Questionnaire qn ON q.QuestionQuestionnaireId = ? ORDER BY RANDOM() ", questionnaire.QuestionnaireId);
+            var questions = await DataAccessAsync.Instance.QueryAsync<Question>("SELECT q.* FROM Question q JOIN Questionnaire qn ON q.QuestionQuestionnaireId = qn.QuestionnaireId WHERE qn.QuestionnaireId = ? ORDER BY RANDOM() ", questionnaire.QuestionnaireId);
             if (includeNextPoolQuestions)
             {
                 return questions.ToList().GetRange(0, Math.Min(numQuestions, questions.Count));
