@@ -411,7 +411,7 @@ namespace WELRODEX.Data.Lib
 			{
 				foreach (Link parentLink in parentLinks)
 				{
-					await CheckLinkForCompletionAsync(parentLink);
+					await CheckLinkForCorrectCompletionAsync(parentLink);
 				}
 			}
 		}
@@ -473,6 +473,7 @@ namespace WELRODEX.Data.Lib
 					LinkId = link.LinkId,
 					UserId = userId,
 					CategoryId = categoryId,
+					ViewedContentIsComplete = true,
 					DateCompleted = DateTime.UtcNow
 				}.AddAsync();
 
@@ -576,8 +577,13 @@ namespace WELRODEX.Data.Lib
 
 		public static async Task MarkQuestionnaireViewed(Guid QuestionnaireId)
 		{
-			Guid targetId = DataAccess.Instance.Table<Content>().Where(rows => rows.TargetId == QuestionnaireId).Select(rows => rows.ContentId).FirstOrDefault();
-			Guid linkId = DataAccess.Instance.Table<ContentLink>().Where(rows => rows.ContentId == targetId).Select(rows => rows.LinkId).FirstOrDefault();
+			Guid targetId;
+			Guid linkId;
+			lock (DataAccess.Instance.locker)
+			{
+				targetId = DataAccess.Instance.Table<Content>().Where(rows => rows.TargetId == QuestionnaireId).Select(rows => rows.ContentId).FirstOrDefault();
+				linkId = DataAccess.Instance.Table<ContentLink>().Where(rows => rows.ContentId == targetId).Select(rows => rows.LinkId).FirstOrDefault();
+			}
 
 			await (await LinkLib.GetLinkAsync(linkId)).SetViewedStatus(ViewedContentStatus.Complete);
 		}
