@@ -11,14 +11,13 @@ namespace WELRODEX.Data.Models
 	[JsonObject]
 	public class AppConfigurationList : IEnumerable<AppConfiguration>
 	{
-		public List<AppConfiguration> Items { get; set; }
+		public List<AppConfiguration> Items { get; set; } = new List<AppConfiguration>();
 
 		// Each collection can contain any number of items
 		// We need to be able to add items and iterate through them
 		public void Add(AppConfiguration item)
 		{
-			// Items must be assigned before Add is called, because nothing in this class creates
-			// the list.
+			// Items starts as an empty list and may be replaced through its setter.
 			Items.Add(item);
 		}
 
