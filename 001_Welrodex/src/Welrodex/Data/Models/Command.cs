@@ -107,6 +107,7 @@ namespace WELRODEX.Data.Models
                             if (!WelrodexShared.ValidInternetConectionExists() && actionPage != null)
                             {
                                 await actionPage.DisplayAlert("Offline", "Please connect to the internet to submit the feedback.", "OK");
+                                await SetComplete(false);
                                 break;
                             }
                             await SetComplete(true);
@@ -222,6 +223,7 @@ namespace WELRODEX.Data.Models
                             }
                             break;
                         case "LoadDisclaimerPage":
+                            await SetComplete(true);
                             await onNavigation(new Forms.Pages.DisclaimerPage() { HideAcceptButton = true, SkipInstallations = true });
                             break;
 
@@ -242,6 +244,7 @@ namespace WELRODEX.Data.Models
                             else
                             {
                                 await actionPage.DisplayAlert("Unavailable", "Tutorials have not been included in this app.", "OK");
+                                await SetComplete(false);
                             }
 
                             break;
