@@ -146,8 +146,8 @@ namespace WELRODEX.Data.Models
 		}
 
 		/// <summary>
-		/// Two favorites are equal when either their link ids or their content ids match. For
-		/// example, {LinkId L1, ContentId C1} equals {LinkId L2, ContentId C1}. Subclasses never
+		/// Two favorites are equal when both their link ids and their content ids match. For
+		/// example, {LinkId L1, ContentId C1} does not equal {LinkId L2, ContentId C1}. Subclasses never
 		/// compare equal, because the exact type is checked.
 		/// </summary>
 		public override bool Equals (object obj)
@@ -157,7 +157,7 @@ namespace WELRODEX.Data.Models
 
 			Favorite compare = (Favorite)obj;
 
-			return compare.LinkId == LinkId || compare.ContentId == ContentId;
+			return compare.LinkId == LinkId && compare.ContentId == ContentId;
 		}
     }
 
