@@ -44,7 +44,7 @@ namespace WELRODEX.Data.Models
 
                 await callingPage.Navigation.PushModalAsync(fp);
             }
-            else await onNavigation?.Invoke(fp);
+            else if (onNavigation != null) await onNavigation(fp);
         }
     }
 }
