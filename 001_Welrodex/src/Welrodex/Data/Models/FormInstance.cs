@@ -321,18 +321,18 @@ namespace WELRODEX.Data.Models
         }
 
         /// <summary>
-        /// Both look up the target form on every read and then read its fields directly.
+        /// Both look up the target form on every read and yield false when it is missing.
         /// </summary>
         [Ignore]
         public bool AllowsExport
         {
-            get { return GetTargetForm().FormAllowExport; }
+            get { return GetTargetForm()?.FormAllowExport ?? false; }
         }
 
         [Ignore]
         public bool AllowsPrint
         {
-            get { return !string.IsNullOrEmpty(GetTargetForm().FormPdfTemplateSource); }
+            get { return !string.IsNullOrEmpty(GetTargetForm()?.FormPdfTemplateSource); }
         }
 
         [Ignore]
