@@ -40,7 +40,7 @@ public sealed class FormJobTests
 		phone.WaitFor("Please fix these errors before continuing: Inspector name is required");
 		phone.Tap("OK");
 		phone.Tap("Save");
-		Answer(("InspectorName", "textbox", "Ann Smith"), ("Remarks", "textbox", "Hinge worn"), ("EquipmentPhoto", "photo", photo));
+		Answer(("InspectorName", "textbox", "Ann Smith"), ("Remarks", "textbox", "Hinge\nworn"), ("EquipmentPhoto", "photo", photo));
 		phone.WaitFor("successfully saved");
 		phone.Tap("OK");
 		phone.Tap("Close");
@@ -55,7 +55,9 @@ public sealed class FormJobTests
 		phone.Tap("(Unnamed draft)");
 		WaitForScript("getFormIsDirty();");
 		phone.Link("talraFen://ReturnFormIsDirtyResult?IsDirty=false");
-		Assert.Contains("setFormValues(", WaitForScript("'value': 'Ann Smith'"));
+		var values = WaitForScript("'value': 'Ann Smith'");
+		Assert.Contains("setFormValues(", values);
+		Assert.Contains("'value': 'Hinge\\nworn'", values);
 		phone.Tap("Save");
 		(string, string, string)[] edited = [("InspectorName", "textbox", "Ann Smith"), ("Remarks", "textbox", "Hinge replaced"), ("EquipmentPhoto", "photo", photo)];
 		Answer(edited);

@@ -84,7 +84,7 @@ namespace WELRODEX.Data.Models
                                   "\t\t\t\t'type' : '{2}'\n" +
                                   "\t\t\t}}";
 
-            string cleanedValue = Value?.Replace("'", "\\'") ?? string.Empty;
+            string cleanedValue = (IsObjectType ? Value : Value?.Replace("\\", "\\\\").Replace("\r", "\\r").Replace("\n", "\\n"))?.Replace("'", "\\'") ?? string.Empty;
             switch (Type)
             {
                 case FormValue.ValueType.photo:
