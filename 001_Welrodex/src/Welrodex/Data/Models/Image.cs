@@ -56,8 +56,8 @@ namespace WELRODEX.Data.Models
             try
             {
                 //get the bytes for the original image
-                Stream imageStream = await imageFile.OpenAsync(FileAccess.Read);
                 byte[] rawBytes = null;
+                using (Stream imageStream = await imageFile.OpenAsync(FileAccess.Read))
                 using (var ms = new MemoryStream())
                 {
                     imageStream.CopyTo(ms);
