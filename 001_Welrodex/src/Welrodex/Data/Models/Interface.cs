@@ -159,7 +159,7 @@ namespace WELRODEX.Data.Models
             //if using XF then it's easy, just CleanWebviewAndLoadComplete Page!-that is if it's not currently using the XF Interface..>
             if (ApplicationSettings.UseXamarinFormsInterface)
             {
-                SetComplete(true);
+                await SetComplete(true);
 
                 Forms.App.LoadCompletePage(await Forms.App.GetMainInterfacePage());
                 return;
@@ -170,12 +170,12 @@ namespace WELRODEX.Data.Models
             //CAN'T choose to use the XFInterface from multichoice manager menu.
             if (wasUsingXFInterface)
             {
-                SetComplete(true);
+                await SetComplete(true);
                 Forms.App.LoadPage(new MainInterfacePage());
             }
             else
             {
-                SetComplete(true);
+                await SetComplete(true);
                 await onNavigation(new MainInterfacePage());
             }
         }
