@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -204,7 +205,7 @@ namespace WELRODEX.Data.Models
                 var localizedEndTime = OpenHours.Item2 - auxiliaryCalcTime;
                 
                 // If the hours are negative, increment a day
-                if (localizedStartTime.Hours < 0)
+                if (localizedStartTime < TimeSpan.Zero)
                 {
                     // Example: a location 12 hours ahead that opens at 8:00 gives -4 hours, which
                     // becomes 20:00 after adding a day. The end is shifted by the same day, so the
@@ -299,7 +300,7 @@ namespace WELRODEX.Data.Models
             // Uses the type's PinImageLocation with refreshPins left false, so an already cached
             // pin is returned unchanged even if the type's image differs.
             MapLocationType locationType = await GetMapLocationType();
-            return await ToMapPin(locationType.PinImageLocation);
+            return await ToMapPin(locationType?.PinImageLocation);
         }
 
         /// <summary>
@@ -358,7 +359,7 @@ namespace WELRODEX.Data.Models
                     if (!string.IsNullOrEmpty(addressString) && (MapLocationPreferAddressForExternalMap || !string.IsNullOrEmpty(MapLocationGeolocationAddress)))
                         navUri = string.Format("http://maps.apple.com/?q={0}", WebUtility.UrlEncode(addressString));
                     else
-                        navUri = string.Format("http://maps.apple.com/?ll={0},{1}", MapLocationLatitude.ToString(), MapLocationLongitude.ToString());
+                        navUri = string.Format("http://maps.apple.com/?ll={0},{1}", MapLocationLatitude.ToString(CultureInfo.InvariantCulture), MapLocationLongitude.ToString(CultureInfo.InvariantCulture));
                     break;
                 case Device.Android:
                     // Same choice as on iOS, written as a geo: URI in which 0,0 together with q
@@ -366,7 +367,7 @@ namespace WELRODEX.Data.Models
                     if (!string.IsNullOrEmpty(addressString) && (MapLocationPreferAddressForExternalMap || !string.IsNullOrEmpty(MapLocationGeolocationAddress)))
                         navUri = string.Format("geo:0,0?q={0}", WebUtility.UrlEncode(addressString));
                     else
-                        navUri = string.Format("geo:{0},{1}", MapLocationLatitude.ToString(), MapLocationLongitude.ToString());
+                        navUri = string.Format("geo:{0},{1}", MapLocationLatitude.ToString(CultureInfo.InvariantCulture), MapLocationLongitude.ToString(CultureInfo.InvariantCulture));
                     break;
             }
 
@@ -587,7 +588,7 @@ namespace WELRODEX.Data.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return MapLocationId.GetHashCode();
         }
 
         /// <summary>
