@@ -226,6 +226,12 @@ namespace WELRODEX.Data.Models
                 Device.OpenUri(new Uri(PageSource));
                 return null;
             }
+            if (!string.IsNullOrEmpty(EMCMSKey))
+            {
+                this.EMCMSConfiguration = EMCMSConfiguration ?? (await Lib.AppConfigurationLib.GetAppConfigurationByS3Key(EMCMSKey) ?? new AppConfiguration() { FileKey = EMCMSKey });
+                if (!(await new EMCMSService().DownloadAdHocS3Object(this.EMCMSConfiguration, "page", DefaultTitleOverride, null)))
+                    return null;
+            }
             // Starts with a height request of 1.
             return new DynamicHeightWebView() { PageSource = IndexPath, HeightRequest = 1 };
         }
