@@ -51,7 +51,7 @@ namespace WELRODEX.Data.Models
                     var ext = nums[i].Trim();
                     if (String.IsNullOrEmpty(ext))
                         continue;
-                    extList.Add(new Phone { PhoneNumber = originPhone.PhoneNumber.Substring(0, originPhone.PhoneNumber.Length - ext.Length) + ext, OriginatingExtension = ext });
+                    extList.Add(new Phone { PhoneNumber = originPhone.PhoneNumber.Substring(0, Math.Max(0, originPhone.PhoneNumber.Length - ext.Length)) + ext, OriginatingExtension = ext });
                 }
                 return extList;
             }
