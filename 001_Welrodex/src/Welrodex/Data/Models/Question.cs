@@ -214,7 +214,7 @@ namespace WELRODEX.Data.Models
         /// backward navigation.
         /// </summary>
         public bool CanGoBack => !IsFirstOnAttempt && CanNavigateBackOnAttempt;
-        public bool CanNavigateBackOnAttempt => CurrentAttempt != null && !CurrentAttempt.Questionnaire.QuestionnairePreventBackwardNavigation;
+        public bool CanNavigateBackOnAttempt => CurrentAttempt?.Questionnaire != null && !CurrentAttempt.Questionnaire.QuestionnairePreventBackwardNavigation;
 
         /// <summary>
         /// One-based position for display, or -1 when the question is not part of an attempt.
@@ -615,7 +615,7 @@ namespace WELRODEX.Data.Models
         {
             await SetComplete(false);
             this.Page.Title = titleOverride; OnPropertyChanged(nameof(StandAloneTitle));
-            await onNavigation?.Invoke(Page);
+            if (onNavigation != null) await onNavigation(Page);
         }
 
         #region INotifyPropertyChanged
