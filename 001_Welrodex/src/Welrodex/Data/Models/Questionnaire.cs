@@ -82,9 +82,10 @@ namespace WELRODEX.Data.Models
 		/// </summary>
 		public int MaxQuestionNumber { get { return Math.Min (QuestionnaireMaxQuestions, Questions.Count); } }
 		/// <summary>
-		/// The result never exceeds 1: a configured minimum of 5 gives 1, and 0 gives 0.
+		/// The result is never below 1: a configured minimum of 5 gives 5, and 0 gives 1; it stays
+		/// below MaxQuestionNumber, as the slider that takes both needs.
 		/// </summary>
-		public int MinQuestionNumber { get { return Math.Min (QuestionnaireMinQuestions, 1); } }
+		public int MinQuestionNumber { get { return Math.Min (Math.Max (QuestionnaireMinQuestions, 1), MaxQuestionNumber - 1); } }
 		public bool HasQuestions { get { return TotalNumberOfQuestions > 0; } }
 		public string BeginButtonText { get { return string.IsNullOrEmpty (QuestionnaireBeginButtonText) ? "Begin" : QuestionnaireBeginButtonText; } }
 
