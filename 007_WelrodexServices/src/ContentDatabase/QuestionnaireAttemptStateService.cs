@@ -157,18 +157,24 @@ public class QuestionnaireAttemptStateService : IQuestionnaireAttemptStateServic
         if(SavePromise != null)
             await SavePromise.Task;
         SavePromise = new TaskCompletionSource<bool>();
-        var attemptJson = JsonConvert.SerializeObject(attempt, new JsonSerializerSettings
+        try
         {
-            TypeNameHandling = TypeNameHandling.Auto
-        });
-        matchingAttemptState.InProgress = inProgress;
-        matchingAttemptState.IsComplete = 
-            !attempt.Questions.Any(x => x is { IsAnswered: false, ReadOnly: false });
-        matchingAttemptState.QuestionnaireId = attempt.Questionnaire?.QuestionnaireId ?? Guid.Empty;
-        matchingAttemptState.Json = attemptJson;
+            var attemptJson = JsonConvert.SerializeObject(attempt, new JsonSerializerSettings
+            {
+                TypeNameHandling = TypeNameHandling.Auto
+            });
+            matchingAttemptState.InProgress = inProgress;
+            matchingAttemptState.IsComplete = 
+                !attempt.Questions.Any(x => x is { IsAnswered: false, ReadOnly: false });
+            matchingAttemptState.QuestionnaireId = attempt.Questionnaire?.QuestionnaireId ?? Guid.Empty;
+            matchingAttemptState.Json = attemptJson;
 
-        await AddUpdateQuestionnaireAttemptStateAsync(matchingAttemptState);
-        await _fileAccessService.WriteAllTextAsync(matchingAttemptState.SavedStatePath, attemptJson);
-        SavePromise.TrySetResult(true);
+            await AddUpdateQuestionnaireAttemptStateAsync(matchingAttemptState);
+            await _fileAccessService.WriteAllTextAsync(matchingAttemptState.SavedStatePath, attemptJson);
+        }
+        finally
+        {
+            SavePromise.TrySetResult(true);
+        }
     }
 }

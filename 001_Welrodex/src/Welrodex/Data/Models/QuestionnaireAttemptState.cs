@@ -67,7 +67,7 @@ namespace WELRODEX.Data.Models
             try
             {
                 IFile jsonFile = await FileSystem.Current.GetFileFromPathAsync(SavedStatePath);
-                if (jsonFile == null) { return null; }
+                if (jsonFile == null) { throw new System.IO.FileNotFoundException(SavedStatePath); }
                 stopwatch.Report("file loaded");
                 fileJSON = await jsonFile.ReadAllTextAsync();
                 stopwatch.Report("file read");
@@ -98,9 +98,9 @@ namespace WELRODEX.Data.Models
                 await savePromise.Task;
             }
             savePromise = new TaskCompletionSource<bool>();
-            string jsonContent = JsonConvert.SerializeObject(_attempt, SerializerSettings);
             try
             {
+                string jsonContent = JsonConvert.SerializeObject(_attempt, SerializerSettings);
                 InProgress = inProgress;
                 IsComplete = _attempt.IsComplete;
                 QuestionnaireName = _attempt?.Questionnaire?.QuestionnaireName;
@@ -112,8 +112,10 @@ namespace WELRODEX.Data.Models
                 await file.WriteAllTextAsync(jsonContent);
             }
             catch (System.IO.IOException e) { }
-
-            savePromise.TrySetResult(true);
+            finally
+            {
+                savePromise.TrySetResult(true);
+            }
         }
         
         public async Task<bool> PromtAndTryToResume(Xamarin.Forms.Page callingPage, QuestionnaireWelcomePage WelcomePage)
