@@ -32,6 +32,8 @@ namespace WELRODEX.Data.Models
 	            {
 			        var availableQuestions = WelrodexShared.Shuffle(questionnaire.Questions);
 			        question = availableQuestions[0];
+			        if (questionnaire.Questions.All(q => questionsSignature.IndexOf(q.QuestionId.ToString()) >= 0))
+				        break;
 		        }
 				else
 				{
