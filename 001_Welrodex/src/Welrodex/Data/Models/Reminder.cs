@@ -72,11 +72,11 @@ namespace WELRODEX.Data.Models
             string deleteReminder = "app://DeleteReminder?ReminderId=" + this.ReminderId;
             string convertedString = String.Empty;
             convertedString += "{";
-            convertedString += "'date' : '" + this.ReminderUtcTimestamp + "', \n";
+            convertedString += "'date' : " + JsonConvert.ToString(this.ReminderUtcTimestamp, '\'') + ", \n";
             convertedString += "'type' : '', \n";
-            convertedString += "'title' : '" + this.ReminderTitle + "', \n";
-            convertedString += "'description' : '" + this.ReminderDescription + "', \n";
-            convertedString += "'url' : '" + this.ReminderUrl + "', \n";
+            convertedString += "'title' : " + JsonConvert.ToString(this.ReminderTitle, '\'') + ", \n";
+            convertedString += "'description' : " + JsonConvert.ToString(this.ReminderDescription, '\'') + ", \n";
+            convertedString += "'url' : " + JsonConvert.ToString(this.ReminderUrl, '\'') + ", \n";
             convertedString += "'editHref' : '" + editReminder + "', \n";
             convertedString += "'deleteHref' : '" + deleteReminder + "', \n";
             convertedString += "'allDay' : " + this.AllDay.ToString().ToLower() + ", \n";
@@ -195,7 +195,7 @@ namespace WELRODEX.Data.Models
                     var thisReminder = new Reminder();
                     thisReminder.UserId = checkUserId;
 
-                    XElement XReminderDate = xReminder.Descendants("ReminderUtcDateTime").FirstOrDefault();
+                    XElement XReminderDate = xReminder.Descendants("ReminderUtcTimestamp").FirstOrDefault();
                     if (XReminderDate != null && !String.IsNullOrEmpty(XReminderDate.Value))
                         thisReminder.ReminderUtcTimestamp = XReminderDate.Value;
 
