@@ -91,7 +91,7 @@ namespace WELRODEX.Data.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return RoleId.GetHashCode();
         }
 
         public async Task<View> GetExpandedContent(Accordion owner = null)
