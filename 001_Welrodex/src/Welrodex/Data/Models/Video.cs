@@ -110,6 +110,7 @@ namespace WELRODEX.Data.Models
                 if (callingPage != null)
                 {
                     await callingPage.DisplayAlert("Video Path is empty", error, "Ok");
+                    return;
                 }
                 else
                 {
@@ -137,7 +138,7 @@ namespace WELRODEX.Data.Models
                     page = new LearningCourseVideoPage(pathToHtml, model) {Title = titleOverride};
                 else page = new VideoPage(pathToHtml, model) {Title = titleOverride};
 
-                await onNavigation?.Invoke(page);
+                if (onNavigation != null) await onNavigation(page);
             }
             else
             {
