@@ -47,7 +47,7 @@ namespace WELRODEX.Data.Models
             {
                 //Set ID and Date so that they don't get overwritten
                 ViewedContentId = currentViewedContent.ViewedContentId;
-                if (currentViewedContent.DateCompleted != DateTime.MinValue)
+                if (currentViewedContent.DateCompleted.HasValue && currentViewedContent.DateCompleted != DateTime.MinValue)
                 {
                     DateCompleted = currentViewedContent.DateCompleted;
                 }
