@@ -316,7 +316,11 @@ namespace WELRODEX.Dynamic {
                 return (double)(new FontSizeConverter()).ConvertFromInvariantString("Medium");
             }
             var converttedValue = GetSegmentedValue(stringObj, constantsDict);
-            return ((double)(new FontSizeConverter()).ConvertFromInvariantString(converttedValue));
+            try {
+                return ((double)(new FontSizeConverter()).ConvertFromInvariantString(converttedValue));
+            } catch (System.Exception) {
+                return (double)(new FontSizeConverter()).ConvertFromInvariantString("Medium");
+            }
         }
 
         public static string GetDynamicFontFamily(JToken stringObj, JContainer constantsDict = null) {
