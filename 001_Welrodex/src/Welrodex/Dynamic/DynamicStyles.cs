@@ -50,8 +50,9 @@ namespace WELRODEX.Dynamic
             {
                 styles = await GetEmbeddedStyles();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                System.Diagnostics.Debug.WriteLine(e);
             }
             if (styles != null)
             {
