@@ -35,7 +35,7 @@ namespace WELRODEX
 			CryptoStream cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write);
 
 			//convert our string to a byte array to be encrypted
-			var input = Encoding.ASCII.GetBytes(text);
+			var input = Encoding.UTF8.GetBytes(text);
 
 			//Write encrypted bytes to the memory stream using the crytpo stream
 			cryptoStream.Write(input, 0, input.Length);
@@ -89,7 +89,7 @@ namespace WELRODEX
 				var plainBytes = memoryStream.ToArray();
 
 				//return our decrypted string
-				returnValue = Encoding.ASCII.GetString(plainBytes, 0, plainBytes.Length);
+				returnValue = Encoding.UTF8.GetString(plainBytes, 0, plainBytes.Length);
 			}
 			finally
 			{
