@@ -71,6 +71,7 @@ public partial class CycleParameterView : ParameterView
 
     protected override void OnParentChanged()
     {
+        base.OnParentChanged();
         CyclePicker.IsEnabled  = Enabled;
         MonthPicker.IsEnabled  = Enabled;
         YearPicker.IsEnabled   = Enabled;
@@ -149,6 +150,8 @@ public partial class CycleParameterView : ParameterView
         }
         catch (Exception e)
         {
+            _currentlyAdjusting = false;
+            _cycleIndexAlertEnabled = false;
             _logger.LogError("Exception: {message}", e.Message);
         }
     }
@@ -189,6 +192,7 @@ public partial class CycleParameterView : ParameterView
         }
         catch (Exception e)
         {
+            _currentlyAdjusting = false;
             _logger.LogError("Exception: {message}", e.Message);
         }
     }
@@ -276,8 +280,8 @@ public partial class CycleParameterView : ParameterView
         }
     }
     public override ParameterView MakeCopy() => CopyBaseImmutableProperties(new CycleParameterView(Title, Description) { AllowCopyValues = true });
-    public String CurrentMonth => Months.Count <= MonthIndex ? String.Empty : Months[MonthIndex];
-    public Int32 CurrentYear => Years.Count <= YearIndex ? -1 : Int32.Parse(Years[YearIndex]);
+    public String CurrentMonth => MonthIndex < 0 || Months.Count <= MonthIndex ? String.Empty : Months[MonthIndex];
+    public Int32 CurrentYear => YearIndex < 0 || Years.Count <= YearIndex ? -1 : Int32.Parse(Years[YearIndex]);
     public String CycleString => Cycles.Count <= CycleIndex ? String.Empty : Cycles[CycleIndex <= 0 ? 0 : CycleIndex];
     public Int32 CurrentCycle => Int32.Parse(CycleString);
     public override void Clear()

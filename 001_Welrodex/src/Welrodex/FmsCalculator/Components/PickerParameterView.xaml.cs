@@ -19,6 +19,7 @@ namespace Welrodex.FmsCalculator.Components {
         }
 
         protected override void OnParentChanged() {
+            base.OnParentChanged();
             ParameterPicker.IsEnabled = Enabled;
             ParameterReset.IsEnabled = Enabled;
         }

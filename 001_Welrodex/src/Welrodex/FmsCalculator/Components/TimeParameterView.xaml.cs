@@ -22,6 +22,7 @@ public partial class TimeParameterView : ParameterView
     // Method(s) / Function(s).
     protected override void OnParentChanged()
     {
+        base.OnParentChanged();
         YearPicker.IsEnabled  = Enabled;
         MonthPicker.IsEnabled = Enabled;
         ResetButton.IsEnabled = Enabled;
