@@ -72,7 +72,10 @@ public abstract partial class ParameterView : ContentView
     {
         try
         {
-            object eval = new Expression(Calculation.Replace("x", x.ToString(CultureInfo.InvariantCulture)).Replace("y", y.ToString(CultureInfo.InvariantCulture))).Evaluate();
+            Expression expression = new Expression(Calculation);
+            expression.Parameters["x"] = x;
+            expression.Parameters["y"] = y;
+            object eval = expression.Evaluate();
             if (double.TryParse(eval.ToString(), NumberStyles.Any, CultureInfo.CurrentCulture, out double result))
             {
                 return result;
