@@ -118,10 +118,13 @@ public partial class SliderParameterView : ParameterView
         _adjusting = false;
 
         //Subscribe to the event and unfocus
-        UnfocusSliders += (_, _) =>
-        {
-            ValueEntry.Unfocus();
-        };
+        Loaded += (_, _) => UnfocusSliders += OnUnfocusSliders;
+        Unloaded += (_, _) => UnfocusSliders -= OnUnfocusSliders;
+    }
+
+    private void OnUnfocusSliders(object? sender, EventArgs e)
+    {
+        ValueEntry.Unfocus();
     }
 
     /// <summary>
@@ -129,6 +132,7 @@ public partial class SliderParameterView : ParameterView
     /// </summary>
     protected override void OnParentChanged()
     {
+        base.OnParentChanged();
         ValueEntry.IsEnabled = Enabled;
         ValueSlider.IsEnabled = Enabled;
         ParameterReset.IsEnabled = Enabled;
@@ -165,6 +169,8 @@ public partial class SliderParameterView : ParameterView
                 return;
             _ghostValue = e.NewTextValue;
             if (!EntryHasValidRange())
+                return;
+            if (!String.IsNullOrEmpty(e.NewTextValue) && !Double.TryParse(e.NewTextValue, out _))
                 return;
             _adjusting = true;
             SliderValue = String.IsNullOrEmpty(e.NewTextValue) ? Minimum : Double.Parse(e.NewTextValue);
