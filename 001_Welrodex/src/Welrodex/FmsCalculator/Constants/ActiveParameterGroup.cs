@@ -7,6 +7,7 @@ namespace Welrodex.FmsCalculator.Constants;
 public static class ActiveParameterGroup
 {
     private static FmsParameterGroup? _parameters;
+    private static readonly object ParametersLock = new();
     public static FmsParameterGroup Parameters
     {
         get {
@@ -16,12 +17,15 @@ public static class ActiveParameterGroup
                 return _parameters;
             }
             
-            MainThread.InvokeOnMainThreadAsync(async () =>
+            lock (ParametersLock)
             {
-                var defaultParameters = await new ParametersLoader().GetDefaultParameters();
-                var fmsParameterGroup = new FmsParameterGroup(defaultParameters);
-                _parameters = fmsParameterGroup;
-            });
+                if (_parameters is null)
+                {
+                    var defaultParameters = Task.Run(async () => await new ParametersLoader().GetDefaultParameters()).GetAwaiter().GetResult();
+                    var fmsParameterGroup = new FmsParameterGroup(defaultParameters);
+                    _parameters = fmsParameterGroup;
+                }
+            }
             
             return _parameters ?? throw new NullReferenceException();
             
