@@ -40,7 +40,7 @@ public partial class FmsCalculatorPage : BackgroundImageBase
         BindingContext = this;
         Title = parameters?.ContentPageTitle ?? "FMS Calculator";
 
-        FmsParameterGroup.OnParametersReload += (_, _) => PlaceParameters();
+        FmsParameterGroup.OnParametersReload += ParametersReloaded;
 
         var navMode = _fmsAppSettings.FmsNavMode;
         BottomNavIsVisible = navMode is FmsNavMode.Bottom || navMode is FmsNavMode.All;
@@ -103,6 +103,10 @@ public partial class FmsCalculatorPage : BackgroundImageBase
             SliderParameterView.UnfocusSliders?.Invoke(null, EventArgs.Empty);
             base.OnAppearing();
 
+            FmsParameterGroup.OnParametersReload -= ParametersReloaded;
+            FmsParameterGroup.OnParametersReload += ParametersReloaded;
+            PlaceParameters();
+
             UpdateBannerIsVisible = await _fmsCutsService.GetUpgradeAvailability();
             if (!UpdateBannerIsVisible)
             {
@@ -125,7 +129,13 @@ public partial class FmsCalculatorPage : BackgroundImageBase
     protected override void OnDisappearing()
     {
         SliderParameterView.UnfocusSliders?.Invoke(null, EventArgs.Empty);
+        FmsParameterGroup.OnParametersReload -= ParametersReloaded;
         base.OnDisappearing();
+    }
+
+    private void ParametersReloaded(object sender, EventArgs e)
+    {
+        PlaceParameters();
     }
 
     protected override void OnSizeAllocated(double width, double height)
@@ -299,10 +309,12 @@ public partial class FmsCalculatorPage : BackgroundImageBase
     private async Task UpdateHandler()
     {
         var result = false;
+        var popup = new BusyIndicatorPage();
+        var popupOpen = false;
         try
         {
-            var popup = new BusyIndicatorPage();
             this.ShowPopup(popup);
+            popupOpen = true;
 
             //create and run await the task on a new thread so as to avoid locking up the IU
             await Task.Run(async () => result = await _fmsCutsDatabase.UpdateRecords());
@@ -313,11 +325,16 @@ public partial class FmsCalculatorPage : BackgroundImageBase
             await _alertService.DisplayAlert(title, text, "OK");
 
             await popup.CloseAsync();
+            popupOpen = false;
 
             UpdateBannerIsVisible = await _fmsCutsService.GetUpgradeAvailability();
         }
         catch (Exception e)
         {
+            if (popupOpen)
+            {
+                await popup.CloseAsync();
+            }
             await _alertService.DisplayAlert("Error", "Update failed\n\n" + e.Message, "OK");
             throw;
         }
