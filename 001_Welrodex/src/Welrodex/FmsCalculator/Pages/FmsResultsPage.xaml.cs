@@ -31,7 +31,7 @@ public partial class FmsResultsPage : BackgroundImageBase
             logger.LogError("Exception: {message}", ex.Message);
             var alertService = App.ServiceProvider.GetRequiredService<IAlertService>();
             alertService.DisplayAlert("Error", "There was an error sharing your results", "OK");
-            throw;
+            return;
         }
     }
 }
