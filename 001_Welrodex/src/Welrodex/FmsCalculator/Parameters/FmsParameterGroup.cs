@@ -113,7 +113,7 @@ public class FmsParameterGroup : IEnumerator<ParameterView>, IEnumerable<Paramet
         }
         catch (Exception exception)
         {
-            _logger.LogInformation("Exception: {message}",  exception.Message);
+            _logger.LogError(exception, "Exception: {message}",  exception.Message);
         }
     }
 
@@ -123,6 +123,7 @@ public class FmsParameterGroup : IEnumerator<ParameterView>, IEnumerable<Paramet
         if (parameterMatch == null || parameterMatch.ValueGetters.Count <= 0) return;
 
         GetPma = null;
+        GetPmaLabel = null;
         GetIa = null;
         GetSip = null;
         GetEducation = null;
