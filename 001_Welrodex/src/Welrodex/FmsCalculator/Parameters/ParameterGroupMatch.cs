@@ -68,7 +68,7 @@ public class ParameterGroupMatch {
     }
     
     private void ParseValueGetter(JToken valuesToken, string valueName) {
-        if (!valuesToken.HasValues) { return; }
+        if (valuesToken is null || !valuesToken.HasValues) { return; }
 
         JToken? parValue = valuesToken.SelectToken(valueName);
         if (parValue == null) { return; }
@@ -98,9 +98,9 @@ public class ParameterGroupMatch {
             _parameters[i] = _parameters[i].MakeCopy();
             
             //now update any value getters that reference this one
-            var matchingValueGetter = this.ValueGetters.FirstOrDefault(x => x.Value.Id == _parameters[i].Id);
-            if (!matchingValueGetter.Equals(default(KeyValuePair<string, ParameterView>))) {
-                ValueGetters[matchingValueGetter.Key] = _parameters[i];
+            var matchingKeys = this.ValueGetters.Where(x => x.Value.Id == _parameters[i].Id).Select(x => x.Key).ToList();
+            foreach (var matchingKey in matchingKeys) {
+                ValueGetters[matchingKey] = _parameters[i];
             }
             
         }
