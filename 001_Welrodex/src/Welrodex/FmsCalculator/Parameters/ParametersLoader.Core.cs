@@ -64,7 +64,7 @@ public class ParametersLoader
                     : "There was a problem loading the calculation formulas. Please contact support.");
             }
             
-            GroupMatches = new List<ParameterGroupMatch>();
+            var groupMatches = new List<ParameterGroupMatch>();
 
             foreach (var jsonFile in calculationData)
             {
@@ -75,16 +75,18 @@ public class ParametersLoader
                 if (matchedGroup != null)
                 {
                     matchedGroup.DataFileName = jsonFile;
-                    GroupMatches.Add(matchedGroup);
+                    groupMatches.Add(matchedGroup);
                 }
             }
             
+            GroupMatches = groupMatches;
             BuildingPromise.TrySetResult(true);
         }
         catch (Exception e)
         {
             BuildingPromise?.TrySetCanceled();
             _logger.LogError("Exception: {message}", e.Message);
+            throw;
         }
     }
     
