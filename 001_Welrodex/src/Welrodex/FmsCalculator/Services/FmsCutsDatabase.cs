@@ -104,16 +104,16 @@ public class FmsCutsDatabase : IFmsCutsDatabase
         
         var recordString = string.Empty;
         var count = 0;
-        var stream = await _fmsCutsService.GetCutsFile();
-        var reader = new StreamReader(stream);
+        await using var stream = await _fmsCutsService.GetCutsFile();
+        using var reader = new StreamReader(stream);
         
         while (!reader.EndOfStream)
         {
             try
             {
                 var line = (await reader.ReadLineAsync())?.Trim();
-                recordString = recordString + line + "\n";
                 newRecords.Add(new FmsCutRecord(line ?? throw new InvalidOperationException()));
+                recordString = recordString + line + "\n";
                 count++;
             }
             catch (Exception exception)
