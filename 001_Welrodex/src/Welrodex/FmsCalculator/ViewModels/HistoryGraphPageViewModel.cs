@@ -40,6 +40,9 @@ public sealed partial class HistoryGraphPageViewModel : ViewModelBase
         PlotModel.Background = OxyColors.Transparent;
         PlotModel.PlotAreaBorderColor = OxyColors.White;
         PlotModel.IsLegendVisible = false;
+        PlotModel.Legends.Clear();
+        PlotModel.Axes.Clear();
+        PlotModel.Series.Clear();
         PlotModel.Legends.Add(new Legend
         {
             LegendBackground = OxyColor.FromRgb(21, 50, 87),
@@ -165,6 +168,7 @@ public sealed partial class HistoryGraphPageViewModel : ViewModelBase
                             barSeries.Items.Add(new BarItem(300, -1));
                             break;
                         case FmsPayGrade.E7:
+                            barSeries.Items.Add(new BarItem(250, -1));
                             break;
                         default:
                             barSeries.Items.Add(new BarItem(250, -1));
