@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using WELRODEX.Data.Models;
 using Xamarin.Forms;
 
@@ -28,6 +29,7 @@ namespace WELRODEX.Forms.Components
 		public event EventHandler OnUpdateConfiguration;
 		public event EventHandler OnInfoConfiguration;
 		public event EventHandler OnCancelDownloadConfiguration;
+		private INotifyPropertyChanged boundConfiguration;
 		protected override View ExpandTriggerArea => HeaderArea;
 		protected override StackLayout ExpandedLayout => ContentArea;
 		protected override StackLayout Separator => SeparatorArea;
@@ -76,6 +78,13 @@ namespace WELRODEX.Forms.Components
 		protected override void OnBindingContextChanged()
 		{
 			base.OnBindingContextChanged();
+			if (boundConfiguration != null)
+				boundConfiguration.PropertyChanged -= onAppConfigurationPropertyChanged;
+			boundConfiguration = BindingContext as INotifyPropertyChanged;
+			if (boundConfiguration != null)
+				boundConfiguration.PropertyChanged += onAppConfigurationPropertyChanged;
+			if (BindingContext is AppConfiguration)
+				onAppConfigurationPropertyChanged(BindingContext, EventArgs.Empty);
 		}
 
 		/// <summary>
