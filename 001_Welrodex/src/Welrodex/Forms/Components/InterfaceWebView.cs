@@ -263,7 +263,7 @@ namespace WELRODEX.Forms.Components
                 return;
             }
             dynamic endpoint = await RESTService.ExecuteGetServiceForJSONResult(new Uri("http://itunes.apple.com/lookup?bundleId=" + Resolver.Resolve<INativeOperations>().AppPackageId), null);
-            string trackId = endpoint.results[0].trackId;
+            string trackId = endpoint.results.Count > 0 ? (string)endpoint.results[0].trackId : null;
             if (trackId == null)
             {
                 string js2 = JsFunctions.raiseApplicationErrorOnClient("Rate this app not currently available. Try again when the app is released.");
@@ -306,6 +306,7 @@ namespace WELRODEX.Forms.Components
             if (completionXml == null)
             {
                 await ClientHandler?.CacheAndDisplayLearningCourseResultsPage(false);
+                return;
             }
             INativeOperations nOperations = Resolver.Resolve<INativeOperations>();
             if (WelrodexShared.IsAndroid && WelrodexShared.AndroidApi > 22)
