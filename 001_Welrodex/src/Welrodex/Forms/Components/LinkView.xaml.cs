@@ -26,6 +26,10 @@ namespace WELRODEX.Forms.Components
         /// </summary>
         private EventHandler lastHookedFavoriteUpdateEvent;
         /// <summary>
+        /// Link id under which this row's handler was last added to Favorite.FavoriteToggleActions.
+        /// </summary>
+        private Guid lastHookedLinkId;
+        /// <summary>
 		/// Determines whether the <see cref="WELRODEX.Forms.Components.LinkView"/> context favorite toggle is updated.
 		/// </summary>
 		/// <param name="sender">Sender.</param>
@@ -53,7 +57,11 @@ namespace WELRODEX.Forms.Components
 
             if (lastHookedFavoriteUpdateEvent != null)
             {
-                lastHookedFavoriteUpdateEvent -= OnFavoriteExternalUpdate;
+                if (Favorite.FavoriteToggleActions.TryGetValue(lastHookedLinkId, out EventHandler hookedChain))
+                {
+                    Favorite.FavoriteToggleActions[lastHookedLinkId] = hookedChain - OnFavoriteExternalUpdate;
+                }
+                lastHookedFavoriteUpdateEvent = null;
             }
 
             if (this.Context == null)
@@ -64,6 +72,7 @@ namespace WELRODEX.Forms.Components
             if (typeof(WELRODEX.Data.Models.Link).GetTypeInfo().IsAssignableFrom (this.Context.GetType ().GetTypeInfo ()))
 			{
 				var linkId = ((Link)this.Context).LinkId;
+				lastHookedLinkId = linkId;
 				// Delegates are immutable, so += builds a new chain, and writing it back into the
 				// table is what lets later toggles reach this row. Example: two rows bound to the
 				// same LinkId leave one chain with two handlers, and a toggle on either row
