@@ -33,19 +33,37 @@ namespace WELRODEX.Forms.Components
             }
         }
 
+        private string approvedUrl;
+
         protected async void WebViewOnNavigating(object sender, WebNavigatingEventArgs e)
         {
+            var url = e.Url;
+            if (approvedUrl != null && url == approvedUrl)
+            {
+                approvedUrl = null;
+                return;
+            }
+            var handler = NotesWebView.ClientHandler;
+            var webView = sender as WebView;
+            // With no handler the navigation goes ahead.
+            if (handler == null || webView == null)
+            {
+                return;
+            }
+            e.Cancel = true;
+            var interceptResult = false;
             try
             {
-                var url = e.Url;
-                // Any exception, including one from awaiting a null result when there is no
-                // handler, is swallowed and leaves Cancel at its default, so navigation goes
-                // ahead.
-                var interceptResult = await NotesWebView.ClientHandler?.InterceptClientRequest(url);
-                e.Cancel = interceptResult;
+                // Any exception from the handler is swallowed, so navigation goes ahead.
+                interceptResult = await handler.InterceptClientRequest(url);
             }
             catch (Exception)
             {
+            }
+            if (!interceptResult)
+            {
+                approvedUrl = url;
+                webView.Source = url;
             }
         }
 
