@@ -117,7 +117,7 @@ namespace WELRODEX.Forms.Components
                 await _geolocator.GetPositionAsync(10000)
                     .ContinueWith(t =>
                     {
-                        if (!t.IsFaulted)
+                        if (t.Status == TaskStatus.RanToCompletion)
                         {
                             Device.BeginInvokeOnMainThread(() =>
                             {
