@@ -99,13 +99,13 @@ namespace WELRODEX.Forms.Components
 		}
 
         /// <summary>
-        /// Only records the size; the fit is applied on the next OnSizeAllocated with a different
-        /// size.
+        /// Records the size and fits the image to the current area.
         /// </summary>
         protected async System.Threading.Tasks.Task OnImageDimensionsLoaded(View view, double width, double height)
         {
 			_imageWidth = width;
 			_imageHeight = height;
+			this.ResizeImageToFit(MainImage, _imageWidth, _imageHeight);
             await System.Threading.Tasks.Task.Yield();
         }
 		#endregion
@@ -156,14 +156,14 @@ namespace WELRODEX.Forms.Components
 			var actualDeviceWidth = this.AllocatedWidth > 0 ? this.AllocatedWidth : device.Display.Width / device.Display.Scale;
 			var actualDeviceHeight = this.AllocatedHeight > 0 ? this.AllocatedHeight : device.Display.Height / device.Display.Scale;
 
-            // Both orientations fit the same way: a wider image fills f of the width and takes its
+            // Both orientations fit the same way: an image wider in aspect than the area fills f of the width and takes its
             // height from the aspect ratio, and any other image fills f of the height. Example on
             // a phone with 1000x600 available: an 800x400 image gets 900x450, and a 400x800 image
             // gets 270x540.
             if (actualDeviceWidth > actualDeviceHeight)
 			{
                 // Fit container for landscape.
-				if (imageWidth > imageHeight)
+				if (imageWidth * actualDeviceHeight > imageHeight * actualDeviceWidth)
 				{
                     view.WidthRequest = actualDeviceWidth * f;
                     view.HeightRequest = view.WidthRequest * imageHeight / imageWidth;
@@ -177,7 +177,7 @@ namespace WELRODEX.Forms.Components
 			else
 			{
                 // Fit container for portrait.
-				if (imageWidth > imageHeight)
+				if (imageWidth * actualDeviceHeight > imageHeight * actualDeviceWidth)
 				{
                     view.WidthRequest = actualDeviceWidth * f;
                     view.HeightRequest = view.WidthRequest * imageHeight / imageWidth;
