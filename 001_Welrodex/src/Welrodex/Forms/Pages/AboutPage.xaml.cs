@@ -190,7 +190,10 @@ namespace WELRODEX.Forms.Pages
 					exceptionMessage = $"{exceptionMessage}. Please try again.";
 				}
 				await this.DisplayAlert ("Error", exceptionMessage, "OK");
-				await getEMCMSMetaAndShowHideUpdateButton ();
+				try {
+					await getEMCMSMetaAndShowHideUpdateButton ();
+				} catch (Exception) {
+				}
 			} finally {
 				// Runs for every outcome, including cancellation, so neither loading popup is left
 				// open.
