@@ -116,6 +116,10 @@ namespace WELRODEX.Forms.Pages
         /// </summary>
         private Queue<AppConfiguration> _installationQueue = new Queue<AppConfiguration>();
         /// <summary>
+        /// The update flag of each configuration in _installationQueue, kept in the same order.
+        /// </summary>
+        private Queue<bool> _installationQueueIsUpdate = new Queue<bool>();
+        /// <summary>
         /// The selection page that opened this one, if any; deleting the last booted configuration
         /// asks it to rebuild its navigation bar.
         /// </summary>
@@ -477,8 +481,9 @@ namespace WELRODEX.Forms.Pages
 
                     if (_conf != null)
                     {
-                        confs[confs.IndexOf(conf)] = _conf;
-                        confs[confs.IndexOf(conf)].ETag = conf.ETag;
+                        int index = confs.IndexOf(conf);
+                        confs[index] = _conf;
+                        confs[index].ETag = conf.ETag;
                     }
                 }
 
@@ -662,7 +667,7 @@ namespace WELRODEX.Forms.Pages
             {
                 // Keeps the stack trace from its last '/' onward, which shortens long paths in the
                 // alert.
-                var parts = e.StackTrace.Substring(e.StackTrace.LastIndexOf('/'));
+                var parts = e.StackTrace.Substring(Math.Max(0, e.StackTrace.LastIndexOf('/')));
                 await this.DisplayAlert("An error has occured", "Error Type:\n" + e.GetType() + "\n\nMessage:\n" + e.Message + "\n\nStack Trace:\n\n" + (parts), "OK");
             }
             catch (Exception e)
@@ -1033,6 +1038,7 @@ namespace WELRODEX.Forms.Pages
 						}
 
 						_installationQueue.Clear();
+						_installationQueueIsUpdate.Clear();
 						_installingConfiguration.InstallUpdateMessage = string.Empty;
 						_installingConfiguration = null;
                         await DisplayAlert("Error", "Something went wrong with the installation process.\n" + (WelrodexShared.IsDebug ? exception.Message + "\nStackTrace:\n" + exception.StackTrace : "") + "\nPlease try again later.", "OK");
@@ -1068,13 +1074,14 @@ namespace WELRODEX.Forms.Pages
 					// Drains the queue by recursion: the next item takes the slot that was just
 					// freed, and its own run drains the rest, so one chain installs every waiting
 					// item in order.
-					await _getFilesUsingInstallQueueRecursively (_installationQueue.Dequeue(), IsUpdate);
+					await _getFilesUsingInstallQueueRecursively (_installationQueue.Dequeue(), _installationQueueIsUpdate.Dequeue());
 				}
 			}
 			else // There is an ongoing install, wait to install
 			{
 				// Queue for installing after installation
 				_installationQueue.Enqueue(configuration);
+				_installationQueueIsUpdate.Enqueue(IsUpdate);
 				// The call returns at once and the install runs later in the chain started by the
 				// active install; IsBusy stops another tap from queuing this item again.
 				configuration.InstallUpdateMessage = "Installation Queued";
