@@ -19,7 +19,7 @@ public sealed class FeedbackJobTests
 		phone.Enter("Name", "Ann Smith");
 		phone.Enter("Email", "ann@example.com");
 		phone.Pick("Category", "Content");
-		phone.Enter("Description", "The guide's second page is blank.");
+		phone.Enter("Description", "The C++ guide's second page is blank.");
 		phone.Tap("Submit");
 		phone.WaitFor("Please fix the errors on the form");
 		phone.Tap("OK");
@@ -31,5 +31,6 @@ public sealed class FeedbackJobTests
 		Assert.Contains("\"subject\":\"Blank page\"", ticket);
 		Assert.Contains("\"value\":\"content\"", ticket);
 		Assert.Contains("\"email\":\"ann@example.com\"", ticket);
+		Assert.Contains("The C++ guide's second page is blank.", ticket);
 	}
 }

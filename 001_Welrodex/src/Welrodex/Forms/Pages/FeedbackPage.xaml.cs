@@ -1,7 +1,7 @@
 /*
  * Feedback form that files a Zendesk ticket. On first appearance it loads the ticket categories
  * from the web service into the picker and keeps their values in a parallel list. Submit validates
- * the form, URL-decodes the fields and checks connectivity. It then creates the ticket while the
+ * the form, reads the fields and checks connectivity. It then creates the ticket while the
  * page shows its loading state and pushes FeedbackResultsPage with the outcome. When the page is
  * presented modally, the toolbar gets a Close button that dismisses the modal.
  */
@@ -62,8 +62,15 @@ namespace WELRODEX.Forms.Pages
             // Populate the Picker view control with options.
             if (!categoriesInitialized)
             {
-                await GetFeedbackCategories();
-                categoriesInitialized = true;
+                try
+                {
+                    await GetFeedbackCategories();
+                    categoriesInitialized = true;
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("Error", "The feedback categories could not be loaded. Please check your internet connection.", "OK");
+                }
             }
         }
 
@@ -123,10 +130,10 @@ namespace WELRODEX.Forms.Pages
             }            
 
             // Retrieve the user content from the form.
-            String nameText = WelrodexShared.UrlDecode(NameEntry.Text);
-            String emailText = WelrodexShared.UrlDecode(EmailEntry.Text);
-            String subjectText = WelrodexShared.UrlDecode(SubjectEntry.Text);
-            String descriptionText = WelrodexShared.UrlDecode(DescriptionEditor.Text);
+            String nameText = NameEntry.Text;
+            String emailText = EmailEntry.Text;
+            String subjectText = SubjectEntry.Text;
+            String descriptionText = DescriptionEditor.Text;
             // With no selection, SelectedIndex is -1 and an empty category is sent. Otherwise the
             // picker index picks the matching value; for example, index 2 sends
             // categoryValueList[2].
