@@ -113,6 +113,8 @@ namespace WELRODEX.Forms.Pages
 		{
 			var list = (ListView)sender;
 			var formInstance = (FormInstance)list.SelectedItem;
+			if (formInstance == null)
+				return;
 			// Passing this page as master gives the opened FormPage a link back to the list.
 			MasterDetailPage.PresentFormPageFormFormInstance (formInstance, this);
 		}
