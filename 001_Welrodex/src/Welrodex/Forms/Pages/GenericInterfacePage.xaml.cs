@@ -120,6 +120,8 @@ namespace WELRODEX.Forms.Pages {
 		}
 
 		protected override async void OnDisappearing() {
+            App.Instance.OnBackgroundEnter -= this.OnClearMemoryOnBackgroundEnter;
+            App.Instance.OnBackgroundLeave -= this.OnClearMemoryOnBackgroundLeave;
             PauseAllMedia();
             base.OnDisappearing();
 		}
@@ -143,6 +145,8 @@ namespace WELRODEX.Forms.Pages {
 		}
 
 		public virtual void Dispose() {
+			App.Instance.OnBackgroundEnter -= this.OnClearMemoryOnBackgroundEnter;
+			App.Instance.OnBackgroundLeave -= this.OnClearMemoryOnBackgroundLeave;
 			if (WebView != null) {
 				WebView.PageSource = string.Empty;
 			}
