@@ -35,7 +35,7 @@ namespace WELRODEX.Forms.Pages
             base.OnAppearing();
 
             if (!initialized)
-                InitializeWebView();
+                initialized = InitializeWebView();
         }
 
         protected bool InitializeWebView()
