@@ -108,7 +108,7 @@ namespace WELRODEX.Forms.Pages
             select appConfigurationGroupItem;
 
             // generate "Other" heading for items not in a group
-            if (confList.Count() > allItemsInModel.Count() && grouping.HideUngroupedItems == false)
+            if (confList.Count() > allItemsInModel.Distinct().Count() && grouping.HideUngroupedItems == false)
             {
                 _addMissingItems(confList, allItemsInModel);
             }
@@ -137,7 +137,7 @@ namespace WELRODEX.Forms.Pages
                 if (group.Filekey.Substring(groupFileIndex + 1).Contains("."))
                     return obj.FileKey.Equals(group.Filekey);
 
-                var objKey = obj.FileKey.Substring(0, objFileIndex);
+                var objKey = obj.FileKey.Substring(0, Math.Max(objFileIndex, 0));
 
                 return group.Filekey.Equals(objKey);
             });
@@ -232,7 +232,7 @@ namespace WELRODEX.Forms.Pages
 
                             // remove the *actual* item so you dont have to manually look for this
                             // item in the same index.
-                            Items.Remove(mergeCandidates[1]);
+                            Remove(mergeCandidates[1]);
 
                             // remove this item as a thing to merge. 
                             mergeCandidates.Remove(mergeCandidates[1]);
