@@ -29,6 +29,7 @@ namespace WELRODEX.Forms.Pages
             else
             {
                 Device.BeginInvokeOnMainThread(() => {
+                    if (Instance == null) return;
                     Instance.Navigation.PopPopupAsync(false);
 					Instance = null;
                 });
