@@ -135,6 +135,8 @@ namespace WELRODEX.Forms.Pages
             // Builds a key of the form RESTAppId/MCMEnvironmentId/configurations.json.
             string jsonUrl = ApplicationSettings.RESTAppId + "/" + ApplicationSettings.MCMEnvironmentId + "/" + "configurations.json";
 
+            try
+            {
             var responseJSON = await service.GetConfiguration(jsonUrl);
             StreamReader reader = new StreamReader(responseJSON);
             string sourceJSON = reader.ReadToEnd();
@@ -165,7 +167,15 @@ namespace WELRODEX.Forms.Pages
             {
                 await Navigation.PushAsync(new DisclaimerPage());
             }
-            await Navigation.PopPopupAsync();
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            finally
+            {
+                await Navigation.PopPopupAsync();
+            }
         }
 
         /// <summary>
