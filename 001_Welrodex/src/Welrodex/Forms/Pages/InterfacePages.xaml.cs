@@ -263,11 +263,11 @@ namespace WELRODEX.Forms.Pages
             var goBackOption = "Go Back";
 
             var selectedOption = await DisplayActionSheet("Navigation Failed. Open page externally?", goBackOption, null, doOnceOption, doAlwaysOption);
-            if(selectedOption.Equals(doAlwaysOption))
+            if(doAlwaysOption.Equals(selectedOption))
             {
                 UserSettings.LaunchAllWebLinksExternally = true; 
             }
-            if(selectedOption.Equals(doOnceOption) || selectedOption.Equals(doAlwaysOption))
+            if(doOnceOption.Equals(selectedOption) || doAlwaysOption.Equals(selectedOption))
             {
                 var nativeOps = XLabs.Ioc.Resolver.Resolve<WELRODEX.Abstractions.INativeOperations>();
                 nativeOps.OpenUrlExternally(url);
