@@ -71,6 +71,11 @@ public sealed class CourseJobTests
 		Assert.Equal("Pat Doe", pdf.AcroFields.GetField("Name"));
 		Assert.Equal("Welrodex basics", pdf.AcroFields.GetField("CourseTitle"));
 		pdf.Close();
+
+		// The troubleshooting guide (the app's default one) opens in the viewer too.
+		requests = PhoneHost.Requests.Count;
+		phone.Tap("Troubleshoot");
+		LegacyApp.Wait(() => PhoneHost.Requests.Skip(requests).FirstOrDefault(r => r.Contains("TroubleShoot.pdf (application/pdf)")));
 	}
 
 	// The course's resources module (a glossary, a video and the overall exam score page, each opened in the course's own page), then

@@ -46,7 +46,7 @@ namespace WELRODEX.Forms.Pages
             SuccessArea.IsVisible = success;
             FailureArea.IsVisible = !success;
 
-            TroubleshootButtonIsVisible = string.IsNullOrEmpty(ApplicationSettings.CompletionCertificateTroubleshootPageLocation);
+            TroubleshootButtonIsVisible = !string.IsNullOrEmpty(ApplicationSettings.CompletionCertificateTroubleshootPageLocation);
             ResendCompletionCertificateButton.IsVisible = ApplicationSettings.EnableCourseCompletionEmail;
 
             NavigationPage.SetHasBackButton(this, false);
