@@ -13,8 +13,6 @@ namespace WELRODEX.Forms.Pages
         public LearningCourseIncompletionPage()
         {
             InitializeComponent();
-
-            LearningCourseMasterDetailPage.OnLinkViewedPropertiesRefresh += OnLinkViewedPropertiesRefresh;
         }
 
         public async Task RefreshCompletionStatus()
@@ -54,9 +52,19 @@ namespace WELRODEX.Forms.Pages
         {
             base.OnAppearing();
 
+            LearningCourseMasterDetailPage.OnLinkViewedPropertiesRefresh -= OnLinkViewedPropertiesRefresh;
+            LearningCourseMasterDetailPage.OnLinkViewedPropertiesRefresh += OnLinkViewedPropertiesRefresh;
+
             // This check is needed to handle the case where it's been unable to push the completion page
             // because the modal on the learning course master page wasn't closed.
             await RefreshCompletionStatus();
+        }
+
+        protected override void OnDisappearing()
+        {
+            LearningCourseMasterDetailPage.OnLinkViewedPropertiesRefresh -= OnLinkViewedPropertiesRefresh;
+
+            base.OnDisappearing();
         }
     }
 }
