@@ -253,6 +253,7 @@ namespace WELRODEX.Forms.Pages
             if (App.NextPageLoadIsComplete)
             {
                 await this.LoadCompletePageIntoDetail(page);
+                return;
             }
 
             // The wrapper's menu button toggles IsPresented, which opens or closes the side menu.
