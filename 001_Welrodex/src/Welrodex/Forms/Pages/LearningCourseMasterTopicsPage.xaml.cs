@@ -41,7 +41,7 @@ namespace WELRODEX.Forms.Pages
                                     defaultValue: null,
                                     defaultBindingMode: BindingMode.OneWay );
 
-        public LearningCourseMasterTopicsPage ( ) : this ( null ) { }
+        public LearningCourseMasterTopicsPage ( ) : this ( new List<Category> ( ) ) { }
         public LearningCourseMasterTopicsPage ( List<Category> categories )
         {
             InitializeComponent ( );
