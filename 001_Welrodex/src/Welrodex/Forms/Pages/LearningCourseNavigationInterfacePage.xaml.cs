@@ -207,7 +207,7 @@ namespace WELRODEX.Forms.Pages
         if (_backButtonIsActive != value)
         {
           _backButtonIsActive = value;
-          backButtonCommand.ChangeCanExecute();
+          backButtonCommand?.ChangeCanExecute();
 
         }
       }
@@ -223,7 +223,7 @@ namespace WELRODEX.Forms.Pages
         if (_forwardButtonIsActive != value)
         {
           _forwardButtonIsActive = value;
-          forwardButtonCommand.ChangeCanExecute();
+          forwardButtonCommand?.ChangeCanExecute();
         }
       }
     }
