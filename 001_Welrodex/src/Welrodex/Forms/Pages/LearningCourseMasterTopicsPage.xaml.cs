@@ -168,8 +168,8 @@ namespace WELRODEX.Forms.Pages
                     // type.
                     if ( App.NextPageLoadIsComplete )
                     {
-                        App.NextPageLoadIsComplete = true;
                         await OnMasterNavigation ( page );
+                        App.NextPageLoadIsComplete = false;
                     }
                     else
                     {

@@ -205,9 +205,9 @@ namespace WELRODEX.Forms.Pages
 
                         if (App.NextPageLoadIsComplete)
                         {
-                            App.NextPageLoadIsComplete = true;
                             benchmark.Report("before navigation");
                             await OnMasterNavigation(arg);
+                            App.NextPageLoadIsComplete = false;
                             benchmark.Report("after navigation");
                         }
                         else if (UseCompleteLoadForContent)

@@ -151,12 +151,8 @@ namespace WELRODEX.Forms.Pages
                 // OnMasterNavigation, together with this page as context.
                 await selectedItem.OnClick(async page =>
                 {
-                    if (App.NextPageLoadIsComplete)
-                    {
-                        App.NextPageLoadIsComplete = true;
-                    }
-
                     await OnMasterNavigation(page);
+                    App.NextPageLoadIsComplete = false;
                 }, this);
             }
             catch(DownloadCancelledException)
