@@ -248,7 +248,8 @@ namespace WELRODEX.Forms.Pages
                             .ToList()
                         )
                         {
-                            Title = sel.Title
+                            Title = sel.Title,
+                            LocationType = sel.LocationType
                         };
 
                     // Groups left with no matching items are dropped, so they appear neither in
