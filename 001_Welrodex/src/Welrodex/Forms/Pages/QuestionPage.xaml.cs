@@ -290,7 +290,7 @@ namespace WELRODEX.Forms.Pages
         public virtual bool IsAnswered => false;
         public bool IsCorrect => Score >= 1;
 
-        public virtual float Score => ChoiceViews.Count(c => c.IsCorrect) / ChoiceViews.Count;
+        public virtual float Score => ChoiceViews.Count == 0 ? 0f : (float)ChoiceViews.Count(c => c.IsCorrect) / ChoiceViews.Count;
 
 
         /// <summary>
@@ -582,7 +582,7 @@ namespace WELRODEX.Forms.Pages
 
             await Task.Yield();
 
-            Task.Run(async () =>
+            await Device.InvokeOnMainThreadAsync(async () =>
             {
                 Question.RaiseAllProperties();
 
