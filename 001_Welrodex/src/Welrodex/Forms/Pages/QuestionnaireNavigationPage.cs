@@ -50,7 +50,7 @@ namespace WELRODEX.Forms.Pages
             // There has to be at least ONE more item
             Navigation.InsertPageBefore(new Page(), Navigation.NavigationStack[0]);
 
-            for (int i = 1; i < Navigation.NavigationStack.Count; i++)
+            for (int i = Navigation.NavigationStack.Count - 1; i >= 1; i--)
             {
                 Navigation.RemovePage(Navigation.NavigationStack[i]);
             }
