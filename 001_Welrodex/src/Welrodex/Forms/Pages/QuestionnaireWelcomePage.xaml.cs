@@ -78,12 +78,12 @@ namespace WELRODEX.Forms.Pages
                 return;
             }
             
+            _attemptInProgress = true;
+
             _attempt = HookUpAttemptEvents (attempt);
             _navigationPage = new QuestionnaireNavigationPage (_attempt, useLastViewedQuestion);
 
             await Navigation.PushModalAsync (_navigationPage);
-
-            _attemptInProgress = true;
         }
 
         QuestionnaireAttempt HookUpAttemptEvents (QuestionnaireAttempt attempt)
@@ -277,8 +277,10 @@ namespace WELRODEX.Forms.Pages
                 _navigationPage = new QuestionnaireNavigationPage (_attempt);
                 await Navigation.PushModalAsync (_navigationPage);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Debug.WriteLine (ex);
+                await DisplayAlert ("Review Exam", "The exam review could not be opened.", "Ok");
             }
         }
         async void ExitToCourseMenuButtonClicked (object sender, EventArgs e)
