@@ -36,7 +36,7 @@ namespace WELRODEX.Data.Models
 
 			try
 			{
-				var stream = await RESTService.ExecuteModifiedGetForStreamResults(new Uri(RSSFeedLink));
+				using var stream = await RESTService.ExecuteModifiedGetForStreamResults(new Uri(RSSFeedLink));
 
 				await SetComplete(true);
 

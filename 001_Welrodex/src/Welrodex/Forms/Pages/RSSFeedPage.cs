@@ -101,7 +101,10 @@ namespace WELRODEX.Forms.Pages
 
                 try
                 {
-                    CreateRSSList(await RESTService.ExecuteModifiedGetForStreamResults(new Uri(_feedLink)));
+                    using (var feedStream = await RESTService.ExecuteModifiedGetForStreamResults(new Uri(_feedLink)))
+                    {
+                        CreateRSSList(feedStream);
+                    }
                 }
                 catch (Exception)
                 {
