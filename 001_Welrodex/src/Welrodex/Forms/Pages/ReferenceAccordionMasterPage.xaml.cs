@@ -64,7 +64,7 @@ namespace WELRODEX.Forms.Pages
             LinkFavoriteInactiveIconImage = DynamicStyles.ReferenceMasterLinkFavoriteInactiveIconImage
         };
 
-        public ReferenceAccordionMasterPage() : base((List<Category>)null) { }
+        public ReferenceAccordionMasterPage() : this((List<Category>)null) { }
 
         public ReferenceAccordionMasterPage(List<Category> categories)
         {
