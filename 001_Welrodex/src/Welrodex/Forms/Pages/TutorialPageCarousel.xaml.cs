@@ -241,13 +241,17 @@ namespace WELRODEX.Forms.Pages
           {
             tempIndex = itemList.Count - 1;
           }
-          SelectedItem = itemList[tempIndex];
+          if (itemList.Count > 0)
+          {
+            SelectedItem = itemList[tempIndex];
+          }
         }
       }
       else
       {
         pageWidth = width;
         pageHeight = height;
+        getScreenOrientation();
       }
     }
 
