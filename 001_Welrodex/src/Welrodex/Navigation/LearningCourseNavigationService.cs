@@ -158,6 +158,7 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
             catch (Exception ex)
             {
                 _logger.LogError("Exception: {message}", ex.Message);
+                await _alertService.DisplayAlert("Error", ex.Message, "OK");
             }
             finally
             {
@@ -172,6 +173,7 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
             try
             {
                 var lastLink = ownerLink;
+                Link? nextReviewLink = null;
                 var reviewSetLinks = ownerLink?.ReviewSetLinks;
                 if (ownerLink != null && ownerLink.Link != null && ownerLink.Link.IsPartOfReviewSet && reviewSetLinks != null && reviewSetLinks.Any()) {
                     if (ownerLink != null) {
@@ -181,7 +183,9 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
                             var nextReview = reviewSetLinks.ElementAtOrDefault(linkOrder - 1);
                             if (nextReview != null) {
                                 // There are more links to review
-                                _ = await _linkService.GetLinkContextByIdAsync(nextReview.LinkId, _viewedContentService);
+                                var reviewLinkContext = await _linkService.GetLinkContextByIdAsync(nextReview.LinkId, _viewedContentService);
+                                if (reviewLinkContext?.Link != null)
+                                    nextReviewLink = reviewLinkContext.Link;
                             }
                         }
                         else {
@@ -223,6 +227,8 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
                     if (ownerLink != null) {
                         var youngerSibling = await _linkNavigationService.GetYoungerSiblingConsideringCategories(ownerLink.Link);
                         var nextContentLink = youngerSibling != null ? await _linkNavigationService.GetImmediateSingleContentDescendantAsync(youngerSibling) : null;
+                        if (nextReviewLink != null)
+                            nextContentLink = nextReviewLink;
                         if (nextContentLink == null) {
                             await _alertService.DisplayAlert("Error Navigating", "Please use the menu to go forward.", "OK");
                             return;
@@ -268,6 +274,7 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
             catch (Exception ex)
             {
                 _logger.LogError("Exception: {message}", ex.Message);
+                await _alertService.DisplayAlert("Error", ex.Message, "OK");
             }
             finally
             {
