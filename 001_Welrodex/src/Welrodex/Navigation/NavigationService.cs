@@ -535,6 +535,17 @@ namespace Welrodex.Navigation
                         var fileKey = UrlToS3KeyUtility.UrlToS3Key(configInterface.InterfaceSource);
 
                         var appConfiguration = await appConfigurationService.GetByFileKeyAsync(fileKey);
+
+                        if (appConfiguration == null)
+                        {
+                            await MainThread.InvokeOnMainThreadAsync(async () =>
+                            {
+                                await alertService.DisplayAlert("Error", "Unable to locate the requested content.", "OK");
+                            });
+
+                            return;
+                        }
+
                         var targetSource = fileAccessService.CombinePaths(fileAccessService.StorageLocation, appConfiguration.FileKey);
                         
                         if ((fileAccessService.FileExists(targetSource) || fileAccessService.DirectoryExists(fileAccessService.GetFilePathWithoutExtension(targetSource))) && appConfiguration.ServerUpdateAvailable == false)
@@ -1482,6 +1493,7 @@ namespace Welrodex.Navigation
             catch (Exception e)
             {
                 logger.LogError("Exception: {message}", e.Message); // Technically a critical error because it kills the current navigation
+                throw;
             }
         }
 
@@ -1509,6 +1521,7 @@ namespace Welrodex.Navigation
             catch (Exception e)
             {
                 logger.LogError("Exception: {message}", e.Message); // Technically a critical error because it kills the current navigation
+                throw;
             }
         }
 
@@ -1525,7 +1538,7 @@ namespace Welrodex.Navigation
                 
                 var rssFeedNavigationParameter = new RssFeedNavigationParameter()
                 {
-                    ContentPageTitle = parameters.ContentPageTitle ?? targetRssFeed.RssFeedTitle,
+                    ContentPageTitle = string.IsNullOrWhiteSpace(parameters.ContentPageTitle) ? targetRssFeed.RssFeedTitle : parameters.ContentPageTitle,
                     ContentTutorialLocation = parameters.ContentTutorialLocation ?? string.Empty,
                     ModalPage = parameters.ModalPage,
                     PushToRoot = parameters.PushToRoot,
