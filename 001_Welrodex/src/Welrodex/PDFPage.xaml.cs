@@ -71,6 +71,7 @@ namespace WELRODEX
                     {
                         await Navigation.PopAsync();
                     }
+                    return;
                 }
             }
 
