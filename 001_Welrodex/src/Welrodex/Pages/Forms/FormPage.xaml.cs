@@ -41,7 +41,7 @@ public partial class FormPage : BackgroundImageBase
         _viewModel.FormPage = this;
 
         EditingForm = form;
-        var instance = _viewModel.GetFormInstance(form);
+        var instance = formInstance ?? _viewModel.GetFormInstance(form);
         // Both sides hold the same instance object, so values the web view edits are the values
         // the view model saves.
         _viewModel.EditingFormInstance = FormEditWebView.EditingFormInstance = instance;
