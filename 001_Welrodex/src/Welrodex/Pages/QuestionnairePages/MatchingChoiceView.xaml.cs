@@ -106,9 +106,9 @@ public partial class MatchingChoiceView : QuestionChoiceView
         SavedAnswer = ((Picker)sender).SelectedItem?.ToString();
         if (SuspendSelectionChangeEvent || SavedAnswer == null)
             return;
-        // No event is raised until a previous pick has been recorded; PreviousSelectedAnswer is
+        // The event is raised for every new pick, the first included; PreviousSelectedAnswer is
         // updated only after raising, so the handler still sees the old value.
-        if (PreviousSelectedAnswer != null)
+        if (PreviousSelectedAnswer != SavedAnswer)
             OnMatchSelection?.Invoke(this,
                 new MatchSelectionEventArgs(SavedAnswer, PreviousSelectedAnswer));
         PreviousSelectedAnswer = SavedAnswer;
