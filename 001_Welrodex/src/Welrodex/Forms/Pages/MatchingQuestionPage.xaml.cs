@@ -64,7 +64,7 @@ namespace WELRODEX.Forms.Pages
             {
                 var optionView = new MatchingChoiceView
                 {
-                    ChoiceText = System.Text.RegularExpressions.Regex.Unescape(choice.MatchingQuestionChoiceText),
+                    ChoiceText = Unescape(choice.MatchingQuestionChoiceText),
                     CorrectAnswer = choice.MatchingQuestionChoiceAnswer,
                     Choices = new ObservableCollection<string>(this.choiceEntries)
                 };
@@ -176,5 +176,17 @@ namespace WELRODEX.Forms.Pages
         }
 
         #endregion Events
+
+        static string Unescape(string value)
+        {
+            try
+            {
+                return System.Text.RegularExpressions.Regex.Unescape(value);
+            }
+            catch (ArgumentException)
+            {
+                return value;
+            }
+        }
     }
 }

@@ -52,15 +52,21 @@ public sealed partial class MatchingQuestionPage : QuestionPage
                 Choices = new ObservableCollection<string>(_choiceEntries),
             });
         }
-        if (Attempt?.Questionnaire is {RandomizeAnswers: true} && !Question.PreventRandomization ||
-            !Question.PreventRandomization)
+        if (Attempt?.Questionnaire is not {RandomizeAnswers: false} && !Question.PreventRandomization)
             ChoiceViews = ChoiceViews.Shuffle();
         WireAndPlaceViews();
     }
     
     private static string Unescape(string value)
     {
-        return value == null ? string.Empty : Regex.Unescape(value);
+        try
+        {
+            return value == null ? string.Empty : Regex.Unescape(value);
+        }
+        catch (ArgumentException)
+        {
+            return value;
+        }
     }
     
     public override void WireAndPlaceViews()
@@ -109,8 +115,8 @@ public sealed partial class MatchingQuestionPage : QuestionPage
                         choiceView.Choices = new ObservableCollection<string>(newChoicesOrdered);
                     }
 
-                    // The newly picked answer is taken out of every row's list.
-                    if (!string.IsNullOrEmpty(eventArgs.SelectedChoice) &&
+                    // The newly picked answer is taken out of every other row's list.
+                    if (!string.IsNullOrEmpty(eventArgs.SelectedChoice) && !ReferenceEquals(choiceView, sender) &&
                         choiceView.Choices.Contains(eventArgs.SelectedChoice))
                         choiceView.Choices.Remove(eventArgs.SelectedChoice);
 
