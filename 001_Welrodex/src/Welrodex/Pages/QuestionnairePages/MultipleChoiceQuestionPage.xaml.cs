@@ -53,7 +53,7 @@ public partial class MultipleChoiceQuestionPage : QuestionPage
         
         // Randomize
         if ((this.Attempt is { Questionnaire.RandomizeAnswers: true } && !this.Question.PreventRandomization)
-            || !this.Question.PreventRandomization)
+            || (this.Attempt == null && !this.Question.PreventRandomization))
         {
             this.ChoiceViews = ShuffleUtility.Shuffle(this.ChoiceViews);
         }
@@ -100,8 +100,10 @@ public partial class MultipleChoiceQuestionPage : QuestionPage
             
             await this.FinalizeQuestionCompletion();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            System.Diagnostics.Debug.WriteLine(ex);
+            await this.DisplayAlert("Error", "Your answer could not be saved.", "OK");
         }
     }
 
@@ -133,8 +135,10 @@ public partial class MultipleChoiceQuestionPage : QuestionPage
                 choiceView.Checked = true;
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            System.Diagnostics.Debug.WriteLine(ex);
+            await this.DisplayAlert("Error", "Your answer could not be saved.", "OK");
         }
     }
     #endregion
