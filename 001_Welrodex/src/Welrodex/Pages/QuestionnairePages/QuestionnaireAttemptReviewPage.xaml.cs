@@ -7,6 +7,7 @@ namespace Welrodex.Pages.QuestionnairePages;
 public partial class QuestionnaireAttemptReviewPage : ContentPage
 {
     readonly QuestionnaireAttemptReviewPageViewModel _viewModel = App.ServiceProvider.GetRequiredService<QuestionnaireAttemptReviewPageViewModel>();
+    bool _toolbarItemsAdded;
     
 
     public QuestionnaireAttemptReviewPage(Models.ContentDatabase.QuestionnaireAttempt attempt)
@@ -26,28 +27,32 @@ public partial class QuestionnaireAttemptReviewPage : ContentPage
         if (BindingContext is not QuestionnaireAttemptReviewPageViewModel viewModel)
             return;
 
-        ToolbarItems.Add(new ToolbarItem
+        if (!_toolbarItemsAdded)
         {
-            Command = viewModel.SubmitAttemptCommand,
-            IconImageSource = new FontImageSource
+            _toolbarItemsAdded = true;
+            ToolbarItems.Add(new ToolbarItem
             {
-                Color = ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Microsoft.Maui.Graphics.Colors.White,
-                FontFamily = "BootstrapIcons",
-                Glyph = "\uF26F",
-                Size = 20
-            }
-        });
-        ToolbarItems.Add(new ToolbarItem
-        {
-            Command = viewModel.ExitCommand,
-            IconImageSource = new FontImageSource
+                Command = viewModel.SubmitAttemptCommand,
+                IconImageSource = new FontImageSource
+                {
+                    Color = ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Microsoft.Maui.Graphics.Colors.White,
+                    FontFamily = "BootstrapIcons",
+                    Glyph = "\uF26F",
+                    Size = 20
+                }
+            });
+            ToolbarItems.Add(new ToolbarItem
             {
-                Color = ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Microsoft.Maui.Graphics.Colors.White,
-                FontFamily = "BootstrapIcons",
-                Glyph = "\uF659",
-                Size = 20
-            }
-        });
+                Command = viewModel.ExitCommand,
+                IconImageSource = new FontImageSource
+                {
+                    Color = ResourceDictionaryHelper.GetXamlResourceColor("TextLight") ?? Microsoft.Maui.Graphics.Colors.White,
+                    FontFamily = "BootstrapIcons",
+                    Glyph = "\uF659",
+                    Size = 20
+                }
+            });
+        }
         viewModel.AppearingCommand.Execute(null);
     }
 
