@@ -144,6 +144,7 @@ public partial class QuestionnairePage : BackgroundImageBase
         catch (Exception exception)
         {
             Console.WriteLine(exception);
+            await DisplayAlert("Error", "Unable to start the questionnaire. Please try again.", "OK");
         }
         
     }
