@@ -43,11 +43,11 @@ public partial class QuestionnaireQuestionsPage : ContentPage
         viewModel.DisappearingCommand.Execute(null);
     }
 
-    private void QuestionNumberPicker_OnSelectedIndexChanged(object sender, EventArgs eventArgs)
+    private async void QuestionNumberPicker_OnSelectedIndexChanged(object sender, EventArgs eventArgs)
     {
         if (sender is not Picker picker) return;
         picker.IsEnabled = false;
-        Task.Delay(300).Wait();
+        await Task.Delay(300);
         picker.IsEnabled = true;
     }
 }
