@@ -87,6 +87,9 @@ public sealed partial class VideoPage : BackgroundImageBase
         {
             base.OnAppearing();
 
+            DeviceDisplay.MainDisplayInfoChanged -= DeviceDisplayOnMainDisplayInfoChanged;
+            DeviceDisplay.MainDisplayInfoChanged += DeviceDisplayOnMainDisplayInfoChanged;
+
             // Cast to tracking ViewModel and call appearing logic
             if (BindingContext is not VideoPageViewModel viewModel)
             {
@@ -119,6 +122,7 @@ public sealed partial class VideoPage : BackgroundImageBase
 
         base.OnDisappearing();
         App.AppBackgrounded -= OnAppBackgrounded;
+        DeviceDisplay.MainDisplayInfoChanged -= DeviceDisplayOnMainDisplayInfoChanged;
     }
 
     private void OnUnloaded(object? sender, EventArgs eventArgs)
