@@ -25,6 +25,7 @@ public class BackgroundService : IBackgroundService
         await Task.Delay(DelayMs);
 
         _logger.LogInformation("DataFileService: Starting cool build tasks");
+        var failed = false;
         while (BuildTasks.Count > 0)
         {
             if (BuildPromise is
@@ -43,7 +44,8 @@ public class BackgroundService : IBackgroundService
             }
             catch (Exception e)
             {
-                _logger.LogInformation("Exception: {message}", e.Message);
+                failed = true;
+                _logger.LogError(e, "Exception: {message}", e.Message);
             }
 
         }
@@ -51,7 +53,8 @@ public class BackgroundService : IBackgroundService
         _logger.LogInformation("Build tasks have completed");
         BuildPromise?.SetResult(true);
         BuildCancelPromise = null;
-        TeldeNorSettings.DataReady = true;
+        if (!failed)
+            TeldeNorSettings.DataReady = true;
     }
 
     public async Task BreakCurrentBackgroundAction()
