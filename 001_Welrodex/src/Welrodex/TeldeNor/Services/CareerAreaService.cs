@@ -140,8 +140,6 @@ namespace Welrodex.TeldeNor.Services
             // Add our instance method to the build task queue
             _backgroundService.BuildTasks.Enqueue(async () =>
             {
-                TeldeNorSettings.CareerAreaDataReady = true;
-
                 // Insert BOs
                 var filteredList = new List<CareerArea>(careerAreaList);
                 filteredList = careerAreaList.Select(x => new CareerArea()
@@ -210,6 +208,8 @@ namespace Welrodex.TeldeNor.Services
 
                 var mocInsert = await InsertAllMappingObjectsAsync(filteredMOCs);
 
+                TeldeNorSettings.CareerAreaDataReady = true;
+
                 // Fail-safe to catch incomplete inserts
                 if (_retryAttempts > 0 && ( objInsert != careerAreaList.Count || 
                                             SQLiteLinkResult + secondLevelLinkSave != careerAreaList.Count || 
@@ -236,7 +236,7 @@ namespace Welrodex.TeldeNor.Services
         private Guid GetCareerAreaById(int targetId)
         {
             var conn = _contentDatabaseAccessService.GetConnection();
-            return conn?.Table<CareerArea>().FirstOrDefault(x => x.Id == targetId).LinkId ?? TeldeNorConstants.OptionalSearchesCategoryId;
+            return conn?.Table<CareerArea>().FirstOrDefault(x => x.Id == targetId)?.LinkId ?? TeldeNorConstants.OptionalSearchesCategoryId;
         }
 
         private async Task<int> InsertAllObjectsAsync(IEnumerable<CareerArea> objectList)

@@ -151,8 +151,6 @@ public class CredentialService : ICredentialService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.CredentialDataReady = true;
-
             var credentialCount = await InsertAllObjectsAsync(objectList);
             var contentCount = await _teldeNorDatabaseService.InsertAllContentAsync(objectList.Select(x => new Content
             {
@@ -175,6 +173,8 @@ public class CredentialService : ICredentialService
                 LinkSecondaryIconImage = TeldeNorConstants.CredentialIcon
             }));
             var mappingCount = await InsertAllMappingObjectsAsync(mappingList);
+
+            TeldeNorSettings.CredentialDataReady = true;
 
             if (_retryAttempts <= 0)
                 return;

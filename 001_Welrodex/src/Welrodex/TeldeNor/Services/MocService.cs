@@ -200,8 +200,6 @@ public class MocService : IMocService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.MocDataReady = true;
-
             var mocCount = await InsertAllObjectsAsync(objectList);
             var contentCount = await _teldeNorDatabaseService.InsertAllContentAsync(objectList.Select(x => new Content
             {
@@ -222,6 +220,8 @@ public class MocService : IMocService
                 LinkText = x.Title,
                 LinkOrder = x.LinkOrder
             }));
+
+            TeldeNorSettings.MocDataReady = true;
 
             if (_retryAttempts <= 0)
                 return;

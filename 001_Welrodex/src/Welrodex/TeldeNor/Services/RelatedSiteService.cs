@@ -63,8 +63,6 @@ public class RelatedSiteService : IRelatedSiteService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.RelatedSitesDataReady = true;
-
             var pageCount = await InsertAllPagesAsync(objectList.Select(x => new Page
             {
                 PageId = x.PageId,
@@ -89,6 +87,8 @@ public class RelatedSiteService : IRelatedSiteService
                 LinkText = x.Title,
                 LinkOrder = x.LinkOrder
             }));
+
+            TeldeNorSettings.RelatedSitesDataReady = true;
 
             if (_retryAttempts <= 0)
                 return;
