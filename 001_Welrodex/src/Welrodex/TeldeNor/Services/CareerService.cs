@@ -59,7 +59,8 @@ public class CareerService : ICareerService
             {
                 MocId = x.Key.MocId,
                 Title = x.Key.Title,
-                Description = string.Join(" ", x.Select(y => y.Description))
+                Description = string.Join(" ", x.Select(y => y.Description)),
+                LinkOrder = x.First().LinkOrder
             })
             .OrderBy(x => x.Title)
             .ToList();
@@ -69,8 +70,6 @@ public class CareerService : ICareerService
         
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            CareerDataReady = true;
-
             var careerCount = await InsertAllObjectsAsync(objectList
                 .GroupBy(x => new {x.Title, x.MocId})
                 .Select(x => new Career
@@ -119,9 +118,11 @@ public class CareerService : ICareerService
                 })
             );
             
+            CareerDataReady = true;
+
             if (_retryAttempts > 0)
             {
-                if(careerCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || mappingCount != objectList.Count)
+                if(careerCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || mappingCount != uniqueObjectList.Count)
                 {
                     _retryAttempts--;
                     CareerDataReady = false;
