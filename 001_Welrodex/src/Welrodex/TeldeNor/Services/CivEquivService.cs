@@ -143,8 +143,6 @@ public class CivEquivService : ICivEquivService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            CivEquivDataReady = true;
-
             var civEquivCount = await InsertAllObjectsAsync(objectList.DistinctBy(x => x.Code));
             var contentCount = await _teldeNorDatabaseService.InsertAllContentAsync(uniqueObjectList
                 .GroupBy(x => new {x.ContentId, x.CivEquivId})
@@ -185,9 +183,11 @@ public class CivEquivService : ICivEquivService
                 })
             );
             
+            CivEquivDataReady = true;
+
             if (_retryAttempts > 0)
             {
-                if(civEquivCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || mappingCount != objectList.Count)
+                if(civEquivCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || mappingCount != objectList.DistinctBy(x => new { x.Code, x.MocId }).Count())
                 {
                     _retryAttempts--;
                     CivEquivDataReady = false;
