@@ -158,8 +158,6 @@ public class FedOccService : IFedOccService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.FedOccDataReady = true;
-
             var fedOccCount = await InsertAllObjectsAsync(objectList.DistinctBy(x => x.Code));
             var contentCount = await _teldeNorDatabaseService.InsertAllContentAsync(uniqueObjectList.GroupBy(x => new
             {
@@ -205,10 +203,12 @@ public class FedOccService : IFedOccService
                 Moc = x.Key.MocId
             }));
 
+            TeldeNorSettings.FedOccDataReady = true;
+
             if (_retryAttempts <= 0)
                 return;
 
-            if (fedOccCount == uniqueObjectList.Count && contentCount == uniqueObjectList.Count && contentLinkCount == uniqueObjectList.Count && linkCount == uniqueObjectList.Count && count == objectList.Count)
+            if (fedOccCount == uniqueObjectList.Count && contentCount == uniqueObjectList.Count && contentLinkCount == uniqueObjectList.Count && linkCount == uniqueObjectList.Count && count == objectList.DistinctBy(x => new { x.Code, x.MocId }).Count())
                 return;
 
             _retryAttempts--;
