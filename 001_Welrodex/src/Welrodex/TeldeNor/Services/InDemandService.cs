@@ -162,8 +162,6 @@ public class InDemandService : IInDemandService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.InDemandDataReady = true;
-
             var inDemandCertCount = await InsertAllInDemandCertObjectsAsync(certList.Select(x => new InDemandCert
             {
                 InDemandCertId = x.InDemandCertId,
@@ -179,6 +177,8 @@ public class InDemandService : IInDemandService
                 Credential = x.Credential
             }));
 
+            TeldeNorSettings.InDemandDataReady = true;
+
             if (_retryAttempts <= 0)
                 return;
 
@@ -187,6 +187,14 @@ public class InDemandService : IInDemandService
 
             _retryAttempts--;
             TeldeNorSettings.InDemandDataReady = false;
+
+            var connection = await _contentDatabaseAccessService.GetAsyncConnection();
+
+            if (connection != null)
+            {
+                await connection.DeleteAllAsync<InDemandCert>();
+                await connection.DeleteAllAsync<InDemandMarinerLic>();
+            }
 
             if (inDemandCertCount != certList.Count)
                 _logger.LogInformation("COOL_IndemandCerts.dat failed to process; retrying...");
