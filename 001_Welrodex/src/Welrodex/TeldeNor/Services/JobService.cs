@@ -78,8 +78,6 @@ namespace Welrodex.TeldeNor.Services
 
             teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
             {
-                TeldeNorSettings.JobDataReady = true;
-
                 int jobCount = await InsertAllObjectsAsync(objectList.DistinctBy(x => x.Code));
 
                 int contentCount = await teldeNorDatabaseService.InsertAllContentAsync(
@@ -128,9 +126,11 @@ namespace Welrodex.TeldeNor.Services
                         })
                 );
 
+                TeldeNorSettings.JobDataReady = true;
+
                 if (_retryAttempts > 0)
                 {
-                    if (jobCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || c != objectList.Count)
+                    if (jobCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count || contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count || c != objectList.GroupBy(x => new { x.Code, x.MocId }).Count())
                     {
                         _retryAttempts--;
                         TeldeNorSettings.JobDataReady = false;
