@@ -249,6 +249,8 @@ public class MscService : IMscService
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
             TeldeNorSettings.MscDataReady = true;
+            try
+            {
 
             var mscCount = await InsertAllObjectsAsync(objectList.DistinctBy(x => x.Code));
 
@@ -282,13 +284,19 @@ public class MscService : IMscService
             if (_retryAttempts > 0)
                 if (mscCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count ||
                     contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count ||
-                    mscMappingCount != objectList.Count)
+                    mscMappingCount != objectList.DistinctBy(x => new { x.Code, x.MocId }).Count())
                 {
                     _retryAttempts--;
                     TeldeNorSettings.MscDataReady = false;
                     _logger.LogInformation("COOL_MSC.dat failed to process; retrying...");
                     await ProcessDataFile();
                 }
+            }
+            catch
+            {
+                TeldeNorSettings.MscDataReady = false;
+                throw;
+            }
         });
     }
 
