@@ -42,6 +42,10 @@ public class TeldeNorDocumentService :
     /// Counter for retrying the file process
     /// </summary>
     private int _retryAttempts;
+    /// <summary>
+    /// Type lists of the current file still to be inserted whole; the data is ready when none is left
+    /// </summary>
+    private int _typeListsLeft;
 
     /// <summary>
     /// Standard Constructor
@@ -218,6 +222,7 @@ public class TeldeNorDocumentService :
             rateInfoList[i].LinkOrder = i;
         }
         //  Process each subgroup list
+        _typeListsLeft = 3;
         ProcessTypeList(rateInfoList, TeldeNorDocumentType.RatingInfo);
         
         var ladrList = new List<Document>(objectList)
@@ -255,9 +260,6 @@ public class TeldeNorDocumentService :
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            //  Set the Database state
-            TeldeNorSettings.DocumentDataReady = true;
-            
             //  Insert all gathered documents into the document database
             var documentCount = await InsertAllObjectsAsync(typeList.Select(x => new Document() 
                                                                       { 
@@ -333,6 +335,17 @@ public class TeldeNorDocumentService :
                                                                        }
                                                                   )
                                                          );
+
+            //  Set the Database state once the inserts of all three type lists have completed with matching counts
+            if (documentCount    == typeList.Count &&
+                contentCount     == typeList.Count &&
+                contentLinkCount == typeList.Count &&
+                linkCount        == typeList.Count &&
+                mappingCount     == typeList.Count &&
+                --_typeListsLeft == 0)
+            {
+                TeldeNorSettings.DocumentDataReady = true;
+            }
 
             //  If counts do not match and retry's are larger than 0, process the data file once more
             if (_retryAttempts > 0)
