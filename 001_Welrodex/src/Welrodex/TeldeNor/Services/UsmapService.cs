@@ -163,8 +163,6 @@ public class UsmapService : IUsmapService
 
         _teldeNorBackgroundService.BuildTasks.Enqueue(async () =>
         {
-            TeldeNorSettings.UsmapDataReady = true;
-
             int usmapCount = await InsertAllUsmapAsync(objectList.DistinctBy(x => x.Code));
             int contentCount = await _teldeNorDatabaseService.InsertAllContentAsync(uniqueObjectList
                 .GroupBy(x => new { x.ContentId, x.UsmapId }).Select(x => new Content
@@ -198,17 +196,18 @@ public class UsmapService : IUsmapService
                     Moc = x.Key.MocId
                 }));
 
-            if (_retryAttempts > 0)
+            if (usmapCount == uniqueObjectList.Count && contentCount == uniqueObjectList.Count &&
+                contentLinkCount == uniqueObjectList.Count && linkCount == uniqueObjectList.Count &&
+                mappingCount == objectList.DistinctBy(x => new { x.Code, x.MocId }).Count())
             {
-                if (usmapCount != uniqueObjectList.Count || contentCount != uniqueObjectList.Count ||
-                    contentLinkCount != uniqueObjectList.Count || linkCount != uniqueObjectList.Count ||
-                    mappingCount != objectList.Count)
-                {
-                    _retryAttempts--;
-                    TeldeNorSettings.UsmapDataReady = false;
-                    _logger.LogInformation("COOL_USMAP.dat failed to process; retrying...");
-                    await ProcessDataFile();
-                }
+                TeldeNorSettings.UsmapDataReady = true;
+            }
+            else if (_retryAttempts > 0)
+            {
+                _retryAttempts--;
+                TeldeNorSettings.UsmapDataReady = false;
+                _logger.LogInformation("COOL_USMAP.dat failed to process; retrying...");
+                await ProcessDataFile();
             }
         });
     }
