@@ -66,8 +66,8 @@ public class Timer
             {
                 await PausePromise.Task;
             }
-            await Task.Delay(TIME_BETWEEN_UPDATES);
-            _runningTime += TIME_BETWEEN_UPDATES;
+            await Task.Delay(_timeBetweenUpdates);
+            _runningTime += _timeBetweenUpdates;
             OnTimerUpdate?.Invoke(this, new TimerUpdateEventArgs(Progress, TimeRemainingDisplay));
         }
         while (!IsEnded && RuningPromise != null && !RuningPromise.Task.IsCanceled);
