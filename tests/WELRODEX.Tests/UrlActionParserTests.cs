@@ -15,8 +15,10 @@ public sealed class UrlActionParserTests
 	{
 		var url = new UrlActionParser("welrodex://openLink?id=1&flag&id=2&a=b=c");
 		Assert.Equal(("welrodex", "openLink", "welrodex://openLink"), (url.Protocol, url.Action, url.CleanUrl));
-		Assert.Equal(new Dictionary<string, string> { ["id"] = "2", ["flag"] = "", ["a"] = "b" }, url.Parameters);
+		Assert.Equal(new Dictionary<string, string> { ["id"] = "2", ["flag"] = "", ["a"] = "b=c" }, url.Parameters);
 		Assert.True(url.HasParameterValues);
+		Assert.Equal("09:30", new UrlActionParser("app://AddReminder?At=09:30").Parameters["At"]);
+		Assert.False(new UrlActionParser("app://DismissPopUp?").HasParameterValues);
 
 		var plain = new UrlActionParser("mailto:help@example.org");
 		Assert.Equal(("mailto", "help@example.org"), (plain.Protocol, plain.Action));

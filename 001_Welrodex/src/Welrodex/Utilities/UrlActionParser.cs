@@ -68,18 +68,18 @@ namespace WELRODEX.Utilities
             _url = url;
 
             var protocolSplitTokens = new[] { "://", ":" };
-            var urlSegments = url.Split(protocolSplitTokens, StringSplitOptions.RemoveEmptyEntries);
+            var urlSegments = url.Split(protocolSplitTokens, 2, StringSplitOptions.RemoveEmptyEntries);
             _protocol = (urlSegments.Length > 0) ? urlSegments[0] : string.Empty;
 
             var urlParts = (urlSegments.Length > 1) ? urlSegments[1] : string.Empty;
 
             var parameterIndex = urlParts.IndexOf("?", StringComparison.Ordinal);
-            _action = parameterIndex > 0 ? urlParts.Substring(0, parameterIndex) : urlParts;
+            _action = parameterIndex >= 0 ? urlParts.Substring(0, parameterIndex) : urlParts;
 
             var parameterPairsTokenizers = new[] { "&" };
             // Without a "?" the loop sees only empty strings and skips them all, leaving an empty,
             // non-null dictionary.
-            var parameterPairs = parameterIndex > 0 ?
+            var parameterPairs = parameterIndex >= 0 ?
                 urlParts.Substring(parameterIndex + 1).Split(parameterPairsTokenizers, StringSplitOptions.RemoveEmptyEntries) :
                 Enumerable.Repeat(string.Empty, 10).ToArray();
 
@@ -95,8 +95,12 @@ namespace WELRODEX.Utilities
 
                     var keyValueTokens = new[] { "=" };
                     // "id=5" gives id and 5, "flag" or "flag=" gives an empty value, "=5" makes 5
-                    // the key, and "a=b=c" keeps only b.
-                    var parameterSplit = parameterPair.Split(keyValueTokens, StringSplitOptions.RemoveEmptyEntries);
+                    // the key, and "a=b=c" gives a and b=c.
+                    var parameterSplit = parameterPair.Split(keyValueTokens, 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (parameterSplit.Length == 0)
+                    {
+                        continue;
+                    }
 
                     var key = parameterSplit[0];
                     var value = (parameterSplit.Length > 1) ? parameterSplit[1] : string.Empty;
@@ -115,7 +119,7 @@ namespace WELRODEX.Utilities
             }
             else
             {
-                _parameters = null;
+                _parameters = new Dictionary<string, string>();
             }
         }
 
