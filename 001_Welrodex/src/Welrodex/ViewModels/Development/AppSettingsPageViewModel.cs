@@ -3,6 +3,7 @@ using Welrodex.Interfaces.ContentDatabase;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls;
 using System;
+using System.Collections.Generic;
 using Welrodex.Validation;
 
 namespace Welrodex.ViewModels.Development;
@@ -11,6 +12,8 @@ public sealed partial class AppSettingsPageViewModel : ViewModelBase
 {
     private IAppSettingsService appSettingsService;
 
+    private readonly List<SwitchCell> addedSwitchCells = new();
+
     #region Xaml Bound Methods
 
     [RelayCommand]
@@ -18,11 +21,18 @@ public sealed partial class AppSettingsPageViewModel : ViewModelBase
     {
         var booleanSettings = await appSettingsService.GetBooleanSettings();
 
+        foreach (var addedSwitchCell in addedSwitchCells)
+        {
+            addedSwitchCell.OnChanged -= SwitchCellOnChangedHandler;
+            tableSection.Remove(addedSwitchCell);
+        }
+        addedSwitchCells.Clear();
+
         foreach(var booleanSetting in booleanSettings)
         {
             if (booleanSetting.SettingName is null)
             {
-                return;
+                continue;
             }
 
             var isOn = appSettingsService.GetBooleanValueForSettingByName(booleanSetting.SettingName);
@@ -36,6 +46,7 @@ public sealed partial class AppSettingsPageViewModel : ViewModelBase
             switchCell.OnChanged += SwitchCellOnChangedHandler;
 
             tableSection.Add(switchCell);
+            addedSwitchCells.Add(switchCell);
         }
     }
 
