@@ -76,6 +76,8 @@ public sealed partial class LoadingPopUpPageViewModel : ViewModelBase
 
     IPopupService _popupService;
 
+    private bool _isDismissed;
+
     /// <summary>
     /// Only the popup service comes in through the constructor; every other dependency is resolved
     /// from App.ServiceProvider, so the container must be built before this view model is created.
@@ -132,6 +134,13 @@ public sealed partial class LoadingPopUpPageViewModel : ViewModelBase
         // table and cache setup has finished.
         await MainThread.InvokeOnMainThreadAsync(async () =>
         {
+            if (_isDismissed)
+            {
+                return;
+            }
+
+            _isDismissed = true;
+
             if (AppInfo.PackageName == "com.gallaro.teldenor")
             {
                 if (!TeldeNorSettings.StructureReady)
@@ -173,7 +182,7 @@ public sealed partial class LoadingPopUpPageViewModel : ViewModelBase
             }
 
             // From this point on, the method calls Dismiss before it returns on every path except
-            // the failed-download check.
+            // the installed-app check.
             ProgressRingVisible = true;
 
             _messenger.Register<DownloadProgress>(this, (_, message) =>
@@ -199,6 +208,8 @@ public sealed partial class LoadingPopUpPageViewModel : ViewModelBase
             if (spaceToDownloadAndDeflateConfiguration >= availableAppDataSpace)
             {
                 await _alertService.DisplayAlert("Error", $"You must free up {targetSize} of space in order to download content", "Ok");
+                await Dismiss();
+                return;
             }
 
             _targetAppConfiguration.IsBusy = true;
@@ -250,12 +261,15 @@ public sealed partial class LoadingPopUpPageViewModel : ViewModelBase
             {
                 // A fresh download is saved as a configuration only when it succeeded, the app is
                 // installed and a configuration has been booted before.
-                if (!isSuccessful || !UserSettings.AppIsInstalled || Guid.Parse(UserSettings.LastBootedAppConfigurationId) == Guid.Empty)
+                if (isSuccessful && (!UserSettings.AppIsInstalled || Guid.Parse(UserSettings.LastBootedAppConfigurationId) == Guid.Empty))
                 {
                     return;
                 }
 
-                await _appConfigurationService.AddUpdateAsync(_targetAppConfiguration);
+                if (isSuccessful)
+                {
+                    await _appConfigurationService.AddUpdateAsync(_targetAppConfiguration);
+                }
             }
         }
         catch (OperationCanceledException)
