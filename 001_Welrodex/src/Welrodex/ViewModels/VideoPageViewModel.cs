@@ -447,7 +447,7 @@ namespace Welrodex.ViewModels
                     }
                     // The fade is started without waiting for it; a new state change can start
                     // another fade while this one is still running.
-                    _ = opacityAnim.FadeTo(100.0f, 250);
+                    _ = opacityAnim.FadeTo(1.0f, 250);
                     break;
                 case MediaElementState.Playing:
                     var opacityQuick = PlayPauseOverlay;
