@@ -190,8 +190,7 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
 
         await _fileAccessService.WriteAllTextAsync(fullPath, htmlContent);
 
-        // This branch returns early, so the completion prompt below is reached only outside the
-        // Android build.
+        // This branch returns early, so it shows the completion prompt itself before returning.
         if (BuildConditions.AndroidBuild)
         {
             //For Android, we need to use a file URI
@@ -200,9 +199,10 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
             
             // The path is URL-decoded before it becomes a file URI, so encoded sequences such as
             // %20 turn into literal characters.
-            fullPath = System.Web.HttpUtility.UrlDecode(fullPath);
+            fullPath = Uri.UnescapeDataString(fullPath);
             WebViewSource = "file://" + fullPath;
             ViewLoading = false;
+            await PromptUserForCourseCompletionEmail(targetPath);
             return;
         }
         else if (BuildConditions.IosBuild)
