@@ -159,7 +159,7 @@ namespace WELRODEX
             // Supplies a progress callback that ignores every percentage. All overloads therefore
             // end in the three-argument method, and overriding that one method covers every entry
             // point.
-            await this.ParseAdditionalData(configurationSourcePath, string.Empty, (p) => { });
+            await this.ParseAdditionalData(configurationSourcePath, databasePath, (p) => { });
         }
 
         public virtual async Task ParseAdditionalData(string configurationSourcePath, string databasePath, Action<int> onPercentUpdate)
