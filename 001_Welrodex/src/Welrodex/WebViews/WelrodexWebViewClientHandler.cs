@@ -113,7 +113,7 @@ namespace WELRODEX.WebViews
             }
             catch (Exception ex)
             {
-                ExecuteJS(JsFunctions.raiseApplicationErrorOnClient(WelrodexShared.EscapeQuotes(ex.Message)));
+                ExecuteJS(JsFunctions.raiseApplicationErrorOnClient(ex.Message));
                 return true;
             }
         }

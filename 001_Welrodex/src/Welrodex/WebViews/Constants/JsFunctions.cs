@@ -6,7 +6,7 @@ namespace WELRODEX.Constants
 {
 	public static class JsFunctions
 	{
-		public static string continueWatchingVideo(float timestamp) { return WrapOnJsProtocol("continueWatchingVideo('" + timestamp + "');"); }
+		public static string continueWatchingVideo(float timestamp) { return WrapOnJsProtocol("continueWatchingVideo('" + timestamp.ToString(System.Globalization.CultureInfo.InvariantCulture) + "');"); }
 
 		public static string restartVideo() { return WrapOnJsProtocol("restartVideo();"); }
       
@@ -24,15 +24,15 @@ namespace WELRODEX.Constants
 
 	    public static string setLastOCATTimestamp() { return WrapOnJsProtocol("setLastOCATTimestamp('" + UserSettings.LastPlayedOCATSlideId + "', " + UserSettings.LastPlayedOCATSlideTimestamp + ");"); }
 
-	    public static string presentConfirmDialog(string message, string title) { return WrapOnJsProtocol("presentConfirmDialog('" + message + "', '" + title + "', null, true);"); }
+	    public static string presentConfirmDialog(string message, string title) { return WrapOnJsProtocol("presentConfirmDialog('" + EscapeJsString(message) + "', '" + EscapeJsString(title) + "', null, true);"); }
 
 	    public static string executeAlertOnOk() { return WrapOnJsProtocol("executeAlertOnOk();"); }
 
-	  	public static string openGlossaryDialog(string message, string title, Guid gdGlossaryEntryId, Guid gdGlossaryId) { return WrapOnJsProtocol("openGlossaryDialog('" + message + "', '" + title + "', '" + gdGlossaryEntryId + "', '" + gdGlossaryId + "');"); }
+	  	public static string openGlossaryDialog(string message, string title, Guid gdGlossaryEntryId, Guid gdGlossaryId) { return WrapOnJsProtocol("openGlossaryDialog('" + EscapeJsString(message) + "', '" + EscapeJsString(title) + "', '" + gdGlossaryEntryId + "', '" + gdGlossaryId + "');"); }
 
         public static string scrollToGlossaryTermId(Guid gdGlossaryTermId) { return WrapOnJsProtocol("scrollToGlossaryTermId('" + gdGlossaryTermId + "');"); }
 
-        public static string raiseApplicationErrorOnClient(string message) { return WrapOnJsProtocol("raiseApplicationErrorOnClient('" + message + "');"); }
+        public static string raiseApplicationErrorOnClient(string message) { return WrapOnJsProtocol("raiseApplicationErrorOnClient('" + EscapeJsString(message) + "');"); }
 
 		public static string setViewedContent(string viewedContentList) { return WrapOnJsProtocol("setViewedContent('" + viewedContentList + "');"); }
       
@@ -184,6 +184,15 @@ namespace WELRODEX.Constants
 			return WrapOnJsProtocol("goToCategoryInitialPage();");
 		}
 
+
+		private static string EscapeJsString(string value) {
+			if (value == null) {
+				return value;
+			}
+			return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+				.Replace("\r", "\\r").Replace("\n", "\\n")
+				.Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
+		}
 
 		private static string WrapOnJsProtocol(string function) {
 			if(WelrodexShared.IsAndroid) {
