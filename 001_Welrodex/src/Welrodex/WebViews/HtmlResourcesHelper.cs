@@ -37,6 +37,7 @@ namespace WELRODEX.WebViews
             }
             catch (Exception)
             {
+                throw;
             }
 
             WelrodexShared.conditionals.SetSkipBackupAttrForIOS(htmlFile.Path);
