@@ -147,8 +147,8 @@ WriteLiteral(">\n    \t\tsetTimeout(function(){\n    \t\t\t$(\"input[requiredInp
 " date according to w3c standards\n\t    \t\t\tvar utcDate = new Date(reminderDate + \'T\' +" +
 " reminderTime + \'Z\');\n\t\t\t\t\tvar utcMs = utcDate.getTime();\n\n\t    \t\t\thref = href." +
 "replace(\'UtcDateTimeMs=x\', \'UtcDateTimeMs=\' + utcMs);\n\t    \t\t\thref = href.replace(\'" +
-"Title=y\', \'Title=\' + reminderTitle);\n\t    \t\t\thref = href.replace(\'Description=z\', " +
-"\'Description=\' + reminderDescription);\n\n\t    \t\t\t$(this).attr(\'href\', href);\n\t\t\t\t" +
+"Title=y\', \'Title=\' + encodeURIComponent(reminderTitle));\n\t    \t\t\thref = href.replace(\'Description=z\', " +
+"\'Description=\' + encodeURIComponent(reminderDescription));\n\n\t    \t\t\t$(this).attr(\'href\', href);\n\t\t\t\t" +
 "});\n\t\t\t}, 500);\n\n\t\t\tvar checkAllRequiredInputs = function() {\n    \t\t\t$(\"input[req" +
 "uiredInput=\'true\']\").trigger(\'change\');\n    \t\t\tvar numMissingInputs = $(\".missingRe" +
 "quiredInput\").length;\n    \t\t\treturn numMissingInputs <= 0;\n\t\t\t}\n\n\t\t\tvar checkRequi" +
