@@ -234,7 +234,7 @@ WriteLiteralTo(writer, "\n" +
 "\t\t        }\n\n" +
 "\t\t        $(window).on( '");
 
-WriteTo(writer, WelrodexShared.IsAndroid ? "resize" : "orientationChange");
+WriteTo(writer, WelrodexShared.IsAndroid ? "resize" : "orientationchange");
 
 WriteLiteralTo(writer, "', function( event ) {\n" +
 "\t\t\t\t  if(lastExecutedContentFrameLoad) lastExecutedContentFrameLoad();\n" +
