@@ -520,7 +520,7 @@ WriteLiteral("].push({\"place\": \"");
 WriteLiteral("\", \"text\" : \"");
 
 #line 295 "WebViews/Views/DragMatchingQuestionView.cshtml"
-						Write(mappedListValueString);
+						Write(JsString(mappedListValueString));
 
 #line default
 #line hidden
@@ -541,7 +541,7 @@ WriteLiteral("].push({\"place\": \"");
 WriteLiteral("\", \"text\" : \"");
 
 #line 296 "WebViews/Views/DragMatchingQuestionView.cshtml"
-						Write(mappedListPruneString);
+						Write(JsString(mappedListPruneString));
 
 #line default
 #line hidden
@@ -1111,7 +1111,7 @@ WriteLiteral(";\n\t\t    \t} catch(e) {}\n        \t\twindow.parent.questionnair
 WriteLiteral("] = \"");
 
 #line 709 "WebViews/Views/DragMatchingQuestionView.cshtml"
-				  Write(Model.question.QuestionText);
+				  Write(JsString(Model.question.QuestionText));
 
 #line default
 #line hidden

@@ -338,7 +338,7 @@ WriteLiteral("\t\t\t\t\t<script>\n\t\t\t\t\t\t//mapping have to happen before we
 
  WriteLiteral("\", \"text\" : \"");
 
- Write(answerText);
+ Write(JsString(answerText));
 
  WriteLiteral("\"});\n\t\t\t\t\t\t\twindow.parent.questionnaireChoicesTexts[");
 
@@ -350,7 +350,7 @@ WriteLiteral("\t\t\t\t\t<script>\n\t\t\t\t\t\t//mapping have to happen before we
 
  WriteLiteral("\", \"text\" : \"");
 
- Write(questionText);
+ Write(JsString(questionText));
 
  WriteLiteral("\"});\n\n\n\t\t\t\t\t\t\tvaluesArray.push(\'");
 
@@ -745,7 +745,7 @@ Write(currentQuestionNumber);
 
 WriteLiteral("] = \"");
 
-Write(Model.question.QuestionText);
+Write(JsString(Model.question.QuestionText));
 
 WriteLiteral("\";\n\t\t\t\t\t\t\n\t\t\t\t$(\"#questionnaireCheckAnswertButton\").click(checkAnswers);\n\t\t\t\t$(\"#questi" +
 "onnaireNextButton, .questionnaireNextButton\").click(questionnaireNextButtonClick);\n\t\t\t\t$(\"#ques" +
