@@ -378,7 +378,7 @@ WriteLiteral(">\n\n\n    \t\tsetTimeout(function(){\n" +
 "\t    \t\t\tvar feedbackName = $(\"#nameFeedback\").val();\n" +
 "\t    \t\t\tvar feedbackEmail = $(\"#emailFeedback\").val();\n" +
 "\t    \t\t\tvar feedbackCategory = $(\"#categorySelect\").val();\n\n" +
-"\t    \t\t\tvar href = 'talraFen://AddFeedback?Name=' + feedbackName + '&Email=' + feedbackEmail + '&Title=' + feedbackTitle + '&Description=' + feedbackDescription + '&Category=' + feedbackCategory;\n\n" +
+"\t    \t\t\tvar href = 'talraFen://AddFeedback?Name=' + encodeURIComponent(feedbackName) + '&Email=' + encodeURIComponent(feedbackEmail) + '&Title=' + encodeURIComponent(feedbackTitle) + '&Description=' + encodeURIComponent(feedbackDescription) + '&Category=' + encodeURIComponent(feedbackCategory);\n\n" +
 "\t    \t\t\twindow.location.href = href;\n" +
 "    \t\t\t}, 200);\n" +
 "\t\t\t}\n\n\n" +
