@@ -190,7 +190,7 @@ WriteLiteral(">\n\n\t\t$(document).on(\'pagechange\', function (e) {\n\t\t\tsetB
 "    $(window).load(function () {  \n        \tbaseInternalPageUrl = window.location" +
 ".pathname;\n        \tsetClearAppEvents();\n        });\n\n\n\t\t$(document).on(\'pagec" +
 "hange\', function (e) {\n        \tsetClearAppEvents();\n\t\t});\n\n        var setCl" +
-"earAppEvents = function() {\n        \t$(\".liClearAppClass\").click(function() {\n" +
+"earAppEvents = function() {\n        \t$(\".liClearAppClass\").off(\'click\').click(function() {\n" +
 "        \t\tvar targetHref = $(this).attr(\"targetHref\");\n\t        \tvar okAction" +
 " = function() {\n\t        \t\twindow.parent.goToDefaultPage();\n\t\t\t\t\twindow.loca" +
 "tion.href = targetHref;\n\t\t\t\t};\n\t        \twindow.parent.presentConfirmDialog(\"" +
@@ -394,7 +394,7 @@ WriteLiteral(">\n\n\t    \t\tsetTimeout(function(){\n\t    \t\t\t$(\"[requiredIn
 "or);\n\t\t    \t\t\talert(error);\n\t    \t\t\t\treturn false;\n\t    \t\t\t} else {\n\t    " +
 "\t\t\t\thideError();\n\t    \t\t\t}\n\n    \t\t\t\tvar fullName = $(\"#tbCompletionCertN" +
 "ame\").val();\n\t    \t\t\tvar href = \'eDivo://PrintCourseCompletionCertificate?Fu" +
-"llName=\' + fullName;\n\t    \t\t\twindow.location.href = href;\n\n\t\t\t\t}\n\n\t\t\t\tvar" +
+"llName=\' + encodeURIComponent(fullName);\n\t    \t\t\twindow.location.href = href;\n\n\t\t\t\t}\n\n\t\t\t\tvar" +
 " checkAllRequiredInputs = function() {\n\t    \t\t\t$(\"div.ui-page-active [requiredI" +
 "nput=\'true\']\").trigger(\'change\');\n\t    \t\t\tvar numMissingInputs = $(\"div.ui-pa" +
 "ge-active .missingRequiredInput\").length;\n\t    \t\t\treturn numMissingInputs <= " +
