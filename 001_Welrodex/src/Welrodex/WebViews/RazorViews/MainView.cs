@@ -352,7 +352,7 @@ WriteLiteral("\");\n" +
 "\n" +
 "        });\n" +
 "\n" +
-"\t\t$( window ).on( \"orientationchange, resize\", function( event ) {\n" +
+"\t\t$( window ).on( \"orientationchange resize\", function( event ) {\n" +
 "\t\t\tbuildBreadcrumbs();\n" +
 "\t\t});\n" +
 "\n" +
@@ -541,7 +541,7 @@ WriteLiteral("\");\n" +
 "\n" +
 "\t\t\t\tvar filterResults = $(\"#searchResultsFilterSwitch\").closest(\"div.ui-flipswitch\").hasClass(\"ui-flipswitch-active\");\n" +
 "\n" +
-"\t\t\t\tvar href = \"talraFen://LoadSearchPage?Query=\" + query + \"&FilterResults=\" + filterResults;\n" +
+"\t\t\t\tvar href = \"talraFen://LoadSearchPage?Query=\" + encodeURIComponent(query) + \"&FilterResults=\" + filterResults;\n" +
 "\n" +
 "\t\t\t\tprepareBreadcrumbsForSearch(query);\n" +
 "\t\t\t\tshowLoading();\n" +
@@ -1358,8 +1358,8 @@ WriteLiteral("@media all and (min-width: 900px) and (orientation : landscape), (
 "\t\t\t\t\t\t\t\t.ui-panel-animate.ui-panel-page-content-position-left \n" +
 "\t\t\t\t\t\t\t\t{\n" +
 "\t\t\t\t\t\t\t\t\t-webkit-transform: translate3d(200px,0,0);\n" +
-"\t\t\t\t\t\t\t\t\t-moz-transform: translate3d(200px,,0,0);\n" +
-"\t\t\t\t\t\t\t\t\ttransform: translate3d(200px,,0,0);\n" +
+"\t\t\t\t\t\t\t\t\t-moz-transform: translate3d(200px,0,0);\n" +
+"\t\t\t\t\t\t\t\t\ttransform: translate3d(200px,0,0);\n" +
 "\t\t\t\t\t\t\t\t}\n" +
 "\t\t\t\t\t\t\t\t.ui-panel-animate.ui-panel-position-left.ui-panel-display-overlay, .ui-panel-animate.ui-panel-position-left.ui-panel-display-push\n" +
 "\t\t\t\t\t\t\t\t{\n" +
@@ -1382,8 +1382,8 @@ WriteLiteral("\n\n");
             if(ApplicationSettings.FilterContentByRoles) {
             	numHomeButtons += 1.5f + .25f; //1.5 for role button panel height and .25 for layout
             }
-            if(ApplicationSettings.FilterContentByRoles) {
-            	numHomeButtons += 1.5f + .25f; //1.5 for role button panel height and .25 for layout
+            if(hasMCMS) {
+            	numHomeButtons += 1.5f + .25f; //1.5 for configuration button panel height and .25 for layout
             }
 
             string categoryBtnMinHeight = numHomeButtons <= 6 ? ((100.0f / numHomeButtons).ToString() + "%") : "20%";
