@@ -1386,7 +1386,7 @@ WriteLiteral("\n\n");
             	numHomeButtons += 1.5f + .25f; //1.5 for configuration button panel height and .25 for layout
             }
 
-            string categoryBtnMinHeight = numHomeButtons <= 6 ? ((100.0f / numHomeButtons).ToString() + "%") : "20%";
+            string categoryBtnMinHeight = numHomeButtons <= 6 ? ((100.0f / numHomeButtons).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%") : "20%";
 
 WriteLiteral("\n\n\n\n\t  \t\t\t<div id=\"homeTab\" class=\"menuTabContent  dynamicFontSizeElement\">\n\t\t\t\t" +
 "\t<div style=\"height:100%;width:100%;\">\n\n\n");

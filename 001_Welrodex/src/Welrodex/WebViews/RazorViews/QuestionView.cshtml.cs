@@ -39,7 +39,7 @@ namespace WELRODEX.WebViews.RazorViews
                     var correctAnswers = strCorrectAnswer.Split(';');
                     string value = "wrong";
                     int questionPerPoints = correctAnswers.Length;
-                    var strQuestionPointValue = (questionPerPoints > 0 ? (1.0f / questionPerPoints) : 0).ToString();
+                    var strQuestionPointValue = (questionPerPoints > 0 ? (1.0f / questionPerPoints) : 0).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     foreach(var correctAnswer in correctAnswers) 
                     {
                         if(strQuestionRealPlace.Equals(correctAnswer))
