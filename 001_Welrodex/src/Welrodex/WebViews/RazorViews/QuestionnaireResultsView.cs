@@ -779,13 +779,13 @@ WriteLiteral("\" +\n" +
 "\t\t\t\t\t\t//no answer, report empty\n" +
 "\t\t\t\t\t\tvar emptySet = answersAreEmpty(selectedAnswer) || !correctAnswer;\n" +
 "\n" +
-"\t\t\t\t\t\tvar valuePerChoice = 1.0 / correctAnswer.length;\n" +
+"\t\t\t\t\t\tvar valuePerChoice = emptySet ? 0 : 1.0 / correctAnswer.length;\n" +
 "\n" +
 "\t\t\t\t\t\tvar isMatchingQuestion = false;\n" +
 "\t\t\t\t\t\n" +
 "\t\t\t\t\t\tvar questionPoints = 0;\n" +
-"\t\t\t\t\t\tfor(var j = 0; j < selectedAnswer.length; j++) {\n" +
-"\t\t\t\t\t\t\tif(selectedAnswer[j].indexOf(\"{{{MATCHING}}}\") >= 0) {\n" +
+"\t\t\t\t\t\tfor(var j = 0; !emptySet && j < selectedAnswer.length; j++) {\n" +
+"\t\t\t\t\t\t\tif(selectedAnswer[j] && selectedAnswer[j].indexOf(\"{{{MATCHING}}}\") >= 0) {\n" +
 "\t\t\t\t\t\t\t\tisMatchingQuestion = true;\n" +
 "\t\t\t\t\t\t\t\tif(correctAnswer[j] == selectedAnswer[j].replace(\"{{{MATCHING}}}\", \"\")) {\n" +
 "\t\t\t\t\t\t\t\t\tquestionPoints += valuePerChoice;\n" +
@@ -835,7 +835,7 @@ WriteLiteral("\" +\n" +
 "\t\t\t\t\t\t\t\t\t\t\thtmlContent += \"</td>\";\n" +
 "\t\t\t\t\t\t\t\t\t\t\thtmlContent += \"<td style='width:30%' >\";\n" +
 "\n" +
-"\t\t\t\t\t\t\t\t\t\t\tvar cleanSelectedAnswer = selectedAnswer[n].replace(\"{{{MATCHING}}}\", \"\");\n" +
+"\t\t\t\t\t\t\t\t\t\t\tvar cleanSelectedAnswer = (selectedAnswer[n] || \"\").replace(\"{{{MATCHING}}}\", \"\");\n" +
 "\t\t\t\t\t\t\t\t\t\t\thtmlContent += (!cleanSelectedAnswer || cleanSelectedAnswer.length <= 0 ? \"<i>No Answer</i>\" : cleanSelectedAnswer + \". \" + getQuestionTextForNumberAndLetter(currentQuestionNumber, cleanSelectedAnswer));\n" +
 "\t\t\t\t\t\t\t\t\t\t\thtmlContent += \"</td>\";\n" +
 "\t\t\t\t\t\t\t\t\t\t\thtmlContent += \"</tr>\";\n" +
