@@ -123,7 +123,7 @@ Tuple.Create(Tuple.Create("", (object)new System.Action<TextWriter>(__razor_attr
 
 
 #line 76 "WebViews/RazorViews/RateSelectionView.cshtml"
-                           (!isChild).ToString();
+                           WriteTo(__razor_attribute_value_writer, (!isChild).ToString().ToLowerInvariant());
 
 #line default
 #line hidden
