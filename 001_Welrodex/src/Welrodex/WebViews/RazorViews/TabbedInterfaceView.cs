@@ -285,8 +285,8 @@ WriteLiteral("\");\n\n\t\t\t    $(\".navTabButton\").on('click', onNavTabButtonT
 "\tfunction presentConfirmDialog(message, title, onOk, hideCancel)\n\t\t\t{\n\t\t\t\t//" +
 "alert boxes are forcing back navigation on some pages on the about view and s" +
 "ettings view\n\t\t\t\t//so just use the native alerts, much cleaner too.\n\t\t\t\twin" +
-"dow.location.href = \"App://RaiseNativeAlert?title=\" + title + \"&message=\" + me" +
-"ssage + \"&hideCancel=\" + (hideCancel ? \"true\" : \"false\");\n\t\t\t\talertOnOk = null" +
+"dow.location.href = \"App://RaiseNativeAlert?title=\" + encodeURIComponent(title) + \"&message=\" + encodeURIComponent(me" +
+"ssage) + \"&hideCancel=\" + (hideCancel ? \"true\" : \"false\");\n\t\t\t\talertOnOk = null" +
 ";\n\t\t\t\talertOnOk = onOk;\n\t\t\t}\n\t\t\tvar alertOnOk = null;\n\t\t\tfunction execut" +
 "eAlertOnOk() {\n\t\t\t\talertOnOk && alertOnOk();\n\t\t\t\talertOnOk = null;\n\t\t\t}" +
 "\n\n\t\t\tfunction trimActivePopUpWidth() {\n\t\t\t\t$(\"div.ui-popup-active\").width(" +
