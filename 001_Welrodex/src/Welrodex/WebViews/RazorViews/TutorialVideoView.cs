@@ -252,7 +252,7 @@ WriteLiteral("\n\n        $(window).load(function () {\n\n        \t $(\"#exitBu
             
             #line default
             #line hidden
-WriteLiteral("\";\n            });\n\n            if(window.orientation == 0) // Portrait\n" +
+WriteLiteral("\";\n            });\n\n            if(window.orientation == 0 || window.orientation == 180) // Portrait\n" +
 "  \t\t\t{\n    \t\t\tif(isPhone()) \n             \t{\n" +
 "             \t\t$(\"#tutorialVideo\").attr(\'src\', \'./Videos/phone_portrait.mp4\')\n" +
 "             \t}\n             \telse\n             \t{\n" +
@@ -268,7 +268,7 @@ WriteLiteral("\";\n            });\n\n            if(window.orientation == 0) //
 "\t    \t$(\'#tutorialVideo\').get(0).pause();\n" +
 "\t    \tcurrentPosition = $(\'#tutorialVideo\').get(0).currentTime;\n" +
 "\t    \tconsole.log(\"\" + currentPosition);\n" +
-"  \t\t\tif(window.orientation == 0) // Portrait\n  \t\t\t{\n" +
+"  \t\t\tif(window.orientation == 0 || window.orientation == 180) // Portrait\n  \t\t\t{\n" +
 "    \t\t\tif(isPhone()) \n             \t{\n" +
 "             \t\t$(\"#tutorialVideo\").attr(\'src\', \'./Videos/phone_portrait.mp4\');\n" +
 "             \t\twindow.setTimeout(function()\n  \t\t\t\t\t{\n" +
