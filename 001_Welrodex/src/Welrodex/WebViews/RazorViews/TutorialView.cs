@@ -35,6 +35,7 @@ WriteTo(__razor_helper_writer, i);
 WriteLiteralTo(__razor_helper_writer, "\"");
 
 
+if (i == 0)
 WriteLiteralTo(__razor_helper_writer, " class=\"active\"");
 
 WriteLiteralTo(__razor_helper_writer, ">A</li>\n");
