@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Web;
 using Welrodex.Settings;
 
@@ -5,7 +6,7 @@ namespace Welrodex.Constants;
 
 public static class JavaScriptFunctions
 {
-    public static string ContinueWatchingVideo(float timestamp) => WrapOnJsProtocol($"continueWatchingVideo('{timestamp}');");
+    public static string ContinueWatchingVideo(float timestamp) => WrapOnJsProtocol($"continueWatchingVideo('{timestamp.ToString(CultureInfo.InvariantCulture)}');");
 
     public static string RestartVideo() => WrapOnJsProtocol("restartVideo();");
 
