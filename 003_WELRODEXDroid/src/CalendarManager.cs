@@ -214,6 +214,8 @@ namespace WELRODEX.Droid {
 
             if (eventsCursor.MoveToNext()) {
                 result = eventsCursor;
+            } else {
+                eventsCursor.Close();
             }
 
             return result;
@@ -358,6 +360,7 @@ namespace WELRODEX.Droid {
                 //Collect eventId from Cursor
                 eventId = cursor.GetLong(cursor.GetColumnIndex("max_id"));
             }
+            cursor.Close();
 
             return eventId;
         }
@@ -405,7 +408,7 @@ namespace WELRODEX.Droid {
             values.Put(Calendars.InterfaceConsts.AccountName, CALENDAR_ACCOUNT_NAME);
             values.Put(Calendars.InterfaceConsts.AccountType, "LOCAL");
             values.Put(Calendars.InterfaceConsts.CalendarColor, CALENDAR_COLOR_LONG);
-            values.Put(Calendars.InterfaceConsts.CalendarAccessLevel, true);
+            values.Put(Calendars.InterfaceConsts.CalendarAccessLevel, (int)CalendarAccess.AccessOwner);
             values.Put(Calendars.InterfaceConsts.OwnerAccount, CALENDAR_OWNER_NAME);
             values.Put(Calendars.InterfaceConsts.CalendarTimeZone, "UTC");
 
@@ -674,6 +677,9 @@ namespace WELRODEX.Droid {
             Android.Util.Log.Verbose(LOG_CAT, "ShowNativeCreateReminderControllerForEdit(3) : ENTER");
 
             ICursor rowEventCursor = GetEventRowCursorForNativeId(Java.Lang.Long.ParseLong(reminderEvent.ReminderNativeId));
+            if (rowEventCursor == null) {
+                return;
+            }
 
             long startTime = rowEventCursor.GetLong(PROJECTION_EVENT_START_INDEX);
             long endTime = rowEventCursor.GetLong(PROJECTION_EVENT_END_INDEX);

@@ -1,4 +1,4 @@
-// Stand-in for Android.Provider.CalendarContract (Mono.Android, no Android workload here): the calendar provider's URIs and column names.
+// Stand-in for Android.Provider.CalendarContract (Mono.Android, no Android workload here): the calendar provider's URIs, column names and the access level it stores.
 namespace Android.Provider;
 
 public static class CalendarContract
@@ -69,4 +69,9 @@ public static class CalendarContract
             public const string CalendarTimeZone = "calendar_timezone";
         }
     }
+}
+
+public enum CalendarAccess
+{
+    AccessOwner = 700,
 }
