@@ -10,17 +10,17 @@ namespace WELRODEX.Droid
         {
         }
 
-        protected override async void OnHandleIntent(Intent intent)
+        protected override void OnHandleIntent(Intent intent)
         {
             var action = NativeOperations.BackgroundCachedAction;
 
             try
             {
-                await action();
+                action().GetAwaiter().GetResult();
             }
             catch(System.Exception ex)
             {
-                throw ex;
+                Android.Util.Log.Error("BackgroundTaskIntentService", ex.ToString());
             }
             finally
             {
