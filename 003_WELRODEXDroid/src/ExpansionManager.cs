@@ -108,7 +108,7 @@ namespace WELRODEX.Droid
             Stream inputStream = null;
             Stream outputStream = null;
             int slashIndex;
-            string filenameInZip, subdir, filenameOnDisk, subFolder, fileOnDisk;
+            string filenameInZip, subdir, filenameOnDisk, subFolder, fileOnDisk = null;
             int versionCode = MainActivity.Instance.PackageManager.GetPackageInfo(MainActivity.Instance.PackageName, 0).VersionCode;
 
             try
@@ -185,10 +185,23 @@ namespace WELRODEX.Droid
             }
             catch (Exception exc)
             {
+                if (outputStream != null)
+                {
+                    outputStream.Dispose();
+                    outputStream = null;
+                    System.IO.File.Delete(fileOnDisk);
+                }
                 // Any exception ends the whole install. Entries already extracted stay on disk,
                 // later ones are skipped, and the caller gets no signal beyond the log.
                 Log.Error("CopyVideosFromExpantionToFolder()", "Exception: " + exc.Message);
                 return;
+            }
+            finally
+            {
+                inputStream?.Dispose();
+                outputStream?.Dispose();
+                zipFile?.Close();
+                zipFile?.Dispose();
             }
         }
 
@@ -199,6 +212,9 @@ namespace WELRODEX.Droid
         public static bool CacheDocument(Document doc)
         {
             bool success = true;
+            ZipFile zipFile = null;
+            Stream inputStream = null;
+            Stream outputStream = null;
             try
             {
                 int versionCode = MainActivity.Instance.PackageManager.GetPackageInfo(MainActivity.Instance.PackageName, 0).VersionCode;
@@ -208,13 +224,13 @@ namespace WELRODEX.Droid
 
                 ZipFileEntry zipFileEntry = ApkExpansionSupport.GetApkExpansionZipFile(MainActivity.Instance, versionCode, versionCode).GetEntry(doc.ExpansionPath);
 
-                ZipFile zipFile = new ZipFile(zipFileEntry.ZipFileName);
+                zipFile = new ZipFile(zipFileEntry.ZipFileName);
                 if (zipFile != null)
                 {
-                    Stream inputStream = zipFile.ReadFile(zipFileEntry);
+                    inputStream = zipFile.ReadFile(zipFileEntry);
                     if (inputStream != null)
                     {
-                        Stream outputStream = new FileStream(doc.CachePath, FileMode.OpenOrCreate, FileAccess.Write);
+                        outputStream = new FileStream(doc.CachePath, FileMode.OpenOrCreate, FileAccess.Write);
                         WelrodexShared.ReadWriteStream(inputStream, outputStream);
                         outputStream.Close();
                         outputStream.Dispose();
@@ -231,7 +247,20 @@ namespace WELRODEX.Droid
             }
             catch (Exception)
             {
+                if (outputStream != null)
+                {
+                    outputStream.Dispose();
+                    outputStream = null;
+                    System.IO.File.Delete(doc.CachePath);
+                }
                 success = false;
+            }
+            finally
+            {
+                inputStream?.Dispose();
+                outputStream?.Dispose();
+                zipFile?.Close();
+                zipFile?.Dispose();
             }
             return success;
         }
