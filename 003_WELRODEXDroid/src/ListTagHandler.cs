@@ -16,7 +16,11 @@ namespace WELRODEX.Droid
             if (tag.Equals("ul"))
                 parent = "ul";
             else if (tag.Equals("ol"))
+            {
                 parent = "ol";
+                if (opening)
+                    index = 1;
+            }
             else if (tag.Equals("li"))
             {
                 char lastChar = '0';
