@@ -38,7 +38,7 @@ namespace WELRODEX.Droid
                 case Utilities.PermissionsManager.PermissionType.Photos:
                     return new[]
                     {
-                        global::Android.Manifest.Permission.MediaContentControl
+                        global::Android.Manifest.Permission.ReadExternalStorage
                     };
                 case Utilities.PermissionsManager.PermissionType.Location:
                     return new[]
@@ -75,7 +75,7 @@ namespace WELRODEX.Droid
 
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
-            if (grantResults[0] == Permission.Granted)
+            if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
             {
                 secondRequestForRequiredPermission = false;
 
