@@ -82,6 +82,10 @@ namespace WELRODEX.Droid.Renderers
                         handler.Cancel();
                     }
                 }
+                else
+                {
+                    handler.Cancel();
+                }
                 
                 if (!handled)
                 {
