@@ -15,7 +15,7 @@ namespace WELRODEX.Droid.Renderers
 {
     public class DynamicHeightWebViewRenderer : InterfaceWebViewRenderer
     {
-        private static DynamicHeightWebView _xwebView;
+        private DynamicHeightWebView _xwebView;
         private global::Android.Webkit.WebView _webView;
         private DynamicHeightWebViewClient _client;
 
@@ -28,6 +28,10 @@ namespace WELRODEX.Droid.Renderers
         {
             base.OnElementChanged(e);
 
+            var oldView = e.OldElement as DynamicHeightWebView;
+            if (oldView != null)
+                oldView.OnResizingCancel -= HandleResizingCancel;
+
             _xwebView = e.NewElement as DynamicHeightWebView;
             _webView = Control;
 
@@ -38,18 +42,23 @@ namespace WELRODEX.Droid.Renderers
 
                 Control.SetWebViewClient(_client);
 
-                ((DynamicHeightWebView)e.NewElement).OnResizingCancel += (sender, args) =>
-                {
-                    _client.ResizePromise.TrySetCanceled();
-                };
+                ((DynamicHeightWebView)e.NewElement).OnResizingCancel += HandleResizingCancel;
             }
             
 
             _webView.Reload();
         }
 
+        private void HandleResizingCancel(object sender, object args)
+        {
+            _client.ResizePromise.TrySetCanceled();
+        }
+
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _xwebView != null)
+                _xwebView.OnResizingCancel -= HandleResizingCancel;
+
             if (_client != null)
                 _client.ResizePromise.TrySetCanceled();
 
@@ -60,8 +69,11 @@ namespace WELRODEX.Droid.Renderers
         {
             public System.Threading.Tasks.TaskCompletionSource<bool> ResizePromise { get; private set; }
 
+            private readonly DynamicHeightWebViewRenderer _owner;
+
             public DynamicHeightWebViewClient(IHtmlWebViewClientHandler clientHandler, InterfaceWebViewRenderer renderer) : base(clientHandler, renderer)
             {
+                _owner = renderer as DynamicHeightWebViewRenderer;
                 ResizePromise = new System.Threading.Tasks.TaskCompletionSource<bool>();
             }
 
@@ -71,6 +83,7 @@ namespace WELRODEX.Droid.Renderers
 
                 ResizePromise = new System.Threading.Tasks.TaskCompletionSource<bool>(); // clear out the canceled status from possible navigation to other pages.
 
+                var _xwebView = _owner?._xwebView;
                 if (_xwebView != null)
                 {
                     var resize = new Action(() =>
