@@ -121,7 +121,10 @@ namespace WELRODEX.Droid.Renderers
         public ISpanned RemoveLastChar(ISpanned text)
         {
             var builder = new SpannableStringBuilder(text);
-            builder.Delete(text.Length() - 1, text.Length());
+            if (text.Length() > 0)
+            {
+                builder.Delete(text.Length() - 1, text.Length());
+            }
 
             return builder;
         }
