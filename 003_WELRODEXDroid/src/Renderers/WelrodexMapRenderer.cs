@@ -49,7 +49,8 @@ namespace WELRODEX.Droid.Renderers
 
             if (e.OldElement != null)
             {
-                NativeMap.InfoWindowClick -= OnInfoWindowClick;
+                if (NativeMap != null)
+                    NativeMap.InfoWindowClick -= OnInfoWindowClick;
 
                 formsMap.SelectPin -= OnSelectAnnotation;
             }
@@ -95,6 +96,7 @@ namespace WELRODEX.Droid.Renderers
         {
             googleMap?.Clear();
             markers?.Clear();
+            pendingMarkers?.Clear();
         }
 
         void OnSelectAnnotation(object pin, EventArgs args)
