@@ -34,6 +34,7 @@ namespace WELRODEX.Droid
             if (customView != null)
             {
                 OnHideCustomView();
+                callback.OnCustomViewHidden();
                 return;
             }
 
@@ -73,7 +74,8 @@ namespace WELRODEX.Droid
             builder.SetPositiveButton(Android.Resource.String.Ok, Ok);
             builder.SetNegativeButton(Android.Resource.String.Cancel, Cancel);
             builder.Create();
-            builder.Show();
+            Android.App.AlertDialog dialog = builder.Show();
+            dialog.CancelEvent += (s, e) => result.Cancel();
             // Returning true tells the WebView the dialog is handled here and to wait for Confirm
             // or Cancel.
             return true;

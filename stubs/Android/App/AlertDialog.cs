@@ -19,6 +19,9 @@ public class AlertDialog : Java.Lang.Object
 
     public IReadOnlyCollection<string> Buttons => buttons.Keys;
 
+    /// <summary>Raised when the dialog is cancelled (back key or a touch outside) in place of a button.</summary>
+    public event EventHandler CancelEvent;
+
     public void Show()
     {
         Current = this;
