@@ -143,8 +143,6 @@ namespace WELRODEX.Droid
                 case "notes":
                 case "emcms":
                 case "form":
-                case "http":
-                case "https":
                 case "pdfviewer":
                 case "printform":
                 case "review":
@@ -226,18 +224,26 @@ namespace WELRODEX.Droid
             }
         }
 
-        private void ShareFromUrl(string url)
+        private async void ShareFromUrl(string url)
         {
-            // The stored value is used as a local file path for ShareFile.
-            Xamarin.Essentials.ShareFileRequest request = new Xamarin.Essentials.ShareFileRequest
+            try
             {
-                Title = "",
-                File = new ShareFile(url)
-            };
+                // The stored value is used as a local file path for ShareFile.
+                Xamarin.Essentials.ShareFileRequest request = new Xamarin.Essentials.ShareFileRequest
+                {
+                    Title = "",
+                    File = new ShareFile(url)
+                };
 
-            // The returned task is not awaited, so the share sheet appears after this method has
-            // returned.
-            Xamarin.Essentials.Share.RequestAsync(request);
+                // The task is awaited so a failure can be reported; callers do not wait for the
+                // share sheet.
+                await Xamarin.Essentials.Share.RequestAsync(request);
+            }
+            catch (Exception)
+            {
+                MainActivity.Instance.RunOnUiThread(() =>
+                    Toast.MakeText(MainActivity.Instance, "Unable to share file.", ToastLength.Short).Show());
+            }
         }
 
         private void MailFromUrl(string url)
