@@ -14,7 +14,7 @@ public class ApplicationSettingException : Exception
     {
     }
 
-    public ApplicationSettingException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public ApplicationSettingException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

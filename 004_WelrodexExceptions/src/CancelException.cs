@@ -14,7 +14,7 @@ public class CancelException : Exception
     {
     }
 
-    public CancelException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public CancelException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

@@ -14,7 +14,7 @@ public class ConnectivityException : Exception
     {
     }
 
-    public ConnectivityException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public ConnectivityException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

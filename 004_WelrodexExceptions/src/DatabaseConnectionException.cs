@@ -14,7 +14,7 @@ public class DatabaseConnectionException : Exception
     {
     }
 
-    public DatabaseConnectionException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public DatabaseConnectionException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

@@ -18,7 +18,7 @@ public class DownloadCancelledException : Exception
         FileTitle = fileTitle;
     }
 
-    public DownloadCancelledException(string message, Exception inner, string fileTitle) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public DownloadCancelledException(string message, Exception inner, string fileTitle) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
         FileTitle = fileTitle;
     }

@@ -21,7 +21,7 @@ public class EmcmsObjectValidationException : Exception
         Path = path;
     }
 
-    public EmcmsObjectValidationException(string message, Exception inner, string fileTitle, string path) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public EmcmsObjectValidationException(string message, Exception inner, string fileTitle, string path) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
         FileTitle = fileTitle;
         Path = path;

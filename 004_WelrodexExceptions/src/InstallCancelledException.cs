@@ -18,7 +18,7 @@ public class InstallCancelledException : Exception
         FileTitle = fileTitle;
     }
 
-    public InstallCancelledException(string message, Exception inner, string fileTitle) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public InstallCancelledException(string message, Exception inner, string fileTitle) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
         FileTitle = fileTitle;
     }

@@ -14,7 +14,7 @@ public class InvalidFileKeyException : Exception
     {
     }
 
-    public InvalidFileKeyException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public InvalidFileKeyException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

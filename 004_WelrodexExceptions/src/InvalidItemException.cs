@@ -14,7 +14,7 @@ public class InvalidItemException : Exception
     {
     }
 
-    public InvalidItemException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public InvalidItemException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

@@ -21,7 +21,7 @@ public class Md5ChecksumException : Exception
         TestSignature = testSignature;
     }
 
-    public Md5ChecksumException(string message, Exception inner, string localSignature, string testSignature) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public Md5ChecksumException(string message, Exception inner, string localSignature, string testSignature) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
         LocalSignature = localSignature;
         TestSignature = testSignature;

@@ -14,7 +14,7 @@ public class RestServiceTimeoutException : Exception
     {
     }
 
-    public RestServiceTimeoutException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public RestServiceTimeoutException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }

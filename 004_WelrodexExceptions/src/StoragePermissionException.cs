@@ -14,7 +14,7 @@ public class StoragePermissionException : Exception
     {
     }
 
-    public StoragePermissionException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public StoragePermissionException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }
