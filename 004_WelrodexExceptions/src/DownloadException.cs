@@ -14,7 +14,7 @@ public class DownloadException : Exception
     {
     }
 
-    public DownloadException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public DownloadException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }
