@@ -14,7 +14,7 @@ public class EmcmsServiceException : Exception
     {
     }
 
-    public EmcmsServiceException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public EmcmsServiceException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }
