@@ -14,7 +14,7 @@ public class InstallException : Exception
     {
     }
 
-    public InstallException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public InstallException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }
