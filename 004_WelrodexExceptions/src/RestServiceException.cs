@@ -14,7 +14,7 @@ public class RestServiceException : Exception
     {
     }
 
-    public RestServiceException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}")
+    public RestServiceException(string message, Exception inner) : base(message ?? $"{DefaultMessage}\n\nInnerException{inner}", inner)
     {
     }
 }
