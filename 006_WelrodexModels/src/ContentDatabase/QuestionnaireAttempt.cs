@@ -60,7 +60,7 @@ public static class QuestionnaireAttemptExtensions
 {
     public static string ToJson(this QuestionnaireAttempt attempt)
     {
-        return System.Text.Json.JsonSerializer.Serialize(attempt, new JsonSerializerOptions { WriteIndented = true });
+        return Newtonsoft.Json.JsonConvert.SerializeObject(attempt, Newtonsoft.Json.Formatting.Indented);
     }
 
     public static QuestionnaireAttempt FromJson(string questionnaireAttemptString)
