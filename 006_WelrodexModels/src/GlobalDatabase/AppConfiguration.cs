@@ -167,6 +167,7 @@ namespace Welrodex.Models.GlobalDatabase
                 OnPropertyChanged(nameof(Progress));
                 OnPropertyChanged(nameof(ProgressRingVisible));
                 OnPropertyChanged(nameof(ActivityIndicatorVisible));
+                OnPropertyChanged(nameof(ProgressRingSize));
             }
         }
         private double _progress;
