@@ -172,8 +172,18 @@ public sealed class ContentDatabaseAccessService : IContentDatabaseAccessService
             }
         }
 
-        DatabaseConnection = new SQLiteConnection(databasePath, Flags, storeDateTimeAsTicks: true);
-        InitializeDatabase(DatabaseConnection);
+        var connection = new SQLiteConnection(databasePath, Flags, storeDateTimeAsTicks: true);
+        DatabaseConnection = connection;
+        try
+        {
+            InitializeDatabase(connection);
+        }
+        catch
+        {
+            connection.Close();
+            DatabaseConnection = null;
+            throw;
+        }
         _databaseSupportService.WaitForUnlock(databasePath);
         return DatabaseConnection;
     }
@@ -182,7 +192,12 @@ public sealed class ContentDatabaseAccessService : IContentDatabaseAccessService
         // return the existing database connection
         if (DatabaseAsyncConnection is not null)
         {
-            return DatabaseAsyncConnection;
+            if (path is null || DatabaseAsyncConnection.DatabasePath == path)
+            {
+                return DatabaseAsyncConnection;
+            }
+            await DatabaseAsyncConnection.CloseAsync();
+            DatabaseAsyncConnection = null;
         }
 
         // get a db path if one wasn't provided at the call
@@ -194,8 +209,18 @@ public sealed class ContentDatabaseAccessService : IContentDatabaseAccessService
             return null;
         }
 
-        DatabaseAsyncConnection = new SQLiteAsyncConnection(databasePath, Flags, storeDateTimeAsTicks: true);
-        await InitializeDatabaseAsync(DatabaseAsyncConnection);
+        var connection = new SQLiteAsyncConnection(databasePath, Flags, storeDateTimeAsTicks: true);
+        DatabaseAsyncConnection = connection;
+        try
+        {
+            await InitializeDatabaseAsync(connection);
+        }
+        catch
+        {
+            await connection.CloseAsync();
+            DatabaseAsyncConnection = null;
+            throw;
+        }
         await _databaseSupportService.WaitForUnlockAsync(databasePath);
         return DatabaseAsyncConnection;
     }
@@ -298,29 +323,32 @@ public sealed class ContentDatabaseAccessService : IContentDatabaseAccessService
     {
         // close and reset db connections
         Batteries_V2.Init();
-        SQLitePCL.raw.sqlite3_shutdown();
         DatabaseConnection?.Close();
         DatabaseConnection = null;
-        DatabaseAsyncConnection?.CloseAsync();
+        DatabaseAsyncConnection?.CloseAsync().GetAwaiter().GetResult();
         DatabaseAsyncConnection = null;
+        SQLitePCL.raw.sqlite3_shutdown();
 
         // wait for everything to release
-        _ = Task.Delay(500);
+        Task.Delay(500).Wait();
 
         // clean up memory, wait
         GC.Collect();
         GC.WaitForPendingFinalizers();
-        _ = Task.Delay(500);
+        Task.Delay(500).Wait();
     }
     public async Task CleanupAndShutdownAsync()
     {
         // close and reset db connections
         Batteries_V2.Init();
-        SQLitePCL.raw.sqlite3_shutdown();
         DatabaseConnection?.Close();
         DatabaseConnection = null;
-        DatabaseAsyncConnection?.CloseAsync();
+        if (DatabaseAsyncConnection is not null)
+        {
+            await DatabaseAsyncConnection.CloseAsync();
+        }
         DatabaseAsyncConnection = null;
+        SQLitePCL.raw.sqlite3_shutdown();
 
         // wait for everything to release
         await Task.Delay(500);
