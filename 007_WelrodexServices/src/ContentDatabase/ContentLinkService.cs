@@ -53,6 +53,7 @@ public class ContentLinkService(IContentDatabaseAccessService contentDatabaseAcc
     public async Task<Guid> GetLinkIdByContentIdAsync(Guid contentId)
     {
         SQLiteAsyncConnection? connection = await DatabaseService.GetAsyncConnection();
+        if (connection is null) return Guid.Empty;
         var link =
             await connection?.Table<ContentLink>().FirstOrDefaultAsync(cl => cl.ContentId == contentId);
         return link?.LinkId ?? Guid.Empty;

@@ -20,6 +20,7 @@ namespace Welrodex.Services.ContentDatabase
         public async Task<List<QuestionnaireQuestionCategory>> GetQuestionCategoriesForQuestionnaireIdAsync(Guid questionnaireId)
         {
             var connection = await this._contentDatabaseAccessService.GetAsyncConnection();
+            if (connection is null) return new List<QuestionnaireQuestionCategory>();
             return await connection?.Table<QuestionnaireQuestionCategory>().
                 Where(qqc => qqc.QuestionnaireId == questionnaireId && qqc.QuestionnaireQuestionCategoryQuestionCount != 0).OrderBy(qc => qc.QuestionnaireQuestionCategoryOrder).ToListAsync();
         }

@@ -192,6 +192,7 @@ public sealed class QuestionnaireScoreService : IQuestionnaireScoreService
     public async Task<List<QuestionnaireScore>> GetAllScoresForQuestionnaire(System.Guid questionnaireId)
     {
         var connection = await this._contentDatabaseAccessService.GetAsyncConnection();
+        if (connection is null) return new List<QuestionnaireScore>();
         return await connection?.Table<QuestionnaireScore>().Where(x => x.QuestionnaireId == questionnaireId)
             .ToListAsync();
     }
