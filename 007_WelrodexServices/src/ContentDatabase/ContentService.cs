@@ -79,8 +79,11 @@ public sealed class ContentService(IContentDatabaseAccessService contentDatabase
         SQLiteAsyncConnection? connection = await DatabaseService.GetAsyncConnection();
         if (connection is null) return null;
         var content = await connection.Table<Content>().FirstOrDefaultAsync(x => x.TargetId == targetId);
+        if (content is null) return null;
         var contentLink = await connection.Table<ContentLink>().FirstOrDefaultAsync(x => x.ContentId == content.ContentId);
+        if (contentLink is null) return null;
         var link = await connection.Table<Link>().FirstOrDefaultAsync(x => x.LinkId == contentLink.LinkId);
+        if (link is null) return null;
         if (await connection.Table<Link>().FirstOrDefaultAsync(x => x.LinkParentId == link.LinkId) is not null)
             return null;
         return await connection.Table<Category>().FirstOrDefaultAsync(x => x.CategoryId == link.LinkParentId);
