@@ -20,6 +20,11 @@ public class GroupService(
     public async Task<Group?> GetGroupByIdAsync(Guid groupId)
     {
         var db = await _contentDatabaseAccessService.GetAsyncConnection();
+        if (db == null)
+        {
+            return null;
+        }
+
         var group = await db?.Table<Group>()
             .FirstOrDefaultAsync(g => g.GroupId == groupId)!;
 
@@ -29,6 +34,11 @@ public class GroupService(
     public async Task<List<Group>?> GetChildrenByParentIdAsync(Guid parentId)
     {
         var db = await _contentDatabaseAccessService.GetAsyncConnection();
+        if (db == null)
+        {
+            return null;
+        }
+
         var groups = await db.Table<Group>()
             .Where(g => g.GroupParentId == parentId)
             .OrderBy(g => g.GroupOrder)
