@@ -80,7 +80,7 @@ namespace Welrodex.Services.ContentDatabase
 				"JOIN ContentLink ON ContentLink.LinkId = Link.LinkId " +
 				"JOIN Content ON Content.ContentId = ContentLink.ContentId " +
 				"WHERE Content.ContentBlockViewedTracking = '0'";
-			string parentLinksQuery = "SELECT LinkId FROM Link EXCEPT SELECT LinkId FROM ContentLink";
+			string parentLinksQuery = "SELECT * FROM Link WHERE LinkId NOT IN (SELECT LinkId FROM ContentLink)";
 
 			List<Link> results = await connection.QueryAsync<Link>(query);
 			List<Link> parentLinks = await connection.QueryAsync<Link>(parentLinksQuery);
@@ -267,7 +267,7 @@ namespace Welrodex.Services.ContentDatabase
 				return null;
 
 			return await connection.Table<Link>()
-				.Where(x => x.LinkId == link.LinkParentId && x.LinkIsHidden == true)
+				.Where(x => x.LinkId == link.LinkParentId && x.LinkIsHidden == false)
 				.ToListAsync();
 		}
 
@@ -563,7 +563,7 @@ namespace Welrodex.Services.ContentDatabase
 				return link;
 
 			var rootLinks = await GetRootLinksAsync(link);
-			return rootLinks != null && rootLinks.Count > 0 ? await GetImmediateSingleContentDescendantAsync(rootLinks[rootLinks.Count - 1]) : null;
+			return rootLinks != null && rootLinks.Count > 0 ? await GetLastSingleContentDescendantAsync(rootLinks[rootLinks.Count - 1]) : null;
 		}
 		public async Task UpdateViewedStatusForParentsAsync(Link link, IViewedContentService viewedContentService, ICategoryService categoryService)
 		{
