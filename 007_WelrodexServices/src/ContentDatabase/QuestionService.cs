@@ -127,7 +127,7 @@ public class QuestionService : IQuestionService
         List<Question> question = await db.Table<Question>()
             .Where(x => x.QuestionQuestionnaireId == questionnaire.QuestionnaireId).ToListAsync();
 
-        if (!questionnaire.RandomizeQuestions || !_appSettingsService.QuestionnaireShowAllQuestions)
+        if (questionnaire.RandomizeQuestions && !_appSettingsService.QuestionnaireShowAllQuestions)
         {
             question = ShuffleUtility.Shuffle(question);
         }
@@ -189,7 +189,7 @@ public class QuestionService : IQuestionService
             Questionnaire questionnaire = await connection.Table<Questionnaire>()
                 .FirstOrDefaultAsync(x => x.QuestionnaireId == questionnaireQuestionCategory.QuestionnaireId);
 
-            if (!questionnaire.RandomizeQuestions || !_appSettingsService.QuestionnaireShowAllQuestions)
+            if (questionnaire.RandomizeQuestions && !_appSettingsService.QuestionnaireShowAllQuestions)
             {
                 questionList = ShuffleUtility.Shuffle(questionList);
             }
