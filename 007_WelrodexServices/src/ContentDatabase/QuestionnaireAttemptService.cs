@@ -49,17 +49,19 @@ namespace Welrodex.Services.ContentDatabase
                 var allQuestionCategories = await _questionnaireQuestionCategoryService.GetQuestionCategoriesForQuestionnaireIdAsync(attempt.Questionnaire.QuestionnaireId);
                 if (allQuestionCategories != null && allQuestionCategories.Count > 0)
                 {
+                    var categoryQuestions = new List<Question>();
                     foreach (var questionCategory in allQuestionCategories)
                     {
                         var groupQuestions = await _questionService.GetQuestionsByQuestionCategoryAsync(questionCategory, attempt.Questionnaire.RandomizeQuestions);
                         if (groupQuestions.Count == 0)
                             continue;
 
-                        if (!attempt.Questionnaire.RandomizeQuestions || _appSettingsService.QuestionnaireShowAllQuestions == false)
+                        if (attempt.Questionnaire.RandomizeQuestions && _appSettingsService.QuestionnaireShowAllQuestions == false)
                         {
                             groupQuestions = ShuffleUtility.Shuffle(groupQuestions);
                         }
-                        attempt.Questions = groupQuestions.ToArray();
+                        categoryQuestions.AddRange(groupQuestions);
+                        attempt.Questions = categoryQuestions.ToArray();
                     }
                 }
                 // Build Questions Directly
@@ -69,7 +71,7 @@ namespace Welrodex.Services.ContentDatabase
                 }
             }
 
-            if (attempt.Questions != null && attempt.Questions.Length == 0)
+            if (attempt.Questions == null || attempt.Questions.Length == 0)
             {
                 attempt.Questions = attempt.Questionnaire.Questions.ToArray();
             }
@@ -228,7 +230,7 @@ namespace Welrodex.Services.ContentDatabase
             else
             {
                 var totalQuestions = Math.Min(questions.Count(), questionnaire.QuestionnaireMaxQuestions);
-                if (totalQuestions > 0)
+                if (numQuestionsRequested > 0)
                 {
                     totalQuestions = Math.Min(totalQuestions, numQuestionsRequested);
                 }
