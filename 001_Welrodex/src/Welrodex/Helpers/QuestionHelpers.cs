@@ -92,22 +92,10 @@ public static class QuestionHelpers
         return matchingChoices.Select(choice => new QuestionChoice
         {
             QuestionId = question.QuestionId,
-            ChoiceText = HttpUtility.HtmlDecode(Unescape(choice.MatchingQuestionChoiceText).Trim()),
+            ChoiceText = HttpUtility.HtmlDecode(MatchingQuestionPage.Unescape(choice.MatchingQuestionChoiceText).Trim()),
             QuestionType = question.QuestionType,
             CorrectAnswer = choice.MatchingQuestionChoiceAnswer,
             DropdownChoices = choices
         }).ToList();
-    }
-
-    private static string Unescape(string value)
-    {
-        try
-        {
-            return Regex.Unescape(value);
-        }
-        catch (ArgumentException)
-        {
-            return value;
-        }
     }
 }

@@ -57,7 +57,7 @@ public sealed partial class MatchingQuestionPage : QuestionPage
         WireAndPlaceViews();
     }
     
-    private static string Unescape(string value)
+    internal static string Unescape(string value)
     {
         try
         {

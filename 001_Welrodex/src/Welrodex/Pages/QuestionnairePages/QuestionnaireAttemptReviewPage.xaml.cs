@@ -7,7 +7,6 @@ namespace Welrodex.Pages.QuestionnairePages;
 public partial class QuestionnaireAttemptReviewPage : ContentPage
 {
     readonly QuestionnaireAttemptReviewPageViewModel _viewModel = App.ServiceProvider.GetRequiredService<QuestionnaireAttemptReviewPageViewModel>();
-    bool _toolbarItemsAdded;
     
 
     public QuestionnaireAttemptReviewPage(Models.ContentDatabase.QuestionnaireAttempt attempt)
@@ -27,9 +26,8 @@ public partial class QuestionnaireAttemptReviewPage : ContentPage
         if (BindingContext is not QuestionnaireAttemptReviewPageViewModel viewModel)
             return;
 
-        if (!_toolbarItemsAdded)
+        if (ToolbarItems.Count == 0)
         {
-            _toolbarItemsAdded = true;
             ToolbarItems.Add(new ToolbarItem
             {
                 Command = viewModel.SubmitAttemptCommand,

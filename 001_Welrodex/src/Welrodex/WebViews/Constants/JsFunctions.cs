@@ -185,7 +185,7 @@ namespace WELRODEX.Constants
 		}
 
 
-		private static string EscapeJsString(string value) {
+		internal static string EscapeJsString(string value) {
 			if (value == null) {
 				return value;
 			}

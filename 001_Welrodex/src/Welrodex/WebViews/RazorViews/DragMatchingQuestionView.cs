@@ -4,6 +4,7 @@ namespace WELRODEX.WebViews.RazorViews
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.IO;
+	using WELRODEX.Constants;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("RazorTemplatePreprocessor", "2.6.0.0")]
 	public class DragMatchingQuestionView : DragMatchingQuestionViewBase
@@ -520,7 +521,7 @@ WriteLiteral("].push({\"place\": \"");
 WriteLiteral("\", \"text\" : \"");
 
 #line 295 "WebViews/Views/DragMatchingQuestionView.cshtml"
-						Write(JsString(mappedListValueString));
+						Write(JsFunctions.EscapeJsString(mappedListValueString));
 
 #line default
 #line hidden
@@ -541,7 +542,7 @@ WriteLiteral("].push({\"place\": \"");
 WriteLiteral("\", \"text\" : \"");
 
 #line 296 "WebViews/Views/DragMatchingQuestionView.cshtml"
-						Write(JsString(mappedListPruneString));
+						Write(JsFunctions.EscapeJsString(mappedListPruneString));
 
 #line default
 #line hidden
@@ -1111,7 +1112,7 @@ WriteLiteral(";\n\t\t    \t} catch(e) {}\n        \t\twindow.parent.questionnair
 WriteLiteral("] = \"");
 
 #line 709 "WebViews/Views/DragMatchingQuestionView.cshtml"
-				  Write(JsString(Model.question.QuestionText));
+				  Write(JsFunctions.EscapeJsString(Model.question.QuestionText));
 
 #line default
 #line hidden

@@ -6,6 +6,7 @@ using WELRODEX.Utilities;
 using System.IO;
 using WELRODEX.Forms;
 using System.Linq;
+using WELRODEX.Constants;
 namespace WELRODEX.WebViews.RazorViews
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorTemplatePreprocessor", "2.6.0.0")]
@@ -338,7 +339,7 @@ WriteLiteral("\t\t\t\t\t<script>\n\t\t\t\t\t\t//mapping have to happen before we
 
  WriteLiteral("\", \"text\" : \"");
 
- Write(JsString(answerText));
+ Write(JsFunctions.EscapeJsString(answerText));
 
  WriteLiteral("\"});\n\t\t\t\t\t\t\twindow.parent.questionnaireChoicesTexts[");
 
@@ -350,7 +351,7 @@ WriteLiteral("\t\t\t\t\t<script>\n\t\t\t\t\t\t//mapping have to happen before we
 
  WriteLiteral("\", \"text\" : \"");
 
- Write(JsString(questionText));
+ Write(JsFunctions.EscapeJsString(questionText));
 
  WriteLiteral("\"});\n\n\n\t\t\t\t\t\t\tvaluesArray.push(\'");
 
@@ -745,7 +746,7 @@ Write(currentQuestionNumber);
 
 WriteLiteral("] = \"");
 
-Write(JsString(Model.question.QuestionText));
+Write(JsFunctions.EscapeJsString(Model.question.QuestionText));
 
 WriteLiteral("\";\n\t\t\t\t\t\t\n\t\t\t\t$(\"#questionnaireCheckAnswertButton\").click(checkAnswers);\n\t\t\t\t$(\"#questi" +
 "onnaireNextButton, .questionnaireNextButton\").click(questionnaireNextButtonClick);\n\t\t\t\t$(\"#ques" +

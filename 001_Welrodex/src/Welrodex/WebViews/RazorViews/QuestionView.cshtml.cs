@@ -6,6 +6,7 @@ using WELRODEX.Data.Models;
 using WELRODEX.Forms;
 using WELRODEX.Utilities;
 using WELRODEX.Settings;
+using WELRODEX.Constants;
 
 namespace WELRODEX.WebViews.RazorViews 
 {
@@ -79,13 +80,13 @@ namespace WELRODEX.WebViews.RazorViews
                     WriteLiteralTo(__razor_helper_writer, "].push({\"place\": \"");
                     WriteTo(__razor_helper_writer, strQuestionRealPlace);
                     WriteLiteralTo(__razor_helper_writer, "\", \"text\" : \"");
-                    WriteTo(__razor_helper_writer, JsString(strQuestionText));
+                    WriteTo(__razor_helper_writer, JsFunctions.EscapeJsString(strQuestionText));
                     WriteLiteralTo(__razor_helper_writer, "\"});\n\t\t\twindow.parent.questionnaireChoicesTexts[");
                     WriteTo(__razor_helper_writer, questionPosition);
                     WriteLiteralTo(__razor_helper_writer, "].push({\"place\": \"");
                     WriteTo(__razor_helper_writer, strQuestionRealPlace);
                     WriteLiteralTo(__razor_helper_writer, "\", \"text\" : \"");
-                    WriteTo(__razor_helper_writer, JsString(strQuestionText));
+                    WriteTo(__razor_helper_writer, JsFunctions.EscapeJsString(strQuestionText));
                     WriteLiteralTo(__razor_helper_writer, "\"});\n    \t</script>\n");
                 }
             };
@@ -355,7 +356,7 @@ namespace WELRODEX.WebViews.RazorViews
             WriteLiteral(";\n\t    \t} catch(e) {}\n        \twindow.parent.questionnaireQuestionTexts[");
             Write(questionPlace);
             WriteLiteral("] = \"");
-            Write(JsString(Model.question.QuestionText));
+            Write(JsFunctions.EscapeJsString(Model.question.QuestionText));
             WriteLiteral("\";\n\n\t    \tvar answerLocked = false;\n\t    \tvar currentTotalForQuestion = 0;\n\n\t    \t$(\"input:radio\").change(answerTrigger);\n\t\t\t$(\"#questionnaireNextButton, .questionnaireNextButton\").click(questionnaireNextButtonClick);\n\t\t\t$(\"#questionnairePreviousButton\").click(questionnairePreviousButtonClick);\n\t\t\t$(\".questionnaireQuestionNumberIndicator\").click(questionnaireQuestionNumberIndicatorClick);\n\n\n\t\t\t$(\"#questionnaireDiagram a\").click(diagramTap);\n\t\t\tfunction diagramTap(e)\n\t\t\t{\n\t\t\t\te.stopPropagation();\n\n                var relativeSource = $(\"#questionDiagramImage\").attr(\"relativeSource\");\n                window.location.href = 'image://' + relativeSource + '?Modal=true';\n                    \n\t\t\t\t//var popUpContents = $(\"#questionDiagramImage\").clone();\n\t\t\t\t//window.parent.showPopUpDialogWithElement(popUpContents);\n\t\t\t\treturn false;\n\t\t\t}\n\n\t    \ttry{\n\t        \twindow.parent.questionnairePageLocations[");
             Write(questionPlace);
             WriteLiteral("] = window.location.pathname;\n\n\t        \tvar currentSelectedAnswers = window.parent.questionnaireSelectedAnswers[");

@@ -35,10 +35,6 @@ namespace WELRODEX.WebViews.RazorViews
 
         protected void Write(object value) => WriteTo(__razor_writer, value);
 
-        /// <summary>Text for a "..." string in the page's script: Write encodes the HTML, this keeps a backslash or line break from ending the string.</summary>
-        protected static string JsString(string value) =>
-            value?.Replace("\\", "\\\\").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029") ?? string.Empty;
-
         protected static void WriteTo(TextWriter writer, object value)
         {
             if (value is Action<TextWriter> helper)
