@@ -128,7 +128,7 @@ public class VideoService : IVideoService
         var connection = _contentDatabaseAccessService.GetConnection();
         var targetVideo = connection?.Table<Video>().FirstOrDefault(x => x.VideoId == videoId);
         
-        connection?.Delete(targetVideo);
+        if (targetVideo != null) connection?.Delete(targetVideo);
     }
     
     public async Task DeleteVideoAsync(Guid videoId)
@@ -141,7 +141,7 @@ public class VideoService : IVideoService
         
         var targetVideo = await connection.Table<Video>().FirstOrDefaultAsync(x => x.VideoId == videoId);
         
-        await connection.DeleteAsync(targetVideo);
+        if (targetVideo != null) await connection.DeleteAsync(targetVideo);
     }
 
     public async Task<Guid?> GetLinkIdByVideoIdAsync(Guid videoId)
@@ -160,7 +160,7 @@ public class VideoService : IVideoService
             WHERE C.TargetId = ?
             LIMIT 1", videoId);
         
-        var matchedLinkId = matchedLink.FirstOrDefault();
+        var matchedLinkId = matchedLink.Count > 0 ? matchedLink[0] : (Guid?)null;
         
         return matchedLinkId;
     }
