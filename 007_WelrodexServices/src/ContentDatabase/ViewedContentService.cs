@@ -347,7 +347,7 @@ public class ViewedContentService : IViewedContentService
     public async Task<ViewedContentStatus> GetContentViewedStatus(Content content)
     {
         var vcRecord = await _contentDatabaseAccessService.GetAsyncConnection().Result.Table<ViewedContent>()
-                                                      .OrderByDescending(orderedVc => orderedVc.ViewedContentId)
+                                                      .OrderByDescending(orderedVc => orderedVc.ViewedContentIsComplete)
                                                       .FirstOrDefaultAsync(vc => vc.ContentId == content.ContentId);
 
         if (vcRecord == null)
@@ -369,12 +369,12 @@ public class ViewedContentService : IViewedContentService
 			return false;
 		}
 
-		var queryRecord = await connection.Table<ViewedContent>()
-		.FirstOrDefaultAsync(vc => vc.CategoryId == categoryId);
+		var queryRecords = await connection.Table<ViewedContent>()
+		.Where(vc => vc.CategoryId == categoryId).ToListAsync();
 
-        if (queryRecord != null)
+        foreach (var queryRecord in queryRecords)
         {
-			result = await connection.DeleteAsync(queryRecord);
+			result += await connection.DeleteAsync(queryRecord);
 		}
 
 		return result > 0;
@@ -542,7 +542,7 @@ public class ViewedContentService : IViewedContentService
     {
         var viewedLink = await GetMatchingViewedContentAsync(new ViewedContent { LinkId = link.LinkId });
 
-        if (viewedLink != null && viewedLink.ViewedContentId != link.LinkId)
+        if (viewedLink != null && viewedLink.LinkId != link.LinkId)
         {
             return false;
         }
@@ -681,7 +681,7 @@ public class ViewedContentService : IViewedContentService
         var findTargetId = await _contentDatabaseAccessService.GetAsyncConnection().Result.Table<Content>().FirstOrDefaultAsync(c => c.TargetId == questionnaireId);
         if (findTargetId != null)
         {
-            var findLink = await _contentDatabaseAccessService.GetAsyncConnection().Result.Table<ContentLink>().FirstOrDefaultAsync(cl => cl.ContentId == findTargetId.TargetId);
+            var findLink = await _contentDatabaseAccessService.GetAsyncConnection().Result.Table<ContentLink>().FirstOrDefaultAsync(cl => cl.ContentId == findTargetId.ContentId);
             if (findLink != null)
             {
                 await _linkService.GetLinkAsync(findLink.LinkId);
@@ -756,7 +756,7 @@ public class ViewedContentService : IViewedContentService
         await _contentDatabaseAccessService.GetAsyncConnection().Result.ExecuteAsync(query);
 
         string query2 = @"DELETE FROM ViewedContent WHERE ViewedContentId IN (SELECT t1.ViewedContentId FROM ViewedContent t1 JOIN ViewedContent t2 ON t2.CategoryId = t1.CategoryId
-                                    AND t2.ViewedContentIsComplete > t1.ViewedContentIsComplete AND t1.ViewedContentIsComplete = 1)";
+                                    AND t2.ViewedContentIsComplete > t1.ViewedContentIsComplete AND t1.CategoryId <> '00000000-0000-0000-0000-000000000000' AND t1.ViewedContentIsComplete = 0)";
 
         await _contentDatabaseAccessService.GetAsyncConnection().Result.ExecuteAsync(query2);
 
