@@ -56,7 +56,7 @@ public class DatabaseSupportService : IDatabaseSupportService
         {
             var tmp = conn.CreateCommand();
             tmp.CommandText = "BEGIN EXCLUSIVE";
-            tmp.CommandTimeout = 0;
+            tmp.CommandTimeout = 1;
             tmp.ExecuteNonQuery();
 
             tmp = conn.CreateCommand();
