@@ -127,8 +127,8 @@ namespace Welrodex.Services.Generic
                 }
 
                 // A request for an item already being downloaded is also ignored; this checks the
-                // busy flag, not the queue.
-                if (_downloadStates.TryGetValue(config.AppConfigurationId, out var state) && state.IsBusy)
+                // stored state, which stays queued or busy from dequeue until the download runs.
+                if (_downloadStates.TryGetValue(config.AppConfigurationId, out var state) && (state.IsBusy || state.IsQueued))
                 {
                     _logger.LogDebug("Already downloading: {FileKey}", config.FileKey);
                     return;
@@ -204,8 +204,11 @@ namespace Welrodex.Services.Generic
 
         private async Task ProcessQueueAsync()
         {
-            if (_isQueueRunning) return;
-            _isQueueRunning = true;
+            lock (_queueLock)
+            {
+                if (_isQueueRunning) return;
+                _isQueueRunning = true;
+            }
 
             _logger.LogInformation("Queue processing started");
 
@@ -221,7 +224,8 @@ namespace Welrodex.Services.Generic
                     {
                         // The ID leaves the waiting set once dequeued, so IsQueued turns false
                         // even though the item is only about to start.
-                        _queuedIds.Remove(config.AppConfigurationId);
+                        // An ID no longer in the set was cancelled while waiting and is skipped.
+                        if (!_queuedIds.Remove(config.AppConfigurationId)) continue;
                     }
 
                     // Throttle to prevent server overload
@@ -256,8 +260,14 @@ namespace Welrodex.Services.Generic
             }
             finally
             {
-                _isQueueRunning = false;
+                bool restart;
+                lock (_queueLock)
+                {
+                    _isQueueRunning = false;
+                    restart = !_downloadQueue.IsEmpty;
+                }
                 _logger.LogInformation("Queue processing stopped");
+                if (restart) _ = Task.Run(ProcessQueueAsync);
             }
         }
 
