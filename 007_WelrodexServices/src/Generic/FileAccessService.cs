@@ -214,6 +214,11 @@ public sealed class FileAccessService : IFileAccessService
         Random random = new ();
         string[] backgrounds = Directory.GetFiles(backgroundsDirectory);
 
+        if (backgrounds.Length == 0)
+        {
+            return string.Empty;
+        }
+
         return backgrounds[random.Next(backgrounds.Length)];
     }
 
