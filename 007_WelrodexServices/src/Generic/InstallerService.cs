@@ -126,11 +126,16 @@ public sealed partial class InstallerService : ObservableObject, IInstallerServi
             cancellationToken.ThrowIfCancellationRequested();
             
             string audioLocation = _fileAccessService.GetCurrentConfigAssetsLocation();
-            _fileAccessService.CreateAndReplaceFile(_fileAccessService.CombinePaths(audioLocation, ".nomedia"));
+            // Before the first configuration is set there is no current assets folder to mark.
+            if (_fileAccessService.DirectoryExists(audioLocation))
+            {
+                _fileAccessService.CreateAndReplaceFile(_fileAccessService.CombinePaths(audioLocation, ".nomedia"));
+            }
         }
         catch (Exception ex)
         {
-            _logger.LogInformation("Exception: {message}", ex.Message);
+            _logger.LogError("Exception: {message}", ex.Message);
+            throw;
         }
         finally
         {
@@ -168,7 +173,7 @@ public sealed partial class InstallerService : ObservableObject, IInstallerServi
             
             if (!_fileAccessService.FileExists(pointerTxt))
             {
-                return;
+                throw new FileNotFoundException("Database pointer file not found.", pointerTxt);
             }
 
             await _appConfigurationService.CopyFavoritesToTempFolders(appConfiguration, oldConfig);
@@ -243,6 +248,7 @@ public sealed partial class InstallerService : ObservableObject, IInstallerServi
         catch (Exception ex)
         {
             _logger.LogError("Exception: {message}", ex.Message);
+            throw;
         }
     }
     
