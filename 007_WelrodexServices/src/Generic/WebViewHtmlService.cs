@@ -29,7 +29,7 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
                                                    };
 
                                         var replacement = $"data:{mime};base64,{Convert.ToBase64String(bytes)}";
-                                        return match.Value.Replace(src, replacement);
+                                        return match.Value.Replace(match.Groups["src"].Value, replacement);
                                     },
                                     RegexOptions.IgnoreCase);
 
@@ -151,7 +151,7 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
         }
 
         // Replace the global mainNav div with the full div
-        string navDivFull = "<div data-role=\"popup\" id=\"mainNav\" data-theme=\"b\" data-overlay-theme=\"b\" data-dismissible=\"true\" data-position-fixed=\"true\" class=\"fixed-overlay\">\n" + mainNavContent + "\n</div>";
+        string navDivFull = "<div data-role=\"popup\" id=\"mainNav\" data-theme=\"b\" data-overlay-theme=\"b\" data-dismissible=\"true\" data-position-fixed=\"true\" class=\"fixed-overlay\">\n" + mainNavContent.Replace("$", "$$") + "\n</div>";
         string commentPattern = @"<!--\s*<div[^>]*\bid\s*=\s*[""']mainNav[""'][^>]*>\s*-->\s*<!--/popup-->";
         if (Regex.IsMatch(htmlContent, commentPattern, RegexOptions.IgnoreCase | RegexOptions.Singleline))
         {
@@ -185,7 +185,7 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
             if (footerFixedMatch.Success)
             {
                 string replacement = $"{footerFixedMatch.Groups[1].Value}\n{footerContent}\n\t\t{footerFixedMatch.Groups[2].Value}";
-                htmlContent = Regex.Replace(htmlContent, footerFixedPattern, replacement, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                htmlContent = Regex.Replace(htmlContent, footerFixedPattern, replacement.Replace("$", "$$"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
             }
             else
             {
@@ -292,7 +292,7 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
                                                          var original = match.Groups["src"].Value.Replace("/", Path.DirectorySeparatorChar.ToString());
 
                                                          if (original.StartsWith("./"))
-                                                             return sourceMatch.Value;
+                                                             return match.Value;
 
                                                          if (original.StartsWith("../../"))
                                                              original = original.Split("../../")[1]; //strip out all other relative paths as the file should be in /Assets/html/
@@ -331,7 +331,7 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
                                                                     };
 
                                                          var replacement = $"data:{mime};base64,{Convert.ToBase64String(bytes)}";
-                                                         return match.Value.Replace(src, replacement);
+                                                         return match.Value.Replace(match.Groups["poster"].Value, replacement);
                                                      });
         }
 
