@@ -76,14 +76,14 @@ public sealed class ZipExtractorService(
                     default:
                         throw new Exception();
                 }
-                if (_fileAccessService.FileExists(fileName))
-                {
-                    _fileAccessService.DeleteFile(fileName);
-                }
-                if (move)
-                {
-                    MoveDirectory(tempDestination, finalDestination);
-                }
+            }
+            if (_fileAccessService.FileExists(fileName))
+            {
+                _fileAccessService.DeleteFile(fileName);
+            }
+            if (move)
+            {
+                MoveDirectory(tempDestination, finalDestination);
             }
         }
         catch (InvalidFormatException ex)
@@ -131,6 +131,7 @@ public sealed class ZipExtractorService(
         catch (Exception ex)
         {
             _alertService.DisplayAlert("Error", ex.Message, "OK");
+            throw;
         }
     }
 }
