@@ -339,7 +339,7 @@ public sealed class AppConfigurationService : Interfaces.GlobalDatabase.IAppConf
         {
             _logger.LogInformation("Exception in GetMatchingConfigurationAsync: [{e.Message}]",
                                        e.Message);
-            return await GetMatchingConfigurationAsync(appConfiguration);
+            throw;
         }
     }
 
@@ -448,7 +448,7 @@ public sealed class AppConfigurationService : Interfaces.GlobalDatabase.IAppConf
 
         var fileKeyArray = fileKey.Split('/');
         var containsAppId = fileKeyArray[0].Equals(appId);
-        var containsEnvId = fileKeyArray[1].Contains(envId);
+        var containsEnvId = fileKeyArray.Length > 1 && fileKeyArray[1].Contains(envId);
 
         if (containsAppId && containsEnvId)
         {
