@@ -78,7 +78,7 @@ namespace Welrodex.Services.GlobalDatabase
             {
 
                 var questionId = property.Key;
-                var typeValid = Enum.TryParse(property.Value.SelectToken("type").Value<string>(), out FormValue.FormValueType type);
+                var typeValid = Enum.TryParse(property.Value.SelectToken("type")?.Value<string>(), out FormValue.FormValueType type);
 
                 if (typeValid)
                 {
