@@ -70,7 +70,8 @@ namespace Welrodex.Services.GlobalDatabase
             foreach (var property in valuesObject)
             {
                 var questionId = property.Key;
-                var typeValid = Enum.Parse<FormValue.FormValueType>(property.Value?.SelectToken("type")?.Value<string>() ?? string.Empty);
+                if (!Enum.TryParse<FormValue.FormValueType>(property.Value?.SelectToken("type")?.Value<string>() ?? string.Empty, out var typeValid))
+                    continue;
                     var value = property.Value?["value"]?.ToString();
 
                     var formValue = new FormValue
