@@ -17,6 +17,7 @@ namespace Welrodex.Services.GlobalDatabase
         private Generic.IDatabaseSupportService _databaseSupportService;
         private IFileAccessService _fileAccessService;
         private readonly ILogger<GlobalDatabaseAccessService> _logger;
+        private readonly SemaphoreSlim _asyncConnectionLock = new SemaphoreSlim(1, 1);
 
         #endregion
 
@@ -47,9 +48,11 @@ namespace Welrodex.Services.GlobalDatabase
                 return Connection;
 
             // Create the connection
-            Connection = new SQLiteConnection(DatabasePath, Flags, storeDateTimeAsTicks: true);
+            var connection = new SQLiteConnection(DatabasePath, Flags, storeDateTimeAsTicks: true);
 
-            InitializeDatabase(Connection);
+            InitializeDatabase(connection);
+
+            Connection = connection;
 
             _databaseSupportService
                 .WaitForUnlock(DatabasePath, CancellationToken.None);
@@ -62,14 +65,26 @@ namespace Welrodex.Services.GlobalDatabase
             if (AsyncConnection != null)
                 return AsyncConnection;
 
-            AsyncConnection = new SQLiteAsyncConnection(DatabasePath, Flags, storeDateTimeAsTicks: true);
+            await _asyncConnectionLock.WaitAsync();
+            try
+            {
+                if (AsyncConnection != null)
+                    return AsyncConnection;
 
-            await InitializeDatabaseAsync(AsyncConnection);
+                var asyncConnection = new SQLiteAsyncConnection(DatabasePath, Flags, storeDateTimeAsTicks: true);
 
-            await _databaseSupportService
-                .WaitForUnlockAsync(DatabasePath, CancellationToken.None);
+                await InitializeDatabaseAsync(asyncConnection);
 
-            return AsyncConnection;
+                await _databaseSupportService
+                    .WaitForUnlockAsync(DatabasePath, CancellationToken.None);
+
+                AsyncConnection = asyncConnection;
+                return AsyncConnection;
+            }
+            finally
+            {
+                _asyncConnectionLock.Release();
+            }
         }
 
         #endregion
