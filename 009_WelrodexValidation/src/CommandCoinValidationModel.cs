@@ -12,7 +12,8 @@ public partial class CommandCoinValidationModel : ObservableValidator
     public const Int32 MaximumRecipientLength = 100;
     public const Int32 MaximumJustificationLength = 500;
 
-    public Boolean HasErrors => CoinTypePickerError.Length > 0 ||
+    public new Boolean HasErrors => base.HasErrors ||
+                                CoinTypePickerError.Length > 0 ||
                                 DatePickerError.Length > 0 ||
                                 OccasionEntryError.Length > 0 ||
                                 RecipientEntryError.Length > 0 ||
