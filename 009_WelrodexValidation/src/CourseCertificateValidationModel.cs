@@ -10,7 +10,7 @@ namespace Welrodex.Validation
 
         public const Int32 MaximumNameLength = 255;
 
-        public Boolean HasErrors => NameError.Length > 0;
+        public Boolean HasErrors => base.HasErrors || NameError.Length > 0;
 
         [ObservableProperty]
         System.String nameError;
