@@ -144,7 +144,6 @@ public class QuestionnaireAttemptStateService : IQuestionnaireAttemptStateServic
             if (SavePromise?.Task is { IsCompleted: false })
             {
                 await SavePromise.Task;
-                return;
             }
         }
 
