@@ -94,7 +94,7 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
 
                         var contentForLink = await _contentService.GetContentByLinkIdAsync(previousContentDescendant.LinkId);
                         var blockTracking = contentForLink != null ? contentForLink.ContentBlockViewedTracking : false;
-                        var canNavigateSequential = (bool)await _categoryNavigationService.CanNavigateSequentiallyAsync(previousCategory);
+                        var canNavigateSequential = await _categoryNavigationService.CanNavigateSequentiallyAsync(previousCategory);
                         if (!blockTracking && !canNavigateSequential && _appSettingsService.SequentiallyLockCourseModules) {
                             var navPreventMsg = string.IsNullOrEmpty(previousContentDescendant.LinkNavigationPreventionMessage) ? _appSettingsService.DefaultNavigationPreventionMessage : previousContentDescendant.LinkNavigationPreventionMessage; // Default for a null value
                             await _alertService.DisplayAlert("Navigation Blocked", navPreventMsg, "OK");
@@ -213,8 +213,8 @@ public sealed class LearningCourseNavigationService : ILearningCourseNavigationS
                         }
 
                         var completionLocked = await _categoryNavigationService.IsCompletionLockedAsync(nextCategory);
-                        var canNavigateSequential = (bool)await _categoryNavigationService.CanNavigateSequentiallyAsync(nextCategory);
-                        if ((bool)completionLocked || !canNavigateSequential) {
+                        var canNavigateSequential = await _categoryNavigationService.CanNavigateSequentiallyAsync(nextCategory);
+                        if (completionLocked || !canNavigateSequential) {
                             var msg = completionLocked ? "The selected lesson is complete and cannot be viewed again." : "Please complete the rest of the course before accessing this content.";
                             await _alertService.DisplayAlert("Navigation Blocked", msg, "OK");
                             return;

@@ -411,12 +411,12 @@ namespace Welrodex.ViewModels
 
         private void PositionChangedHandler(object? sender, MediaPositionChangedEventArgs eventArgs)
         {
-            var totalStorageUnits = MediaElement.Duration.Ticks;
+            var durationTicks = MediaElement.Duration.Ticks;
             // Duration can be zero before the media has loaded; the check avoids a division that
             // would produce NaN or infinity. For example, 30 s of 120 s gives 0.25.
-            if (totalStorageUnits > 0)
+            if (durationTicks > 0)
             {
-                Progress = (double)eventArgs.Position.Ticks / totalStorageUnits;
+                Progress = (double)eventArgs.Position.Ticks / durationTicks;
             }
 
             if (!Video.VideoTrackTimeWatched)

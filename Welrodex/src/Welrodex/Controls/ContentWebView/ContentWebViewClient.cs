@@ -5,11 +5,11 @@ namespace Welrodex.Controls.ContentWebView;
 
 public class ContentWebViewClient : WebViewClient
 {
-    private IContentWebViewClientHandler ict;
+    private IContentWebViewClientHandler _clientHandler;
 
     public ContentWebViewClient(IContentWebViewClientHandler clientHandler)
     {
-        ict = clientHandler;
+        _clientHandler = clientHandler;
     }
     
     public ContentWebViewClient() : this(new ContentWebViewClientHandler())
@@ -38,7 +38,7 @@ public class ContentWebViewClient : WebViewClient
             {
                 try
                 {
-                    await ict.InterceptClientRequest(rawUrl);
+                    await _clientHandler.InterceptClientRequest(rawUrl);
                 }
                 catch (Exception ex)
                 {
@@ -56,7 +56,7 @@ public class ContentWebViewClient : WebViewClient
             {
                 try
                 {
-                    await ict.InterceptClientRequest(rawUrl);
+                    await _clientHandler.InterceptClientRequest(rawUrl);
                 }
                 catch (Exception ex)
                 {

@@ -57,7 +57,7 @@ public partial class FmsHistoryView
         BranchClassPicker.SelectedIndex = -1;
         BranchClassPicker.Items.Clear();
 
-        if (WorkingParameters.Cycle < 206)
+        if (WorkingParameters.Cycle < Helpers.CycleMonthYearConverter.ReserveCycleThreshold)
         {
             BranchClassPicker.Items.Add("Reserve");
             BranchClassPicker.SelectedIndex = BranchClassPicker.Items.IndexOf("Reserve");

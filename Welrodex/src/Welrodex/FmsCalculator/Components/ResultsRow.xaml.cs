@@ -2,7 +2,7 @@ namespace Welrodex.FmsCalculator.Components;
 
 public partial class ResultsRow : Microsoft.Maui.Controls.ContentView
 {
-    static readonly global::Microsoft.Maui.Controls.BindableProperty NameProperty = global::Microsoft.Maui.Controls.BindableProperty.Create("Title", typeof(string), typeof(global::Welrodex.FmsCalculator.Components.ResultsRow), string.Empty, defaultBindingMode: global::Microsoft.Maui.Controls.BindingMode.OneWay, propertyChanged: static (bindable, _, newVal) => ((global::Welrodex.FmsCalculator.Components.ResultsRow)bindable).TitleLabel.Text = newVal?.ToString() ?? string.Empty);
+    static readonly global::Microsoft.Maui.Controls.BindableProperty TitleProperty = global::Microsoft.Maui.Controls.BindableProperty.Create("Title", typeof(string), typeof(global::Welrodex.FmsCalculator.Components.ResultsRow), string.Empty, defaultBindingMode: global::Microsoft.Maui.Controls.BindingMode.OneWay, propertyChanged: static (bindable, _, newVal) => ((global::Welrodex.FmsCalculator.Components.ResultsRow)bindable).TitleLabel.Text = newVal?.ToString() ?? string.Empty);
     public static readonly global::Microsoft.Maui.Controls.BindableProperty ValueProperty = global::Microsoft.Maui.Controls.BindableProperty.Create("Value", typeof(string), typeof(global::Welrodex.FmsCalculator.Components.ResultsRow), string.Empty, defaultBindingMode: global::Microsoft.Maui.Controls.BindingMode.OneWay, propertyChanged: static (bindable, _, newVal) => ((global::Welrodex.FmsCalculator.Components.ResultsRow)bindable).ValueLabel.Text = newVal?.ToString() ?? string.Empty);
     static readonly global::Microsoft.Maui.Controls.BindableProperty CheckedProperty = global::Microsoft.Maui.Controls.BindableProperty.Create("Checked", typeof(bool), typeof(global::Welrodex.FmsCalculator.Components.ResultsRow), false, defaultBindingMode: global::Microsoft.Maui.Controls.BindingMode.OneWay);
     public static readonly global::Microsoft.Maui.Controls.BindableProperty RowDecorationsProperty = global::Microsoft.Maui.Controls.BindableProperty.Create("RowDecorations", typeof(global::Microsoft.Maui.TextDecorations), typeof(global::Welrodex.FmsCalculator.Components.ResultsRow), default(global::Microsoft.Maui.TextDecorations), defaultBindingMode: global::Microsoft.Maui.Controls.BindingMode.OneWay, propertyChanged: static (bindable, _, newVal) => ((global::Welrodex.FmsCalculator.Components.ResultsRow)bindable).ValueLabel.TextDecorations = ((global::Welrodex.FmsCalculator.Components.ResultsRow)bindable).TitleLabel.TextDecorations = newVal != null ? (global::Microsoft.Maui.TextDecorations)newVal : default);
@@ -17,8 +17,8 @@ public partial class ResultsRow : Microsoft.Maui.Controls.ContentView
 
     public string Title
     {
-        get => (string)GetValue(NameProperty);
-        set => SetValue(NameProperty, value);
+        get => (string)GetValue(TitleProperty);
+        set => SetValue(TitleProperty, value);
     }
 
     public string Value

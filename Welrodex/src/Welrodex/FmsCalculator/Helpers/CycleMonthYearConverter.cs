@@ -113,7 +113,7 @@ public class CycleMonthYearConverter
                     break;
                 case 2:
                     month = FmsMonth.Jan;
-                    year = ((cycle - 206) / 4) + 2010;
+                    year = ((cycle - ReserveCycleThreshold) / 4) + 2010;
                     break;
                 default:
                     month = FmsMonth.Mar;

@@ -121,8 +121,6 @@ public class ParametersLoader
 
     public async Task<ParameterGroupMatch> GetDefaultParameters()
     {
-        var match = await GetMatchedParameters(FmsPayGrade.E5, 256);
-            
-        return match;
+        return await GetMatchedParameters(FmsPayGrade.E5, 256);
     }
 }

@@ -201,9 +201,7 @@ public class MscService : IMscService
         if (link is null)
             return false;
 
-        var result = await _favoriteService.DoesFavoriteExistForLinkAsync(link.LinkId);
-
-        return result;
+        return await _favoriteService.DoesFavoriteExistForLinkAsync(link.LinkId);
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
     /// Supplies the per-type queries and the deletes; every read and delete in this class goes
     /// through it.
     /// </summary>
-    private readonly ICommandCoinService _commandsAndFrequenciesService;
+    private readonly ICommandCoinService _commandCoinService;
     private readonly IFileAccessService _fileAccessService;
     private readonly ILogger<CommandCoinTabbedPageViewModel> _logger;
     private readonly INavigationService _navigationService;
@@ -92,7 +92,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
         INavigationService navigationService, IShareService shareService)
     {
         _alertService = alertService;
-        _commandsAndFrequenciesService = commandCoinService;
+        _commandCoinService = commandCoinService;
         _fileAccessService = fileAccessService;
         _logger = logger;
         _navigationService = navigationService;
@@ -221,19 +221,19 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
             {
                 case 0:
                 {
-                    await _commandsAndFrequenciesService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
+                    await _commandCoinService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
                     await RefreshCoinList();
                     break;
                 }
                 case 1:
                 {
-                    await _commandsAndFrequenciesService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
+                    await _commandCoinService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
                     await RefreshCoinList();
                     break;
                 }
                 case 2:
                 {
-                    await _commandsAndFrequenciesService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
+                    await _commandCoinService.DeleteCoinByTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
                     await RefreshCoinList();
                     break;
                 }
@@ -261,7 +261,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
         try
         {
             // Refreshing right after the delete makes all three tabs show empty lists.
-            await _commandsAndFrequenciesService.DeleteAllCoinsAsync();
+            await _commandCoinService.DeleteAllCoinsAsync();
             await RefreshCoinList();
         }
         catch (Exception e)
@@ -287,7 +287,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
             // The header's recipient cell is quoted because its text contains a comma, which keeps
             // the CSV at four columns.
             await writer.WriteLineAsync("Date,Occasion,\"Recipient(Name, rank/title/position)\",Justification");
-            var commandCoinsList = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
+            var commandCoinsList = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
             
             foreach (var commandCoin in commandCoinsList)
             {
@@ -304,7 +304,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
             // by a title row padded to four columns.
             await writer.WriteLineAsync("Official Representation Fund Coin Log,,,");
             await writer.WriteLineAsync("Date,Occasion,\"Recipient(Name, rank/title/position)\",Justification");
-            var coinList = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
+            var coinList = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
             
             foreach (var commandCoin in coinList)
             {
@@ -317,7 +317,7 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
             await writer.WriteLineAsync(",,,");
             await writer.WriteLineAsync("Personal Fund Coin Log,,,");
             await writer.WriteLineAsync("Date,Occasion,\"Recipient(Name,rank/title/position)\",Justification");
-            var personalList = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
+            var personalList = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
             
             foreach (var commandCoin in personalList)
             {
@@ -372,11 +372,11 @@ public sealed partial class CommandCoinTabbedPageViewModel : ViewModelBase
     {
         // The three categories are queried one after another, and each tab's collection is swapped
         // as soon as its query finishes.
-        var list = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
+        var list = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[0]);
         CommandCoinsTypeZeroList = new ObservableCollection<Models.GlobalDatabase.CommandCoin>(list);
-        list = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
+        list = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[1]);
         CommandCoinsTypeOneList = new ObservableCollection<Models.GlobalDatabase.CommandCoin>(list);
-        list = await _commandsAndFrequenciesService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
+        list = await _commandCoinService.GetCoinsByCoinTypeAsync(Models.GlobalDatabase.CommandCoin.CoinTypes[2]);
         CommandCoinsTypeTwoList = new ObservableCollection<Models.GlobalDatabase.CommandCoin>(list);
     }
     

@@ -315,19 +315,19 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
                 // HTML.
                 var localPath = match.Groups["src"].Value
                     .Replace("/", Path.DirectorySeparatorChar.ToString());
-                var localPath2 = localPath;
+                var trimmedLocalPath = localPath;
 
-                if (localPath2.StartsWith("./"))
+                if (trimmedLocalPath.StartsWith("./"))
                 {
-                    localPath2 = localPath2.Replace("./", "");
+                    trimmedLocalPath = trimmedLocalPath.Replace("./", "");
                 }
-                if (localPath2.StartsWith('/'))
+                if (trimmedLocalPath.StartsWith('/'))
                 {
-                    localPath2 = localPath2.TrimStart('/');
+                    trimmedLocalPath = trimmedLocalPath.TrimStart('/');
                 }
 
-                var assetName = _fileAccessService.GetFileName(localPath2).ToLower();
-                var file = _fileAccessService.CombinePaths(htmlFolderPath, localPath2);
+                var assetName = _fileAccessService.GetFileName(trimmedLocalPath).ToLower();
+                var file = _fileAccessService.CombinePaths(htmlFolderPath, trimmedLocalPath);
                 var directory = _fileAccessService.GetDirectoryNameFromRoot(file);
                 var files = _fileAccessService.GetFiles(directory);
 
@@ -378,19 +378,19 @@ public partial class GenericInterfacePageViewModel : ViewModelBase
             {
                 var localPath = match.Groups["imgPath"].Value
                     .Replace("/", Path.DirectorySeparatorChar.ToString());
-                var localPath2 = localPath;
+                var trimmedLocalPath = localPath;
 
-                if (localPath2.StartsWith("./"))
+                if (trimmedLocalPath.StartsWith("./"))
                 {
-                    localPath2 = localPath2.Replace("./", "");
+                    trimmedLocalPath = trimmedLocalPath.Replace("./", "");
                 }
-                if (localPath2.StartsWith('/'))
+                if (trimmedLocalPath.StartsWith('/'))
                 {
-                    localPath2 = localPath2.TrimStart('/');
+                    trimmedLocalPath = trimmedLocalPath.TrimStart('/');
                 }
 
-                var assetName = _fileAccessService.GetFileName(localPath2).ToLower();
-                var file = _fileAccessService.CombinePaths(htmlFolderPath, localPath2);
+                var assetName = _fileAccessService.GetFileName(trimmedLocalPath).ToLower();
+                var file = _fileAccessService.CombinePaths(htmlFolderPath, trimmedLocalPath);
                 var directory = _fileAccessService.GetDirectoryNameFromRoot(file);
                 var files = _fileAccessService.GetFiles(directory);
 
