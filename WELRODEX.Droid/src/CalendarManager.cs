@@ -258,8 +258,8 @@ namespace WELRODEX.Droid {
                 while (eventsCursor.MoveToNext()) {
                     long calID = 0;
                     long evID = 0;
-                    long bi = 0;
-                    long by = 0;
+                    long evStart = 0;
+                    long evEnd = 0;
                     String evTitle = null;
                     String evDescription = null;
                     String evTimeZone = null;
@@ -269,8 +269,8 @@ namespace WELRODEX.Droid {
                     // Get the fields from the row cursor
                     calID = eventsCursor.GetLong(PROJECTION_EVENT_CALENDAR_ID_INDEX);
                     evID = eventsCursor.GetLong(PROJECTION_EVENT_ID_INDEX);
-                    bi = eventsCursor.GetLong(PROJECTION_EVENT_START_INDEX);
-                    by = eventsCursor.GetLong(PROJECTION_EVENT_END_INDEX);
+                    evStart = eventsCursor.GetLong(PROJECTION_EVENT_START_INDEX);
+                    evEnd = eventsCursor.GetLong(PROJECTION_EVENT_END_INDEX);
                     evTitle = eventsCursor.GetString(PROJECTION_EVENT_TITLE_INDEX);
                     evDescription = eventsCursor.GetString(PROJECTION_EVENT_DESCRIPTION_INDEX);
                     evTimeZone = eventsCursor.GetString(PROJECTION_EVENT_TIMEZONE_INDEX);
@@ -278,7 +278,7 @@ namespace WELRODEX.Droid {
                     evRepeat = eventsCursor.GetString(PROJECTION_EVENT_REPEAT_RULE_INDEX);
 
                     Android.Util.Log.Info(LOG_CAT, "calID=" + calID.ToString() + " eventID=" + evID.ToString() +
-                        " start=" + bi.ToString() + " end=" + by.ToString() +
+                        " start=" + evStart.ToString() + " end=" + evEnd.ToString() +
                         " title=" + evTitle + " desc=" + evDescription + " timezone=" + evTimeZone +
                         " allday=" + evAllDay + " repeat=" + evRepeat);
 
@@ -368,7 +368,7 @@ namespace WELRODEX.Droid {
         public void RequestAccessAndDoAction(Action onSuccess) {
             if (WelrodexShared.AndroidApi > 22) {
 
-                var cx = XLabs.Ioc.Resolver.Resolve<INativeOperations>();
+                var nativeOperations = XLabs.Ioc.Resolver.Resolve<INativeOperations>();
 
                 MainActivity.Instance.RunOnUiThread(async () => {
                     var hasPermission = await Utilities.PermissionsManager.RequestCalendarPermissionAsync();

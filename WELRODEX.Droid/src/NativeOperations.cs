@@ -6,6 +6,7 @@
  */
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
@@ -196,7 +197,7 @@ namespace WELRODEX.Droid
             Directory.CreateDirectory(Path.GetDirectoryName(zipFilePath));
             File.Delete(zipFilePath);
             using (var archive = System.IO.Compression.ZipFile.Open(zipFilePath, System.IO.Compression.ZipArchiveMode.Create))
-                System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(archive, sourceFilePath, Path.GetFileName(sourceFilePath));
+                archive.CreateEntryFromFile(sourceFilePath, Path.GetFileName(sourceFilePath));
             return await PCLStorage.FileSystem.Current.GetFileFromPathAsync(zipFilePath);
         }
 

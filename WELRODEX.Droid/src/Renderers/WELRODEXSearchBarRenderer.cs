@@ -32,17 +32,17 @@ namespace WELRODEX.Droid.Renderers
 
             /// Uses Android names, hence the reference to android.resources, which is actually a part of the droid api
             //https://stackoverflow.com/questions/35928183/how-to-change-text-size-of-search-view
-            int tmp_id = view.Context.Resources.GetIdentifier("android:id/search_src_text", null, null);
-            AView tmp = view.FindViewById(tmp_id);
+            int searchTextId = view.Context.Resources.GetIdentifier("android:id/search_src_text", null, null);
+            AView searchText = view.FindViewById(searchTextId);
 
             //https://stackoverflow.com/questions/48804400/progress-tint-drawable-also-change-searchview-underline-color
-            int tmp2_id = view.Context.Resources.GetIdentifier("android:id/search_plate", null, null);
-            AView tmp2 = view.FindViewById(tmp2_id);
+            int searchPlateId = view.Context.Resources.GetIdentifier("android:id/search_plate", null, null);
+            AView searchPlate = view.FindViewById(searchPlateId);
             
 
-            int tmp3_id = view.Context.Resources.GetIdentifier("android:id/search_mag_icon", null, null);
-            ImageView tmp3 = view.FindViewById(tmp3_id) as ImageView;
-            tmp3.SetImageResource(Resource.Drawable.search);
+            int searchIconId = view.Context.Resources.GetIdentifier("android:id/search_mag_icon", null, null);
+            ImageView searchIcon = view.FindViewById(searchIconId) as ImageView;
+            searchIcon.SetImageResource(Resource.Drawable.search);
         }
     }
 
