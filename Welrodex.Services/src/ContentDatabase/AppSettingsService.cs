@@ -29,27 +29,27 @@ public sealed class AppSettingsService : IAppSettingsService
     {
         get
         {
-            ApplicationSetting.ApplicationType context = _getAppType();
-            if (context != ApplicationSetting.ApplicationType.Error)
+            ApplicationSetting.ApplicationType appType = _getAppType();
+            if (appType != ApplicationSetting.ApplicationType.Error)
             {
-                return context;
+                return appType;
             }
-            int num = 0;
-            while (num < 5)
+            int tries = 0;
+            while (tries < 5)
             {
-                num++;
-                LoggerExtensions.LogDebug(_logger, "Retrying AppType - attempt {tries} out of {maxTries}", num, 5);
+                tries++;
+                _logger.LogDebug("Retrying AppType - attempt {tries} out of {maxTries}", tries, 5);
                 ResetCache();
                 Task.Yield();
                 Task.Delay(1000).Wait();
-                context = _getAppType();
-                if (context != ApplicationSetting.ApplicationType.Error)
+                appType = _getAppType();
+                if (appType != ApplicationSetting.ApplicationType.Error)
                 {
-                    LoggerExtensions.LogDebug(_logger, "Successfully retrieved value \"{out}\" from the db.", context);
-                    return context;
+                    _logger.LogDebug("Successfully retrieved value \"{out}\" from the db.", appType);
+                    return appType;
                 }
             }
-            LoggerExtensions.LogWarning(_logger, "Warning: Retrieving \"ApplicationType\" from the \"ApplicationSetting\" table has failed. Returning default value: \"Reference\"");
+            _logger.LogWarning("Warning: Retrieving \"ApplicationType\" from the \"ApplicationSetting\" table has failed. Returning default value: \"Reference\"");
             return ApplicationSetting.ApplicationType.Reference;
         }
     }
@@ -101,7 +101,7 @@ public sealed class AppSettingsService : IAppSettingsService
     {
         get
         {
-            bool result = default(bool);
+            bool result;
             if (bool.TryParse(GetStringValueForSettingByNameWithDefault("EnableCategoryGesture", "true", cascade: true), out result))
             {
                 return result;
@@ -247,7 +247,7 @@ public sealed class AppSettingsService : IAppSettingsService
     {
         get
         {
-            bool result = default(bool);
+            bool result;
             if (bool.TryParse(GetStringValueForSettingByNameWithDefault("SetHasNavigationBar", "true", cascade: true), out result))
             {
                 return result;
@@ -263,7 +263,7 @@ public sealed class AppSettingsService : IAppSettingsService
     {
         get
         {
-            bool result = default(bool);
+            bool result;
             if (bool.TryParse(GetStringValueForSettingByNameWithDefault("ShowBackButtonExitWarning", "true", cascade: true), out result))
             {
                 return result;
@@ -503,10 +503,10 @@ public sealed class AppSettingsService : IAppSettingsService
     {
         get
         {
-            string stringValueForSettingByName = GetStringValueForSettingByName("TutType");
-            if (!(stringValueForSettingByName == "Slides"))
+            string tutType = GetStringValueForSettingByName("TutType");
+            if (tutType != "Slides")
             {
-                if (stringValueForSettingByName == "Videos")
+                if (tutType == "Videos")
                 {
                     return TutorialTypes.Videos;
                 }
@@ -554,7 +554,7 @@ public sealed class AppSettingsService : IAppSettingsService
         }
         catch (Exception ex)
         {
-            LoggerExtensions.LogError(_logger, "Exception: {message}", ex.Message);
+            _logger.LogError("Exception: {message}", ex.Message);
             return ApplicationSetting.ApplicationType.Error;
         }
     }
@@ -583,7 +583,7 @@ public sealed class AppSettingsService : IAppSettingsService
         }
         catch (Exception ex)
         {
-            LoggerExtensions.LogError(_logger, "Exception: {message}", ex.Message);
+            _logger.LogError("Exception: {message}", ex.Message);
             return ApplicationSetting.ApplicationType.Error;
         }
     }
@@ -602,7 +602,7 @@ public sealed class AppSettingsService : IAppSettingsService
         {
             throw new NullReferenceException("GetSettingByName: Current AppConfiguration database connection returned null.");
         }
-        ApplicationSetting applicationSetting = connection.Table<ApplicationSetting>().FirstOrDefault((ApplicationSetting x) => x.SettingName != null && x.SettingName.ToLower() == settingName.ToLower());
+        ApplicationSetting applicationSetting = connection.Table<ApplicationSetting>().FirstOrDefault(x => x.SettingName != null && x.SettingName.ToLower() == settingName.ToLower());
         if (applicationSetting == null && cascade)
         {
             applicationSetting = GetDefaultSettingByName(settingName);
@@ -618,7 +618,7 @@ public sealed class AppSettingsService : IAppSettingsService
     /// <exception cref="NullReferenceException">Could not get a database connection</exception>
     private ApplicationSetting GetDefaultSettingByName(string settingName)
     {
-        return (_contentDatabaseAccessService.GetConnection() ?? throw new NullReferenceException("GetDefaultSettingByName: Current AppConfiguration database connection returned null.")).Table<ApplicationSetting>().FirstOrDefault((ApplicationSetting x) => x.SettingName != null && x.SettingName.ToLower() == settingName.ToLower());
+        return (_contentDatabaseAccessService.GetConnection() ?? throw new NullReferenceException("GetDefaultSettingByName: Current AppConfiguration database connection returned null.")).Table<ApplicationSetting>().FirstOrDefault(x => x.SettingName != null && x.SettingName.ToLower() == settingName.ToLower());
     }
 
     /// <summary>
@@ -630,7 +630,7 @@ public sealed class AppSettingsService : IAppSettingsService
     /// <returns>Either the value from the setting as a boolean or the default value</returns>
     public bool GetBooleanValueForSettingByName(string settingName, bool cascade = false, bool defaultValue = false)
     {
-        bool result = default(bool);
+        bool result;
         if (!bool.TryParse(GetSettingByName(settingName, cascade)?.SettingValue, out result))
         {
             return defaultValue;
@@ -646,13 +646,12 @@ public sealed class AppSettingsService : IAppSettingsService
     /// <returns>Either the value from the setting or an empty string</returns>
     private string GetStringValueForSettingByName(string settingName, bool cascade = false)
     {
-        ApplicationSetting settingByName = GetSettingByName(settingName, cascade);
-        if (settingByName?.SettingValue == null)
+        ApplicationSetting setting = GetSettingByName(settingName, cascade);
+        if (setting?.SettingValue == null)
         {
             return string.Empty;
         }
-        string settingValue = settingByName.SettingValue;
-        return Regex.Unescape(settingValue);
+        return Regex.Unescape(setting.SettingValue);
     }
 
     /// <summary>
@@ -664,10 +663,10 @@ public sealed class AppSettingsService : IAppSettingsService
     /// <returns>Either the value from the setting as a string or the default value</returns>
     public string GetStringValueForSettingByNameWithDefault(string settingName, string defaultValue, bool cascade = false)
     {
-        string stringValueForSettingByName = GetStringValueForSettingByName(settingName, cascade);
-        if (!string.IsNullOrEmpty(stringValueForSettingByName))
+        string settingValue = GetStringValueForSettingByName(settingName, cascade);
+        if (!string.IsNullOrEmpty(settingValue))
         {
-            return stringValueForSettingByName;
+            return settingValue;
         }
         return defaultValue;
     }
@@ -684,7 +683,7 @@ public sealed class AppSettingsService : IAppSettingsService
         {
             return defaultValue;
         }
-        int result = default(int);
+        int result;
         if (!int.TryParse(GetStringValueForSettingByName(settingName), out result))
         {
             return defaultValue;

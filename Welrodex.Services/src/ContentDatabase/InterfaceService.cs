@@ -19,9 +19,7 @@ public class InterfaceService(
             return null;
         }
 
-        var xEntity = await db.Table<Interface>()
+        return await db.Table<Interface>()
             .FirstOrDefaultAsync(i => i.InterfaceId == interfaceId)!;
-
-        return xEntity;
     }
 }

@@ -1,3 +1,4 @@
+using Welrodex.Constants;
 using Welrodex.Exceptions;
 using Welrodex.Interfaces.ContentDatabase;
 using Welrodex.Interfaces.Generic;
@@ -517,7 +518,7 @@ namespace Welrodex.Services.ContentDatabase
 				await ProcessLinkAsync(link);
 
 				if (link?.LinkText == "Feedback")
-					link.LinkActionIconImage = "\uF285";
+					link.LinkActionIconImage = BootstrapIcons.BiChevronRight;
 
 				ViewedContentStatus viewedStatus;
 				if (_appSettingsService.AppType == ApplicationSetting.ApplicationType.DOMC && link.LinkBlockViewedTracking)

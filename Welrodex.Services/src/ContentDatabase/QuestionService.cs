@@ -35,9 +35,7 @@ public class QuestionService : IQuestionService
             return false;
         }
 
-        bool result = db.Table<Question>().Any(x => x.QuestionId == target);
-
-        return result;
+        return db.Table<Question>().Any(x => x.QuestionId == target);
     }
 
     #endregion

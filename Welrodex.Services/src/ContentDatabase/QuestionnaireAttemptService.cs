@@ -141,7 +141,7 @@ namespace Welrodex.Services.ContentDatabase
                     QuestionnaireId = questionnaireId,
                     QuestionnaireName = questionnaire.QuestionnaireName,
                     QuestionnaireAttemptId = questionnaireAttemptId,
-                    Score = (float) score,
+                    Score = score,
                     IsPreTest = questionnaire.QuestionnaireIsPreTest,
                     IsPostTest = questionnaire.QuestionnaireIsPostTest,
                     CategoryId = categoryId

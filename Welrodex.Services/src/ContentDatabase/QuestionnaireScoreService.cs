@@ -22,19 +22,19 @@ public sealed class QuestionnaireScoreService : IQuestionnaireScoreService
     /// <param name="questionnaireScore">questionnaire score item</param>
     public void AddQuestionnaireScore(QuestionnaireScore questionnaireScore)
     {
-        var value = this._contentDatabaseAccessService.GetConnection();
-        if (value == null)
+        var connection = this._contentDatabaseAccessService.GetConnection();
+        if (connection == null)
         {
             return;
         }
         if (questionnaireScore.QuestionnaireScoreId.Equals(Guid.Empty))
         {
             questionnaireScore.QuestionnaireScoreId = Guid.NewGuid();
-            value.Insert(questionnaireScore);
+            connection.Insert(questionnaireScore);
         }
         else
         {
-            value.Update(questionnaireScore);
+            connection.Update(questionnaireScore);
         }
     }
     
@@ -49,8 +49,8 @@ public sealed class QuestionnaireScoreService : IQuestionnaireScoreService
         {
             return;
         }
-        var value = connection.Table<QuestionnaireScore>().FirstOrDefaultAsync(x => x.QuestionnaireScoreId == questionnaireScore.QuestionnaireScoreId);
-        if (await value == null)
+        var existingScore = connection.Table<QuestionnaireScore>().FirstOrDefaultAsync(x => x.QuestionnaireScoreId == questionnaireScore.QuestionnaireScoreId);
+        if (await existingScore == null)
         {
             await connection.InsertAsync(questionnaireScore);
         }
@@ -66,12 +66,12 @@ public sealed class QuestionnaireScoreService : IQuestionnaireScoreService
     /// <param name="questionnaireScore">questionnaire score item</param>
     public void DeleteQuestionnaireScore(QuestionnaireScore questionnaireScore)
     {
-        var value = this._contentDatabaseAccessService.GetConnection();
-        if (value == null)
+        var connection = this._contentDatabaseAccessService.GetConnection();
+        if (connection == null)
         {
             return;
         }
-        value.Delete(questionnaireScore);
+        connection.Delete(questionnaireScore);
     }
 
     /// <summary>
@@ -81,12 +81,12 @@ public sealed class QuestionnaireScoreService : IQuestionnaireScoreService
     /// <returns>boolean value</returns>
     public bool QuestionnaireScoreExists(QuestionnaireScore questionnaireScore)
     {
-        var value = this._contentDatabaseAccessService.GetConnection();
-        if (value == null)
+        var connection = this._contentDatabaseAccessService.GetConnection();
+        if (connection == null)
         {
             return false;
         }
-        return value.Table<QuestionnaireScore>().FirstOrDefault(x => x.QuestionnaireScoreId == questionnaireScore.QuestionnaireScoreId) != null;
+        return connection.Table<QuestionnaireScore>().FirstOrDefault(x => x.QuestionnaireScoreId == questionnaireScore.QuestionnaireScoreId) != null;
     }
 
     /// <summary>

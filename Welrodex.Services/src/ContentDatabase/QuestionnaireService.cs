@@ -173,8 +173,7 @@ public class QuestionnaireService : IQuestionnaireService
 
         if (db == null)
         {
-            List<Questionnaire> result = new();
-            return result;
+            return new List<Questionnaire>();
         }
 
         List<Questionnaire> questionnaires = await db.Table<Questionnaire>().ToListAsync();

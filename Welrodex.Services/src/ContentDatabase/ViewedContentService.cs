@@ -179,14 +179,14 @@ public class ViewedContentService : IViewedContentService
     {
         string query = @"SELECT DISTINCT c.* FROM Content c JOIN ViewedContent v ON c.ContentId = v.ContentId WHERE v.UserId = ?";
 
-        return (List<Content>)await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Content>(query, userId);
+        return await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Content>(query, userId);
     }
 
     public async Task<List<ViewedContent>> GetAllViewedContentAsync()
     {
         var viewedQuery = await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<ViewedContent>("SELECT * from ViewedContent group by LinkId, CategoryId");
 
-        return (List<ViewedContent>)viewedQuery;
+        return viewedQuery;
     }
 
     public async Task<ViewedContent> GetViewedContentForCategory(Category category)
@@ -222,14 +222,14 @@ public class ViewedContentService : IViewedContentService
     {
         string query = @"SELECT DISTINCT l.* FROM Link l JOIN ViewedContent v ON l.LinkId = v.LinkId WHERE v.UserId = ? ";
 
-        return (List<Link>)await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Link>(query, userId);
+        return await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Link>(query, userId);
     }
 
     public async Task<List<Category>> GetViewedCategoriesByUserIdAsync(Guid userId)
     {
         string query = @"SELECT DISTINCT c.* FROM Category c JOIN ViewedContent v ON c.CategoryId = v.CategoryId WHERE v.UserId = ? ";
 
-        return (List<Category>)await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Category>(query, userId);
+        return await _contentDatabaseAccessService.GetAsyncConnection().Result.QueryAsync<Category>(query, userId);
     }
 
 

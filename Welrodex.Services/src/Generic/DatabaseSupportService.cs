@@ -54,14 +54,14 @@ public class DatabaseSupportService : IDatabaseSupportService
         conn.Open();
         try
         {
-            var tmp = conn.CreateCommand();
-            tmp.CommandText = "BEGIN EXCLUSIVE";
-            tmp.CommandTimeout = 1;
-            tmp.ExecuteNonQuery();
+            var command = conn.CreateCommand();
+            command.CommandText = "BEGIN EXCLUSIVE";
+            command.CommandTimeout = 1;
+            command.ExecuteNonQuery();
 
-            tmp = conn.CreateCommand();
-            tmp.CommandText = "COMMIT";
-            tmp.ExecuteNonQuery();
+            command = conn.CreateCommand();
+            command.CommandText = "COMMIT";
+            command.ExecuteNonQuery();
             result = false;
         }
         catch (SQLiteException se)

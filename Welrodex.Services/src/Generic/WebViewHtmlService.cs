@@ -223,8 +223,8 @@ public partial class WebViewHtmlService(IFileAccessService fileAccessService) : 
 
             if (fileAccessService.FileExists(url))
             {
-                byte[] imageArray = File.ReadAllBytes(url);
-                htmlContent = htmlContent.Replace(match.Groups["src"].Value, $"data:audio/mpeg;base64,{Convert.ToBase64String(imageArray)}");
+                byte[] audioBytes = File.ReadAllBytes(url);
+                htmlContent = htmlContent.Replace(match.Groups["src"].Value, $"data:audio/mpeg;base64,{Convert.ToBase64String(audioBytes)}");
             }
         }
 

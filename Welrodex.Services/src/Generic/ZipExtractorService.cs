@@ -44,33 +44,33 @@ public sealed class ZipExtractorService(
                 switch (archive.Type)
                 {
                     case ArchiveType.Rar:
-                        using (var reader = RarArchive.OpenArchive(fileName))
+                        using (var rarArchive = RarArchive.OpenArchive(fileName))
                         {
-                            reader.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
+                            rarArchive.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.Zip:
-                        using (var archive2 = ZipArchive.OpenArchive(fileName))
+                        using (var zipArchive = ZipArchive.OpenArchive(fileName))
                         {
-                            archive2.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
+                            zipArchive.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.Tar:
-                        using (var archive3 = TarArchive.OpenArchive(fileName))
+                        using (var tarArchive = TarArchive.OpenArchive(fileName))
                         {
-                            archive3.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
+                            tarArchive.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.SevenZip:
-                        using (var archive4 = SevenZipArchive.OpenArchive(fileName))
+                        using (var sevenZipArchive = SevenZipArchive.OpenArchive(fileName))
                         {
-                            archive4.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
+                            sevenZipArchive.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     case ArchiveType.GZip:
-                        using (var archive5 = GZipArchive.OpenArchive(fileName))
+                        using (var gZipArchive = GZipArchive.OpenArchive(fileName))
                         {
-                            archive5.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
+                            gZipArchive.WriteToDirectory(tempDestination, new ExtractionOptions { Overwrite = true, ExtractFullPath = true });
                         }
                         break;
                     default:
@@ -88,12 +88,12 @@ public sealed class ZipExtractorService(
         }
         catch (InvalidFormatException ex)
         {
-            LoggerExtensions.LogError(_logger, "InvalidFormatException: [{e.Message}]", ex.Message);
+            _logger.LogError("InvalidFormatException: [{e.Message}]", ex.Message);
             throw;
         }
-        catch (Exception ex4)
+        catch (Exception ex)
         {
-            LoggerExtensions.LogError(_logger, "Error during extraction: [{e.Message}]", ex4.Message);
+            _logger.LogError("Error during extraction: [{e.Message}]", ex.Message);
             throw;
         }
     }
@@ -107,22 +107,22 @@ public sealed class ZipExtractorService(
     {
         try
         {
-            string text = source.TrimEnd('\\', ' ');
-            string text2 = target.TrimEnd('\\', ' ');
-            foreach (IGrouping<string, string> item in _fileAccessService.EnumerateAndGroupFiles(text))
+            string sourceDirectory = source.TrimEnd('\\', ' ');
+            string targetDirectory = target.TrimEnd('\\', ' ');
+            foreach (IGrouping<string, string> directoryFiles in _fileAccessService.EnumerateAndGroupFiles(sourceDirectory))
             {
-                if (item.Key != null)
+                if (directoryFiles.Key != null)
                 {
-                    string text3 = item.Key.Replace(text, text2);
-                    _fileAccessService.CreateDirectory(text3);
-                    foreach (string item2 in item)
+                    string targetSubdirectory = directoryFiles.Key.Replace(sourceDirectory, targetDirectory);
+                    _fileAccessService.CreateDirectory(targetSubdirectory);
+                    foreach (string sourceFile in directoryFiles)
                     {
-                        string text4 = _fileAccessService.CombinePaths(text3, _fileAccessService.GetFileName(item2));
-                        if (_fileAccessService.FileExists(text4))
+                        string targetFile = _fileAccessService.CombinePaths(targetSubdirectory, _fileAccessService.GetFileName(sourceFile));
+                        if (_fileAccessService.FileExists(targetFile))
                         {
-                            _fileAccessService.DeleteFile(text4);
+                            _fileAccessService.DeleteFile(targetFile);
                         }
-                        _fileAccessService.MoveFile(item2, text4);
+                        _fileAccessService.MoveFile(sourceFile, targetFile);
                     }
                 }
             }

@@ -277,21 +277,21 @@ public sealed class AppConfigurationService : Interfaces.GlobalDatabase.IAppConf
             }
 
             // Attempt to get the already existing appconfiguration object
-            var test = await GetMatchingConfigurationAsync(appConfiguration);
+            var existingConfiguration = await GetMatchingConfigurationAsync(appConfiguration);
 
             // If it's found, update it instead
-            if (test != null)
+            if (existingConfiguration != null)
             {
-                appConfiguration.AppConfigurationId = test.AppConfigurationId;
+                appConfiguration.AppConfigurationId = existingConfiguration.AppConfigurationId;
 
                 if (string.IsNullOrEmpty(appConfiguration.CurrentlyInstalledVersion))
                 {
-                    appConfiguration.CurrentlyInstalledVersion = test.CurrentlyInstalledVersion;
-                    appConfiguration.CurrentlyInstalledVersionLabel = test.CurrentlyInstalledVersionLabel;
-                    appConfiguration.UsingExternalStorage = test.UsingExternalStorage;
+                    appConfiguration.CurrentlyInstalledVersion = existingConfiguration.CurrentlyInstalledVersion;
+                    appConfiguration.CurrentlyInstalledVersionLabel = existingConfiguration.CurrentlyInstalledVersionLabel;
+                    appConfiguration.UsingExternalStorage = existingConfiguration.UsingExternalStorage;
                 }
 
-                if (test.HasBooted)
+                if (existingConfiguration.HasBooted)
                 {
                     appConfiguration.HasBooted = true;
                 }

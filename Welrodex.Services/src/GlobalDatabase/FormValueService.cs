@@ -70,7 +70,7 @@ namespace Welrodex.Services.GlobalDatabase
             foreach (var property in valuesObject)
             {
                 var questionId = property.Key;
-                if (!Enum.TryParse<FormValue.FormValueType>(property.Value?.SelectToken("type")?.Value<string>() ?? string.Empty, out var typeValid))
+                if (!Enum.TryParse<FormValue.FormValueType>(property.Value?.SelectToken("type")?.Value<string>() ?? string.Empty, out var valueType))
                     continue;
                     var value = property.Value?["value"]?.ToString();
 
@@ -79,7 +79,7 @@ namespace Welrodex.Services.GlobalDatabase
                         FormInstanceId = formInstance.FormInstanceId,
                         QuestionId = questionId,
                         Value = value,
-                        Type = typeValid
+                        Type = valueType
                     };
 
                     await AddUpdateFormValueAsync(formValue);
