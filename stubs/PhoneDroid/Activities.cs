@@ -1,5 +1,5 @@
-// Phone stand-in for the older version: Android's part around 003: it launches the activity 003 marks as its launcher, gives a shown web view
-// its renderer (the renderer 003 exports for it, else Xamarin.Forms'), and sends a tapped link to that renderer's web view client.
+// Phone stand-in for the older version: Android's part around WELRODEX.Droid: it launches the activity WELRODEX.Droid marks as its launcher, gives a shown web view
+// its renderer (the renderer WELRODEX.Droid exports for it, else Xamarin.Forms'), and sends a tapped link to that renderer's web view client.
 using System.Reflection;
 using Android.App;
 using Xamarin.Forms;

@@ -1,4 +1,4 @@
-// Phone stand-in for the older version, inside its own load context (a process of its own): launches 003's launcher activity on the main
+// Phone stand-in for the older version, inside its own load context (a process of its own): launches WELRODEX.Droid's launcher activity on the main
 // thread, does what Android's platform does for the pages (appearing, alerts, back), shows the current page as text and acts on the page objects.
 using System.Collections;
 using System.Reflection;
@@ -483,7 +483,7 @@ sealed class Phone
 				switchCell.On = !switchCell.On;
 				return;
 			case WELRODEX.Forms.Components.WelrodexMapPin pin:
-				// As Android's map does: the pin's info window is tapped (003's map renderer hands it to the map).
+				// As Android's map does: the pin's info window is tapped (WELRODEX.Droid's map renderer hands it to the map).
 				ShownElements().OfType<WELRODEX.Forms.Components.WelrodexMap>().First(m => m.CustomPins.Contains(pin)).OnCalloutActionTapped?.Invoke(pin);
 				return;
 		}

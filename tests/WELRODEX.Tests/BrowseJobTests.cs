@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 22: the main interface's browsing, each content type opened from its link, search and favorites, on the sample "Browse"
+// The main interface's browsing, each content type opened from its link, search and favorites, on the sample "Browse"
 // category (welrodex.browse.sql).
 [Collection(PhoneDroidCollection.Name)]
 public sealed class BrowseJobTests

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: the command coin log (QUAVIDOR), reached from the sample's "Unit" category (a Command link app://OpenCommandCoinLog),
+// The command coin log (QUAVIDOR), reached from the sample's "Unit" category (a Command link app://OpenCommandCoinLog),
 // and its create page from a page's app://CreateCommandCoinLog link.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class CommandCoinJobTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 26: the server's configurations (ConfigurationDownloadSelectionPage), a second one's details from its icon
+// The server's configurations (ConfigurationDownloadSelectionPage), a second one's details from its icon
 // (AppConfigurationDetailPage), it downloaded to external storage (ConfigurationSettingsPage), installed and booted, kept over
 // a restart, the switch back to the default configuration and to it again (ConfigurationSelectionPage), and the update
 // AboutPage offers.

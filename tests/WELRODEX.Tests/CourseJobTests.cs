@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 24: the learning course (AppType LearningCourse in the Xamarin.Forms interface) opened from the start on the
+// The learning course (AppType LearningCourse in the Xamarin.Forms interface) opened from the start on the
 // course part of the sample (welrodex.course.sql, served as course.trb), its modules taken in order, the course completed
 // by e-mail and its certificate printed; and its resources and timed lock.
 [Collection(PhoneDroidCollection.Name)]
@@ -59,7 +59,7 @@ public sealed class CourseJobTests
 		using var record = new SQLiteConnection(contentPath);
 		Assert.Equal("1234567890", record.ExecuteScalar<string>("SELECT CourseCompletionInfoDODID FROM CourseCompletionInfo WHERE CompletionDateIsSet = 1"));
 
-		// The certificate: the course's template (welrodex.course.sql) filled in by 003's NativeOperations, handed to a PDF viewer.
+		// The certificate: the course's template (welrodex.course.sql) filled in by WELRODEX.Droid's NativeOperations, handed to a PDF viewer.
 		phone.Enter("Name", "Pat Doe");
 		phone.Enter("Confirm Name", "Pat Doe");
 		requests = PhoneHost.Requests.Count;

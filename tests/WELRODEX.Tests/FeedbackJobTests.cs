@@ -3,7 +3,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: feedback, from the sample's "Send feedback" link (app://LoadFeedbackPage) to a ticket the helpdesk stand-in keeps.
+// Feedback, from the sample's "Send feedback" link (app://LoadFeedbackPage) to a ticket the helpdesk stand-in keeps.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class FeedbackJobTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: digital forms. The form's page answers the app's scripts with talraFen:// links; the phone has no JS engine,
+// Digital forms. The form's page answers the app's scripts with talraFen:// links; the phone has no JS engine,
 // so the test sends the links the sample form's script sends (values encoded twice).
 [Collection(PhoneDroidCollection.Name)]
 public sealed class FormJobTests

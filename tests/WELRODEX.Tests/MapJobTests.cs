@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 23: the map and the reminders of the sample content's "Places" category, as a new user opens them from the main interface.
+// The map and the reminders of the sample content's "Places" category, as a new user opens them from the main interface.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class MapJobTests
 {

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 24: the sample quiz reached from its link in the Xamarin.Forms interface, answered with one question left empty,
-// reviewed and submitted; the score is kept. The first question's image opens in a popup over it (issue 22).
+// The sample quiz reached from its link in the Xamarin.Forms interface, answered with one question left empty,
+// reviewed and submitted; the score is kept. The first question's image opens in a popup over it.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class QuizJobTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 22: the native reference interface (UseXamarinFormsInterface), the glossary, notes and role selection.
+// The native reference interface (UseXamarinFormsInterface), the glossary, notes and role selection.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class ReferenceJobTests
 {

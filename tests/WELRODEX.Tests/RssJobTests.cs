@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: RSS. The sample's "News" link (an RSSFeed row) names the content server's own feed rss/news.xml.
+// RSS. The sample's "News" link (an RSSFeed row) names the content server's own feed rss/news.xml.
 [Collection(PhoneDroidCollection.Name)]
 public sealed class RssJobTests
 {

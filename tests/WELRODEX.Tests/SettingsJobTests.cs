@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 26: the settings and information pages, and the documents cached on external storage listed and removed: through
+// The settings and information pages, and the documents cached on external storage listed and removed: through
 // the web interface's Razor views (SettingsView, AboutView, ManageCacheView) and the Xamarin.Forms interface's pages
 // (UtilitiesPage, PrivacyPolicyPage, ManageCachePage, InstructionsPage, DisclaimerPage) of the second configuration; an http
 // page whose content asks for the alternate presentation (SoftInputInterfacePage, welrodex.settings.sql).

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issues 21 and 26: the older version's start on a fresh data folder: the server's configurations listed (InitializationSelectionPage,
+// The older version's start on a fresh data folder: the server's configurations listed (InitializationSelectionPage,
 // as the shipped database's UseConfigurationSelectionPage asks), the one chosen installed (InitializationPage) and booted, the disclaimer at the
 // next start, and a start after that, which the back button closes; a server that lists none leaves the install to the disclaimer.
 [Collection(PhoneDroidCollection.Name)]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace WELRODEX.Tests;
 
-// Issue 25: tutorials, at the first start where EnableTutorials is set (the sample's slides), from the settings menu, and
+// Tutorials, at the first start where EnableTutorials is set (the sample's slides), from the settings menu, and
 // over the feedback form (its Tutorial row).
 [Collection(PhoneDroidCollection.Name)]
 public sealed class TutorialJobTests

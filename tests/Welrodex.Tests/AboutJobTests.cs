@@ -9,7 +9,7 @@ using static Welrodex.Tests.MediaJobTests;
 
 namespace Welrodex.Tests;
 
-// Issue 17: feedback, the store rating and the about page of the sample's "More" category (sample.media.sql),
+// Feedback, the store rating and the about page of the sample's "More" category (sample.media.sql),
 // the preferences and the development pages.
 [Collection(PhoneCollection.Name)]
 public sealed class AboutJobTests

@@ -98,7 +98,7 @@ public sealed class App : IDisposable
 	}
 }
 
-// Issue 7: the program's start.
+// The program's start.
 [Collection(PhoneCollection.Name)]
 public sealed class StartTests
 {

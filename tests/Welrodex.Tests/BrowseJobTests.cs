@@ -4,7 +4,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 9: browsing the menu's categories and links, links inside a page, search, favorites, and the
+// Browsing the menu's categories and links, links inside a page, search, favorites, and the
 // menu's help, privacy policy and disclaimer (sample part: Databases/sample.browse.sql, Assets/browse,
 // and the page package interface.dpk.d).
 [Collection(PhoneCollection.Name)]

@@ -7,7 +7,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 14: the command coin log, opened from its menu link (app://OpenCommandCoinLog).
+// The command coin log, opened from its menu link (app://OpenCommandCoinLog).
 [Collection(PhoneCollection.Name)]
 public sealed class CommandCoinJobTests
 {

@@ -8,7 +8,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 8: choosing, downloading, switching and updating content configurations.
+// Choosing, downloading, switching and updating content configurations.
 [Collection(PhoneCollection.Name)]
 public sealed class ConfigurationJobTests
 {

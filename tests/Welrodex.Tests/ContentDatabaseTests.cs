@@ -31,7 +31,7 @@ public sealed class InstalledSample : PhoneFixture
 	}
 }
 
-// Issue 4: the content database's jobs, on the sample database opened through ContentDatabaseAccessService.
+// The content database's jobs, on the sample database opened through ContentDatabaseAccessService.
 [Collection(PhoneCollection.Name)]
 public sealed class ContentDatabaseTests(InstalledSample phone) : IClassFixture<InstalledSample>
 {
@@ -104,7 +104,7 @@ public sealed class ContentDatabaseTests(InstalledSample phone) : IClassFixture<
 	}
 }
 
-// Issue 4: the links a page or a command hands the app.
+// The links a page or a command hands the app.
 public sealed class UrlUtilityTests
 {
 	[Fact]

@@ -31,7 +31,7 @@ public sealed class ServedPhone : PhoneFixture
 	}
 }
 
-// Issue 5: listing, downloading and installing configurations from the content server.
+// Listing, downloading and installing configurations from the content server.
 [Collection(PhoneCollection.Name)]
 public sealed class ContentServerTests(ServedPhone phone) : IClassFixture<ServedPhone>
 {

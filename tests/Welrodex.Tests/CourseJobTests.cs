@@ -7,7 +7,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 13: learning course mode (package: course.zip.d, the "Learning Course" configuration): the
+// Learning course mode (package: course.zip.d, the "Learning Course" configuration): the
 // course tabs, Previous/Next through the modules with their locks, BeginCourse, the completion page
 // (sending the completion, the certificate) and the exit to the configuration the course came from.
 [Collection(PhoneCollection.Name)]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Welrodex.Tests;
 
-// Issue 15: the FMS calculator, opened from its menu link (app://LoadFMSCalculator); its formulas come from
+// The FMS calculator, opened from its menu link (app://LoadFMSCalculator); its formulas come from
 // the sample's Assets/CalculationConfigurations, its cuts from the app package and the server's FMSCuts.csv.
 [Collection(PhoneCollection.Name)]
 public sealed class FmsJobTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Welrodex.Tests;
 
-// Issue 11: digital forms. The form's page answers the app's scripts with app:// links; the phone
+// Digital forms. The form's page answers the app's scripts with app:// links; the phone
 // has no JS engine, so the test sends the links the sample form's script sends (values encoded twice).
 [Collection(PhoneCollection.Name)]
 public sealed class FormJobTests

@@ -12,7 +12,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 10: the video, the news feed and the tutorial of the sample's "Media" category (sample.media.sql).
+// The video, the news feed and the tutorial of the sample's "Media" category (sample.media.sql).
 [Collection(PhoneCollection.Name)]
 public sealed class MediaJobTests
 {

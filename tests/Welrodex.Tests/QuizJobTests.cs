@@ -6,7 +6,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 12: questionnaires and quizzes (sample.quiz.sql: the "Sample Quiz" of the "Quizzes" category, a single
+// Questionnaires and quizzes (sample.quiz.sql: the "Sample Quiz" of the "Quizzes" category, a single
 // choice, a multiple choice, a matching and a true or false question; 75% passes; the "Quiz Scores" link).
 [Collection(PhoneCollection.Name)]
 public sealed class QuizJobTests

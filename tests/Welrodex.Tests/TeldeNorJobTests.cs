@@ -5,7 +5,7 @@ using static Welrodex.Tests.App;
 
 namespace Welrodex.Tests;
 
-// Issue 16: occupation and credential search in the TeldeNor app, on its own configuration (teldenor.zip.d:
+// Occupation and credential search in the TeldeNor app, on its own configuration (teldenor.zip.d:
 // the occupation data files Assets/COOLData/COOL_*.dat, a document and the about pages).
 [Collection(PhoneCollection.Name)]
 public sealed class TeldeNorJobTests : IDisposable

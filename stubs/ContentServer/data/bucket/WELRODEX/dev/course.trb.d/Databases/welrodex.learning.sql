@@ -1,4 +1,4 @@
--- Issue 36: course.trb, the default's course part served as a learning course of its own (LearningCourseMainView): the base
+-- course.trb, the default's course part served as a learning course of its own (LearningCourseMainView): the base
 -- (welrodex.sql), the browse part for the phone number of its Emergency line and the course part, of which only the two modules
 -- and the Emergency category stay; the viewed content is tracked, so Module 2 stays locked until Module 1 is viewed.
 UPDATE ApplicationSetting SET SettingValue = 'LearningCourse' WHERE SettingName = 'AppType';

@@ -1,4 +1,4 @@
--- Issue 22: unit.db, a second content database of default.trb that the "Field unit" link (ContentType Interface, in
+-- unit.db, a second content database of default.trb that the "Field unit" link (ContentType Interface, in
 -- welrodex.browse.sql) opens as an interface of its own: the base content (welrodex.sql, without the other jobs' parts),
 -- told apart by its first category's title, with a category of its own.
 UPDATE Category SET CategoryTitle = 'Unit Handbook' WHERE CategoryId = 'c0000000-0000-0000-0000-000000000001';

@@ -1,4 +1,4 @@
--- Browse part (issue 22), run after welrodex.sql: a "Browse" category with one link for each content type a link opens
+-- Browse part, run after welrodex.sql: a "Browse" category with one link for each content type a link opens
 -- (page with in-page links, document, image, video, e-mail, phone, app command, interface). Ids 00000022-0000-0000-0000-0000000<t>0nn,
 -- <t> by table: c Category, b Link, e Content, d ContentLink, f Page/Document/Image/Video/Email/Phone/Command/Interface targets.
 

@@ -1,4 +1,4 @@
--- Issue 25's sample content (command coin log, RSS): a category "Unit" whose links open the command coin log (content
+-- The sample content (command coin log, RSS): a category "Unit" whose links open the command coin log (content
 -- Command app://OpenCommandCoinLog) and the news feed the server serves (content RSSFeed; content-server.invalid is the
 -- server's own address). Ids '00000025-1...'.
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally, CategoryAutoLaunch) VALUES

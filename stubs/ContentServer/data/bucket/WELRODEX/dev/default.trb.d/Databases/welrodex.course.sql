@@ -1,4 +1,4 @@
--- Issue 24's learning course part: two course modules (categories) of one page topic each, for a LearningCourse start
+-- The learning course part: two course modules (categories) of one page topic each, for a LearningCourse start
 -- (a test turns AppType on in its installed database). Ids start with 00000024-1; c Category, b Link, e Content,
 -- d ContentLink, f Page.
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally, CategoryAutoLaunch) VALUES

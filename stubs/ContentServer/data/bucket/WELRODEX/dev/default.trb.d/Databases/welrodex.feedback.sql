@@ -1,4 +1,4 @@
--- Issue 25's feedback job: a link "Send feedback" (category "Contact") whose content, the command app://LoadFeedbackPage,
+-- The feedback job: a link "Send feedback" (category "Contact") whose content, the command app://LoadFeedbackPage,
 -- opens the feedback form; its categories and the ticket go to the helpdesk (ZendeskUrl). Ids '00000025-2...'.
 INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkIsHidden) VALUES
 ('00000025-2000-0000-0000-0000000000b1', 'Send feedback', 'c0000000-0000-0000-0000-000000000002', 2, 0);

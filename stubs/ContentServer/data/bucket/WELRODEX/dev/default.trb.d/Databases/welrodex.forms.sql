@@ -1,4 +1,4 @@
--- Issue 25's sample content (digital forms): a category "Tools" whose link opens a form. The content database's Form table (not among DataAccess.SchemaTypes): an inspection form whose HTML and PDF
+-- The sample content (digital forms): a category "Tools" whose link opens a form. The content database's Form table (not among DataAccess.SchemaTypes): an inspection form whose HTML and PDF
 -- template (AcroForm fields named after its question ids) lie under Assets/forms. Ids '00000025-...'.
 CREATE TABLE "Form" ("FormId" varchar(36) primary key not null, "FormName" varchar, "FormTemplateSource" varchar, "FormPdfTemplateSource" varchar, "FormVersion" varchar, "FormCancelEnabled" integer, "FormResetEnabled" integer, "FormAllowExport" integer);
 

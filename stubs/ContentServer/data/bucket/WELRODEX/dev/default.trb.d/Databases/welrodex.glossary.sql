@@ -1,4 +1,4 @@
--- Reference part (issue 22, second round), run after welrodex.sql: a "Reference" category with a glossary, a page with notes,
+-- Reference part, run after welrodex.sql: a "Reference" category with a glossary, a page with notes,
 -- and content kept for one role. Ids 00000022-1000-0000-0000-0000000<t>0nn, <t> by table: c Category, b Link, e Content,
 -- d ContentLink, a Glossary, 1 GlossaryEntry.
 

@@ -1,4 +1,4 @@
--- Issue 23's sample content (the map and reminders jobs): a category "Places" whose links open a map of clinics and
+-- The sample content (the map and reminders jobs): a category "Places" whose links open a map of clinics and
 -- pharmacies (content Map), the reminders (content Command app://LoadReminderPage) and a map shown split (below), with a
 -- reminder list (below). Ids '00000023-...'.
 

@@ -1,4 +1,4 @@
--- Issue 24's part of the default configuration: a quiz reached from a link (category "Quizzes"), with a question of each
+-- The part of the default configuration: a quiz reached from a link (category "Quizzes"), with a question of each
 -- kind: one choice (timed), several choices, matching. Ids start with 00000024.
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally, CategoryAutoLaunch) VALUES
 ('00000024-0000-0000-0000-00000000c001', 'Quizzes', 24, 1, 0, 0);

@@ -1,4 +1,4 @@
--- Issue 26's sample content: a link "Request support online" (category "Contact") whose page is the helpdesk's web request
+-- The sample content: a link "Request support online" (category "Contact") whose page is the helpdesk's web request
 -- form, an http page shown in the app with the alternate presentation of its content (SoftInputInterfacePage: the window
 -- resizes for the keyboard); content-server.invalid is the server's own address. Ids '00000026-1...'.
 INSERT INTO Link (LinkId, LinkText, LinkParentId, LinkOrder, LinkIsHidden) VALUES
@@ -24,6 +24,6 @@ INSERT INTO Content (ContentId, TargetId, ContentType, ContentBlockViewedTrackin
 ('00000026-2000-0000-0000-0000000000e1', '00000026-2000-0000-0000-0000000000a1', 'Command', 0);
 INSERT INTO ContentLink (ContentLinkId, LinkId, ContentId) VALUES
 ('00000026-2000-0000-0000-0000000000d1', '00000026-2000-0000-0000-0000000000b1', '00000026-2000-0000-0000-0000000000e1');
--- Issue 36: favorites on (the stars of the category pages, the main interface's Favorites tab).
+-- Favorites on (the stars of the category pages, the main interface's Favorites tab).
 INSERT INTO ApplicationSetting (SettingId, SettingName, SettingDataType, SettingValue) VALUES
 ('00000036-0000-0000-0000-00000000a001', 'EnableFavorites', 'bool', 'True');

@@ -1,4 +1,4 @@
--- Issue 36: roles.trb, the base with the reference part's roles (welrodex.glossary.sql) and the tutorials part: its slides
+-- roles.trb, the base with the reference part's roles (welrodex.glossary.sql) and the tutorials part: its slides
 -- (Assets/tutorials/reference) when it is booted or started, then the role list (RoleSelectionPage), then the categories of
 -- the role chosen; the slides again from the settings.
 UPDATE ApplicationSetting SET SettingValue = 'True' WHERE SettingName IN ('EnableTutorials', 'FilterContentByRoles');

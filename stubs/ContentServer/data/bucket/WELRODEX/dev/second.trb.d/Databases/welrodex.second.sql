@@ -1,4 +1,4 @@
--- Issue 26: second.trb, a second configuration beside default.trb: the same base content (welrodex.sql, without the other
+-- second.trb, a second configuration beside default.trb: the same base content (welrodex.sql, without the other
 -- jobs' parts), told apart by its first category's title; where the app shows the Xamarin.Forms interface, its menu is the
 -- list (ReferenceMasterPage) with the help (InstructionsPage), Utilities (the privacy policy), Version and Disclaimer items; the web
 -- interface's information page links its privacy policy (EnablePrivacyPolicy).

@@ -1,4 +1,4 @@
--- Browse part (issue 9), run after sample.sql: a "Browse" category with a page of in-page links
+-- Browse part, run after sample.sql: a "Browse" category with a page of in-page links
 -- (category, content, link, app actions, mailto, tel, sms, http), an interface (the HTML page package
 -- interface.dpk beside sample.zip), the menu's app actions (favorites, help, instructions, privacy
 -- policy, disclaimer), a link that asks before it opens and a locked link.

@@ -1,4 +1,4 @@
--- Command coin log (issue 14): a category of its own whose link runs the app action that opens the log.
+-- Command coin log: a category of its own whose link runs the app action that opens the log.
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally) VALUES
 ('000000e1-0002-0000-0000-000000000001', 'Command Coins', 14, 1, 0);
 

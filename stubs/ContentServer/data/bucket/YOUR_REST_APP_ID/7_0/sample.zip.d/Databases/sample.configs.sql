@@ -1,4 +1,4 @@
--- Content configurations (issue 8): a category of its own whose links open the downloads (the
+-- Content configurations: a category of its own whose links open the downloads (the
 -- configuration manager, grouped by the grouping below), go back to the initialization selection, open
 -- the about page (its Update), and a page whose link downloads every configuration not yet installed.
 CREATE TABLE "Grouping" (

@@ -1,4 +1,4 @@
--- FMS calculator (issue 15): a category of its own whose link runs the app action that opens the calculator.
+-- FMS calculator: a category of its own whose link runs the app action that opens the calculator.
 -- The calculator reads its formulas from Assets/CalculationConfigurations, its help pages from Assets/html.
 INSERT INTO Category (CategoryId, CategoryTitle, CategoryOrder, CategoryIsExpandable, CategoryHideGlobally) VALUES
 ('000000f1-0002-0000-0000-000000000001', 'Advancement', 15, 1, 0);

@@ -1,4 +1,4 @@
--- Digital forms (issue 11): a category of its own whose link opens a FORM: an inspection form whose
+-- Digital forms: a category of its own whose link opens a FORM: an inspection form whose
 -- HTML (with its own script: a required field, a photo field) and PDF template (AcroForm fields named
 -- after the form's question ids) lie under Assets/forms.
 CREATE TABLE "Form" (

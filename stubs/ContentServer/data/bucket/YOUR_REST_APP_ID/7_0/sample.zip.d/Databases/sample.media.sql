@@ -1,4 +1,4 @@
--- Media (issue 10) and the app's own pages (issue 17): a category "Media" with a video, a news feed
+-- Media and the app's own pages: a category "Media" with a video, a news feed
 -- and the tutorial, and a category "More" whose links run the app actions for feedback, the store
 -- rating and the about page. Ids: 000000a1-<table>-..., tables as in sample.sql, plus 000c Video and
 -- 000d RSSFeed. The feed's address names the content server stand-in (it puts its own address in

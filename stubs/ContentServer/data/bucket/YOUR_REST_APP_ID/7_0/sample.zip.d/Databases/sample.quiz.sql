@@ -1,4 +1,4 @@
--- Questionnaires and quizzes (issue 12): a category "Quizzes" with a questionnaire of four questions
+-- Questionnaires and quizzes: a category "Quizzes" with a questionnaire of four questions
 -- (single choice, multiple choice, matching, true or false), each question on its own, and the
 -- overall exam score page. The question tables are as sqlite-net creates them from the 006 models.
 -- Ids: 000000c1-TTTT-...: 0002 Category, 0003 Link, 0004 Content, 0005 ContentLink, 000b Command,

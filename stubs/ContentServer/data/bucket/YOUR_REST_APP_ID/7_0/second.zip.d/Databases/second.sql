@@ -1,4 +1,4 @@
--- The second configuration's content database (issue 8: choosing, switching and updating configurations),
+-- The second configuration's content database (choosing, switching and updating configurations),
 -- as SQL: the content server runs it into second.db (named by dbPointer.txt) when it packs second.zip.
 -- Tables as in sample.sql; the app adds the ones it misses. One category with one page.
 CREATE TABLE "ApplicationSetting" (

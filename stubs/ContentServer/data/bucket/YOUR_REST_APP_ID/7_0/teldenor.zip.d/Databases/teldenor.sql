@@ -1,4 +1,4 @@
--- The TeldeNor configuration's content database (issue 16: occupation and credential search), as SQL: the
+-- The TeldeNor configuration's content database (occupation and credential search), as SQL: the
 -- content server runs it into teldenor.db (named by dbPointer.txt) when it packs teldenor.zip. Tables as in
 -- sample.sql; the app adds the ones it misses, and in the TeldeNor app (package com.gallaro.teldenor) it
 -- imports the occupation data files of Assets/COOLData into their own tables at the first start.
