@@ -1,8 +1,0 @@
-using Welrodex.ViewModels.LearningCourse;
-using Welrodex.Pages.Templates;
-
-namespace Welrodex.Pages.LearningCourse;
-
-public partial class CourseCompletionPage : BackgroundImageBase
-{
-}
