@@ -42,12 +42,12 @@ namespace WELRODEX.Forms.Components
                 this._sourcePath = value;
                 if (!value.StartsWith("http"))
                 {
-                    string text = value.RelativePathToFullPath();
-                    if (WelrodexShared.IsAndroid && !text.StartsWith("file://"))
+                    string fullPath = value.RelativePathToFullPath();
+                    if (WelrodexShared.IsAndroid && !fullPath.StartsWith("file://"))
                     {
-                        text = "file://" + text;
+                        fullPath = "file://" + fullPath;
                     }
-                    base.Source = text;
+                    base.Source = fullPath;
                     return;
                 }
                 base.Source = value;
@@ -149,7 +149,7 @@ namespace WELRODEX.Forms.Components
         }
         public async Task DoPdfDisplay(string pdfFileLocation, string title, bool presentedModally)
         {
-            IFile file = await FileSystem.Current.GetFileFromPathAsync(pdfFileLocation, default(System.Threading.CancellationToken));
+            IFile file = await FileSystem.Current.GetFileFromPathAsync(pdfFileLocation);
             if (file == null)
             {
                 throw new Exception("PDF file at " + pdfFileLocation + " does not exist.");
@@ -197,9 +197,9 @@ namespace WELRODEX.Forms.Components
                 {
                     if (arg.GetType() == typeof(PDFPreviewPage))
                     {
-                        PDFPreviewPage pDFPreviewPage = (PDFPreviewPage)arg;
-                        pDFPreviewPage.PresentedModally = true;
-                        var navigationPage = new WelrodexNavigationPage(pDFPreviewPage);
+                        PDFPreviewPage pdfPreviewPage = (PDFPreviewPage)arg;
+                        pdfPreviewPage.PresentedModally = true;
+                        var navigationPage = new WelrodexNavigationPage(pdfPreviewPage);
                         navigationPage.HasCloseButton = true;
                         await base.Navigation.PushModalAsync(navigationPage);
                     }
@@ -224,8 +224,8 @@ namespace WELRODEX.Forms.Components
             {
                 string jsFunction = JsFunctions.hideLoading();
                 this.EvaluateJsOnWebView(jsFunction);
-                string jsFunction2 = JsFunctions.raiseApplicationErrorOnClient("Content not available offline.");
-                this.EvaluateJsOnWebView(jsFunction2);
+                string offlineErrorJs = JsFunctions.raiseApplicationErrorOnClient("Content not available offline.");
+                this.EvaluateJsOnWebView(offlineErrorJs);
                 return;
             }
             if (!ApplicationSettings.LaunchAllWebLinksExternally && !UserSettings.LaunchAllWebLinksExternally && !WelrodexShared.IsAndroid)
@@ -266,8 +266,8 @@ namespace WELRODEX.Forms.Components
             string trackId = endpoint.results.Count > 0 ? (string)endpoint.results[0].trackId : null;
             if (trackId == null)
             {
-                string js2 = JsFunctions.raiseApplicationErrorOnClient("Rate this app not currently available. Try again when the app is released.");
-                this.EvaluateJsOnWebView(js2);
+                string notAvailableJs = JsFunctions.raiseApplicationErrorOnClient("Rate this app not currently available. Try again when the app is released.");
+                this.EvaluateJsOnWebView(notAvailableJs);
                 return;
             }
             string appStoreUrl = nOperations.GetAppStoreUrl(trackId);
@@ -311,8 +311,8 @@ namespace WELRODEX.Forms.Components
             INativeOperations nOperations = Resolver.Resolve<INativeOperations>();
             if (WelrodexShared.IsAndroid && WelrodexShared.AndroidApi > 22)
             {
-                bool num = await PermissionsManager.RequestStoragePermissionAsync();
-                if (num)
+                bool canAccessStorage = await PermissionsManager.RequestStoragePermissionAsync();
+                if (canAccessStorage)
                 {
                     nOperations.CheckAndCreateExternaDirectory();
                 }
@@ -330,35 +330,35 @@ namespace WELRODEX.Forms.Components
             string xmlFilePath = System.IO.Path.Combine(unzippedDirectoryPath, fileName);
             string zipFilePath = System.IO.Path.Combine(App.installer.InstallLocation, zippedfilename);
             string ldkFilePath = System.IO.Path.Combine(nOperations.ExternalStoragePath, ldkfilename);
-            IFolder unzippedDirectory = await FileSystem.Current.GetFolderFromPathAsync(unzippedDirectoryPath, default(System.Threading.CancellationToken));
+            IFolder unzippedDirectory = await FileSystem.Current.GetFolderFromPathAsync(unzippedDirectoryPath);
             if (unzippedDirectory != null)
             {
-                await unzippedDirectory.DeleteAsync(default(System.Threading.CancellationToken));
+                await unzippedDirectory.DeleteAsync();
             }
-            IFile xmlFile = await FileSystem.Current.GetFileFromPathAsync(xmlFilePath, default(System.Threading.CancellationToken));
+            IFile xmlFile = await FileSystem.Current.GetFileFromPathAsync(xmlFilePath);
             if (xmlFile != null)
             {
-                await xmlFile.DeleteAsync(default(System.Threading.CancellationToken));
+                await xmlFile.DeleteAsync();
             }
-            IFile zippedFile = await FileSystem.Current.GetFileFromPathAsync(zipFilePath, default(System.Threading.CancellationToken));
+            IFile zippedFile = await FileSystem.Current.GetFileFromPathAsync(zipFilePath);
             if (zippedFile != null)
             {
-                await zippedFile.DeleteAsync(default(System.Threading.CancellationToken));
+                await zippedFile.DeleteAsync();
             }
-            IFile ldkFile = await FileSystem.Current.GetFileFromPathAsync(ldkFilePath, default(System.Threading.CancellationToken));
+            IFile ldkFile = await FileSystem.Current.GetFileFromPathAsync(ldkFilePath);
             if (ldkFile != null)
             {
-                await ldkFile.DeleteAsync(default(System.Threading.CancellationToken));
+                await ldkFile.DeleteAsync();
             }
-            unzippedDirectory = await FileSystem.Current.LocalStorage.CreateFolderAsync(unzippedDirectoryPath, CreationCollisionOption.ReplaceExisting, default(System.Threading.CancellationToken));
-            xmlFile = await FileSystem.Current.LocalStorage.CreateFileAsync(xmlFilePath, CreationCollisionOption.ReplaceExisting, default(System.Threading.CancellationToken));
-            using (System.IO.Stream stream = await xmlFile.OpenAsync(FileAccess.ReadAndWrite, default(System.Threading.CancellationToken)))
+            unzippedDirectory = await FileSystem.Current.LocalStorage.CreateFolderAsync(unzippedDirectoryPath, CreationCollisionOption.ReplaceExisting);
+            xmlFile = await FileSystem.Current.LocalStorage.CreateFileAsync(xmlFilePath, CreationCollisionOption.ReplaceExisting);
+            using (System.IO.Stream stream = await xmlFile.OpenAsync(FileAccess.ReadAndWrite))
             {
                 completionXml.Save(stream);
                 stream.Dispose();
             }
             zippedFile = await nOperations.ZipFileToLocation(xmlFilePath, zipFilePath);
-            await zippedFile.MoveAsync(ldkFilePath, NameCollisionOption.ReplaceExisting, default(System.Threading.CancellationToken));
+            await zippedFile.MoveAsync(ldkFilePath, NameCollisionOption.ReplaceExisting);
             string[] emails = new string[]
             {
                 ApplicationSettings.CourseCompletionRecipientEmail
@@ -442,8 +442,8 @@ namespace WELRODEX.Forms.Components
             INativeOperations nOperations = Resolver.Resolve<INativeOperations>();
             if (WelrodexShared.IsAndroid && WelrodexShared.AndroidApi > 22)
             {
-                bool num = await PermissionsManager.RequestStoragePermissionAsync();
-                if (num)
+                bool canAccessStorage = await PermissionsManager.RequestStoragePermissionAsync();
+                if (canAccessStorage)
                 {
                     nOperations.CheckAndCreateExternaDirectory();
                 }
@@ -466,8 +466,8 @@ namespace WELRODEX.Forms.Components
             if (WelrodexShared.IsAndroid && WelrodexShared.AndroidApi > 22)
             {
                 INativeOperations nOperations = Resolver.Resolve<INativeOperations>();
-                bool num = await PermissionsManager.RequestStoragePermissionAsync();
-                if (num)
+                bool canAccessStorage = await PermissionsManager.RequestStoragePermissionAsync();
+                if (canAccessStorage)
                 {
                     nOperations.CheckAndCreateExternaDirectory();
                     string pathToHtml = await this.ClientHandler.CacheManageDocumentsPage();
@@ -569,8 +569,8 @@ namespace WELRODEX.Forms.Components
                     this.EvaluateJsOnWebView(js);
                     return;
                 }
-                string js2 = JsFunctions.raiseApplicationErrorOnClient("Reminder for course due date has been created on:  " + dateTime.ToString("D"));
-                this.EvaluateJsOnWebView(js2);
+                string confirmationJs = JsFunctions.raiseApplicationErrorOnClient("Reminder for course due date has been created on:  " + dateTime.ToString("D"));
+                this.EvaluateJsOnWebView(confirmationJs);
             });
         }
         public async Task LoadPage(WELRODEX.Data.Models.Page page, string pageTitle)
@@ -578,11 +578,11 @@ namespace WELRODEX.Forms.Components
             string pageSource = page.PageSource;
             INavigation navigation = base.Navigation;
             int lastIndex = navigation.NavigationStack.Count - 1;
-            Xamarin.Forms.Page page3 = navigation.NavigationStack[lastIndex];
-            if (page3.GetType() == typeof(GenericInterfacePage))
+            Xamarin.Forms.Page topPage = navigation.NavigationStack[lastIndex];
+            if (topPage.GetType() == typeof(GenericInterfacePage))
             {
-                string pageSource2 = ((GenericInterfacePage)page3).PageSource;
-                if (pageSource == pageSource2)
+                string topPageSource = ((GenericInterfacePage)topPage).PageSource;
+                if (pageSource == topPageSource)
                 {
                     return;
                 }

@@ -232,18 +232,18 @@ namespace WELRODEX.Forms.Components
 		/// <param name="e">E.</param>
 		private void OnDoubleTapped(object sender, EventArgs e)
 		{
-			// When zoomed in, animates back to scale 1 and no translation; otherwise centres the
-			// anchor and zooms to 4, the same value as MAX_SCALE. The animations run in parallel
+			// When zoomed in, animates back to MIN_SCALE and no translation; otherwise centres the
+			// anchor and zooms to MAX_SCALE. The animations run in parallel
 			// and are not awaited.
-			if (MainImage.Scale > 1)
+			if (MainImage.Scale > MIN_SCALE)
 			{
-				MainImage.ScaleTo(1, 250, Easing.CubicInOut);
+				MainImage.ScaleTo(MIN_SCALE, 250, Easing.CubicInOut);
 				this.MainImage.TranslateTo(0, 0, 250, Easing.CubicInOut);
 			}
 			else
 			{
 				this.MainImage.AnchorX = this.MainImage.AnchorY = 0.5;
-				MainImage.ScaleTo(4, 250, Easing.CubicInOut);
+				MainImage.ScaleTo(MAX_SCALE, 250, Easing.CubicInOut);
 			}
 		}
 

@@ -523,15 +523,15 @@ namespace WELRODEX.Forms.Pages
                 return true;
             }
 
-            var achieveProceed = !Question.CurrentAttempt.IsCompleteExceptForLastQuestion;
-            if (achieveProceed)
+            var stayOnQuestion = !Question.CurrentAttempt.IsCompleteExceptForLastQuestion;
+            if (stayOnQuestion)
             {
-                achieveProceed = !await DisplayAlert("Assessment Incomplete",
+                stayOnQuestion = !await DisplayAlert("Assessment Incomplete",
                     "You still have unanswered questions in the assessment. Would you like to continue?", "Yes",
                     "No");
             }
 
-            if (achieveProceed)
+            if (stayOnQuestion)
             {
                 return false;
             }
