@@ -101,8 +101,9 @@ public sealed class BrowseJobTests
 		app.Phone.Tap("Links Demo");
 		app.Phone.WaitFor("== GenericInterfacePage: Links Demo");
 
-		app.Phone.Link("category://00000002-0000-0000-0000-000000000001");
+		app.Phone.Link("category://00000002-0000-0000-0000-000000000001?Modal=false");
 		var list = app.Phone.WaitFor("== LinkListPage: Getting Started");
+		Assert.Empty(app.Phone.Window.Navigation.ModalStack); // pushed, as Modal=false asks
 		Assert.True(list.IndexOf("Welcome") < list.IndexOf("Sample Picture") && list.IndexOf("Sample Picture") < list.IndexOf("User Guide"), list);
 		app.Phone.Back();
 		app.Phone.WaitFor("== GenericInterfacePage: Links Demo");

@@ -122,6 +122,15 @@ public sealed class CourseJobTests
 		app.Phone.Tap("OK");
 		var viewed = app.Phone.Services.GetRequiredService<IViewedContentService>().GetAllViewedContentAsync().Result;
 		Assert.DoesNotContain(viewed, v => v.CategoryId == new Guid("000000d1-0002-0000-0000-000000000003") || v.LinkId == new Guid("000000d1-0003-0000-0000-000000000004"));
+
+		// A finished topic whose page asks to be marked viewed and to load the help page
+		app.OpenMenuLink("Module 1: Basics", "Key Terms");
+		app.Phone.WaitFor("-- GenericInterfacePage: Key Terms");
+		app.Phone.Link("app://SetLastActiveContentAsViewedAndLoadHelpPage");
+		app.Phone.WaitFor(Welcome);
+		app.Phone.Settle();
+		viewed = app.Phone.Services.GetRequiredService<IViewedContentService>().GetAllViewedContentAsync().Result;
+		Assert.Contains(viewed, v => v.LinkId == new Guid("000000d1-0003-0000-0000-000000000002") && v.ViewedContentIsComplete);
 	}
 
 	[Fact]

@@ -138,10 +138,10 @@ public class QuestionService : IQuestionService
         
         // Category Pool Quiz
         List<Guid> poolIds = question.Select(question => question.NextPoolQuestionId).ToList();
-        var secondaryQuestions = question.Where(question => poolIds.Contains(question.NextPoolQuestionId))
+        var secondaryQuestions = question.Where(question => !poolIds.Contains(question.QuestionId))
             .ToList();
 
-        return _appSettingsService.QuestionnaireShowAllQuestions ? secondaryQuestions : secondaryQuestions.ToList().GetRange(0, Math.Min(numQuestions, question.Count));
+        return _appSettingsService.QuestionnaireShowAllQuestions ? secondaryQuestions : secondaryQuestions.ToList().GetRange(0, Math.Min(numQuestions, secondaryQuestions.Count));
     }
 
     public async Task<List<Question>> GetQuestionsByQuestionnaireAsync(Guid target)

@@ -595,10 +595,10 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
 
                         if (helpCtx is not null)
                         {
-                            helpCtx.Link.LinkParentId = Guid.Empty;
-                            await MainThread.InvokeOnMainThreadAsync(async () =>
+                            App.ServiceProvider.GetRequiredService<ViewModelBase>().SetLastActiveContentAsViewedHandler(helpCtx);
+                            MainThread.BeginInvokeOnMainThread(() =>
                             {
-                                await NavigateToSectionOverview(helpCtx);
+                                _navigationService.WelcomePageNavigationHandler();
                             });
                         }
                         break;
@@ -840,7 +840,7 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                 NavigationParameter parameters = new()
                 {
                     ContentPageTitle = urlActionParserUtility.GetParameterValue("Title") ?? targetCategory?.CategoryTitle,
-                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed)
+                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed) && modalPageParsed
                 };
 
                 if (targetCategory?.RootLinks != null)
@@ -918,7 +918,7 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                 var parameters = new NavigationParameter()
                 {
                     ContentPageTitle = urlActionParserUtility.GetParameterValue("Title") ?? string.Empty,
-                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed)
+                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed) && modalPageParsed
                 };
 
                 await MainThread.InvokeOnMainThreadAsync(async () =>
@@ -960,7 +960,7 @@ public sealed partial class ContentWebViewClientHandler : ObservableObject, ICon
                 NavigationParameter parameters = new()
                 {
                     ContentPageTitle = urlActionParserUtility.GetParameterValue("Title") ?? targetLink?.LinkText,
-                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed)
+                    ModalPage = bool.TryParse(urlActionParserUtility.GetParameterValue("Modal"), out var modalPageParsed) && modalPageParsed
                 };
 
                 if (targetLink is null) return false;

@@ -17,7 +17,7 @@ public class FormEditWebView : ContentWebView
 {
     private static IContentWebViewClientHandler? _clientHandler;
 
-    private static FormInstance? _editingFormInstance;
+    private FormInstance? _editingFormInstance;
 
     public bool HasLoadedValues { get; set; }
 
@@ -44,7 +44,7 @@ public class FormEditWebView : ContentWebView
 
     public System.Func<Task>? afterSaveAction = null;
 
-    // The wait of the running SaveForm: a form error ends it, or the Save and Print commands stay busy.
+    // The wait of the running SaveForm: a form error or a failed store ends it, or the Save and Print commands stay busy.
     private TaskCompletionSource? saveCompletion;
 
     public async Task DisplayFormErrorMessage(string? errorMessage)
@@ -184,6 +184,7 @@ public class FormEditWebView : ContentWebView
         catch (Exception e)
         {
             await _alertService.DisplayAlert("Error", e.Message, "Continue");
+            saveCompletion?.TrySetResult();
             return;
         }
 
