@@ -119,6 +119,18 @@ public sealed class CourseJobTests
 		phone.Link("app://GetNextSequentialContent"); // the page's Next topic: Module 2's, which this module's completion locks in turn
 		Assert.Contains("The next module is locked for 24 more hours.", phone.WaitFor("** Navigation Blocked"));
 		phone.Tap("Ok");
+		using (var content = new SQLiteConnection(contentPath)) // Module 1 done a day and an hour ago too
+			content.Execute("UPDATE ViewedContent SET DateCompleted = DateCompleted - ? WHERE CategoryId = '00000024-1000-0000-0000-00000000c001'", TimeSpan.FromHours(25).Ticks);
+		phone.Menu();
+		phone.WaitFor("Module 2: Practice");
+		phone.Tap("Module 2: Practice");
+		phone.WaitFor("Course practice");
+		phone.Tap("Course practice");
+		phone.WaitFor("-- LearningCourseNavigationInterfacePage: Course practice");
+		phone.Link("app://GetNextSequentialContent"); // the course's last link: nothing follows, and the page's next link is still served
+		phone.Settle();
+		phone.Link("link://00000024-2000-0000-0000-00000000b001");
+		phone.WaitFor("-- LearningCourseGlossaryPage: Course glossary");
 		phone.Tap("Info"); // the about page
 		phone.WaitFor("-- LearningCourseAboutPage");
 	}

@@ -59,7 +59,7 @@ public sealed class FormJobTests
 		Assert.Contains("setFormValues(", values);
 		Assert.Contains("'value': 'Hinge\\nworn'", values);
 		phone.Tap("Save");
-		(string, string, string)[] edited = [("InspectorName", "textbox", "Ann Smith"), ("Remarks", "textbox", "Hinge replaced"), ("EquipmentPhoto", "photo", photo)];
+		(string, string, string)[] edited = [("InspectorName", "textbox", "Ann Smith"), ("Remarks", "textbox", "Hinge replaced"), ("EquipmentPhoto", "photo", photo), ("InspectedAt", "datetime", "2026-05-04T10:30")];
 		Answer(edited);
 		phone.WaitFor("successfully saved");
 		phone.Tap("OK");
@@ -83,6 +83,7 @@ public sealed class FormJobTests
 		Assert.Contains("Hinge replaced", export);
 		Assert.Contains("Morning check", export);
 		Assert.Contains("'data':'/9j/2Q=='", export);
+		Assert.Contains("'value': '2026-05-04 10:30'", export); // the date-time's separator exported as a space
 
 		var requests = PhoneHost.Requests.Count;
 		phone.Tap("Print");

@@ -147,7 +147,7 @@ namespace WELRODEX.WebViews
                                 {
                                     Link topMostLinkInNextCategory = await LearningCourseMasterDetailPage.RootDetailPresentedLink?.GetNextCategoryTopLinkAsync();
 
-                                    if (!await ValidateLinkForLegalNavigation(topMostLinkInNextCategory, lcWebView)) break;
+                                    if (topMostLinkInNextCategory == null || !await ValidateLinkForLegalNavigation(topMostLinkInNextCategory, lcWebView)) break;
 
                                     LearningCourseMasterDetailPage.RootDetailPresentedLink = topMostLinkInNextCategory;
 
@@ -159,9 +159,9 @@ namespace WELRODEX.WebViews
                                 {
                                     Link next = await LearningCourseMasterDetailPage.RootDetailPresentedLink?.GetYoungerSiblingAsync();
 
-                                    Link immediateChildWithContent = await next?.GetImmediateSingleContentDescendantAsync();
+                                    Link immediateChildWithContent = next == null ? null : await next.GetImmediateSingleContentDescendantAsync();
 
-                                    if (!await ValidateLinkForLegalNavigation(immediateChildWithContent, lcWebView)) break;
+                                    if (immediateChildWithContent == null || !await ValidateLinkForLegalNavigation(immediateChildWithContent, lcWebView)) break;
 
                                     LearningCourseMasterDetailPage.RootDetailPresentedLink = immediateChildWithContent;
                                     await immediateChildWithContent?.OnClick(lcWebView.Navigation.PushAsync);

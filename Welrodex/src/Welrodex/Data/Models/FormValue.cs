@@ -75,7 +75,7 @@ namespace WELRODEX.Data.Models
         /// types insert the value without quotes, so checkbox, radio and dropdown values must
         /// already be JSON text. Photos are quoted here, or for export replaced by an object
         /// holding the file's base64 data and extension, or {} when no file is set. For export,
-        /// datetime values lose every "T".
+        /// datetime values have each "T" replaced by a space.
         /// </summary>
         public async Task<string> ToJSONString(bool forExport = false)
         {
@@ -100,7 +100,7 @@ namespace WELRODEX.Data.Models
                 case FormValue.ValueType.datetime:
                     if (forExport)
                     {
-                        cleanedValue = cleanedValue.Replace("T", "");
+                        cleanedValue = cleanedValue.Replace("T", " ");
                     }
                     break;
             }

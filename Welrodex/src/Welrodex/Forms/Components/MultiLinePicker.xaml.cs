@@ -26,16 +26,16 @@ namespace WELRODEX.Forms.Components
         }
 
         /// <summary>
-        /// Reading returns the editor's displayed text. Writing selects the matching item and falls
-        /// back to index 0 when the list is null, empty or lacks the value; with items ["A","B"],
-        /// "B" selects 1 and "C" selects 0.
+        /// Reading returns the editor's displayed text. Writing null clears the selection; writing
+        /// another value selects the matching item and falls back to index 0 when the list is null,
+        /// empty or lacks the value; with items ["A","B"], "B" selects 1 and "C" selects 0.
         /// </summary>
         public string SelectedItem
         {
             get { return MainEditor.Text; }
             set
             {
-                MainPicker.SelectedIndex =
+                MainPicker.SelectedIndex = value == null ? -1 :
                     ((MainPicker.ItemsSource != null) && (MainPicker.ItemsSource.Count > 0) && (MainPicker.ItemsSource.IndexOf(value) >= 0))
                     ? MainPicker.ItemsSource.IndexOf(value) : 0;
             }

@@ -361,7 +361,7 @@ namespace WELRODEX.Forms.Pages
         /// </summary>
         protected async Task PopConfiguration()
         {
-            if (this.Master.Last != null)
+            if (this.Master?.Last != null)
             {
                 App.UnloadMemoryPage(this.Master);
             }
