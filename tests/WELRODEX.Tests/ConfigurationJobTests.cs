@@ -97,6 +97,14 @@ public sealed class ConfigurationJobTests
 			global.ExecuteScalar<string>("SELECT CurrentlyInstalledVersion FROM AppConfiguration WHERE FileName = 'second.trb'"));
 	}
 
+	// The update's background work and the pages read a configuration's type at the same time.
+	[Fact]
+	public void AConfigurationsTypeIsReadOnSeveralThreadsAtOnce()
+	{
+		var configuration = new WELRODEX.Data.Models.AppConfiguration { FileName = "second.trb" };
+		Parallel.For(0, 20000, _ => Assert.Equal(WELRODEX.Data.Models.ConfigurationType.TRB, configuration.ConfigurationType));
+	}
+
 	// The list's pull-to-refresh (the phone's refresh) asks the server again and offers the update of a downloaded configuration whose
 	// package changed.
 	[Fact]

@@ -1,8 +1,9 @@
 /*
  * Maps a file extension to the kind of content it holds, and builds display names and confirmation
- * messages for those kinds. The constructor fills the static Definitions table, which
- * GetConfigurationType then reads. Because the table is static, each new instance rebuilds and
- * replaces it for every caller. The remaining helpers are static and never touch the table.
+ * messages for those kinds. The constructor fills a new table and only then sets it as the static
+ * Definitions table, which GetConfigurationType then reads, so a reader on another thread always
+ * sees a whole table. Because the table is static, each new instance replaces it for every caller.
+ * The remaining helpers are static and never touch the table.
  */
 using System;
 using System.Collections.Generic;
@@ -16,21 +17,22 @@ namespace WELRODEX.Data.Models
 
 		public ConfigurationTypeMapping()
 		{
-			ConfigurationTypeMapping.Definitions = new Dictionary<FileExtension, ConfigurationType>();
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.mp4, ConfigurationType.Video);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.gif, ConfigurationType.Image);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.jpg, ConfigurationType.Image);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.jpeg, ConfigurationType.Image);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.png, ConfigurationType.Image);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.mp3, ConfigurationType.Audio);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.pdf, ConfigurationType.PDF);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.txt, ConfigurationType.TXT);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.html, ConfigurationType.HTML);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.dpk, ConfigurationType.DPK);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.xlsx, ConfigurationType.MS_PowerPoint);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.docx, ConfigurationType.MS_PowerPoint);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.zip, ConfigurationType.ZIP);
-			ConfigurationTypeMapping.Definitions.Add(FileExtension.trb, ConfigurationType.TRB);
+			var definitions = new Dictionary<FileExtension, ConfigurationType>();
+			definitions.Add(FileExtension.mp4, ConfigurationType.Video);
+			definitions.Add(FileExtension.gif, ConfigurationType.Image);
+			definitions.Add(FileExtension.jpg, ConfigurationType.Image);
+			definitions.Add(FileExtension.jpeg, ConfigurationType.Image);
+			definitions.Add(FileExtension.png, ConfigurationType.Image);
+			definitions.Add(FileExtension.mp3, ConfigurationType.Audio);
+			definitions.Add(FileExtension.pdf, ConfigurationType.PDF);
+			definitions.Add(FileExtension.txt, ConfigurationType.TXT);
+			definitions.Add(FileExtension.html, ConfigurationType.HTML);
+			definitions.Add(FileExtension.dpk, ConfigurationType.DPK);
+			definitions.Add(FileExtension.xlsx, ConfigurationType.MS_PowerPoint);
+			definitions.Add(FileExtension.docx, ConfigurationType.MS_PowerPoint);
+			definitions.Add(FileExtension.zip, ConfigurationType.ZIP);
+			definitions.Add(FileExtension.trb, ConfigurationType.TRB);
+			ConfigurationTypeMapping.Definitions = definitions;
 		}
 
 		public ConfigurationType GetConfigurationType(string Extension)
